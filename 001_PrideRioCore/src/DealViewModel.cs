@@ -1,5 +1,4 @@
 using PrideRio.Core.Data;
-using PrideRio.Core.Data.Service;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data.Services;
 using System;

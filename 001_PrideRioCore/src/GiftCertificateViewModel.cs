@@ -6,7 +6,6 @@ using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data.Services;
 using PrideRio.Core.Helpers;
 using PrideRio.Core.Model;
-using PrideRio.Core.Settings;
 using Newtonsoft.Json;
 
 namespace PrideRio.Core

@@ -1,5 +1,4 @@
 using PrideRio.Core.Data.Models;
-using PrideRio.Core.Data.Models.Schedule;
 using PrideRio.Core.Data.Services;
 using PrideRio.Core.Helpers;
 using System;

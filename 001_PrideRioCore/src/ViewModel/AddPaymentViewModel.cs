@@ -1,5 +1,4 @@
 using PrideRio.Core.Data.Models;
-using PrideRio.Core.Data.Service;
 using PrideRio.Core.Helpers;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data.Services;
-using PrideRio.Core.Data.Service;
 using PrideRio.Core.Helpers;
 
 namespace PrideRio.Core.ViewModel
@@ -308,7 +307,7 @@ namespace PrideRio.Core.ViewModel
         }
 
        
-        public void CalculateTax(List<RecurringModel> recurringList, bool IsRecurring)
+        public void CalculateTax(List<RecurringModel> recurringList = null, bool IsRecurring = false)
         {
             try
             {
@@ -500,6 +499,17 @@ namespace PrideRio.Core.ViewModel
             {
                 throw ex;
             }
+        }
+
+        /// <summary>
+        /// Books the selection: one appointment per recurring option when there are any, else the
+        /// selected date and time. True when the order was made.
+        /// </summary>
+        public bool CreateAppointment()
+        {
+            CreateSubmitAppointmentList(recurringOptionList != null && recurringOptionList.Count > 0 ? recurringOptionList : null);
+            Insert(false);
+            return Result != null && Result.IsSuccess;
         }
 
         public void CreateSubmitAppointmentList(List<RecurringModel> recurringList)

@@ -3,7 +3,6 @@ using PrideRio.Core.Data.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrideRio.Core.NetworkCalls;
 
 namespace PrideRio.Core.ViewModel
 {

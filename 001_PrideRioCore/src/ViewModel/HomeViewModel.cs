@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace PrideRio.Core.ViewModel
 {
@@ -34,18 +35,18 @@ namespace PrideRio.Core.ViewModel
             // nowDate and keeps its time of day. A Wednesday at 10:00 gives the Sunday three days
             // earlier at 10:00.
             StartDate = nowDate.AddDays(-(int)nowDate.DayOfWeek);
-            // One second before the next week starts, so a Sunday 10:00 start ends on Saturday at
-            // 09:59:59.
+            // One second before the next week starts, so a Sunday 10:00 start ends on the next
+            // Sunday at 09:59:59.
             EndDate = StartDate.AddDays(7).AddSeconds(-1);
-            // Compares whole dates, so the range always holds seven days, Sunday to Saturday,
-            // whatever the time of day.
-            for (var d = StartDate; d.Date <= EndDate.Date; d = d.AddDays(1))
+            // Compares full times against that end, so the range always holds seven days, Sunday
+            // to Saturday, whatever the time of day.
+            for (var d = StartDate; d <= EndDate; d = d.AddDays(1))
             {
                 weekDateRange.Add(d.Date);
             }
         }
         public List<DateTime> weekDateRange;
-        public void GetBatchforHome(string dbPath, DateTime startDate, DateTime endDate, bool isRemove, bool storeToLocal, bool isRemoveDetails)
+        public void GetBatchforHome(string dbPath, DateTime startDate, DateTime endDate, bool isRemove = true, bool storeToLocal = true, bool isRemoveDetails = true)
         {
             try
             {
@@ -65,7 +66,7 @@ namespace PrideRio.Core.ViewModel
                 throw ex;
             }
         }
-        public void GetBatchToRefreshHome(string dbPath, DateTime startDate, DateTime endDate, bool isRemove, bool storeToLocal, bool isRemoveDetails)
+        public Task GetBatchToRefreshHome(string dbPath, DateTime startDate, DateTime endDate, bool isRemove, bool storeToLocal, bool isRemoveDetails)
         {
             try
             {
@@ -81,6 +82,8 @@ namespace PrideRio.Core.ViewModel
             {
                 throw ex;
             }
+            // Runs synchronously, so a failure throws to callers that do not await it too.
+            return Task.CompletedTask;
         }
         public void GetAppointmentFeedForDate(string dbPath, bool isRemove, bool storeToLocal, bool isRemoveDetails)
         {
@@ -368,6 +371,22 @@ namespace PrideRio.Core.ViewModel
                 // The offline feed is grouped without checking local reminders, so flags stay as
                 // stored.
                 BookingList = TalreRia.Core.AppointmentHelper.GroupAppointment(BookingFeed);
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+        /// <summary>
+        /// Offline: the cached bookings that start within startDate..endDate, grouped; withReminder
+        /// also marks those that have a local reminder.
+        /// </summary>
+        public void GetBookingList(string dbPath, DateTime startDate, DateTime endDate, bool withReminder)
+        {
+            try
+            {
+                BookingFeed = Data.Services.AppointmentFeedService.GetOfflineBooking(dbPath).Where(p => p.AppointmentStartTime.InRange(startDate, endDate)).ToList();
+                BookingList = withReminder ? SetAppointmentReminder(BookingFeed, dbPath) : TalreRia.Core.AppointmentHelper.GroupAppointment(BookingFeed);
             }
             catch (Exception ex)
             {

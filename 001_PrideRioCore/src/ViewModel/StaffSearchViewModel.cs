@@ -1,4 +1,3 @@
-using PrideRio.Core.Data.Helper;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data.Services;
 using System;

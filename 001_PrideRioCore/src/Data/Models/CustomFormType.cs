@@ -14,5 +14,20 @@ namespace PrideRio.Core.Data.Models
         NUMBER = 6,
         RADIO = 7,
         TEXT = 8,
+
+        // Names the Android screens use for the same numbers; skip (0) is no field type.
+        skip = 0,
+        Address = ADDRESS,
+        Checkbox = CHECKBOX,
+        MultiChoiceCheckBox = CHECKBOX,
+        Date = DATE,
+        Label = HEADING,
+        Title = HEADING,
+        DropDown = LIST,
+        MutliChoiceDropDown = LIST,
+        NumberInput = NUMBER,
+        Picker = RADIO,
+        SingleChoiceDropDown = RADIO,
+        Email = TEXT,
     }
 }

@@ -754,10 +754,21 @@ namespace PrideRio.Core.Data.Models
 
     #region StaffModel
 
-    public class StaffInfo
+    public class Staff
     {
         public int Id { get; set; }
         public string Name { get; set; }
+        public string Email { get; set; }
+        public string Mobile { get; set; }
+        public string Description { get; set; }
+        public bool EmailVerified { get; set; }
+        public bool IsManager { get; set; }
+        public bool IsDisable { get; set; }
+        public bool IsHiddenFromAdmin { get; set; }
+        public bool IsLoginEnable { get; set; }
+        public bool IsSelected { get; set; }
+        public int AppointmentCount { get; set; }
+        public List<AssignedService> AssignedService { get; set; }
 
         public string ProfilePicture { get; set; }
 

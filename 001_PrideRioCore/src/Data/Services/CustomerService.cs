@@ -1,6 +1,5 @@
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.Helpers;
-using PrideRio.Core.Managers;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

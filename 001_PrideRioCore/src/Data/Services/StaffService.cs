@@ -2,7 +2,6 @@ using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data.Services;
 using PrideRio.Core.Helpers;
 using Newtonsoft.Json;
-using SQLite.Net;
 using System;
 using System.Collections.Generic;
 using System.Linq;
