@@ -13,6 +13,7 @@ using Android.Widget;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.Helpers;
 using PrideRio.Core.ViewModel;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {
@@ -157,9 +158,9 @@ namespace PrideRio.Droid
                 return;
             }
             // Index 0 of OptionLayout is FirstOptionLayout, whose button is the "+" AddMoreButton,
-            // so starting at 1 skips the first option row; rows added later by AddDynamicView are
+            // and index 1 is SecondOptionLayout; rows added later by AddDynamicView are
             // read from index 2 on.
-            for (int i = 1; i < OptionLayout.ChildCount; i++)
+            for (int i = 0; i < OptionLayout.ChildCount; i++)
             {
                 LinearLayout OptionLayouts = (LinearLayout)OptionLayout.GetChildAt(i);
                 EditText OptionText = OptionLayouts.FindViewById<EditText>(Resource.Id.optionnameText);

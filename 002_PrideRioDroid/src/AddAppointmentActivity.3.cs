@@ -22,11 +22,7 @@ using Microsoft.AppCenter.Crashes;
 using Android.Text;
 using Android.Text.Style;
 using Android.Support.V4;
-using Android.Speech;
-using Android.Media;
 using Android.Net;
-using PrideRio.Core.Renderer;
-using static PrideRio.Core.DateTimeHelper;
 
 namespace PrideRio.Droid
 {

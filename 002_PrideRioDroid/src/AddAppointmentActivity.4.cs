@@ -15,11 +15,11 @@ using Android.Widget;
 using PrideRio.Core;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.ViewModel;
-using AutoFitTextViewLib;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
 using static Android.Views.View;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {

@@ -7,7 +7,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using PrideRio.Core;
-using PrideRio.Core.Data.Common;
 using PrideRio.Core.ViewModel;
 using System;
 using System.Collections.Generic;
@@ -15,10 +14,8 @@ using System.Linq;
 
 using Android.Support.V7.App;
 using PrideRio.Core.Data.Models;
-using PrideRio.Droid.NewUserDesigns;
 using static Android.Views.View;
 using Android.Graphics.Drawables;
-using Java.Sql;
 using Android.Text.Method;
 using Android.Provider;
 using Android.Content.Res;
@@ -174,7 +171,7 @@ namespace PrideRio.Droid
             // list, even if rows still hold text. A blank row aborts the whole save.
             if (SelectedType == "LIST")
             {
-                for (int i = 1; i < OptionLayout.ChildCount; i++)
+                for (int i = 0; i < OptionLayout.ChildCount; i++)
                 {
                     LinearLayout view = (LinearLayout)OptionLayout.GetChildAt(i);
                     EditText OptionText = view.FindViewById<EditText>(Resource.Id.display_edit_text);

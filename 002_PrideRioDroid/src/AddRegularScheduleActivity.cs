@@ -14,6 +14,7 @@ namespace PrideRio.Droid
     using Android.Runtime;
     using Android.Views;
     using Android.Widget;
+    using Service = PrideRio.Core.Data.Models.Service;
 
     /// <summary>
     /// Screen for entering a staff member's regular weekly hours. Each weekday has a checkbox, one

@@ -10,14 +10,12 @@ using Android.Views;
 using Android.Content;
 using Android.Runtime;
 using PrideRio.Core.Model;
-using PrideRio.Shared;
 using Android.Text;
 using Android.Support.V4.View;
 using PrideRio.Core;
 using Android.Content.PM;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.ViewModel;
-using PrideRio.Core.Requests;
 
 namespace PrideRio.Droid
 {

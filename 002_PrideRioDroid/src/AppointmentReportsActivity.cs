@@ -11,11 +11,9 @@ using Android.Widget;
 using Android.Graphics;
 using PrideRio.Core.ViewModel;
 using PrideRio.Core;
-using PrideRio.Droid.Helpers;
 using Android.Content.PM;
 using PrideRio.Core.Helpers;
 using System.Threading;
-using PrideRio.Droid.Activity;
 
 namespace PrideRio.Droid
 {

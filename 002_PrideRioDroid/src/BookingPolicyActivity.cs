@@ -10,7 +10,7 @@ using Android.Widget;
 using PrideRio.Core;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.Helpers;
-using PrideRio.Core.Model.Response;
+using Environment = System.Environment;
 
 namespace PrideRio.Droid
 {

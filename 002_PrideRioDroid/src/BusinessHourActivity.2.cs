@@ -18,7 +18,6 @@ using Xamarin.Auth;
 using Android.Content.PM;
 using PrideRio.Core.Data.Models;
 using Java.Lang;
-using Android.Support.V4.Widget;
 using StickyListHeaders;
 
 

@@ -21,6 +21,7 @@ using PrideRio.Core.Data.Models;
 using PrideRio.Core.ViewModel;
 
 using StickyListHeaders;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {

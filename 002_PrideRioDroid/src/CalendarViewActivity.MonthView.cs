@@ -5,7 +5,6 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
-using Android.Locations;
 using Android.OS;
 using Android.Runtime;
 using Android.Text.Style;

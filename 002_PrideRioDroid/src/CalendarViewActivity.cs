@@ -19,6 +19,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Service = PrideRio.Core.Data.Models.Service;
 using static Android.Views.View;
 
 namespace PrideRio.Droid

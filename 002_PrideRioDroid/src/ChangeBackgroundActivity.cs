@@ -11,8 +11,6 @@ using Android.Database;
 using Android.Provider;
 using Android.Content.PM;
 using PrideRio.Core.Helpers;
-using PrideRio.Core.Service_References.MirevioProcessor_Reference;
-using static PrideRio.Core.Helpers.CommonMethods;
 using Xamarin.Android.ImageCropper;
 using Android.Support.V4.Content;
 

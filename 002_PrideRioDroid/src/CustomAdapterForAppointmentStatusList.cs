@@ -28,9 +28,9 @@ namespace PrideRio.Droid
             this.StatusList = StatusList;
             this.FilterList = StatusList;
             this.resource = resource;
-            // A new activity instance is created here rather than the context passed in, and the
-            // delete flow reads its LoadingLayout, view models and list.
-            Activity = new ArrivalStatusListActivity();
+            // The context passed in is the list activity; the delete flow reads its LoadingLayout,
+            // view models and list.
+            Activity = context as ArrivalStatusListActivity;
             inflater = (LayoutInflater)context.GetSystemService(Context.LayoutInflaterService);
         }
         public void GetFilter(string searchText)

@@ -11,7 +11,6 @@ using Android.Graphics.Drawables;
 using Android.Content.PM;
 using Square.Picasso;
 using Android.OS;
-using Java.IO;
 
 namespace PrideRio.Droid
 {

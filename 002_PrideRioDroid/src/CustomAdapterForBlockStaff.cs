@@ -10,12 +10,10 @@ using System.Diagnostics;
 using Android.Graphics;
 
 using PrideRio.Core.Data.Models;
-using PrideRio.Utilities.Helpers;
 using Android.Text;
 using PrideRio.Core;
 using Square.Picasso;
-using PrideRio.Droid.Adapters;
-using com.refractored;
+using Activity = Android.App.Activity;
 
 namespace PrideRio.Droid
 {			

@@ -5,8 +5,6 @@ using Android.Widget;
 using PrideRio.Core.Data.Models;
 using System;
 using System.Collections.Generic;
-using PrideRio.Core.Enums;
-using PrideRio.Core.Common.Extensions;
 using Android.Views;
 
 namespace PrideRio.Droid

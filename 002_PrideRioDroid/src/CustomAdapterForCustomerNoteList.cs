@@ -7,7 +7,6 @@ using Android.Graphics.Drawables;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using PrideRio.Core.Common.Extensions;
 using PrideRio.Core.Data.Models;
 using Java.Lang;
 

@@ -1,10 +1,8 @@
-using PrideRio.Utilities.Helpers;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using com.refractored;
 using Java.Lang;
 using System;
 using System.Collections.Generic;

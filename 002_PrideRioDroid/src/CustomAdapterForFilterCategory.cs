@@ -9,8 +9,8 @@ using System.Diagnostics;
 using Android.Graphics;
 
 using PrideRio.Core.Data.Models;
-using PrideRio.Utilities.Helpers;
 using PrideRio.Core;
+using Activity = Android.App.Activity;
 
 namespace PrideRio.Droid
 {			

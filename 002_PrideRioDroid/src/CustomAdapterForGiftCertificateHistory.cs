@@ -8,7 +8,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Java.Lang;
-using PrideRio.Core.Data.Manager;
 using PrideRio.Core.Data.Models;
 
 namespace PrideRio.Droid

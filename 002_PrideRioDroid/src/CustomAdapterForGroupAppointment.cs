@@ -5,13 +5,11 @@ using Android.Views;
 using Android.Widget;
 using Android.Graphics;
 using Android.App;
-using Java.Net;
 using Android.Support.V4.App;
 using Android.Content;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data;
 using PrideRio.Core.ViewModel;
-using PrideRio.Core.Contants;
 
 using Android.Net;
 using Android.Runtime;
@@ -20,7 +18,6 @@ using Android;
 using Square.Picasso;
 using PrideRio.Core;
 using Android.OS;
-using PrideRio.Core.Enums;
 
 namespace PrideRio.Droid
 {

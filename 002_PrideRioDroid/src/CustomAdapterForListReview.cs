@@ -6,15 +6,12 @@ using Android.Graphics;
 using Java.Lang;
 using Android.Net;
 using Android.Content;
-using Android.Media;
 using Android.Graphics.Drawables;
-using Android.Graphics.Drawables.Shapes;
 using Android.Util;
 
 using Exception = System.Exception;
 using PrideRio.Core.Data.Models;
 using static Android.App.ActionBar;
-using static Javax.Net.Ssl.SSLContextSpi;
 using Android.App;
 using TalreRia.Core;
 using PrideRio.Droid;

@@ -10,7 +10,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using PrideRio.Core.Data.Models;
-using PrideRio.Core.Data.Manager;
 using TalreRia.Core;
 namespace PrideRio.Droid
 {

@@ -10,6 +10,7 @@ using Android.Views.Animations;
 using Android.Widget;
 using PrideRio.Core.Data.Models;
 using Square.Picasso;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {

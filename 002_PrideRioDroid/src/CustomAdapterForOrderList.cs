@@ -7,7 +7,6 @@ using Android.Widget;
 using PrideRio.Core;
 using Android.Graphics;
 using PrideRio.Core.Data.Models;
-using Android.Locations;
 using Android.OS;
 
 namespace PrideRio.Droid

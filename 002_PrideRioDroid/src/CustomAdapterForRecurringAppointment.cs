@@ -5,7 +5,6 @@ using Android.App;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using Android.Support.V4.Widget;
 using Android.Graphics;
 using Java.Lang;
 

@@ -12,7 +12,6 @@ using PrideRio.Core.Helpers;
 using System.Net;
 using Android.Graphics;
 using PrideRio.Core.Data;
-using Java.Util.Logging;
 using Square.Picasso;
 
 namespace PrideRio.Droid

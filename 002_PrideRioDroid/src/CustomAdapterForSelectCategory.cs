@@ -11,6 +11,7 @@ using PrideRio.Core.Data.Models;
 using Android.Graphics;
 using Android.Provider;
 using Android.Graphics.Drawables;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {

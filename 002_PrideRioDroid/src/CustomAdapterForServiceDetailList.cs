@@ -13,6 +13,7 @@ using Android.Content.Res;
 using Android.Graphics.Drawables;
 using Android.Views.InputMethods;
 using PrideRio.Core.Data.Models;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {

@@ -9,6 +9,7 @@ using Android.Content;
 using Square.Picasso;
 using PrideRio.Core.Data.Models;
 using System.Linq;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {

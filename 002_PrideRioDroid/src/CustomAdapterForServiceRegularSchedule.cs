@@ -12,6 +12,7 @@ using Android.Content.Res;
 using Android.Graphics.Drawables;
 using PrideRio.Core.Data.Models;
 using Square.Picasso;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {

@@ -5,10 +5,7 @@ using System.Collections.Generic;
 using Android.Views;
 using System.Linq;
 using Android.Graphics.Drawables;
-using PrideRio.Core.Common.Extensions;
 using PrideRio.Core.ViewModel;
-using PrideRio.Core.Enums;
-using PrideRio.Core.Shared;
 using PrideRio.Core;
 
 

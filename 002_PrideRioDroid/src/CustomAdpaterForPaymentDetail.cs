@@ -14,7 +14,6 @@ using PrideRio.Core.Data.Models;
 using Newtonsoft.Json;
 using System.Timers;
 using System.Threading;
-using Android.Support.V4.Widget;
 using Android.Animation;
 using Android.Graphics.Drawables;
 

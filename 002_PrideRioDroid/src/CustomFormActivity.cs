@@ -18,9 +18,6 @@ using Android.Graphics.Drawables;
 
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.ViewModel;
-using App = PrideRio.Core.App;
-using PrideRio.Core.Handlers.HTTPHandler.Implementation;
-using PrideRio.Organization;
 
 
 namespace PrideRio.Droid

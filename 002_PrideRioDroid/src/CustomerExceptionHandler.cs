@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using PrideRio.Core;
-using Com.Squareup.Picasso;
 
 namespace PrideRio.Droid
 {

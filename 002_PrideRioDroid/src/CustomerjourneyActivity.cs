@@ -6,7 +6,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using PrideRio.Core.Data.Helpers;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.ViewModel;
 

@@ -8,8 +8,6 @@ using Android.Webkit;
 using Android.Graphics;
 
 
-using PrideRio.Core.Handlers;
-using App = PrideRio.Core.App;
 
 namespace PrideRio.Droid
 {

@@ -8,9 +8,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using PrideRio.Core;
-using PrideRio.Helpers;
-using PrideRio.ModelClasses;
-using PrideRio.ModelClasses.NewModels.ApiViewModel;
 using Square.Picasso;
 
 namespace PrideRio.Droid

@@ -13,7 +13,6 @@ using PrideRio.Core.Data.Models;
 using PrideRio.Core.Helpers;
 using PrideRio.Core.ViewModel;
 using Newtonsoft.Json;
-using Pushwoosh.Inapps;
 using Square.Picasso;
 using System;
 using System.Collections.Generic;

@@ -13,26 +13,19 @@ using Android.Text.Style;
 using PrideRio.Core;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.Helpers;
-using System.Json;
 using Android.Content;
 
-using LiquidBits.Xamarin.Square;
-using PrideRio.Droid.Helpers;
-using PrideRio.Core.Data.Models.Subscription;
 using System.Linq;
 using Android.Graphics.Drawables;
 using Plugin.Connectivity;
-using Android.Media;
 using Android.Provider;
 using System.Globalization;
 using static Android.Views.InputMethods.InputMethodManager;
 using static Android.Views.View;
-using PrideRio.Core.Data.DTO;
 using System.Collections.Concurrent;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.AspNetCore.Http.Connections;
 using Android.Net;
-using PrideRio.Core.Upgradation;
 
 namespace PrideRio.Droid
 {

@@ -29,10 +29,7 @@ using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System.Linq;
 using static PrideRio.Droid.HomeActivity;
 using Xamarin.Auth;
-using PrideRio.Models;
-using MaterialColors;
 using Newtonsoft.Json;
-using PrideRio.UI;
 using Uri = Android.Net.Uri;
 
 namespace PrideRio.Droid

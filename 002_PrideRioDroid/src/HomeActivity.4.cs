@@ -372,7 +372,7 @@ namespace PrideRio.Droid
                                 }
                                 else
                                 {
-                                    bookingDateList = _listener.SplitNotificationMessage(e);
+                                    bookingDateList = _listener.SplitNotificationMessage(e, 0, null);
                                 }
                             }
                             catch { }

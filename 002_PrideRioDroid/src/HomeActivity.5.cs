@@ -4,7 +4,6 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
@@ -15,11 +14,9 @@ using Android.Graphics.Drawables;
 using System.Threading;
 using Android.Content.PM;
 using Android.Graphics;
-using Android.Support.V4.Graphics.Drawable;
 using Android.Net;
 using String = System.String;
 using Exception = System.Exception;
-using Android.Text.Format;
 using Android.Util;
 using Android.Views.Animations;
 using Java.Text;
@@ -32,7 +29,6 @@ using Console = System.Console;
 using Android.Support.V7.App;
 using Android.Support.V4.App;
 using Android.Support.V4.Content;
-using Android.Support.V4.Content.Res;
 using MaterialCalendarLibrary;
 using CalendarDay = MaterialCalendarLibrary.CalendarDay;
 using Android.Content.Res;
@@ -41,7 +37,6 @@ using static Android.Graphics.Typeface;
 
 using Color = Android.Graphics.Color;
 using CultureInfo = System.Globalization.CultureInfo;
-using DialogPreference = Android.Preference.DialogPreference;
 
 
 namespace PrideRio.Droid

@@ -17,22 +17,13 @@ using Android.Views;
 using Android.Widget;
 using PrideRio.Core;
 using PrideRio.Core.Data.Models;
-using PrideRio.Core.Helper;
-using PrideRio.Core.Interface;
-using PrideRio.Core.Shared.Interface;
-using PrideRio.Droid.CustomViews;
-using PrideRio.Droid.Helper;
-using Com.Squareup.Picasso;
 using Java.Text;
 using Java.Util;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Pushwoosh.Notification;
 using Xamarin.Auth;
-using Android.Text.Format;
-using daysofweek = Android.Text.Format.DayOfWeek;
 using Java.Lang;
-using Android.Graphics.Drawables.Shapes;
 using System.Threading;
 using Android.Util;
 using Java.Interop;
@@ -40,6 +31,7 @@ using AlertDialog = Android.Support.V7.App.AlertDialog;
 using Android;
 using Android.Support.V4.App;
 using DialogFragment = Android.Support.V4.App.DialogFragment;
+using Activity = Android.App.Activity;
 
 namespace PrideRio.Droid
 {

@@ -651,7 +651,7 @@ namespace PrideRio.Droid
                                             }
                                         }
 
-                                        _activity.appointmentList = new List<Booking>();
+                                        _activity._appointmentList = new List<Booking>();
 
                                         /*Filter appointment list according to selected date*/
                                         if (_activity.appointmentFeedList != null && _activity.appointmentFeedList.Count > 0)

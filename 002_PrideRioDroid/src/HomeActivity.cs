@@ -14,20 +14,16 @@ using System.Threading;
 using Java.Text;
 using Java.Util;
 using StickyListHeaders;
-using Android.Support.V4.Graphics;
 using MaterialCalendarLibrary;
 using Android.Graphics.Drawables;
-using PushwooshBind;
 using Newtonsoft.Json;
 using Point = Android.Graphics.Point;
-using Android.Text.Format;
 using Microsoft.AppCenter.Analytics;
-using PrideRio.Core.Data.SQlite;
 using DateTime = System.DateTime;
 using AndroidApp = Android.App.Application;
 using Square.Picasso;
-using Java.Net;
 using PrideRio.Core.Data.Services;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {
@@ -133,7 +129,6 @@ namespace PrideRio.Droid
 
         private ImageView ProfileImageView, HiddenProfileImageView;
 
-        private InternetConnectionDetector internetConnectionDetector;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

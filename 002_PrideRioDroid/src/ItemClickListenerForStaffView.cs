@@ -1,5 +1,4 @@
 using Android.Graphics;
-using Android.Opengl;
 using Android.Views;
 using Android.Widget;
 using PrideRio.Core;

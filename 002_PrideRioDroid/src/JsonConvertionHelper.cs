@@ -15,6 +15,7 @@ using System.Diagnostics;
 using PrideRio.Core.ViewModel;
 using Android.Content;
 using Service = PrideRio.Core.Data.Models.Service;
+using Activity = Android.App.Activity;
 
 namespace PrideRio.Droid
 {

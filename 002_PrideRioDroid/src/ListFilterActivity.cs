@@ -15,6 +15,7 @@ using System.Threading;
 using Newtonsoft.Json;
 using PrideRio.Core;
 using PrideRio.Core.Data.Models;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {
@@ -32,7 +33,7 @@ namespace PrideRio.Droid
         private FilterViewModel viewModelObject;
         CustomAdapterForAppointmentStatusFilter StatusListadapter;
         CustomAdapterForStaffFilterList StaffListadapter;
-        CustomAdapterForServiceFilterList ServiceListadapter;
+        CustomAdapterForReportServiceFilterList ServiceListadapter;
         CustomAdapterForArrivalStatusFilter ArrivalStatusListadapter;
         CustomAdapterForFilterCategory CategoryListAdapter;
         CustomAdapterForReminderOption ReminderOptionAdapter;
@@ -440,7 +441,7 @@ namespace PrideRio.Droid
                     Vm.SelectedService = viewModelObject.SelectedService;
                 }
                 Vm.ServiceList = viewModelObject.ServiceList;
-                ServiceListadapter = new CustomAdapterForServiceFilterList(this, Vm.ServiceList);
+                ServiceListadapter = new CustomAdapterForReportServiceFilterList(this, Vm.ServiceList);
                 this.RunOnUiThread(() =>
                 {
                     ServiceListView.Adapter = ServiceListadapter;
@@ -453,7 +454,7 @@ namespace PrideRio.Droid
                     Vm.ServiceList = Vm.ServiceList;
                     this.RunOnUiThread(() =>
                     {
-                        ServiceListadapter = new CustomAdapterForServiceFilterList(this, Vm.ServiceList);
+                        ServiceListadapter = new CustomAdapterForReportServiceFilterList(this, Vm.ServiceList);
                         ServiceListView.Adapter = ServiceListadapter;
                     });
                 }
@@ -857,11 +858,11 @@ namespace PrideRio.Droid
         /// </summary>
         private class ItemClickListenerForService : Java.Lang.Object, AdapterView.IOnItemClickListener
         {
-            private CustomAdapterForServiceFilterList Adapter;
+            private CustomAdapterForReportServiceFilterList Adapter;
             private FilterViewModel Vm;
             private ListFilterActivity activity;
             private int selectedStatusIndex;
-            public ItemClickListenerForService(ListFilterActivity activity, CustomAdapterForServiceFilterList Adapter, FilterViewModel Vm, int selectedStatusIndex)
+            public ItemClickListenerForService(ListFilterActivity activity, CustomAdapterForReportServiceFilterList Adapter, FilterViewModel Vm, int selectedStatusIndex)
             {
                 this.activity = activity;
                 this.Adapter = Adapter;
@@ -884,14 +885,14 @@ namespace PrideRio.Droid
                         // ToList forces the lazy Select to run. Quick view allows only one
                         // service, so every row is cleared and SelectedService is emptied
                         // together.
-                        Adapter.ServiceList.Select(x => { x.IsSelected = false; return x; }).ToList();
+                        Adapter.StaffList.Select(x => { x.IsSelected = false; return x; }).ToList();
                         Vm.SelectedService.Clear();
                     }
                     else
                     {
                         // Clears every service row first (ToList makes the Select run), so the
                         // tapped service ends up as the single entry in SelectedService.
-                        Adapter.ServiceList.Select(x => { x.IsSelected = false; return x; }).ToList();
+                        Adapter.StaffList.Select(x => { x.IsSelected = false; return x; }).ToList();
                         Vm.SelectedService.Clear();
                         selectedItem.IsSelected = true;
                         Service SelectedService = new Service { Id = selectedItem.Id, IsSelected = selectedItem.IsSelected, Title = selectedItem.Title };

@@ -11,7 +11,6 @@ using Android.Widget;
 using PrideRio.Core.ViewModel;
 using System.Linq;
 using PrideRio.Core.Helpers;
-using Settings = Android.Provider.Settings;
 
 namespace PrideRio.Droid
 {

@@ -33,6 +33,7 @@ namespace PrideRio.Droid
         public static Me Me;
         public static bool IsSquarePayment;
         public static bool IsOfflinePayment;
+        public static bool FromAddAppointment;
 
         /// <summary>
         /// Xamarin needs this constructor to wrap the Java-side application object.

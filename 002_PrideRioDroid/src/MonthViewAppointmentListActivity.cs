@@ -15,7 +15,6 @@ using PrideRio.Core.Data.Models;
 using PrideRio.Core.ViewModel;
 using TalreRia.Core;
 using Java.Lang;
-using PrideRio.Core.Data.Manager;
 
 namespace PrideRio.Droid
 {

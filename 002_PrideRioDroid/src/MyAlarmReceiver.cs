@@ -10,6 +10,7 @@ using Android.Graphics.Drawables;
 using Android.Views;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core;
+using Notification = Android.App.Notification;
 using Android.Widget;
 
 namespace PrideRio.Droid
@@ -87,7 +88,7 @@ namespace PrideRio.Droid
 
     }
 
-    public class CustomAdapterForReminderList : BaseAdapter<LocalNotification>
+    public class CustomAdapterForReminderList : BaseAdapter<PrideRio.Core.LocalNotification>
     {
         public  LocalNotification notification;
         /// <summary>
@@ -98,9 +99,9 @@ namespace PrideRio.Droid
         private Typeface roboto_regular = Typeface.CreateFromAsset (global::Android.App.Application.Context.Assets, "fonts/Roboto-Regular.ttf");
 
         public NotificationListActivity context;
-        public List<LocalNotification> list;
+        public List<PrideRio.Core.LocalNotification> list;
 
-        public CustomAdapterForReminderList (NotificationListActivity context, List<LocalNotification> list)
+        public CustomAdapterForReminderList (NotificationListActivity context, List<PrideRio.Core.LocalNotification> list)
         {
             this.context = context;
             this.list = list;
@@ -110,7 +111,7 @@ namespace PrideRio.Droid
 
         public override int Count => list.Count;
 
-        public override LocalNotification this [int position] => list [position];
+        public override PrideRio.Core.LocalNotification this [int position] => list [position];
 
         /// <summary>
         /// The position is used as the item id, so ids are not stable across changes to the list.
@@ -169,9 +170,9 @@ namespace PrideRio.Droid
     /// </summary>
     class DeleteButtonClick : Java.Lang.Object, View.IOnClickListener
     {
-        private LocalNotification localNotification;
+        private PrideRio.Core.LocalNotification localNotification;
         private CustomAdapterForReminderList adapter;
-        public DeleteButtonClick (LocalNotification localNotification, CustomAdapterForReminderList adapter)
+        public DeleteButtonClick (PrideRio.Core.LocalNotification localNotification, CustomAdapterForReminderList adapter)
         {
             this.adapter = adapter;
             this.localNotification = localNotification;
@@ -181,7 +182,7 @@ namespace PrideRio.Droid
             ShowMessageDialog (adapter, localNotification);
         }
 
-        public void ShowMessageDialog (CustomAdapterForReminderList adapter, LocalNotification localNotification)
+        public void ShowMessageDialog (CustomAdapterForReminderList adapter, PrideRio.Core.LocalNotification localNotification)
         {
             Dialog dialog = new Dialog (adapter.context, Resource.Style.NewDialog);
             dialog.SetContentView (Resource.Layout.dialog_message);

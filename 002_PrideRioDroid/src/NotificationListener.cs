@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using PrideRio.Core.Helpers;
 using Newtonsoft.Json;
 using PrideRio.Core.Data.Models;
-using PrideRio.Core.Model.Response;
 
 namespace PrideRio.Droid
 {

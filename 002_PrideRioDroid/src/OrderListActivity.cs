@@ -26,7 +26,7 @@ namespace PrideRio.Droid
 
         public BookingFeedViewModel Vm;
         private ImageView _imageView;
-        private BouncableListView _orderListView;
+        private BouncableListViewClass _orderListView;
         public RelativeLayout _loadingLayout;
         private CustomAdapterForOrderList _customAdapter;
         public RelativeLayout _backButtonLayout;
@@ -173,7 +173,7 @@ namespace PrideRio.Droid
             IsModified = false;
             _customAdapter = new CustomAdapterForOrderList(this);
             _imageView = FindViewById<ImageView>(Resource.Id.backgroundImage);
-            _orderListView = FindViewById<BouncableListView>(Resource.Id.orderListView);
+            _orderListView = FindViewById<BouncableListViewClass>(Resource.Id.orderListView);
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
             // A 200px spacer header keeps the first row clear of the overlaid back bar; it is not
             // selectable.

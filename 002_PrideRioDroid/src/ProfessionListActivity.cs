@@ -138,7 +138,7 @@ namespace PrideRio.Droid
 						InputMethodManager inputManager = (InputMethodManager)GetSystemService(Android.Content.Context.InputMethodService);
 						inputManager.HideSoftInputFromWindow(SearchText.WindowToken, HideSoftInputFlags.None);
 						//Instance of Intent to navigate the user to next page
-						Intent intentObject = new Intent(Android.App.Application.Context, typeof(AccountSetupActivity));
+						Intent intentObject = new Intent(Android.App.Application.Context, typeof(BusinessProfileActivity));
 						//Serialize the Selected profession object and put in intent
 						intentObject.PutExtra("object", SerializeObjectOfProfession(SelectedProfession));
 						// The profession travels back to the caller as JSON under the key

@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using PrideRio.Droid.Helpers;
 using Android.Graphics;
 using Android.Content.PM;
 using Android.Support.V7.Widget;
@@ -12,7 +11,6 @@ using PrideRio.Core;
 using PrideRio.Core.Model;
 using PrideRio.Core.ViewModel;
 using PrideRio.Core.Helpers;
-using PrideRio.Droid.Activity;
 
 namespace PrideRio.Droid
 {

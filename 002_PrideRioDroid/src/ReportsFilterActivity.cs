@@ -13,6 +13,7 @@ using Android.Graphics;
 using PrideRio.Core.Data.Models;
 using Android.Runtime;
 using System.Threading;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {

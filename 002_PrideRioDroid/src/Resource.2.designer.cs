@@ -61,7 +61,7 @@ namespace PrideRio.Droid {
 			}
 		}
 		
-		public class Layout {
+		public partial class Layout {
 			
 			// aapt resource value: 2130903040
 			public const int abc_action_bar_title_item = 2130903040;

@@ -8,7 +8,7 @@ namespace PrideRio.Droid {
 	/// </summary>
 	public partial class Resource {
 		
-		public class String {
+		public partial class String {
 			
 			// aapt resource value: 0x7f07004a
 			public const int ApplicationName = 2131165258;

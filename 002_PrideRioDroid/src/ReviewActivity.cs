@@ -6,7 +6,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Media;
 using Android.OS;
 using Android.Runtime;
 using Android.Text.Method;
@@ -46,7 +45,7 @@ namespace PrideRio.Droid
         /// finishing the activity.
         /// </summary>
         private bool _isItemClick;
-        private BouncableListView _reviewListView;
+        private BouncableListViewClass _reviewListView;
         private RelativeLayout _backButtonLayout, _loadingLayout, _loadingRelativeLayout, DialogRelativeLayout;
         private Button _backButton, _moreButton;
         /// <summary>
@@ -543,7 +542,7 @@ namespace PrideRio.Droid
                 int width = rMetrics.WidthPixels;
                 int height = rMetrics.HeightPixels;
 
-                _reviewListView = FindViewById<BouncableListView>(Resource.Id.ReviewsListView);
+                _reviewListView = FindViewById<BouncableListViewClass>(Resource.Id.ReviewsListView);
                 // Row press highlight.
                 _reviewListView.SetSelector(Resource.Drawable.sunset);
                 View headerview = new View(this);

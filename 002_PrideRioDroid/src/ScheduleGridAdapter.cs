@@ -11,8 +11,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using PrideRio.Core;
 using Newtonsoft.Json;
-using Java.Security;
-using Java.Nio.FileNio;
 using static Android.Support.V7.Widget.RecyclerView;
 using Android.Provider;
 

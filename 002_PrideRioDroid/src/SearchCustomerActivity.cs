@@ -16,6 +16,7 @@ using Android.Graphics;
 using Android.Text;
 using Android.Views.InputMethods;
 using Android.Util;
+using Boolean = System.Boolean;
 
 namespace PrideRio.Droid
 {

@@ -8,7 +8,6 @@ using Android.OS;
 using System.Collections.Generic;
 using PrideRio.Core.Data.Models;
 using System.Threading;
-using PrideRio.Core.Data.Enum;
 using PrideRio.Core.ViewModel;
 using PrideRio.Core;
 using Android.Content;

@@ -17,7 +17,6 @@ using Android.Widget;
 using PrideRio.Core.Data;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.ViewModel;
-using PrideRio.Droid.Source.sidemenu.sales_document;
 using Newtonsoft.Json;
 
 #endregion

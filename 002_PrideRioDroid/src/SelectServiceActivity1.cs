@@ -22,7 +22,6 @@ using Newtonsoft.Json;
 using AndroidDebug = Android.OS.Debug;
 using Object = Java.Lang.Object;
 using Service = PrideRio.Core.Data.Models.Service;
-using Android.Locations;
 
 namespace PrideRio.Droid
 {

@@ -11,7 +11,6 @@ using Android.Util;
 using Android.Graphics;
 using Plugin.Connectivity;
 using PrideRio.Core.ViewModel;
-using PrideRio.Core.Repositories;
 using Android.Text.Method;
 using System.Threading;
 
@@ -745,7 +744,7 @@ namespace PrideRio.Droid
             DurationTypeLayout = FindViewById<LinearLayout>(Resource.Id.durationtype);
             DurationLinearLayout = FindViewById<LinearLayout>(Resource.Id.durationlayout);
             CategoryIcon = FindViewById<TextView>(Resource.Id.categoryicon);
-            CategoryText = FindViewById<TextView>(Resource.Id.category);
+            CategoryText = FindViewById<TextView>(Resource.Id.categoryText);
             CategoryArrowImage = FindViewById<TextView>(Resource.Id.arrow_image);
             ServiceTitleIcon = FindViewById<TextView>(Resource.Id.serviceTitleIcon);
             ServiceDescriptionIcon = FindViewById<TextView>(Resource.Id.serviceDescriptionIcon);

@@ -13,8 +13,8 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using PrideRio.Core;
 using PrideRio.Core.Data.Models;
-using PrideRio.Core.Extensions;
 using PrideRio.Core.ViewModel;
+using Service = PrideRio.Core.Data.Models.Service;
 
 namespace PrideRio.Droid
 {

@@ -20,6 +20,7 @@ using Pushwoosh.InApp;
 using Pushwoosh.Function;
 using Pushwoosh.Tags;
 using PrideRio.Droid;
+using Result = Pushwoosh.Function.Result;
 
 
 namespace PrideRio.Droid

@@ -16,7 +16,6 @@ using Android.Content;
 using AndroidBitmap = Android.Graphics.Bitmap;
 using Android.Util;
 using PrideRio.Core;
-using Com.Theartofdev.Edmodo.Cropper;
 
 namespace PrideRio.Droid
 {

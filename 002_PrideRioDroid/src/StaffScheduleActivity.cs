@@ -14,6 +14,7 @@ using PrideRio.Core;
 using PrideRio.Core.Data.Models;
 using Square.Picasso;
 using StickyListHeaders;
+using Service = PrideRio.Core.Data.Models.Service;
 namespace PrideRio.Droid
 {
     /// <summary>

@@ -1,0 +1,159 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Newtonsoft.Json;
+using PrideRio.Core;
+using PrideRio.Core.Data.Models;
+
+namespace PrideRio.Droid
+{
+    /// <summary>
+    /// Edits the business profile: name, phone, description and business type (profession).
+    /// </summary>
+    [Activity(Label = "BusinessProfileActivity", Theme = "@android:style/Theme.NoTitleBar")]
+    public class BusinessProfileActivity : Activity
+    {
+        public BusinessProfileViewModel Vm;
+        private Button _backButton, _saveButton;
+        private EditText _businessNameText, _businessPhoneText, _businessDescriptionText;
+        private TextView _businessTypeText, _businessAddressText;
+        private RelativeLayout _businessTypeLayout, _loadingLayout;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.BusinessProfileLayout);
+            RequestedOrientation = ScreenOrientation.Portrait;
+
+            Vm = new BusinessProfileViewModel();
+            _backButton = FindViewById<Button>(Resource.Id.backButton);
+            _backButton.Typeface = Android.Graphics.Typeface.CreateFromAsset(Android.App.Application.Context.Assets, "fonts/icomoon.ttf");
+            _saveButton = FindViewById<Button>(Resource.Id.saveButton);
+            _businessNameText = FindViewById<EditText>(Resource.Id.BusinessNameText);
+            _businessPhoneText = FindViewById<EditText>(Resource.Id.BusinessPhoneText);
+            _businessDescriptionText = FindViewById<EditText>(Resource.Id.BusinessDescriptionText);
+            _businessTypeLayout = FindViewById<RelativeLayout>(Resource.Id.BusinessTypeLayout);
+            _businessTypeText = FindViewById<TextView>(Resource.Id.BusinessTypeText);
+            _businessAddressText = FindViewById<TextView>(Resource.Id.BusinessAddressText);
+            _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
+
+            // The profile is edited on a copy, so leaving without saving keeps the app's profile.
+            Vm.BusinessProfile = MainApp.Businessprofile != null ? JsonConvert.DeserializeObject<BusinessProfile>(JsonConvert.SerializeObject(MainApp.Businessprofile)) : new BusinessProfile();
+            _businessNameText.Text = Vm.BusinessProfile.BusinessName;
+            _businessPhoneText.Text = Vm.BusinessProfile.BusinessPhone;
+            _businessDescriptionText.Text = Vm.BusinessProfile.BusinessDescription;
+            if (Vm.BusinessProfile.Address != null)
+            {
+                _businessAddressText.Text = string.Join(", ", new[] { Vm.BusinessProfile.Address.Address1, Vm.BusinessProfile.Address.City?.Name, Vm.BusinessProfile.Address.ZipCode }.Where(p => !string.IsNullOrEmpty(p)));
+            }
+
+            _backButton.Click += delegate
+            {
+                Finish();
+            };
+
+            _businessTypeLayout.Click += delegate
+            {
+                StartActivityForResult(typeof(ProfessionListActivity), 0);
+            };
+
+            _saveButton.Click += delegate
+            {
+                SaveProfile();
+            };
+
+            LoadProfessions();
+        }
+
+        private void LoadProfessions()
+        {
+            _loadingLayout.Visibility = ViewStates.Visible;
+            new Thread(() =>
+            {
+                try
+                {
+                    Vm.GetProfessions();
+                    Vm.SelectedProfession = Vm.Profession?.FirstOrDefault(p => p.Id == Vm.BusinessProfile.ProfessionId);
+                }
+                catch
+                {
+                }
+                RunOnUiThread(() =>
+                {
+                    _loadingLayout.Visibility = ViewStates.Gone;
+                    if (Vm.SelectedProfession != null)
+                    {
+                        _businessTypeText.Text = Vm.SelectedProfession.Name;
+                    }
+                });
+            }).Start();
+        }
+
+        private void SaveProfile()
+        {
+            if (string.IsNullOrWhiteSpace(_businessNameText.Text))
+            {
+                JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Enter Business Name.");
+                return;
+            }
+            if (Vm.SelectedProfession == null)
+            {
+                JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Select Business Type.");
+                return;
+            }
+            Vm.BusinessProfile.BusinessName = _businessNameText.Text.Trim();
+            Vm.BusinessProfile.BusinessPhone = _businessPhoneText.Text.Trim();
+            Vm.BusinessProfile.BusinessDescription = _businessDescriptionText.Text;
+            if (Vm.BusinessProfile.Address == null)
+            {
+                Vm.BusinessProfile.Address = new Address();
+            }
+            _loadingLayout.Visibility = ViewStates.Visible;
+            new Thread(() =>
+            {
+                string message = null;
+                try
+                {
+                    Vm.UpdateBusinessProfile();
+                }
+                catch (Exception e)
+                {
+                    message = ExceptionHandlerClass.CheckExceptionHandle(e);
+                }
+                RunOnUiThread(() =>
+                {
+                    _loadingLayout.Visibility = ViewStates.Gone;
+                    if (message == null && Vm.Result.IsSuccess)
+                    {
+                        MainApp.Businessprofile = (Vm.Result.Result != null && Vm.Result.Result.Count > 0) ? Vm.Result.Result[0] : Vm.BusinessProfile;
+                        SetResult(Result.Ok);
+                        Finish();
+                    }
+                    else
+                    {
+                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", message ?? Vm.Result.Message);
+                    }
+                });
+            }).Start();
+        }
+
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            if (requestCode == 0 && resultCode == Result.Ok && data != null)
+            {
+                Vm.SelectedProfession = JsonConvertionHelper.DeserializeObjectOfProfession(data.GetStringExtra("object"));
+                if (Vm.SelectedProfession != null)
+                {
+                    _businessTypeText.Text = Vm.SelectedProfession.Name;
+                }
+            }
+        }
+    }
+}
