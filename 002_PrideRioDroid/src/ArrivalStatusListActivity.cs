@@ -43,6 +43,7 @@ namespace PrideRio.Droid
             _searchText = FindViewById<EditText>(Resource.Id.searchText);
             _statusListView = FindViewById<ListView>(Resource.Id.ArrivalStatusListView);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Status";
             LoadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
 
             _backButton.Click += delegate { OnBackPressed(); };

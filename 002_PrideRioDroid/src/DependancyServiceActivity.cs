@@ -45,6 +45,7 @@ namespace PrideRio.Droid
             _searchText = FindViewById<EditText>(Resource.Id.searchText);
             _serviceListView = FindViewById<ListView>(Resource.Id.ServiceListView);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Dependent Services";
             _headerLabel = FindViewById<TextView>(Resource.Id.headerLabel);
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
             var serviceName = Intent.GetStringExtra("ServiceName");

@@ -117,6 +117,7 @@ namespace PrideRio.Droid
             _searchText.Hint = "Search Code or Buyer";
             _giftCertificateListView = FindViewById<ListView>(Resource.Id.GiftCertificateListView);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Gift Certificates";
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
             _getMoreButton = FindViewById<Button>(Resource.Id.GetMoreButton);
             _getMoreButton.Visibility = ViewStates.Gone;

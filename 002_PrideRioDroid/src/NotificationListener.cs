@@ -27,7 +27,7 @@ namespace PrideRio.Droid
             try
             {
                 HubConnection connection = new HubConnectionBuilder()
-                                              .WithUrl("https://dev-api.bookingservice.example/signalr/hubs", options =>
+                                              .WithUrl((Environment.GetEnvironmentVariable("PRIDERIO_SERVER") ?? "https://dev-api.bookingservice.example").TrimEnd('/') + "/signalr/hubs", options =>
                                               {
                                                   // The token is read once, when the connection is
                                                   // built.

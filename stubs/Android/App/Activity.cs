@@ -42,7 +42,6 @@ namespace Android.App
         public string Title { get; set; }
         public FragmentManager FragmentManager { get; } = new FragmentManager();
         public ComponentName ComponentName => new ComponentName(PackageName, GetType().FullName);
-        public ComponentName CallingActivity => Caller == null || RequestCode < 0 ? null : new ComponentName(PackageName, Caller.GetType().FullName);
 
         public void SetTitle(int titleId) => Title = GetString(titleId);
         public virtual void SetContentView(int layoutResID) { content.RemoveAllViews(); LayoutInflater.Inflate(layoutResID, content, true); }
@@ -68,14 +67,12 @@ namespace Android.App
             Device.Current.Finish(this);
         }
 
-        public void FinishAffinity() { foreach (var a in Device.Current.Activities) a.Finish(); }
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }
         public bool RequestWindowFeature(WindowFeatures featureId) => true;
 
         // Permissions named in the manifest are granted; a request is answered at once.
         public void RequestPermissions(string[] permissions, int requestCode) =>
             Device.Queue.Post(() => OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Permission.Granted).ToArray()), 0);
-        public bool ShouldShowRequestPermissionRationale(string permission) => false;
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -134,6 +131,5 @@ namespace Android.Views
     {
         public ContextThemeWrapper() { }
         protected ContextThemeWrapper(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public void SetTheme(int resid) { }
     }
 }

@@ -15,9 +15,7 @@ namespace Android.App
         public string Theme { get; set; }
         public string Icon { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
-        public SoftInput WindowSoftInputMode { get; set; }
         public LaunchMode LaunchMode { get; set; }
-        public ConfigChanges ConfigurationChanges { get; set; }
         public bool Exported { get; set; }
     }
 
@@ -28,7 +26,6 @@ namespace Android.App
         public string Label { get; set; }
         public string Icon { get; set; }
         public string Theme { get; set; }
-        public bool AllowBackup { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -37,8 +34,6 @@ namespace Android.App
         public IntentFilterAttribute(string[] actions) { Actions = actions; }
         public string[] Actions { get; }
         public string[] Categories { get; set; }
-        public string DataScheme { get; set; }
-        public string DataHost { get; set; }
         public int Priority { get; set; }
     }
 

@@ -134,7 +134,6 @@ namespace Android.App
         public ProgressDialog(Context context) : base(context) { }
         public ProgressDialog(Context context, int theme) : base(context, theme) { }
         public bool Indeterminate { get; set; }
-        public void SetProgressStyle(ProgressDialogStyle style) { }
         public static ProgressDialog Show(Context context, string title, string message) { var d = new ProgressDialog(context); d.SetTitle(title); d.SetMessage(message); d.Show(); return d; }
     }
 
@@ -202,7 +201,6 @@ namespace Android.App
 
         public event EventHandler<TimeSetEventArgs> TimeSet;
         internal override string ScreenText => "time " + hour + " " + minute;
-        public void UpdateTime(int hourOfDay, int minuteOfHour) { hour = hourOfDay; minute = minuteOfHour; }
 
         internal void Answer(int hourOfDay, int minuteOfHour)
         {

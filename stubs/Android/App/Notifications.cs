@@ -68,7 +68,6 @@ namespace Android.App
             public Builder SetContentText(string text) { n.Text = text; return this; }
             public Builder SetDefaults(NotificationDefaults defaults) => this;
             public Builder SetSmallIcon(int icon) => this;
-            public Builder SetAutoCancel(bool autoCancel) => this;
             public Builder SetContentIntent(PendingIntent intent) { n.ContentIntent = intent; return this; }
             public Notification Build() => n;
         }

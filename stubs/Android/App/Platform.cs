@@ -14,8 +14,6 @@ namespace Android
         {
             public const int SimpleListItem1 = 17367043;
             public const int SimpleSpinnerItem = 17367048;
-            public const int SimpleSpinnerDropDownItem = 17367049;
-            public const int SimpleDropDownItem1Line = 17367050;
 
             // Platform layouts (ids 0x01xxxxxx) are a single text view on the stand-in.
             internal static bool IsPlatform(int id) => (id >> 24) == 1;
@@ -45,7 +43,6 @@ namespace Android
             public const string CallPhone = "android.permission.CALL_PHONE";
             public const string ReadContacts = "android.permission.READ_CONTACTS";
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
-            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
         }
     }
 }

@@ -23,7 +23,6 @@ namespace Android.Content
         public const string NotificationService = "notification";
         public const string WindowService = "window";
         public const string ShortcutService = "shortcut";
-        public const string TelephonyService = "phone";
 
         protected Context() { }
         protected Context(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
@@ -60,9 +59,6 @@ namespace Android.Content
         public virtual void StartActivity(Intent intent) => Device.Current.StartActivity(null, intent, -1);
         public void StartActivity(Type type) => StartActivity(new Intent(this, type));
         public virtual void SendBroadcast(Intent intent) => Device.Current.SendBroadcast(this, intent);
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) => null;
-        public virtual void UnregisterReceiver(BroadcastReceiver receiver) { }
-        public virtual ComponentName StartService(Intent service) => null;
 
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => new SharedPreferences(name);
         public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
@@ -98,7 +94,6 @@ namespace Android.Content
         public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
-        public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraText = "android.intent.extra.TEXT";
@@ -127,7 +122,6 @@ namespace Android.Content
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetType(string type) { Type = type; return this; }
-        public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
         public Intent SetPackage(string packageName) { Package = packageName; return this; }
         public Intent SetClass(Context packageContext, Type type) { Component = type; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
@@ -148,21 +142,13 @@ namespace Android.Content
         public Intent PutExtra(string name, Bundle value) => Put(name, value);
         public Intent PutExtra(string name, Intent value) => Put(name, value);
         public Intent PutExtra(string name, IParcelable value) => Put(name, value);
-        public Intent PutStringArrayListExtra(string name, IList<string> value) => Put(name, value);
         public Intent PutExtras(Bundle b) { foreach (var kv in b.Values) extras.Values[kv.Key] = kv.Value; return this; }
         public Intent PutExtras(Intent src) => PutExtras(src.extras);
 
-        public bool HasExtra(string name) => extras.ContainsKey(name);
         public string GetStringExtra(string name) => extras.GetString(name);
         public int GetIntExtra(string name, int defaultValue) => extras.GetInt(name, defaultValue);
-        public long GetLongExtra(string name, long defaultValue) => extras.GetLong(name, defaultValue);
         public bool GetBooleanExtra(string name, bool defaultValue) => extras.GetBoolean(name, defaultValue);
         public double GetDoubleExtra(string name, double defaultValue) => extras.GetDouble(name, defaultValue);
-        public float GetFloatExtra(string name, float defaultValue) => extras.Get(name, defaultValue);
-        public string[] GetStringArrayExtra(string name) => extras.GetStringArray(name);
-        public IList<string> GetStringArrayListExtra(string name) => extras.GetStringArrayList(name);
-        public int[] GetIntArrayExtra(string name) => extras.GetIntArray(name);
-        public Bundle GetBundleExtra(string name) => extras.GetBundle(name);
         public T GetParcelableExtra<T>(string name) where T : class => extras.Get(name) as T;
         public Java.Lang.Object GetParcelableExtra(string name) => extras.Get(name) as Java.Lang.Object;
 
@@ -277,7 +263,6 @@ namespace Android.Content
     {
         internal static readonly ClipboardManager Instance = new ClipboardManager();
         public ClipData PrimaryClip { get; set; }
-        public bool HasPrimaryClip => PrimaryClip != null;
     }
 
     public partial class ContentResolver : Java.Lang.Object

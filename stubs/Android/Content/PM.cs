@@ -77,8 +77,6 @@ namespace Android.Content.PM
         readonly List<ShortcutInfo> dynamic = new List<ShortcutInfo>();
         public IList<ShortcutInfo> DynamicShortcuts => dynamic.ToList();
         public IList<ShortcutInfo> PinnedShortcuts => new List<ShortcutInfo>();
-        public bool SetDynamicShortcuts(IList<ShortcutInfo> shortcutInfoList) { dynamic.Clear(); dynamic.AddRange(shortcutInfoList); return true; }
-        public bool AddDynamicShortcuts(IList<ShortcutInfo> shortcutInfoList) { foreach (var s in shortcutInfoList) { dynamic.RemoveAll(d => d.Id == s.Id); dynamic.Add(s); } return true; }
         public bool UpdateShortcuts(IList<ShortcutInfo> shortcutInfoList) { foreach (var s in shortcutInfoList) { int i = dynamic.FindIndex(d => d.Id == s.Id); if (i >= 0) dynamic[i] = s; } return true; }
         public void ReportShortcutUsed(string shortcutId) { }
     }

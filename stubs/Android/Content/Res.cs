@@ -19,11 +19,6 @@ namespace Android.Content.Res
         public string GetString(int id, params Java.Lang.Object[] formatArgs) => ResourceTable.Format(GetString(id), formatArgs);
         public Color GetColor(int id) => ResourceTable.GetColor(id);
         public Color GetColor(int id, Theme theme) => ResourceTable.GetColor(id);
-        public Drawable GetDrawable(int id) => new Drawable();
-        public float GetDimension(int id) => 0;
-        public int GetDimensionPixelSize(int id) => 0;
-        public int GetInteger(int id) => 0;
-        public string GetResourceEntryName(int resid) => ResourceTable.NameOf(resid);
 
         public class Theme : Java.Lang.Object { }
 

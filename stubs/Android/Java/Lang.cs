@@ -27,11 +27,6 @@ namespace Java.Lang
         public static IUncaughtExceptionHandler DefaultUncaughtExceptionHandler { get; set; }
     }
 
-    public static class JavaSystem
-    {
-        public static long CurrentTimeMillis() => DateTimeOffset.Now.ToUnixTimeMilliseconds();
-    }
-
     public static class Math
     {
         public static int Abs(int a) => System.Math.Abs(a);

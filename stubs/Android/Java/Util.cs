@@ -90,7 +90,6 @@ namespace Java.Util.Concurrent
         readonly long ms;
         TimeUnit(long ms) { this.ms = ms; }
         public static TimeUnit Milliseconds { get; } = new TimeUnit(1);
-        public static TimeUnit Seconds { get; } = new TimeUnit(1000);
         public long ToMillis(long duration) => duration * ms;
     }
 }

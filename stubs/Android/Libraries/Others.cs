@@ -124,7 +124,6 @@ namespace Com.Airbnb.Lottie
         public void SetAnimation(string assetName) => Animation = assetName;
         public void SetAnimation(int rawRes) => Animation = Android.Content.Res.ResourceTable.NameOf(rawRes);
         public void PlayAnimation() => IsAnimating = true;
-        public void CancelAnimation() => IsAnimating = false;
     }
 }
 
@@ -139,7 +138,6 @@ namespace Xamarin.Android.ImageCropper
         {
             Guidelines() { }
             public static Guidelines On { get; } = new Guidelines();
-            public static Guidelines Off { get; } = new Guidelines();
         }
     }
 
@@ -154,7 +152,6 @@ namespace Xamarin.Android.ImageCropper
         public class ActivityBuilder : Java.Lang.Object
         {
             public ActivityBuilder SetGuidelines(CropImageView.Guidelines guidelines) => this;
-            public ActivityBuilder SetAspectRatio(int x, int y) => this;
 
             // The crop screen first asks a gallery or camera app for the picture; the stand-in device has none.
             public void Start(global::Android.App.Activity activity) => activity.StartActivityForResult(new global::Android.Content.Intent(global::Android.Content.Intent.ActionGetContent).SetType("image/*"), CropImageActivityRequestCode);

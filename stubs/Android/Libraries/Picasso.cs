@@ -51,8 +51,6 @@ namespace Square.Picasso
         {
             LoadedFrom() { }
             public static LoadedFrom Network { get; } = new LoadedFrom();
-            public static LoadedFrom Disk { get; } = new LoadedFrom();
-            public static LoadedFrom Memory { get; } = new LoadedFrom();
         }
 
         internal static readonly HttpClient Http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -81,7 +79,6 @@ namespace Square.Picasso
         public RequestCreator CenterCrop() => this;
         public RequestCreator Placeholder(int placeholderResId) => this;
         public RequestCreator Error(int errorResId) => this;
-        public RequestCreator Resize(int targetWidth, int targetHeight) => this;
 
         public void Into(ImageView target) => Into(target, null);
         public void Into(ImageView target, ICallback callback) => Fetch(b => { target.SetImageBitmap(b); callback?.OnSuccess(); }, () => callback?.OnError());

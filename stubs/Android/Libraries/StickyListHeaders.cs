@@ -26,8 +26,6 @@ namespace StickyListHeaders
 
         readonly Rows rows;
         readonly Dictionary<long, View> headers = new Dictionary<long, View>();
-        readonly Dictionary<View, (int position, long id)> headerRows = new Dictionary<View, (int, long)>();
-        IOnHeaderClickListener headerClickListener;
         View emptyView;
 
         public StickyListHeadersListView(Context context) : base(context) { rows = new Rows(this); }
@@ -43,11 +41,9 @@ namespace StickyListHeaders
         public View EmptyView { get => emptyView; set { emptyView = value; rows.Invalidate(); } }
         public int Count => rows.Adapter?.Count ?? 0;
         public void SetOnItemClickListener(AdapterView.IOnItemClickListener listener) => OnItemClickListener = listener;
-        public void SetOnHeaderClickListener(IOnHeaderClickListener listener) => headerClickListener = listener;
         public void SetOnScrollListener(AbsListView.IOnScrollListener listener) { }
         public void SetSelection(int position) { }
         public void SmoothScrollToPosition(int position) { }
-        public bool AreHeadersSticky { get; set; } = true;
 
         internal override bool DeviceLayout()
         {
@@ -63,8 +59,6 @@ namespace StickyListHeaders
                     headers.TryGetValue(id, out var old);
                     var header = adapter.GetHeaderView(i, old, this);
                     headers[id] = header;
-                    if (!headerRows.ContainsKey(header)) header.Click += (s, e) => { var h = headerRows[(View)s]; headerClickListener?.OnHeaderClick(this, (View)s, h.position, h.id, false); };
-                    headerRows[header] = (i, id);
                     AddView(header);
                     last = id;
                 }

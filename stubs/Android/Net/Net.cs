@@ -8,10 +8,7 @@ namespace Android.Net
         readonly string text;
         Uri(string text) { this.text = text; }
         public static Uri Parse(string uriString) => new Uri(uriString);
-        public static Uri FromFile(Java.Lang.Object file) => new Uri("file://" + file);
-        public string Scheme { get { int i = text.IndexOf(':'); return i > 0 ? text.Substring(0, i) : null; } }
         public string Path => System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u.AbsolutePath : text;
-        public string LastPathSegment { get { var p = Path; return p.Substring(p.LastIndexOf('/') + 1); } }
         public override string ToString() => text;
         public override bool Equals(object obj) => obj is Uri u && u.text == text;
         public override int GetHashCode() => text.GetHashCode();
@@ -25,7 +22,6 @@ namespace Android.Net
     public class NetworkInfo : Java.Lang.Object
     {
         public bool IsConnected => true;
-        public bool IsConnectedOrConnecting => true;
         public bool IsAvailable => true;
     }
 
@@ -33,7 +29,6 @@ namespace Android.Net
     {
         MailTo(string to) { To = to; }
         public string To { get; }
-        public static bool IsMailTo(string url) => url != null && url.StartsWith("mailto:");
         public static MailTo Parse(string url) => new MailTo(Uri.Parse(url).ToString().Substring(7).Split('?')[0]);
     }
 }

@@ -12,7 +12,6 @@ namespace Android.OS
         public Bundle() { }
         public Bundle(Bundle b) { foreach (var kv in b.Values) Values[kv.Key] = kv.Value; }
         internal T Get<T>(string key, T defaultValue) => Values.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
-        public ICollection<string> KeySet() => Values.Keys;
         public bool ContainsKey(string key) => Values.ContainsKey(key);
         public bool IsEmpty => Values.Count == 0;
         public int Size() => Values.Count;
@@ -20,14 +19,7 @@ namespace Android.OS
         public void Clear() => Values.Clear();
         public void PutString(string key, string value) => Values[key] = value;
         public void PutInt(string key, int value) => Values[key] = value;
-        public void PutLong(string key, long value) => Values[key] = value;
         public void PutBoolean(string key, bool value) => Values[key] = value;
-        public void PutDouble(string key, double value) => Values[key] = value;
-        public void PutFloat(string key, float value) => Values[key] = value;
-        public void PutStringArray(string key, string[] value) => Values[key] = value;
-        public void PutStringArrayList(string key, IList<string> value) => Values[key] = value;
-        public void PutIntArray(string key, int[] value) => Values[key] = value;
-        public void PutBundle(string key, Bundle value) => Values[key] = value;
         public string GetString(string key) => Get<string>(key, null);
         public string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public int GetInt(string key) => Get(key, 0);
@@ -38,7 +30,6 @@ namespace Android.OS
         public bool GetBoolean(string key, bool defaultValue) => Get(key, defaultValue);
         public double GetDouble(string key) => Get(key, 0d);
         public double GetDouble(string key, double defaultValue) => Get(key, defaultValue);
-        public float GetFloat(string key) => Get(key, 0f);
         public string[] GetStringArray(string key) => Get<string[]>(key, null);
         public IList<string> GetStringArrayList(string key) => Get<IList<string>>(key, null);
         public int[] GetIntArray(string key) => Get<int[]>(key, null);
@@ -56,7 +47,6 @@ namespace Android.OS
         public bool PostDelayed(Action action, long delayMillis) { Device.Queue.Post(action, delayMillis, this); return true; }
         public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) { Device.Queue.Post(r.Run, delayMillis, this, r); return true; }
         public void RemoveCallbacks(Java.Lang.IRunnable r) => Device.Queue.Remove(this, r);
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token) => Device.Queue.Remove(this, null);
     }
 
     public class Message : Java.Lang.Object { }
@@ -64,8 +54,6 @@ namespace Android.OS
     public sealed class Looper : Java.Lang.Object
     {
         public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => Device.Queue.IsUiThread ? MainLooper : null;
-        public static void Prepare() { }
     }
 
     public enum BuildVersionCodes { Kitkat = 19, Lollipop = 21, M = 23, N = 24, NMr1 = 25, O = 26, P = 28 }
@@ -77,14 +65,12 @@ namespace Android.OS
             public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
             public static string Release => "9";
         }
-        public static string Manufacturer => "PrideRio";
         public static string Model => "Stand-in device";
     }
 
     public static class SystemClock
     {
         public static long ElapsedRealtime() => Environment.TickCount64;
-        public static long UptimeMillis() => Environment.TickCount64;
     }
 
     public static class Debug { }

@@ -21,8 +21,6 @@ namespace Android.Support.V4.View
         public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position) => throw new NotSupportedException("InstantiateItem");
         public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) { }
         public abstract bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object);
-        public virtual int GetItemPosition(Java.Lang.Object @object) => -1;
-        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
         public void NotifyDataSetChanged() => Changed?.Invoke();
     }
 
@@ -83,7 +81,6 @@ namespace Android.Support.V4.View
             PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
         }
 
-        public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
 
         internal override bool DeviceLayout()
         {

@@ -37,7 +37,6 @@ namespace Android.Text
     public class SpannableString : SpannableStringBuilder
     {
         public SpannableString(string text) : base(text) { }
-        public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags) { }
     }
 
     [Flags] public enum SpanTypes { ExclusiveExclusive = 33, InclusiveInclusive = 18 }

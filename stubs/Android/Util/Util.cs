@@ -15,8 +15,6 @@ namespace Android.Util
         public int WidthPixels { get; set; }
         public int HeightPixels { get; set; }
         public float Density { get; set; }
-        public float ScaledDensity => Density;
-        public DisplayMetricsDensity DensityDpi => (DisplayMetricsDensity)(int)(Density * 160);
     }
 
     public enum DisplayMetricsDensity { Medium = 160, Xhigh = 320, Xxhigh = 480 }
@@ -40,7 +38,5 @@ namespace Android.Util
     {
         public static int Debug(string tag, string msg) => 0;
         public static int Error(string tag, string msg) { Console.Error.WriteLine(tag + ": " + msg); return 0; }
-        public static int Info(string tag, string msg) => 0;
-        public static int Warn(string tag, string msg) => 0;
     }
 }

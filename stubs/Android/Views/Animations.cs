@@ -21,7 +21,6 @@ namespace Android.Animation
 
         IAnimatorListener listener;
         public event EventHandler AnimationEnd;
-        public void AddListener(IAnimatorListener l) => listener = l;
         public long StartDelay { get; set; }
         public virtual long Duration { get; set; } = 300;
         public int RepeatCount { get; set; }
@@ -50,7 +49,6 @@ namespace Android.Animation
     public sealed class ObjectAnimator : ValueAnimator
     {
         public static ObjectAnimator OfInt(Java.Lang.Object target, string propertyName, params int[] values) => new ObjectAnimator();
-        public static ObjectAnimator OfFloat(Java.Lang.Object target, string propertyName, params float[] values) => new ObjectAnimator();
         public new ObjectAnimator SetDuration(long duration) { Duration = duration; return this; }
     }
 
@@ -98,7 +96,6 @@ namespace Android.Views.Animations
 
         public event EventHandler<AnimationEndEventArgs> AnimationEnd;
         public event EventHandler<AnimationStartEventArgs> AnimationStart;
-        public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
 
         public long Duration { get; set; }
         public bool FillAfter { get; set; }
@@ -106,7 +103,6 @@ namespace Android.Views.Animations
         public int RepeatCount { get; set; }
         public RepeatMode RepeatMode { get; set; }
         public long StartOffset { get; set; }
-        public void SetAnimationListener(IAnimationListener l) => listener = l;
         public void Reset() => run++;
         public void Cancel() => run++;
 

@@ -18,8 +18,6 @@ namespace Android.Views
         public MotionEventActions ActionMasked => Action & MotionEventActions.Mask;
         public float GetX() => x;
         public float GetY() => y;
-        public float RawX => x;
-        public float RawY => y;
     }
 
     public enum Keycode { Unknown = 0, Back = 4, Enter = 66, Del = 67 }
@@ -54,8 +52,6 @@ namespace Android.Views
         public ViewPropertyAnimator SetStartDelay(long d) { startDelay = d; return this; }
         public ViewPropertyAnimator SetInterpolator(Android.Animation.ITimeInterpolator value) => this;
         public ViewPropertyAnimator WithEndAction(Java.Lang.IRunnable runnable) { endAction = runnable; return this; }
-        public ViewPropertyAnimator WithStartAction(Java.Lang.IRunnable runnable) { runnable?.Run(); return this; }
-        public ViewPropertyAnimator SetListener(Android.Animation.Animator.IAnimatorListener l) { listener = l; return this; }
         public ViewPropertyAnimator Alpha(float v) { view.Alpha = v; return this; }
         public ViewPropertyAnimator AlphaBy(float v) { view.Alpha += v; return this; }
         public ViewPropertyAnimator ScaleX(float v) { view.ScaleX = v; return this; }
@@ -104,9 +100,6 @@ namespace Android.Views
         public void SetBackgroundDrawable(Drawable drawable) { }
         public void SetBackgroundDrawableResource(int resId) { }
         public void SetGravity(GravityFlags gravity) => Attributes.Gravity = gravity;
-        public bool RequestFeature(WindowFeatures featureId) => true;
-        public void SetWindowAnimations(int resId) { }
-        public void SetDimAmount(float amount) => Attributes.DimAmount = amount;
     }
 
     public interface IWindowManager : Android.Runtime.IJavaObject
@@ -138,7 +131,6 @@ namespace Android.Views
             public virtual bool OnSingleTapUp(MotionEvent e) => false;
             public virtual bool OnContextClick(MotionEvent e) => false;
             public virtual bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) => false;
-            public virtual bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) => false;
         }
         readonly SimpleOnGestureListener listener;
         MotionEvent down;

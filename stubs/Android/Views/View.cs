@@ -82,29 +82,23 @@ namespace Android.Views
         public virtual ViewStates Visibility { get => visibility; set => visibility = value; }
         public virtual bool Enabled { get => enabled; set => enabled = value; }
         public bool Clickable { get; set; }
-        public bool LongClickable { get; set; }
         public bool Focusable { get; set; }
         public bool FocusableInTouchMode { get; set; }
         public bool Selected { get; set; }
-        public bool Activated { get; set; }
         public bool HasFocus => IsFocused;
         public bool IsFocused { get; internal set; }
-        public bool IsShown { get { View v = this; while (v != null) { if (v.Visibility != ViewStates.Visible) return false; v = v.Parent as View; } return true; } }
         public float Alpha { get; set; } = 1;
         public float ScaleX { get; set; } = 1;
         public float ScaleY { get; set; } = 1;
         public float Rotation { get; set; }
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
-        public float Elevation { get; set; }
         public int Left { get; set; }
         public int Top { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
         public int Right => Left + Width;
         public int Bottom => Top + Height;
-        public int MeasuredWidth => Width;
-        public int MeasuredHeight => Height;
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
@@ -129,8 +123,6 @@ namespace Android.Views
 
         public void SetOnClickListener(IOnClickListener l) { clickListener = l; if (l != null) Clickable = true; }
         public void SetOnTouchListener(IOnTouchListener l) { touchListener = l; }
-        public void SetOnLongClickListener(IOnLongClickListener l) { longClickListener = l; }
-        public IOnFocusChangeListener OnFocusChangeListener { get => focusListener; set => focusListener = value; }
 
         internal bool HasClickHandler => clickListener != null || Click != null;
         internal bool HasTouchHandler => touchListener != null || Touch != null;
@@ -144,7 +136,6 @@ namespace Android.Views
             return handled;
         }
 
-        public bool CallOnClick() => PerformClick();
 
         public bool PerformLongClick()
         {
@@ -190,7 +181,6 @@ namespace Android.Views
             return true;
         }
 
-        public void ClearFocus() { if (IsFocused) SetFocus(false); }
 
         internal void SetFocus(bool focused)
         {
@@ -231,16 +221,11 @@ namespace Android.Views
         public void SetBackgroundDrawable(Drawable d) => Background = d;
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
         public void SetMinimumHeight(int minHeight) { }
-        public void SetMinimumWidth(int minWidth) { }
         public void SetLayerType(LayerType layerType, Paint paint) { }
         public void SetWillNotCacheDrawing(bool willNotCacheDrawing) { }
         public void BringToFront() { }
         public void Invalidate() { }
-        public void RequestLayout() { }
-        public void SetScrollContainer(bool isScrollContainer) { }
         public void GetWindowVisibleDisplayFrame(Rect outRect) { outRect.Set(0, 0, 1080, 1920); }
-        public void GetLocationOnScreen(int[] location) { location[0] = (int)GetX(); location[1] = (int)GetY(); }
-        public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
         protected virtual bool OverScrollBy(int deltaX, int deltaY, int scrollX, int scrollY, int scrollRangeX, int scrollRangeY, int maxOverScrollX, int maxOverScrollY, bool isTouchEvent) => false;
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { Width = measuredWidth; Height = measuredHeight; }

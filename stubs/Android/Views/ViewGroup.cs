@@ -12,7 +12,6 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
             public LayoutParams(int width, int height) { Width = width; Height = height; }
             public LayoutParams(LayoutParams source) : this(source.Width, source.Height) { }
@@ -41,7 +40,6 @@ namespace Android.Views
         public void RequestDisallowInterceptTouchEvent(bool disallowIntercept) { }
         public int ChildCount => Children.Count;
         public View GetChildAt(int index) => index >= 0 && index < Children.Count ? Children[index] : null;
-        public int IndexOfChild(View child) => Children.IndexOf(child);
 
         public virtual void AddView(View child) => AddView(child, -1);
         public virtual void AddView(View child, int index)
@@ -54,10 +52,8 @@ namespace Android.Views
         public virtual void AddView(View child, int index, LayoutParams @params) { child.LayoutParameters = @params; AddView(child, index); }
         public virtual void AddView(View child, int width, int height) => AddView(child, new LayoutParams(width, height));
         public virtual void RemoveView(View view) { if (Children.Remove(view)) view.Parent = null; }
-        public void RemoveViewAt(int index) => RemoveView(Children[index]);
         public virtual void RemoveAllViews() { foreach (var c in Children) c.Parent = null; Children.Clear(); }
         public void SetClipToPadding(bool clipToPadding) { }
-        public void SetClipChildren(bool clipChildren) { }
 
         // The children shown on screen (a pager or switcher shows one of them).
         internal virtual IEnumerable<View> ShownChildren => Children;
@@ -81,9 +77,5 @@ namespace Android.Views
         public interface IOnGlobalLayoutListener : Android.Runtime.IJavaObject { void OnGlobalLayout(); }
         public class ScrollChangedEventArgs : EventArgs { }
         public event EventHandler<ScrollChangedEventArgs> ScrollChanged;
-        public event EventHandler GlobalLayout;
-        public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) { }
-        public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) { }
-        public bool IsAlive => true;
     }
 }

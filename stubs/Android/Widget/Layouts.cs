@@ -65,7 +65,6 @@ namespace Android.Widget
             public LayoutParams(ViewGroup.LayoutParams p) : base(p) { }
             public void AddRule(LayoutRules verb) => rules[verb] = -1;
             public void AddRule(LayoutRules verb, int subject) => rules[verb] = subject;
-            public void RemoveRule(LayoutRules verb) => rules.Remove(verb);
         }
     }
 
@@ -77,7 +76,6 @@ namespace Android.Widget
         protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public bool FullScroll(FocusSearchDirection direction) => true;
     }
 
     public class HorizontalScrollView : FrameLayout
@@ -125,7 +123,6 @@ namespace Android.Widget
         public TextSwitcher(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public void SetText(string text) { if (NextView is TextView t) { t.Text = text; ShowNext(); } }
-        public void SetCurrentText(string text) { if (CurrentView is TextView t) t.Text = text; }
     }
 
     public class TabHost : FrameLayout

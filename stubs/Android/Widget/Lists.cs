@@ -42,13 +42,9 @@ namespace Android.Widget
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
         public virtual bool IsEmpty => Count == 0;
-        public virtual bool HasStableIds => false;
-        public virtual int ViewTypeCount => 1;
         public virtual int GetItemViewType(int position) => 0;
-        public virtual bool AreAllItemsEnabled() => true;
         public virtual bool IsEnabled(int position) => true;
         public virtual void NotifyDataSetChanged() => Changed?.Invoke();
-        public virtual void NotifyDataSetInvalidated() => Changed?.Invoke();
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -78,7 +74,6 @@ namespace Android.Widget
         public override int Count => Items.Count;
         public override Java.Lang.Object GetItem(int position) => Items[position] as Java.Lang.Object;
         public override long GetItemId(int position) => position;
-        public void SetDropDownViewResource(int resource) => dropDownResource = resource;
         public void Clear() { Items.Clear(); NotifyDataSetChanged(); }
         public override View GetView(int position, View convertView, ViewGroup parent) => Row(resource, position, convertView, parent);
         public override View GetDropDownView(int position, View convertView, ViewGroup parent) => Row(dropDownResource, position, convertView, parent);
@@ -108,10 +103,8 @@ namespace Android.Widget
 
         public new T GetItem(int position) => (T)Items[position];
         public void Add(T item) { Items.Add(item); NotifyDataSetChanged(); }
-        public void AddAll(ICollection<T> items) { Items.AddRange(items.Cast<object>()); NotifyDataSetChanged(); }
         public void Insert(T item, int index) { Items.Insert(index, item); NotifyDataSetChanged(); }
         public void Remove(T item) { Items.Remove(item); NotifyDataSetChanged(); }
-        public int GetPosition(T item) => Items.IndexOf(item);
     }
 
     // The rows a list makes from its adapter: rebuilt in the device's layout pass after the adapter is set or its data changes.
@@ -197,18 +190,15 @@ namespace Android.Widget
         public IOnItemClickListener OnItemClickListener { get; set; }
         public IOnItemSelectedListener OnItemSelectedListener { get; set; }
         public void SetOnItemClickListener(IOnItemClickListener listener) => OnItemClickListener = listener;
-        public void SetOnItemSelectedListener(IOnItemSelectedListener listener) => OnItemSelectedListener = listener;
 
         public View EmptyView { get => emptyView; set { emptyView = value; Rows.Invalidate(); } }
         public int Count => (Rows.Adapter?.Count ?? 0) + Headers.Count + Footers.Count;
         public int FirstVisiblePosition => 0;
-        public int LastVisiblePosition => Count - 1;
         public Java.Lang.Object GetItemAtPosition(int position) => Rows.Adapter?.GetItem(position - Headers.Count);
         public long GetItemIdAtPosition(int position) => Rows.Adapter?.GetItemId(position - Headers.Count) ?? -1;
 
         public virtual int SelectedItemPosition { get; protected set; } = -1;
         public Java.Lang.Object SelectedItem => SelectedItemPosition < 0 ? null : GetItemAtPosition(SelectedItemPosition);
-        public long SelectedItemId => SelectedItemPosition < 0 ? -1 : GetItemIdAtPosition(SelectedItemPosition);
         public virtual void SetSelection(int position) => SelectedItemPosition = position;
 
         public bool PerformItemClick(View view, int position, long id)
@@ -285,7 +275,6 @@ namespace Android.Widget
         protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler<ScrollEventArgs> Scroll;
-        public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
 
         public IOnScrollListener ScrollListener { get; private set; }
         public void SetOnScrollListener(IOnScrollListener l) => ScrollListener = l;
@@ -294,7 +283,6 @@ namespace Android.Widget
         public void SetSelector(int resID) { }
         public void SetSelector(Drawable sel) { }
         public void SmoothScrollToPosition(int position) { }
-        public void SetItemChecked(int position, bool value) { }
     }
 
     public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
@@ -309,7 +297,6 @@ namespace Android.Widget
 
         public IListAdapter Adapter { get => (IListAdapter)Rows.Adapter; set => Rows.Adapter = value; }
         public int HeaderViewsCount => Headers.Count;
-        public int FooterViewsCount => Footers.Count;
         public Drawable Divider { get; set; }
         public int DividerHeight { get; set; }
         public void AddHeaderView(View v) { Headers.Add(v); Rows.Invalidate(); }
@@ -317,7 +304,6 @@ namespace Android.Widget
         public void AddFooterView(View v) { Footers.Add(v); Rows.Invalidate(); }
         public void AddFooterView(View v, Java.Lang.Object data, bool isSelectable) => AddFooterView(v);
         public bool RemoveHeaderView(View v) { bool r = Headers.Remove(v); Rows.Invalidate(); return r; }
-        public bool RemoveFooterView(View v) { bool r = Footers.Remove(v); Rows.Invalidate(); return r; }
         public void SetHeaderDividersEnabled(bool headerDividersEnabled) { }
         public void SetFooterDividersEnabled(bool footerDividersEnabled) { }
         public void SetSelectionFromTop(int position, int y) => SetSelection(position);
@@ -400,13 +386,10 @@ namespace Android.Widget
         public int Height { get; set; }
         public bool Modal { get; set; }
         public int VerticalOffset { get; set; }
-        public int HorizontalOffset { get; set; }
         public bool IsShowing => dialog?.IsShowing ?? false;
         public ListView ListView => list;
         public void SetAdapter(IListAdapter adapter) => list.Adapter = adapter;
         public void SetOnItemClickListener(AdapterView.IOnItemClickListener listener) => list.OnItemClickListener = listener;
-        public void SetContentWidth(int width) => Width = width;
-        public void SetDropDownGravity(GravityFlags gravity) { }
         public void SetBackgroundDrawable(Drawable d) { }
 
         public void Show()

@@ -51,8 +51,6 @@ namespace Android.Widget
             }
         }
 
-        public Java.Lang.ICharSequence TextFormatted { get => new SpannableStringBuilder(Text); set => Text = value?.ToString(); }
-        public IEditable EditableText => new SpannableStringBuilder(Text);
         public int Length() => Text.Length;
         public string Hint { get; set; }
         public Typeface Typeface { get; set; }
@@ -63,7 +61,6 @@ namespace Android.Widget
         public ImeAction ImeOptions { get; set; }
         public IMovementMethod MovementMethod { get; set; }
         public Color CurrentTextColor { get; private set; } = Color.Black;
-        public int LineCount => Text.Split('\n').Length;
 
         public void SetText(string value, BufferType type) => Text = value;
         public void SetText(Java.Lang.ICharSequence value, BufferType type) => Text = value?.ToString();
@@ -77,8 +74,6 @@ namespace Android.Widget
         public void SetTypeface(Typeface tf) => Typeface = tf;
         public void SetSingleLine(bool singleLine) { }
         public void SetSingleLine() { }
-        public void SetLines(int lines) { }
-        public void SetMaxLines(int maxLines) { }
         public void SetMinLines(int minLines) { }
         public void SetMinHeight(int minHeight) { }
         public void SetMinWidth(int minPixels) { }
@@ -86,7 +81,6 @@ namespace Android.Widget
         public void SetCursorVisible(bool visible) { }
         public void SetFilters(IInputFilter[] filters) { }
         public void SetGravity(GravityFlags gravity) => Gravity = gravity;
-        public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
 
         public bool OnEditorAction(ImeAction actionCode)
         {
@@ -105,7 +99,6 @@ namespace Android.Widget
         protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Focusable = FocusableInTouchMode = Clickable = true; }
 
         public int SelectionStart { get; private set; }
-        public int SelectionEnd => SelectionStart;
         public void SetSelection(int index) => SelectionStart = index;
         public void SetSelection(int start, int stop) => SelectionStart = start;
         public void SelectAll() => SelectionStart = 0;
@@ -152,7 +145,6 @@ namespace Android.Widget
             }
         }
 
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener l) => listener = l;
         public virtual void Toggle() => Checked = !Checked;
 
         // A tap toggles the button, then clicks it (a checked radio button stays checked).
@@ -197,7 +189,6 @@ namespace Android.Widget
         public Drawable Drawable { get; private set; }
         public void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new BitmapDrawable(bm);
         public void SetImageResource(int resId) => Drawable = new Drawable();
-        public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
         public void SetImageURI(Android.Net.Uri uri) => Drawable = uri == null ? null : new Drawable();
         public void SetScaleType(ScaleType scaleType) { }
         public void SetColorFilter(Color color) { }
@@ -214,7 +205,6 @@ namespace Android.Widget
         public ProgressBar(Context context) : base(context) { }
         public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ProgressBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        public int Progress { get; set; }
         public int Max { get; set; } = 100;
         public bool Indeterminate { get; set; }
     }
