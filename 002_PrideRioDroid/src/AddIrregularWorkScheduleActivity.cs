@@ -53,6 +53,7 @@ namespace PrideRio.Droid
             _repeatLabel = FindViewById<TextView>(Resource.Id.RepeatLabel);
             _untilText = FindViewById<TextView>(Resource.Id.UntilText);
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
+            _loadingLayout.Visibility = ViewStates.Gone;
 
             var names = new List<string>();
             if (!string.IsNullOrEmpty(Intent.GetStringExtra("FirstName"))) names.Add(FormatHelper.ProperCase(Intent.GetStringExtra("FirstName")).Trim());

@@ -40,6 +40,7 @@ namespace PrideRio.Droid
             _addButton = FindViewById<Button>(Resource.Id.addButton);
             _addOnListView = FindViewById<ListView>(Resource.Id.AddOnListView);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Add-Ons";
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
 
             _backButton.Click += delegate { Finish(); };

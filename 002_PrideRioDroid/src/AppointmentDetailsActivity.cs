@@ -195,6 +195,7 @@ namespace PrideRio.Droid
                 }
                 catch (Exception e)
                 {
+                    System.IO.File.WriteAllText("/tmp/dc_debug.txt", e.ToString());
                     message = ExceptionHandlerClass.CheckExceptionHandle(e);
                 }
                 RunOnUiThread(() =>

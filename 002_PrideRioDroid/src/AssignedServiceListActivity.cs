@@ -49,6 +49,7 @@ namespace PrideRio.Droid
             _saveButton = FindViewById<Button>(Resource.Id.saveButton);
             _serviceListView = FindViewById<ListView>(Resource.Id.ServiceList);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Services";
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
             _saveButton.Visibility = IsEditable ? ViewStates.Visible : ViewStates.Gone;
 

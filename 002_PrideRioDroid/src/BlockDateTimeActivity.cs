@@ -42,6 +42,8 @@ namespace PrideRio.Droid
             _selectDateText = FindViewById<TextView>(Resource.Id.SelectDateText);
             _reasonEditText = FindViewById<EditText>(Resource.Id.ReasonEditText);
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
+            _loadingLayout.Visibility = ViewStates.Gone;
+            _selectDateText.Text = "Select Date";
 
             _backButton.Click += delegate { Finish(); };
 

@@ -47,6 +47,8 @@ namespace PrideRio.Droid
             _endTimeText = FindViewById<TextView>(Resource.Id.endtimeText);
             _reasonEditText = FindViewById<EditText>(Resource.Id.ReasonEditText);
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
+            _loadingLayout.Visibility = ViewStates.Gone;
+            _selectDateText.Text = "Select Date";
 
             _backButton.Click += delegate { Finish(); };
 

@@ -38,6 +38,7 @@ namespace PrideRio.Droid
             _bookingListView = FindViewById<ListView>(Resource.Id.BookingListView);
             _noBookingTextView = FindViewById<TextView>(Resource.Id.NoBookingTextView);
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingRelativeLayout);
+            _noBookingTextView.Text = "No Bookings";
             _customAdapter = new CustomAdapterForBookingNotification(this);
             _bookingListView.Adapter = _customAdapter;
 

@@ -41,6 +41,7 @@ namespace PrideRio.Droid
             _addButton = FindViewById<Button>(Resource.Id.addButton);
             _intakeFormListView = FindViewById<ListView>(Resource.Id.IntakeFormListView);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Intake Form";
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
 
             _backButton.Click += delegate { Finish(); };

@@ -51,6 +51,7 @@ namespace PrideRio.Droid
             _searchText = FindViewById<EditText>(Resource.Id.searchText);
             _postalCodeListView = FindViewById<ListView>(Resource.Id.postalCodeList);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Postal Codes";
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
             _saveButton.Visibility = IsEditable ? ViewStates.Visible : ViewStates.Gone;
             _addButton.Visibility = IsEditable ? ViewStates.Gone : ViewStates.Visible;

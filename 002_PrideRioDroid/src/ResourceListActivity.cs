@@ -38,6 +38,7 @@ namespace PrideRio.Droid
             _addButton = FindViewById<Button>(Resource.Id.addButton);
             _resourceListView = FindViewById<ListView>(Resource.Id.ResourceListView);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Resources";
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
 
             _backButton.Click += delegate { Finish(); };

@@ -738,10 +738,10 @@ namespace PrideRio.Droid
                 _backButton.SetBackgroundResource(Resource.Drawable.statusBarImage1);
             }
 
-            // Any extras mean the screen was opened to pick a customer for an appointment. No
-            // extras means tabbed mode, where a pick opens details.
+            // Any extras but Home's "NotificationAvailable" flag mean the screen was opened to pick
+            // a customer for an appointment. Otherwise it is tabbed mode, where a pick opens details.
             Bundle extra = Intent.Extras;
-            if (extra != null)
+            if (extra != null && Intent.GetStringExtra("NotificationAvailable") == null)
             {
                 _isTabbedScreenOpen = false;
             }

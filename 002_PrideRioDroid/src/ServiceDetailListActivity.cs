@@ -42,6 +42,7 @@ namespace PrideRio.Droid
             _searchText = FindViewById<EditText>(Resource.Id.searchText);
             _serviceListView = FindViewById<ListView>(Resource.Id.ServiceList);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Services";
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
 
             _backButton.Click += delegate { Finish(); };

@@ -309,8 +309,8 @@ namespace PrideRio.Droid
                     });
                 })).Start();
             };
-            // Same flow as the active switch. Here checked maps to Vm.PublicStaff and unchecked to
-            // Vm.PrivateStaff.
+            // Same flow as the active switch. Here checked (private) maps to Vm.PrivateStaff and
+            // unchecked to Vm.PublicStaff.
             BookCheckBox.Click += delegate
             {
                
@@ -326,13 +326,13 @@ namespace PrideRio.Droid
                         {
                             
                             IdsList.Add(staff.Id);
-                            Vm.PublicStaff(IdsList);
+                            Vm.PrivateStaff(IdsList);
                         }
                         else
                         {
                             
                             IdsList.Add(staff.Id);
-                            Vm.PrivateStaff(IdsList);
+                            Vm.PublicStaff(IdsList);
                         }
                         
                     }

@@ -44,6 +44,7 @@ namespace PrideRio.Droid
             _searchText = FindViewById<EditText>(Resource.Id.searchText);
             _staffListView = FindViewById<ListView>(Resource.Id.staffListView);
             _emptyView = FindViewById<TextView>(Resource.Id.Emptyview);
+            _emptyView.Text = "No Staff";
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
 
             _backButton.Click += delegate { Finish(); };

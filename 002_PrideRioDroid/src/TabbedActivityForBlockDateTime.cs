@@ -59,6 +59,12 @@ namespace PrideRio.Droid
             EmptyBlockDateLayoutForGoogleBlockTime = FindViewById<RelativeLayout>(Resource.Id.EmptyBlockDateLayoutForGoogleBlockTime);
             _googleBlockTimeListView = FindViewById<StickyListHeadersListView>(Resource.Id.GridLayoutForGoogleBlockTime);
 
+            _blockDateTab.Text = "Block Date";
+            _blockTimeTab.Text = "Block Time";
+            _googleTab.Text = "Google Calendar";
+            _addBlockDateText.Text = "+ Add Block Date";
+            _addBlockTimeText.Text = "+ Add Block Time";
+
             _backButton.Click += delegate { Finish(); };
             _blockDateTab.Click += delegate { ShowTab(0); };
             _blockTimeTab.Click += delegate { ShowTab(1); };

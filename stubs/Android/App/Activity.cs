@@ -33,15 +33,12 @@ namespace Android.App
         public Window Window { get; } = new Window();
         public IWindowManager WindowManager { get; } = new Android.Views.WindowManager();
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
-        public MenuInflater MenuInflater { get; } = new MenuInflater();
         public Application Application => Device.Current?.Application;
         public bool IsFinishing { get; private set; }
-        public bool IsDestroyed { get; private set; }
         public View CurrentFocus => ViewGroup.Walk(content).FirstOrDefault(v => v.IsFocused);
         public ScreenOrientation RequestedOrientation { get; set; }
         public string Title { get; set; }
         public FragmentManager FragmentManager { get; } = new FragmentManager();
-        public ComponentName ComponentName => new ComponentName(PackageName, GetType().FullName);
 
         public void SetTitle(int titleId) => Title = GetString(titleId);
         public virtual void SetContentView(int layoutResID) { content.RemoveAllViews(); LayoutInflater.Inflate(layoutResID, content, true); }
@@ -115,7 +112,7 @@ namespace Android.App
 
         internal void PerformPause() { Resumed = false; OnPause(); Application?.Dispatch(c => c.OnActivityPaused(this)); }
         internal void PerformStop() { Stopped = true; OnStop(); Application?.Dispatch(c => c.OnActivityStopped(this)); }
-        internal void PerformDestroy() { IsDestroyed = true; OnDestroy(); Application?.Dispatch(c => c.OnActivityDestroyed(this)); }
+        internal void PerformDestroy() { OnDestroy(); Application?.Dispatch(c => c.OnActivityDestroyed(this)); }
         internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
         internal void PerformBackPressed() => OnBackPressed();
     }

@@ -15,8 +15,6 @@ namespace Android.App
         public string Theme { get; set; }
         public string Icon { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
-        public LaunchMode LaunchMode { get; set; }
-        public bool Exported { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly)]
@@ -31,8 +29,7 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class IntentFilterAttribute : Attribute
     {
-        public IntentFilterAttribute(string[] actions) { Actions = actions; }
-        public string[] Actions { get; }
+        public IntentFilterAttribute(string[] actions) { }
         public string[] Categories { get; set; }
         public int Priority { get; set; }
     }
@@ -45,20 +42,6 @@ namespace Android.App
         public string Resource { get; set; }
         public string Value { get; set; }
     }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ServiceAttribute : Attribute
-    {
-        public bool Exported { get; set; }
-        public string Name { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class UsesPermissionAttribute : Attribute
-    {
-        public UsesPermissionAttribute(string name) { Name = name; }
-        public string Name { get; }
-    }
 }
 
 namespace Android.Content
@@ -67,7 +50,6 @@ namespace Android.Content
     public sealed class BroadcastReceiverAttribute : Attribute
     {
         public bool Enabled { get; set; }
-        public bool Exported { get; set; }
         public string Name { get; set; }
     }
 }

@@ -31,8 +31,6 @@ namespace Android.App
         internal virtual string ScreenText => null;
 
         public event EventHandler CancelEvent;
-        public event EventHandler DismissEvent;
-        public event EventHandler ShowEvent;
 
         public virtual void SetTitle(string title) => Title = title;
         public void SetTitle(int titleId) => Title = Context.GetString(titleId);
@@ -54,7 +52,6 @@ namespace Android.App
             if (IsShowing) return;
             IsShowing = true;
             Device.Current.ShowDialog(this);
-            ShowEvent?.Invoke(this, EventArgs.Empty);
         }
 
         public virtual void Hide() { IsShowing = false; Device.Current.HideDialog(this); }
@@ -63,7 +60,6 @@ namespace Android.App
         {
             if (!IsShowing) return;
             Hide();
-            DismissEvent?.Invoke(this, EventArgs.Empty);
         }
 
         public virtual void Cancel()
@@ -83,61 +79,15 @@ namespace Android.App
 
     public class AlertDialog : Dialog
     {
-        internal string Message;
-        readonly LinearLayout body, buttons;
-
         protected AlertDialog(Context context) : this(context, 0) { }
-        protected AlertDialog(Context context, int themeResId) : base(context, themeResId)
-        {
-            buttons = new LinearLayout(context);
-            body = new LinearLayout(context) { Orientation = Orientation.Vertical };
-            base.SetContentView(body);
-        }
-
-        internal override string ScreenText => Message;
-        public void SetMessage(string message) => Message = message;
-        public void SetView(View view) => body.AddView(view);
-
-        // Buttons have the ids Android gives them: button1 (positive), button2 (negative), button3 (neutral).
-        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler)
-        {
-            var b = new Button(Context) { Id = Android.Content.Res.ResourceTable.IdOf("Id", "button" + (whichButton == -1 ? 1 : whichButton == -2 ? 2 : 3)), Text = text };
-            b.Click += (s, e) => { handler?.Invoke(this, new DialogClickEventArgs(whichButton)); Dismiss(); };
-            buttons.AddView(b);
-        }
-
-        public override void Show()
-        {
-            if (buttons.Parent == null) body.AddView(buttons);
-            base.Show();
-        }
-
-        public class Builder : Java.Lang.Object
-        {
-            readonly AlertDialog dialog;
-            public Builder(Context context) : this(context, 0) { }
-            public Builder(Context context, int themeResId) { dialog = new AlertDialog(context, themeResId); }
-            public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
-            public Builder SetMessage(string message) { dialog.SetMessage(message); return this; }
-            public Builder SetView(View view) { dialog.SetView(view); return this; }
-            public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-1, text, handler); return this; }
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-2, text, handler); return this; }
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-3, text, handler); return this; }
-            public AlertDialog Create() => dialog;
-            public AlertDialog Show() { dialog.Show(); return dialog; }
-        }
+        protected AlertDialog(Context context, int themeResId) : base(context, themeResId) { }
     }
 
     public class ProgressDialog : AlertDialog
     {
         public ProgressDialog(Context context) : base(context) { }
         public ProgressDialog(Context context, int theme) : base(context, theme) { }
-        public bool Indeterminate { get; set; }
-        public static ProgressDialog Show(Context context, string title, string message) { var d = new ProgressDialog(context); d.SetTitle(title); d.SetMessage(message); d.Show(); return d; }
     }
-
-    public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
 
     public class DatePickerDialog : AlertDialog
     {
@@ -162,9 +112,7 @@ namespace Android.App
         }
 
         public DatePicker DatePicker { get; }
-        public event EventHandler<DateSetEventArgs> DateSet;
         internal override string ScreenText => "date " + DatePicker.DateTime.ToString("yyyy M d");
-        public void UpdateDate(int year, int month, int dayOfMonth) => DatePicker.UpdateDate(year, month, dayOfMonth);
 
         // The device's date command: set and confirmed, within the picker's minimum and maximum.
         internal void Answer(DateTime date)
@@ -175,7 +123,6 @@ namespace Android.App
             DatePicker.UpdateDate(date.Year, date.Month - 1, date.Day);
             var args = new DateSetEventArgs(DatePicker, date.Year, date.Month - 1, date.Day);
             callBack?.Invoke(this, args);
-            DateSet?.Invoke(this, args);
             Dismiss();
         }
     }
@@ -199,7 +146,6 @@ namespace Android.App
             this.callBack = callBack; hour = hourOfDay; this.minute = minute;
         }
 
-        public event EventHandler<TimeSetEventArgs> TimeSet;
         internal override string ScreenText => "time " + hour + " " + minute;
 
         internal void Answer(int hourOfDay, int minuteOfHour)
@@ -208,7 +154,6 @@ namespace Android.App
             hour = hourOfDay; minute = minuteOfHour;
             var args = new TimeSetEventArgs(null, hour, minute);
             callBack?.Invoke(this, args);
-            TimeSet?.Invoke(this, args);
             Dismiss();
         }
     }

@@ -40,6 +40,8 @@ namespace Android.App
 
         public void Cancel(PendingIntent operation) { lock (alarms) alarms.RemoveAll(a => a.operation.SameAs(operation)); }
 
+        internal static void Clear() { lock (alarms) alarms.Clear(); }
+
         // Alarms whose time has come, taken off the list (the device sends them).
         internal static List<PendingIntent> Due()
         {
@@ -79,6 +81,5 @@ namespace Android.App
         public static NotificationManager FromContext(Context context) => Instance;
         public void Notify(int id, Notification notification) => Device.Current?.Note("notification: " + notification.Title + ": " + notification.Text);
         public void Cancel(int id) { }
-        public void CancelAll() { }
     }
 }

@@ -8,7 +8,7 @@ namespace Android.App
 {
     internal sealed class UiQueue
     {
-        sealed class Item { public long Due, Seq; public Action Action; public object Owner, Key; }
+        sealed class Item { public long Due, Seq; public Action Action; }
 
         // The name the device gives its thread; threads started from it inherit it, so the device can tell when they have all ended.
         internal const string ThreadName = "android-ui";
@@ -21,11 +21,11 @@ namespace Android.App
         public bool IsUiThread => Thread.CurrentThread == UiThread;
         public long Now => now;
 
-        public void Post(Action action, long delayMillis, object owner = null, object key = null)
+        public void Post(Action action, long delayMillis)
         {
             lock (gate)
             {
-                items.Add(new Item { Due = now + Math.Max(0, delayMillis), Seq = seq++, Action = action, Owner = owner, Key = key });
+                items.Add(new Item { Due = now + Math.Max(0, delayMillis), Seq = seq++, Action = action });
                 Monitor.PulseAll(gate);
             }
         }
@@ -33,12 +33,6 @@ namespace Android.App
         public void RunOnUiThread(Action action)
         {
             if (IsUiThread) action(); else Post(action, 0);
-        }
-
-        // Removes the posts of one owner, of one runnable, or both.
-        public void Remove(object owner, object key)
-        {
-            lock (gate) items.RemoveAll(i => (owner == null || i.Owner == owner) && (key == null || i.Key == key));
         }
 
         public void Clear() { lock (gate) items.Clear(); }

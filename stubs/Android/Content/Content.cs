@@ -21,7 +21,6 @@ namespace Android.Content
         public const string AlarmService = "alarm";
         public const string ClipboardService = "clipboard";
         public const string NotificationService = "notification";
-        public const string WindowService = "window";
         public const string ShortcutService = "shortcut";
 
         protected Context() { }
@@ -46,7 +45,6 @@ namespace Android.Content
                 case AlarmService: return new AlarmManager();
                 case ClipboardService: return ClipboardManager.Instance;
                 case NotificationService: return NotificationManager.Instance;
-                case WindowService: return new Android.Views.WindowManager();
                 case ShortcutService: return ShortcutManager.Instance;
                 default: return null;
             }
@@ -61,7 +59,6 @@ namespace Android.Content
         public virtual void SendBroadcast(Intent intent) => Device.Current.SendBroadcast(this, intent);
 
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => new SharedPreferences(name);
-        public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
     }
 
     public class ContextWrapper : Context
@@ -71,13 +68,6 @@ namespace Android.Content
         protected ContextWrapper(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
-    public class ComponentName : Java.Lang.Object
-    {
-        public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
-        public string PackageName { get; }
-        public string ClassName { get; }
-    }
-
     [Flags]
     public enum ActivityFlags { NoHistory = 0x40000000, SingleTop = 0x20000000, NewTask = 0x10000000, MultipleTask = 0x08000000, ClearTop = 0x04000000, ForwardResult = 0x02000000, ReorderToFront = 0x00020000, NoAnimation = 0x00010000, ClearTask = 0x00008000 }
 
@@ -85,9 +75,7 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionSend = "android.intent.action.SEND";
-        public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionCall = "android.intent.action.CALL";
-        public const string ActionDial = "android.intent.action.DIAL";
         public const string ActionPick = "android.intent.action.PICK";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionMain = "android.intent.action.MAIN";
@@ -107,10 +95,10 @@ namespace Android.Content
         public Intent(string action) { Action = action; }
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context packageContext, Type type) { Component = type; }
-        public Intent(Intent o) { Action = o.Action; Data = o.Data; Type = o.Type; Flags = o.Flags; Package = o.Package; Component = o.Component; PutExtras(o.extras); }
-
+        
         // The activity class this intent names; null for an intent meant for another app.
         internal Type Component { get; set; }
+        internal object Extra(string name) => extras.Values.TryGetValue(name, out var v) ? v : null;
 
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
@@ -123,12 +111,11 @@ namespace Android.Content
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetType(string type) { Type = type; return this; }
         public Intent SetPackage(string packageName) { Package = packageName; return this; }
-        public Intent SetClass(Context packageContext, Type type) { Component = type; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent AddCategory(string category) { Categories.Add(category); return this; }
 
-        public static Intent CreateChooser(Intent target, string title) => new Intent(ActionChooser).PutExtra(ExtraIntent, target).PutExtra(ExtraTitle, title);
+        public static Intent CreateChooser(Intent target, string title) => new Intent(ActionChooser).Put(ExtraIntent, target).Put(ExtraTitle, title);
 
         Intent Put(string name, object value) { extras.Values[name] = value; return this; }
         public Intent PutExtra(string name, string value) => Put(name, value);
@@ -136,21 +123,12 @@ namespace Android.Content
         public Intent PutExtra(string name, long value) => Put(name, value);
         public Intent PutExtra(string name, bool value) => Put(name, value);
         public Intent PutExtra(string name, double value) => Put(name, value);
-        public Intent PutExtra(string name, float value) => Put(name, value);
         public Intent PutExtra(string name, string[] value) => Put(name, value);
-        public Intent PutExtra(string name, int[] value) => Put(name, value);
-        public Intent PutExtra(string name, Bundle value) => Put(name, value);
-        public Intent PutExtra(string name, Intent value) => Put(name, value);
-        public Intent PutExtra(string name, IParcelable value) => Put(name, value);
-        public Intent PutExtras(Bundle b) { foreach (var kv in b.Values) extras.Values[kv.Key] = kv.Value; return this; }
-        public Intent PutExtras(Intent src) => PutExtras(src.extras);
 
         public string GetStringExtra(string name) => extras.GetString(name);
         public int GetIntExtra(string name, int defaultValue) => extras.GetInt(name, defaultValue);
         public bool GetBooleanExtra(string name, bool defaultValue) => extras.GetBoolean(name, defaultValue);
         public double GetDoubleExtra(string name, double defaultValue) => extras.GetDouble(name, defaultValue);
-        public T GetParcelableExtra<T>(string name) where T : class => extras.Get(name) as T;
-        public Java.Lang.Object GetParcelableExtra(string name) => extras.Get(name) as Java.Lang.Object;
 
         public override string ToString() => "Intent { " + (Action != null ? "act=" + Action + " " : "") + (Data != null ? "dat=" + Data + " " : "") + (Type != null ? "typ=" + Type + " " : "") + (Package != null ? "pkg=" + Package + " " : "") + (Component != null ? "cmp=" + Component.Name + " " : "") + "}";
     }
@@ -181,31 +159,16 @@ namespace Android.Content
         bool OnKey(IDialogInterface dialog, Keycode keyCode, KeyEvent e);
     }
 
-    public interface IDialogInterfaceOnClickListener : Android.Runtime.IJavaObject
-    {
-        void OnClick(IDialogInterface dialog, int which);
-    }
-
-    public class DialogClickEventArgs : EventArgs
-    {
-        public DialogClickEventArgs(int which) { Which = which; }
-        public int Which { get; }
-    }
-
     public interface ISharedPreferences : Android.Runtime.IJavaObject
     {
         ISharedPreferencesEditor Edit();
         string GetString(string key, string defValue);
-        bool GetBoolean(string key, bool defValue);
-        int GetInt(string key, int defValue);
         bool Contains(string key);
     }
 
     public interface ISharedPreferencesEditor : Android.Runtime.IJavaObject
     {
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutInt(string key, int value);
         ISharedPreferencesEditor Remove(string key);
         ISharedPreferencesEditor Clear();
         bool Commit();
@@ -231,12 +194,8 @@ namespace Android.Content
 
         public ISharedPreferencesEditor Edit() { pending = null; return this; }
         public string GetString(string key, string defValue) => Read(key, defValue);
-        public bool GetBoolean(string key, bool defValue) => Read(key, defValue);
-        public int GetInt(string key, int defValue) => Read(key, defValue);
         public bool Contains(string key) { lock (gate) return Load().ContainsKey(key); }
         public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
-        public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-        public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
         public ISharedPreferencesEditor Remove(string key) { (pending ??= Load()).Remove(key); return this; }
         public ISharedPreferencesEditor Clear() { pending = new Dictionary<string, JsonElement>(); return this; }
         public bool Commit()

@@ -9,8 +9,6 @@ namespace Android.Content.PM
 {
     public enum Permission { Denied = -1, Granted = 0 }
     public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1 }
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
-    [Flags] public enum ConfigChanges { Orientation = 128, KeyboardHidden = 32, ScreenSize = 1024 }
     [Flags] public enum PackageInfoFlags { Activities = 1 }
 
     public class PackageManager : Java.Lang.Object
@@ -21,7 +19,7 @@ namespace Android.Content.PM
         {
             if (packageName != Device.PackageName || Device.Current == null) return null;
             var launcher = Android.Content.Res.ResourceTable.Types(Device.Current.App).FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-            return launcher == null ? null : new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).SetClass(null, launcher);
+            return launcher == null ? null : new Intent(Intent.ActionMain) { Component = launcher }.AddCategory(Intent.CategoryLauncher);
         }
 
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
@@ -40,7 +38,7 @@ namespace Android.Content.PM
             return found;
         }
 
-        public class NameNotFoundException : Android.Util.AndroidException
+        public class NameNotFoundException : Java.Lang.Exception
         {
             public NameNotFoundException(string name) : base(name) { }
         }
@@ -98,13 +96,5 @@ namespace Android.Content.PM
             public Builder SetIntent(Intent intent) { info.Intent = intent; return this; }
             public ShortcutInfo Build() { info.LastChangedTimestamp = DateTimeOffset.Now.ToUnixTimeMilliseconds(); return info; }
         }
-    }
-}
-
-namespace Android.Util
-{
-    public class AndroidException : Java.Lang.Exception
-    {
-        public AndroidException(string message) : base(message) { }
     }
 }

@@ -14,7 +14,6 @@ namespace Android.Content.Res
     public class Resources : Java.Lang.Object
     {
         public DisplayMetrics DisplayMetrics => DisplayMetrics.Screen;
-        public Configuration Configuration { get; } = new Configuration();
         public string GetString(int id) => ResourceTable.GetString(id);
         public string GetString(int id, params Java.Lang.Object[] formatArgs) => ResourceTable.Format(GetString(id), formatArgs);
         public Color GetColor(int id) => ResourceTable.GetColor(id);
@@ -23,11 +22,6 @@ namespace Android.Content.Res
         public class Theme : Java.Lang.Object { }
 
         public class NotFoundException : Java.Lang.RuntimeException { public NotFoundException(string message) : base(message) { } }
-    }
-
-    public class Configuration : Java.Lang.Object
-    {
-        public Android.Content.PM.ScreenOrientation Orientation { get; set; } = Android.Content.PM.ScreenOrientation.Portrait;
     }
 
     public class AssetManager : Java.Lang.Object

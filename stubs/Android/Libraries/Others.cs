@@ -120,10 +120,9 @@ namespace Com.Airbnb.Lottie
         public LottieAnimationView(Context context) : base(context) { }
         public LottieAnimationView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public string Animation { get; private set; }
-        public bool IsAnimating { get; private set; }
         public void SetAnimation(string assetName) => Animation = assetName;
         public void SetAnimation(int rawRes) => Animation = Android.Content.Res.ResourceTable.NameOf(rawRes);
-        public void PlayAnimation() => IsAnimating = true;
+        public void PlayAnimation() { }
     }
 }
 
@@ -143,11 +142,11 @@ namespace Xamarin.Android.ImageCropper
 
     public static class CropImage
     {
-        public const int CropImageActivityRequestCode = 203;
+        const int CropImageActivityRequestCode = 203;
 
         public static ActivityBuilder Activity() => new ActivityBuilder();
 
-        public static ActivityResult GetActivityResult(global::Android.Content.Intent data) => data?.GetParcelableExtra("CROP_IMAGE_EXTRA_RESULT") as ActivityResult;
+        public static ActivityResult GetActivityResult(global::Android.Content.Intent data) => data?.Extra("CROP_IMAGE_EXTRA_RESULT") as ActivityResult;
 
         public class ActivityBuilder : Java.Lang.Object
         {
@@ -157,9 +156,8 @@ namespace Xamarin.Android.ImageCropper
             public void Start(global::Android.App.Activity activity) => activity.StartActivityForResult(new global::Android.Content.Intent(global::Android.Content.Intent.ActionGetContent).SetType("image/*"), CropImageActivityRequestCode);
         }
 
-        public class ActivityResult : Java.Lang.Object, global::Android.OS.IParcelable
+        public class ActivityResult : Java.Lang.Object
         {
-            public bool IsSuccessful => Error == null;
             public global::Android.Net.Uri Uri { get; internal set; }
             public Exception Error { get; internal set; }
         }

@@ -43,7 +43,6 @@ namespace StickyListHeaders
         public void SetOnItemClickListener(AdapterView.IOnItemClickListener listener) => OnItemClickListener = listener;
         public void SetOnScrollListener(AbsListView.IOnScrollListener listener) { }
         public void SetSelection(int position) { }
-        public void SmoothScrollToPosition(int position) { }
 
         internal override bool DeviceLayout()
         {
@@ -64,13 +63,16 @@ namespace StickyListHeaders
                 }
                 AddView(rows.Views[i]);
             }
-            if (emptyView != null)
-            {
-                bool empty = rows.Views.Count == 0;
-                emptyView.Visibility = empty ? ViewStates.Visible : ViewStates.Gone;
-                Visibility = empty ? ViewStates.Gone : ViewStates.Visible;
-            }
             return true;
+        }
+
+        // As in a plain list, the empty view or the list shows as soon as the adapter is set or its data change.
+        internal void UpdateEmptyStatus()
+        {
+            if (emptyView == null) return;
+            bool empty = (rows.Adapter?.Count ?? 0) == 0;
+            emptyView.Visibility = empty ? ViewStates.Visible : ViewStates.Gone;
+            Visibility = empty ? ViewStates.Gone : ViewStates.Visible;
         }
 
         List<View> IPickable.RowViews => rows.Views;

@@ -1,4 +1,4 @@
-// Stand-in for Android.OS of Mono.Android: Bundle (values by key), Handler (posts to the device's UI queue), Looper, Build (reports Android 9, API 28), AsyncTask (background work for real, results on the UI queue), SystemClock and binders.
+// Stand-in for Android.OS of Mono.Android: Bundle (values by key), Handler (posts to the device's UI queue), Build (reports Android 9, API 28), AsyncTask (background work for real, results on the UI queue), SystemClock and binders.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -12,48 +12,25 @@ namespace Android.OS
         public Bundle() { }
         public Bundle(Bundle b) { foreach (var kv in b.Values) Values[kv.Key] = kv.Value; }
         internal T Get<T>(string key, T defaultValue) => Values.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
-        public bool ContainsKey(string key) => Values.ContainsKey(key);
         public bool IsEmpty => Values.Count == 0;
-        public int Size() => Values.Count;
-        public void Remove(string key) => Values.Remove(key);
-        public void Clear() => Values.Clear();
         public void PutString(string key, string value) => Values[key] = value;
-        public void PutInt(string key, int value) => Values[key] = value;
-        public void PutBoolean(string key, bool value) => Values[key] = value;
         public string GetString(string key) => Get<string>(key, null);
         public string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public int GetInt(string key) => Get(key, 0);
         public int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-        public long GetLong(string key) => Get(key, 0L);
-        public long GetLong(string key, long defaultValue) => Get(key, defaultValue);
         public bool GetBoolean(string key) => Get(key, false);
         public bool GetBoolean(string key, bool defaultValue) => Get(key, defaultValue);
         public double GetDouble(string key) => Get(key, 0d);
         public double GetDouble(string key, double defaultValue) => Get(key, defaultValue);
-        public string[] GetStringArray(string key) => Get<string[]>(key, null);
-        public IList<string> GetStringArrayList(string key) => Get<IList<string>>(key, null);
-        public int[] GetIntArray(string key) => Get<int[]>(key, null);
-        public Bundle GetBundle(string key) => Get<Bundle>(key, null);
-        public object Get(string key) => Values.TryGetValue(key, out var v) ? v : null;
     }
 
     public class Handler : Java.Lang.Object
     {
         public Handler() { }
-        public Handler(Looper looper) { }
-        public Handler(Action<Message> handler) { }
-        public bool Post(Action action) { Device.Queue.Post(action, 0, this); return true; }
-        public bool Post(Java.Lang.IRunnable r) { Device.Queue.Post(r.Run, 0, this, r); return true; }
-        public bool PostDelayed(Action action, long delayMillis) { Device.Queue.Post(action, delayMillis, this); return true; }
-        public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) { Device.Queue.Post(r.Run, delayMillis, this, r); return true; }
-        public void RemoveCallbacks(Java.Lang.IRunnable r) => Device.Queue.Remove(this, r);
-    }
-
-    public class Message : Java.Lang.Object { }
-
-    public sealed class Looper : Java.Lang.Object
-    {
-        public static Looper MainLooper { get; } = new Looper();
+        public bool Post(Action action) { Device.Queue.Post(action, 0); return true; }
+        public bool Post(Java.Lang.IRunnable r) { Device.Queue.Post(r.Run, 0); return true; }
+        public bool PostDelayed(Action action, long delayMillis) { Device.Queue.Post(action, delayMillis); return true; }
+        public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) { Device.Queue.Post(r.Run, delayMillis); return true; }
     }
 
     public enum BuildVersionCodes { Kitkat = 19, Lollipop = 21, M = 23, N = 24, NMr1 = 25, O = 26, P = 28 }
@@ -77,8 +54,6 @@ namespace Android.OS
 
     public interface IBinder : Android.Runtime.IJavaObject { }
     public class Binder : Java.Lang.Object, IBinder { }
-
-    public interface IParcelable : Android.Runtime.IJavaObject { }
 
     public abstract class AsyncTask<TParams, TProgress, TResult> : Java.Lang.Object
     {

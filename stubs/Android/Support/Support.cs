@@ -41,7 +41,6 @@ namespace Android.Support.V4.View
         }
 
         readonly Dictionary<int, Java.Lang.Object> pages = new Dictionary<int, Java.Lang.Object>();
-        readonly List<IOnPageChangeListener> listeners = new List<IOnPageChangeListener>();
         PagerAdapter adapter;
         int current;
         bool dirty;
@@ -77,7 +76,6 @@ namespace Android.Support.V4.View
             if (item == current) return;
             current = item;
             Invalidate();
-            foreach (var l in listeners.ToList()) l.OnPageSelected(item);
             PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
         }
 
@@ -116,7 +114,6 @@ namespace Android.Support.V4.Content
     public static class ContextCompat
     {
         public static int GetColor(Context context, int id) => context.Resources.GetColor(id);
-        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
     }
 }
 
@@ -132,12 +129,6 @@ namespace Android.Support.V4.App
         public static NotificationManagerCompat From(Context context) => new NotificationManagerCompat();
         public bool AreNotificationsEnabled() => true;
         public void Cancel(int id) { }
-        public void CancelAll() { }
-    }
-
-    public static class ActivityCompat
-    {
-        public static void RequestPermissions(Activity activity, string[] permissions, int requestCode) => activity.RequestPermissions(permissions, requestCode);
     }
 }
 

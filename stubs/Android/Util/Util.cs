@@ -5,7 +5,6 @@ namespace Android.Util
 {
     public interface IAttributeSet : Android.Runtime.IJavaObject
     {
-        int AttributeCount { get; }
         string GetAttributeValue(string namespaceUri, string name);
     }
 
@@ -16,8 +15,6 @@ namespace Android.Util
         public int HeightPixels { get; set; }
         public float Density { get; set; }
     }
-
-    public enum DisplayMetricsDensity { Medium = 160, Xhigh = 320, Xxhigh = 480 }
 
     public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3 }
 

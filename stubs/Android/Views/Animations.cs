@@ -1,4 +1,4 @@
-// Stand-in for Android.Views.Animations and Android.Animation of Mono.Android: animations jump to their end; their end events and listeners run on the device's UI queue after the others queued before them. Interpolators are markers.
+// Stand-in for Android.Views.Animations and Android.Animation of Mono.Android: animations hold their settings and end at once (nothing is drawn); interpolators and evaluators are markers.
 using System;
 using Android.App;
 using Android.Content;
@@ -11,26 +11,11 @@ namespace Android.Animation
 
     public abstract class Animator : Java.Lang.Object
     {
-        public interface IAnimatorListener : Android.Runtime.IJavaObject
-        {
-            void OnAnimationStart(Animator animation);
-            void OnAnimationEnd(Animator animation);
-            void OnAnimationCancel(Animator animation);
-            void OnAnimationRepeat(Animator animation);
-        }
-
-        IAnimatorListener listener;
-        public event EventHandler AnimationEnd;
         public long StartDelay { get; set; }
         public virtual long Duration { get; set; } = 300;
         public int RepeatCount { get; set; }
 
-        public virtual void Start()
-        {
-            listener?.OnAnimationStart(this);
-            if (RepeatCount == ValueAnimator.Infinite) return;
-            Device.Queue.Post(() => { listener?.OnAnimationEnd(this); AnimationEnd?.Invoke(this, EventArgs.Empty); }, StartDelay + Duration);
-        }
+        public virtual void Start() { }
 
         public virtual void Cancel() { }
     }
@@ -69,60 +54,13 @@ namespace Android.Views.Animations
     {
         public const int Infinite = -1;
 
-        public class AnimationEndEventArgs : EventArgs
-        {
-            public AnimationEndEventArgs(Animation animation) { Animation = animation; }
-            public Animation Animation { get; }
-        }
-        public class AnimationStartEventArgs : EventArgs
-        {
-            public AnimationStartEventArgs(Animation animation) { Animation = animation; }
-            public Animation Animation { get; }
-        }
-        public class AnimationRepeatEventArgs : EventArgs
-        {
-            public AnimationRepeatEventArgs(Animation animation) { Animation = animation; }
-            public Animation Animation { get; }
-        }
-        public interface IAnimationListener : Android.Runtime.IJavaObject
-        {
-            void OnAnimationEnd(Animation animation);
-            void OnAnimationRepeat(Animation animation);
-            void OnAnimationStart(Animation animation);
-        }
-
-        IAnimationListener listener;
-        int run;
-
-        public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-        public event EventHandler<AnimationStartEventArgs> AnimationStart;
-
         public long Duration { get; set; }
         public bool FillAfter { get; set; }
         public IInterpolator Interpolator { get; set; }
         public int RepeatCount { get; set; }
-        public RepeatMode RepeatMode { get; set; }
         public long StartOffset { get; set; }
-        public void Reset() => run++;
-        public void Cancel() => run++;
-
-        // Started on a view: the start now, the end after its offset and duration; an endless one never ends.
-        internal void RunOnView(View view)
-        {
-            int mine = ++run;
-            listener?.OnAnimationStart(this);
-            AnimationStart?.Invoke(this, new AnimationStartEventArgs(this));
-            if (RepeatCount == Infinite) return;
-            Device.Queue.Post(() =>
-            {
-                if (run != mine) return;
-                listener?.OnAnimationEnd(this);
-                AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
-            }, StartOffset + Duration);
-        }
+        public void Reset() { }
     }
-
-    public enum RepeatMode { Restart = 1, Reverse = 2 }
 
     public class TranslateAnimation : Animation
     {
@@ -134,11 +72,6 @@ namespace Android.Views.Animations
     {
         public RotateAnimation(float fromDegrees, float toDegrees) { }
         public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) { }
-    }
-
-    public class AlphaAnimation : Animation
-    {
-        public AlphaAnimation(float fromAlpha, float toAlpha) { }
     }
 
     public static class AnimationUtils

@@ -54,8 +54,20 @@ namespace Android.Views
             Apply(view, e);
             if (view is ViewGroup group)
                 foreach (var child in e.Elements()) Build(child, group);
+            if (parent != null) view.LayoutParameters ??= Params(parent, e);
             parent?.AddView(view);
             return view;
+        }
+
+        // As on Android, a view inflated into a parent gets the parent's kind of layout parameters, sized by its layout_width and layout_height.
+        static ViewGroup.LayoutParams Params(ViewGroup parent, XElement e)
+        {
+            int Size(string name) => (string)e.Attribute(A + name) is "match_parent" or "fill_parent" ? ViewGroup.LayoutParams.MatchParent : ViewGroup.LayoutParams.WrapContent;
+            for (var t = parent.GetType(); ; t = t.BaseType)
+            {
+                var ctor = t.GetNestedType("LayoutParams")?.GetConstructor(new[] { typeof(int), typeof(int) });
+                if (ctor != null) return (ViewGroup.LayoutParams)ctor.Invoke(new object[] { Size("layout_width"), Size("layout_height") });
+            }
         }
 
         View Create(Type type, XElement e)
@@ -80,7 +92,7 @@ namespace Android.Views
                 string v = a.Value;
                 switch (a.Name.LocalName)
                 {
-                    case "id": view.Id = ResourceTable.Reference(v); break;
+                    case "id": view.Id = view.LayoutId = ResourceTable.Reference(v); break;
                     case "visibility": view.Visibility = v == "gone" ? ViewStates.Gone : v == "invisible" ? ViewStates.Invisible : ViewStates.Visible; break;
                     case "enabled": view.Enabled = v == "true"; break;
                     case "clickable": view.Clickable = v == "true"; break;
@@ -147,7 +159,6 @@ namespace Android.Views
     {
         readonly XElement element;
         public XmlAttributeSet(XElement element) { this.element = element; }
-        public int AttributeCount => element.Attributes().Count();
         public string GetAttributeValue(string namespaceUri, string name) => (string)element.Attribute(XName.Get(name, namespaceUri ?? ""));
     }
 }

@@ -37,7 +37,6 @@ namespace Android.Views
         readonly View view;
         long duration = 300, startDelay;
         Java.Lang.IRunnable endAction;
-        Android.Animation.Animator.IAnimatorListener listener;
 
         internal ViewPropertyAnimator(View view)
         {
@@ -46,7 +45,7 @@ namespace Android.Views
             Device.Queue.Post(() => Device.Queue.Post(End, startDelay + duration), 0);
         }
 
-        void End() { listener?.OnAnimationEnd(null); endAction?.Run(); }
+        void End() => endAction?.Run();
 
         public ViewPropertyAnimator SetDuration(long d) { duration = d; return this; }
         public ViewPropertyAnimator SetStartDelay(long d) { startDelay = d; return this; }
@@ -83,7 +82,6 @@ namespace Android.Views
         public GravityFlags Gravity { get; set; }
         public int X { get; set; }
         public int Y { get; set; }
-        public float DimAmount { get; set; }
         public WindowManagerFlags Flags { get; set; }
     }
 
@@ -115,7 +113,6 @@ namespace Android.Views
     public class Display : Java.Lang.Object
     {
         public void GetMetrics(DisplayMetrics outMetrics) { outMetrics.WidthPixels = DisplayMetrics.Screen.WidthPixels; outMetrics.HeightPixels = DisplayMetrics.Screen.HeightPixels; outMetrics.Density = DisplayMetrics.Screen.Density; }
-        public void GetSize(Point outSize) { outSize.X = DisplayMetrics.Screen.WidthPixels; outSize.Y = DisplayMetrics.Screen.HeightPixels; }
         public int Width => DisplayMetrics.Screen.WidthPixels;
         public int Height => DisplayMetrics.Screen.HeightPixels;
     }
@@ -145,5 +142,4 @@ namespace Android.Views
         }
     }
 
-    public class MenuInflater : Java.Lang.Object { }
 }

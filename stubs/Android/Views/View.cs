@@ -28,8 +28,6 @@ namespace Android.Views
     {
         public interface IOnClickListener : Android.Runtime.IJavaObject { void OnClick(View v); }
         public interface IOnTouchListener : Android.Runtime.IJavaObject { bool OnTouch(View v, MotionEvent e); }
-        public interface IOnLongClickListener : Android.Runtime.IJavaObject { bool OnLongClick(View v); }
-        public interface IOnFocusChangeListener : Android.Runtime.IJavaObject { void OnFocusChange(View v, bool hasFocus); }
 
         public class TouchEventArgs : EventArgs
         {
@@ -42,29 +40,13 @@ namespace Android.Views
             public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
             public bool HasFocus { get; }
         }
-        public class LongClickEventArgs : EventArgs
-        {
-            public LongClickEventArgs(bool handled) { Handled = handled; }
-            public bool Handled { get; set; }
-        }
-        public class KeyEventArgs : EventArgs
-        {
-            public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; }
-            public bool Handled { get; set; }
-            public Keycode KeyCode { get; }
-            public KeyEvent Event { get; }
-        }
         public static class MeasureSpec
         {
             public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;
-            public static int GetSize(int measureSpec) => measureSpec & 0x3FFFFFFF;
-            public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & unchecked((int)0xC0000000));
         }
 
         IOnClickListener clickListener;
         IOnTouchListener touchListener;
-        IOnLongClickListener longClickListener;
-        IOnFocusChangeListener focusListener;
         ViewStates visibility;
         bool enabled = true;
 
@@ -76,6 +58,8 @@ namespace Android.Views
         public Context Context { get; internal set; }
         public Resources Resources => Context?.Resources;
         public virtual int Id { get; set; } = -1;
+        // The id its layout gave it: the device still knows the view by that name after the app renumbers it.
+        internal int LayoutId { get; set; } = -1;
         public Java.Lang.Object Tag { get; set; }
         public IViewParent Parent { get; internal set; }
         public View RootView { get { var v = this; while (v.Parent is View p) v = p; return v; } }
@@ -99,10 +83,6 @@ namespace Android.Views
         public int Height { get; set; }
         public int Right => Left + Width;
         public int Bottom => Top + Height;
-        public int PaddingLeft { get; private set; }
-        public int PaddingTop { get; private set; }
-        public int PaddingRight { get; private set; }
-        public int PaddingBottom { get; private set; }
         public float GetX() => Left + TranslationX;
         public float GetY() => Top + TranslationY;
         public void SetX(float x) => TranslationX = x - Left;
@@ -112,14 +92,11 @@ namespace Android.Views
         public Drawable Background { get; set; }
         public IBinder WindowToken => new Binder();
         public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
-        public int ScrollX { get; set; }
         public int ScrollY { get; set; }
 
         public event EventHandler Click;
-        public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
-        public event EventHandler<KeyEventArgs> KeyPress;
 
         public void SetOnClickListener(IOnClickListener l) { clickListener = l; if (l != null) Clickable = true; }
         public void SetOnTouchListener(IOnTouchListener l) { touchListener = l; }
@@ -136,13 +113,6 @@ namespace Android.Views
             return handled;
         }
 
-
-        public bool PerformLongClick()
-        {
-            if (longClickListener != null) return longClickListener.OnLongClick(this);
-            if (LongClick == null) return false;
-            var e = new LongClickEventArgs(true); LongClick(this, e); return e.Handled;
-        }
 
         // A finger put down and lifted on the view: touch handlers first; when none consumes it, the click.
         internal void Tap()
@@ -167,12 +137,6 @@ namespace Android.Views
 
         public virtual bool OnTouchEvent(MotionEvent e) => false;
 
-        internal bool DispatchKey(Keycode code, KeyEvent e)
-        {
-            if (KeyPress == null) return false;
-            var args = new KeyEventArgs(true, code, e); KeyPress(this, args); return args.Handled;
-        }
-
         public bool RequestFocus()
         {
             var root = RootView;
@@ -185,7 +149,6 @@ namespace Android.Views
         internal void SetFocus(bool focused)
         {
             IsFocused = focused;
-            focusListener?.OnFocusChange(this, focused);
             FocusChange?.Invoke(this, new FocusChangeEventArgs(focused));
         }
 
@@ -197,29 +160,22 @@ namespace Android.Views
             return null;
         }
 
-        public View FindViewWithTag(Java.Lang.Object tag)
-        {
-            foreach (var v in ViewGroup.Walk(this)) if (Equals(v.Tag, tag)) return v;
-            return null;
-        }
-
         public bool Post(Action action) { Device.Queue.Post(action, 0); return true; }
-        public bool Post(Java.Lang.IRunnable action) { Device.Queue.Post(action.Run, 0, null, action); return true; }
+        public bool Post(Java.Lang.IRunnable action) { Device.Queue.Post(action.Run, 0); return true; }
         public bool PostDelayed(Action action, long delayMillis) { Device.Queue.Post(action, delayMillis); return true; }
-        public bool PostDelayed(Java.Lang.IRunnable action, long delayMillis) { Device.Queue.Post(action.Run, delayMillis, null, action); return true; }
-        public bool RemoveCallbacks(Java.Lang.IRunnable action) { Device.Queue.Remove(null, action); return true; }
+        public bool PostDelayed(Java.Lang.IRunnable action, long delayMillis) { Device.Queue.Post(action.Run, delayMillis); return true; }
 
         public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
 
         public Android.Views.Animations.Animation Animation { get; private set; }
-        public void StartAnimation(Android.Views.Animations.Animation animation) { Animation = animation; animation?.RunOnView(this); }
+        public void StartAnimation(Android.Views.Animations.Animation animation) { Animation = animation; }
         public void ClearAnimation() => Animation = null;
         public void SetAnimation(Android.Views.Animations.Animation animation) => Animation = animation;
 
         public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
         public void SetBackgroundResource(int resid) => Background = new Drawable();
         public void SetBackgroundDrawable(Drawable d) => Background = d;
-        public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
+        public void SetPadding(int left, int top, int right, int bottom) { }
         public void SetMinimumHeight(int minHeight) { }
         public void SetLayerType(LayerType layerType, Paint paint) { }
         public void SetWillNotCacheDrawing(bool willNotCacheDrawing) { }

@@ -40,10 +40,8 @@ namespace Android.Widget
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
             public LayoutParams(ViewGroup.LayoutParams p) : base(p) { }
             public GravityFlags Gravity { get; set; }
-            public float Weight { get; set; }
         }
     }
 
@@ -74,19 +72,13 @@ namespace Android.Widget
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
 
     public class HorizontalScrollView : FrameLayout
     {
         public HorizontalScrollView(Context context) : base(context) { }
         public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
-
-    public enum FocusSearchDirection { Up = 33, Down = 130 }
 
     // Shows one of its children at a time.
     public class ViewAnimator : FrameLayout
@@ -113,7 +105,7 @@ namespace Android.Widget
         public ViewSwitcher(Context context) : base(context) { }
         public ViewSwitcher(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-        public View NextView => GetChildAt(DisplayedChild == 0 ? 1 : 0);
+        internal View NextView => GetChildAt(DisplayedChild == 0 ? 1 : 0);
         public void SetFactory(IViewFactory factory) { AddView(factory.MakeView()); AddView(factory.MakeView()); }
     }
 

@@ -25,7 +25,6 @@ namespace Android.Widget
 
     public interface ISpinnerAdapter : IAdapter
     {
-        View GetDropDownView(int position, View convertView, ViewGroup parent);
     }
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
@@ -40,8 +39,6 @@ namespace Android.Widget
         public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
-        public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
-        public virtual bool IsEmpty => Count == 0;
         public virtual int GetItemViewType(int position) => 0;
         public virtual bool IsEnabled(int position) => true;
         public virtual void NotifyDataSetChanged() => Changed?.Invoke();
@@ -60,11 +57,10 @@ namespace Android.Widget
         internal readonly List<object> Items;
         readonly Context context;
         readonly int resource, textViewId;
-        int dropDownResource;
 
         internal ArrayAdapter(Context context, int resource, int textViewResourceId, IEnumerable items)
         {
-            this.context = context; this.resource = dropDownResource = resource; textViewId = textViewResourceId;
+            this.context = context; this.resource = resource; textViewId = textViewResourceId;
             Items = items?.Cast<object>().ToList() ?? new List<object>();
         }
 
@@ -76,8 +72,7 @@ namespace Android.Widget
         public override long GetItemId(int position) => position;
         public void Clear() { Items.Clear(); NotifyDataSetChanged(); }
         public override View GetView(int position, View convertView, ViewGroup parent) => Row(resource, position, convertView, parent);
-        public override View GetDropDownView(int position, View convertView, ViewGroup parent) => Row(dropDownResource, position, convertView, parent);
-
+        
         // A row of the given layout with the item's text in its text view (a platform layout is a single TextView).
         View Row(int layout, int position, View convertView, ViewGroup parent)
         {
@@ -129,7 +124,7 @@ namespace Android.Widget
             }
         }
 
-        public void Invalidate() => dirty = true;
+        public void Invalidate() { dirty = true; (owner as AdapterView)?.UpdateEmptyStatus(); (owner as StickyListHeaders.StickyListHeadersListView)?.UpdateEmptyStatus(); }
 
         public bool Update(Func<int, View, View> make)
         {
@@ -159,19 +154,7 @@ namespace Android.Widget
             public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { }
         }
 
-        public class NothingSelectedEventArgs : EventArgs
-        {
-            public NothingSelectedEventArgs(AdapterView parent) { Parent = parent; }
-            public AdapterView Parent { get; }
-        }
-
         public interface IOnItemClickListener : Android.Runtime.IJavaObject { void OnItemClick(AdapterView parent, View view, int position, long id); }
-
-        public interface IOnItemSelectedListener : Android.Runtime.IJavaObject
-        {
-            void OnItemSelected(AdapterView parent, View view, int position, long id);
-            void OnNothingSelected(AdapterView parent);
-        }
 
         internal readonly Rows Rows;
         internal readonly List<View> Headers = new List<View>();
@@ -185,17 +168,14 @@ namespace Android.Widget
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 
         public IOnItemClickListener OnItemClickListener { get; set; }
-        public IOnItemSelectedListener OnItemSelectedListener { get; set; }
         public void SetOnItemClickListener(IOnItemClickListener listener) => OnItemClickListener = listener;
 
         public View EmptyView { get => emptyView; set { emptyView = value; Rows.Invalidate(); } }
         public int Count => (Rows.Adapter?.Count ?? 0) + Headers.Count + Footers.Count;
         public int FirstVisiblePosition => 0;
-        public Java.Lang.Object GetItemAtPosition(int position) => Rows.Adapter?.GetItem(position - Headers.Count);
-        public long GetItemIdAtPosition(int position) => Rows.Adapter?.GetItemId(position - Headers.Count) ?? -1;
+        internal Java.Lang.Object GetItemAtPosition(int position) => Rows.Adapter?.GetItem(position - Headers.Count);
 
         public virtual int SelectedItemPosition { get; protected set; } = -1;
         public Java.Lang.Object SelectedItem => SelectedItemPosition < 0 ? null : GetItemAtPosition(SelectedItemPosition);
@@ -211,14 +191,7 @@ namespace Android.Widget
 
         protected void RaiseItemSelected(View view, int position, long id)
         {
-            OnItemSelectedListener?.OnItemSelected(this, view, position, id);
             ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, position, id));
-        }
-
-        protected void RaiseNothingSelected()
-        {
-            OnItemSelectedListener?.OnNothingSelected(this);
-            NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
         }
 
         internal override bool DeviceLayout()
@@ -226,13 +199,16 @@ namespace Android.Widget
             if (!Rows.Update((i, old) => Rows.Adapter.GetView(i, old, this))) return false;
             RemoveAllViews();
             foreach (var v in Headers.Concat(Rows.Views).Concat(Footers)) AddView(v, -1);
-            if (emptyView != null)
-            {
-                bool empty = (Rows.Adapter?.Count ?? 0) == 0;
-                emptyView.Visibility = empty ? ViewStates.Visible : ViewStates.Gone;
-                Visibility = empty ? ViewStates.Gone : ViewStates.Visible;
-            }
             return true;
+        }
+
+        // As on Android, a list with an empty view shows either it or itself as soon as its adapter is set or its data change.
+        internal void UpdateEmptyStatus()
+        {
+            if (emptyView == null) return;
+            bool empty = (Rows.Adapter?.Count ?? 0) == 0;
+            emptyView.Visibility = empty ? ViewStates.Visible : ViewStates.Gone;
+            Visibility = empty ? ViewStates.Gone : ViewStates.Visible;
         }
 
         List<View> IPickable.RowViews => Rows.Views;
@@ -256,13 +232,6 @@ namespace Android.Widget
             public int TotalItemCount { get; }
         }
 
-        public class ScrollStateChangedEventArgs : EventArgs
-        {
-            public ScrollStateChangedEventArgs(AbsListView view, ScrollState scrollState) { View = view; ScrollState = scrollState; }
-            public AbsListView View { get; }
-            public ScrollState ScrollState { get; }
-        }
-
         public interface IOnScrollListener : Android.Runtime.IJavaObject
         {
             void OnScroll(AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount);
@@ -276,13 +245,11 @@ namespace Android.Widget
 
         public event EventHandler<ScrollEventArgs> Scroll;
 
-        public IOnScrollListener ScrollListener { get; private set; }
-        public void SetOnScrollListener(IOnScrollListener l) => ScrollListener = l;
+        public void SetOnScrollListener(IOnScrollListener l) { }
         public ChoiceMode ChoiceMode { get; set; }
         public bool SmoothScrollbarEnabled { get; set; }
         public void SetSelector(int resID) { }
         public void SetSelector(Drawable sel) { }
-        public void SmoothScrollToPosition(int position) { }
     }
 
     public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
@@ -356,7 +323,7 @@ namespace Android.Widget
             if (reported != SelectedItemPosition)
             {
                 reported = SelectedItemPosition;
-                if (reported >= 0) RaiseItemSelected(GetChildAt(0), reported, Rows.Adapter.GetItemId(reported)); else RaiseNothingSelected();
+                if (reported >= 0) RaiseItemSelected(GetChildAt(0), reported, Rows.Adapter.GetItemId(reported));
                 return true;
             }
             return changed;

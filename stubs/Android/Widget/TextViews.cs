@@ -32,7 +32,6 @@ namespace Android.Widget
         public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
@@ -44,7 +43,6 @@ namespace Android.Widget
             {
                 value ??= "";
                 var old = text;
-                BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(old, 0, old.Length, value.Length));
                 text = value;
                 TextChanged?.Invoke(this, new TextChangedEventArgs(value, 0, old.Length, value.Length));
                 AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(new SpannableStringBuilder(value)));
@@ -60,14 +58,12 @@ namespace Android.Widget
         public InputTypes InputType { get; set; }
         public ImeAction ImeOptions { get; set; }
         public IMovementMethod MovementMethod { get; set; }
-        public Color CurrentTextColor { get; private set; } = Color.Black;
 
         public void SetText(string value, BufferType type) => Text = value;
         public void SetText(Java.Lang.ICharSequence value, BufferType type) => Text = value?.ToString();
         public void SetText(int resid) => Text = Context.GetString(resid);
         public void SetText(char[] chars, int start, int len) => Text = new string(chars, start, len);
-        public void Append(string value) => Text += value;
-        public void SetTextColor(Color color) => CurrentTextColor = color;
+        public void SetTextColor(Color color) { }
         public void SetHintTextColor(Color color) { }
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
         public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
@@ -82,12 +78,6 @@ namespace Android.Widget
         public void SetFilters(IInputFilter[] filters) { }
         public void SetGravity(GravityFlags gravity) => Gravity = gravity;
 
-        public bool OnEditorAction(ImeAction actionCode)
-        {
-            if (EditorAction == null) return false;
-            var e = new EditorActionEventArgs(true, actionCode, null); EditorAction(this, e); return e.Handled;
-        }
-
         internal override string ScreenText => Text.Length > 0 ? Text : null;
     }
 
@@ -98,10 +88,9 @@ namespace Android.Widget
         public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Focusable = FocusableInTouchMode = Clickable = true; }
         protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Focusable = FocusableInTouchMode = Clickable = true; }
 
-        public int SelectionStart { get; private set; }
-        public void SetSelection(int index) => SelectionStart = index;
-        public void SetSelection(int start, int stop) => SelectionStart = start;
-        public void SelectAll() => SelectionStart = 0;
+        public void SetSelection(int index) { }
+        public void SetSelection(int start, int stop) { }
+        public void SelectAll() { }
 
         internal override string ScreenText => Text.Length > 0 ? Text : Hint != null ? "(" + Hint + ")" : null;
     }
@@ -122,10 +111,7 @@ namespace Android.Widget
             public bool IsChecked { get; }
         }
 
-        public interface IOnCheckedChangeListener : Android.Runtime.IJavaObject { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
-
         bool isChecked;
-        IOnCheckedChangeListener listener;
 
         public CompoundButton(Context context) : base(context) { }
         public CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -140,12 +126,11 @@ namespace Android.Widget
             {
                 if (isChecked == value) return;
                 isChecked = value;
-                listener?.OnCheckedChanged(this, value);
                 CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
             }
         }
 
-        public virtual void Toggle() => Checked = !Checked;
+        internal void Toggle() => Checked = !Checked;
 
         // A tap toggles the button, then clicks it (a checked radio button stays checked).
         public override bool PerformClick()
@@ -191,13 +176,6 @@ namespace Android.Widget
         public void SetImageResource(int resId) => Drawable = new Drawable();
         public void SetImageURI(Android.Net.Uri uri) => Drawable = uri == null ? null : new Drawable();
         public void SetScaleType(ScaleType scaleType) { }
-        public void SetColorFilter(Color color) { }
-    }
-
-    public class ImageButton : ImageView
-    {
-        public ImageButton(Context context) : base(context) { Clickable = true; }
-        public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
     }
 
     public class ProgressBar : View
@@ -206,6 +184,5 @@ namespace Android.Widget
         public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ProgressBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public int Max { get; set; } = 100;
-        public bool Indeterminate { get; set; }
     }
 }
