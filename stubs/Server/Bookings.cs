@@ -471,6 +471,10 @@ namespace PrideRio.Server
         public static object Recurring(Call c)
         {
             var submit = JObject.Parse(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(c.Q("data") ?? "")));
+            if ((string)submit["Type"] == "DateFreeSlot")
+            {
+                return FreeSlots(c, submit);
+            }
             var result = new JObject();
             foreach (DateTime start in submit["Startdate"] as JArray ?? new JArray())
             {
@@ -498,6 +502,42 @@ namespace PrideRio.Server
                     ["Data"] = data,
                     ["StartTime"] = start,
                 });
+            }
+            return result;
+        }
+
+        /// <summary>Each day from the start date to the rule's Until (the quick view's week): the open start times of the services with any of the staff asked for, unblocked staff first.</summary>
+        static JObject FreeSlots(Call c, JObject submit)
+        {
+            var result = new JObject();
+            var first = ((DateTime?)(submit["Startdate"] as JArray)?.FirstOrDefault() ?? DateTime.Today).Date;
+            var until = ((DateTime?)submit["RecurringRule"]?["Until"] ?? first).Date;
+            for (var day = first; day <= until; day = day.AddDays(1))
+            {
+                var slots = new SortedDictionary<DateTime, List<JObject>>();
+                foreach (var serviceId in Ids(submit["Service"]))
+                {
+                    foreach (var staffId in Ids(submit["StaffId"]))
+                    {
+                        foreach (JObject time in Available(c, serviceId, staffId, day, 0, 0))
+                        {
+                            var start = (DateTime)time["StartTime"];
+                            if (!slots.TryGetValue(start, out var data))
+                            {
+                                slots[start] = data = new List<JObject>();
+                            }
+                            data.Add(new JObject { ["IsAvailable"] = true, ["IsAvailableButBlock"] = !(bool)time["IsBlocked"], ["Reason"] = (bool)time["IsBlocked"] ? "Blocked time" : "", ["Service"] = c.Find("services", serviceId), ["Staff"] = staffId, ["StartTime"] = start });
+                        }
+                    }
+                }
+                result[day.ToString("yyyy-MM-ddTHH:mm:ss")] = new JArray(slots.Select(s => new JObject
+                {
+                    ["IsAvailable"] = true,
+                    ["IsAvailableButBlock"] = s.Value.Any(d => (bool)d["IsAvailableButBlock"]),
+                    ["Reason"] = "",
+                    ["Data"] = new JArray(s.Value.OrderBy(d => !(bool)d["IsAvailableButBlock"])),
+                    ["StartTime"] = s.Key,
+                }));
             }
             return result;
         }

@@ -89,6 +89,9 @@ namespace Android.Content.Res
             int colon = s.IndexOf(':'); if (colon >= 0) s = s.Substring(colon + 1);
             int slash = s.IndexOf('/');
             var kind = s.Substring(0, slash);
+            // The platform's own ids (@android:id/x) are Android.Resource.Id's constants.
+            var platform = colon >= 0 ? typeof(Android.Resource).GetNestedType(char.ToUpperInvariant(kind[0]) + kind.Substring(1))?.GetFields().FirstOrDefault(f => string.Equals(f.Name, s.Substring(slash + 1), StringComparison.OrdinalIgnoreCase)) : null;
+            if (platform != null) return (int)platform.GetRawConstantValue();
             return IdOf(char.ToUpperInvariant(kind[0]) + kind.Substring(1), s.Substring(slash + 1));
         }
 

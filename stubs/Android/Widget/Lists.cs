@@ -118,6 +118,8 @@ namespace Android.Widget
             set
             {
                 if (adapter is BaseAdapter oldBase) oldBase.Changed -= Invalidate;
+                // As on Android, a new adapter gets no rows of the old one to reuse.
+                if (value != adapter) Views.Clear();
                 adapter = value;
                 if (adapter is BaseAdapter newBase) newBase.Changed += Invalidate;
                 Invalidate();
@@ -295,7 +297,7 @@ namespace Android.Widget
         public string Prompt { get; set; }
     }
 
-    // A spinner shows its selected row; choosing another one (or setting the first adapter) raises ItemSelected in the next layout pass.
+    // A spinner shows its selected row; choosing another one (or setting an adapter, as Android forgets the old selection then) raises ItemSelected in the next layout pass.
     public abstract class AbsSpinner : AdapterView
     {
         int reported = -1;
@@ -304,7 +306,7 @@ namespace Android.Widget
         protected AbsSpinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected AbsSpinner(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public ISpinnerAdapter Adapter { get => (ISpinnerAdapter)Rows.Adapter; set { Rows.Adapter = value; SelectedItemPosition = value != null && value.Count > 0 ? 0 : -1; } }
+        public ISpinnerAdapter Adapter { get => (ISpinnerAdapter)Rows.Adapter; set { Rows.Adapter = value; reported = -1; SelectedItemPosition = value != null && value.Count > 0 ? 0 : -1; } }
         public override void SetSelection(int position) { SelectedItemPosition = position; Rows.Invalidate(); }
         public void SetSelection(int position, bool animate) => SetSelection(position);
 
