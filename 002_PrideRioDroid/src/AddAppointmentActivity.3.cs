@@ -429,11 +429,13 @@ namespace PrideRio.Droid
                                 {
                                     RunOnUiThread(() =>
                                     {
-                                        // The flag and Result.Ok are set before Finish so the
-                                        // calling screen can see a booking was made.
+                                        // The flag and Result.FirstUser with the booked day are set
+                                        // before Finish so the calling screen reloads that day.
                                         MainApp.FromAddAppointment = true;
                                         _loadingLayout.Visibility = ViewStates.Gone;
-                                        SetResult(Result.Ok);
+                                        var bookedIntent = new Intent(this, typeof(HomeActivity));
+                                        bookedIntent.PutExtra("objectString", Vm.SelectedDate.ToLongDateString());
+                                        SetResult(Result.FirstUser, bookedIntent);
                                         Finish();
                                     });
                                 }

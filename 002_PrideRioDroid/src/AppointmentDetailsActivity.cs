@@ -33,7 +33,8 @@ namespace PrideRio.Droid
 
         private Booking _booking;
         private Order _notificationOrder;
-        private bool IsGroup, IsChanged, IsStatusLoaded;
+        private bool IsGroup, IsChanged;
+        private int _shownStatusIndex = -1;
         private Button _backButton, _approveButton, _rescheduleButton, _cancelButton, _showFullOrderButton, _addNoteButton, _paymentDetailViewButton;
         private TextView _serviceNameText, _appointmentDateText, _appointmentTimeText, _appointmentCostText, _appointmentStaffName,
             _customerNameText, _phoneNumberText, _bookingStatusText, _noteText;
@@ -142,21 +143,17 @@ namespace PrideRio.Droid
 
             _statusSpinner.ItemSelected += (sender, e) =>
             {
-                // The first selection is the one FillData makes.
-                if (!IsStatusLoaded)
+                // The row FillData shows is reported too; only another row is a choice.
+                if (e.Position == _shownStatusIndex)
                 {
-                    IsStatusLoaded = true;
                     return;
                 }
                 var status = DetailVm.AppointmentStatusList[e.Position];
                 // The last entry (Id 0) manages the statuses instead of choosing one.
                 if (status.Id == 0)
                 {
+                    _statusSpinner.SetSelection(_shownStatusIndex);
                     StartActivity(typeof(ArrivalStatusListActivity));
-                    return;
-                }
-                if (Vm.CurrentAppointment.AppointmentStatus != null && Vm.CurrentAppointment.AppointmentStatus.Id == status.Id)
-                {
                     return;
                 }
                 Vm.SelectedAppointmentStatus = status;
@@ -195,7 +192,6 @@ namespace PrideRio.Droid
                 }
                 catch (Exception e)
                 {
-                    System.IO.File.WriteAllText("/tmp/dc_debug.txt", e.ToString());
                     message = ExceptionHandlerClass.CheckExceptionHandle(e);
                 }
                 RunOnUiThread(() =>
@@ -259,10 +255,10 @@ namespace PrideRio.Droid
 
             if (DetailVm.AppointmentStatusList != null)
             {
-                IsStatusLoaded = false;
                 _statusSpinner.Adapter = new ArrayAdapter<string>(this, Resource.Layout.ListCustomDisplayLayout, Resource.Id.listCustomText, DetailVm.AppointmentStatusList.Select(p => p.Status).ToList());
                 int index = appointment.AppointmentStatus == null ? -1 : DetailVm.AppointmentStatusList.FindIndex(p => p.Id == appointment.AppointmentStatus.Id);
-                _statusSpinner.SetSelection(Math.Max(index, 0));
+                _shownStatusIndex = Math.Max(index, 0);
+                _statusSpinner.SetSelection(_shownStatusIndex);
             }
 
             _paymentAdapter = new CustomAdpaterForPaymentDetail(this, PaymentDetailVm.PaymentList ?? new List<Payment>());

@@ -187,6 +187,7 @@ namespace PrideRio.Droid
                     {
                         MainApp.Businessprofile.Policy.Appointment = policy.Appointment;
                         MainApp.Businessprofile.Policy.Cancellation = policy.Cancellation;
+                        MainApp.Businessprofile.Policy.TermsAndCondition = policy.TermsAndCondition;
                     }
                 });
             })).Start();

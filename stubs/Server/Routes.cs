@@ -24,18 +24,18 @@ namespace PrideRio.Server
             // Customers
             Get("customers", c => c.Paged("customers")),
             Get("customers/search", c => c.Page(c.Search("customers", "FirstName", "LastName", "UserName", "ContactNumber.Cell"))),
-            Post("customers", c => c.Add("customers", r => r["RegistrationDate"] = DateTime.Now)),
-            Get("customers/{id}", c => c.Find("customers")),
-            Put("customers/{id}", c => c.Update("customers")),
+            Post("customers", c => c.Add("customers", r => { r["RegistrationDate"] = DateTime.Now; r["RegisteredUsing"] = "ADMIN"; r["Profile"] = new JObject { ["Note"] = "", ["UserTag"] = "", ["IsRestricted"] = false }; Place(c, r); })),
+            Get("customers/{id}", c => LastAppointment(c, c.Find("customers"))),
+            Put("customers/{id}", c => { var r = (JObject)c.Body; foreach (var own in new[] { "Profile", "RegistrationDate", "RegisteredUsing", "ProfilePicture", "IsEmailVerified" }) r.Remove(own); Place(c, r); return c.Update("customers"); }),
             Delete("customers/{id}", c => c.Delete("customers")),
             Put("customers/{id}/tags", c => Profile(c)["UserTag"] = c.Q("tags"), c => Backend.Ok(c.Id)),
             Put("customers/{id}/verify", c => c.Set("customers", "IsEmailVerified", true)),
             Post("customers/{id}/invite", c => c.Find("customers") == null ? Backend.Fail("Not found.") : Backend.Ok(c.Id)),
             Post("customers/{id}/image", c => c.Set("customers", "ProfilePicture", c.Upload())),
             Get("customers/{id}/notes", c => c.Paged("notes", r => (int)r["CustomerId"] == c.Id)),
-            Post("customers/{id}/notes", c => Backend.Ok((int)c.Insert("notes", new JObject { ["CustomerId"] = c.Id, ["Note"] = c.Q("note"), ["BookingStart"] = DateTime.Now })["Id"])),
-            Get("customers/{id}/restriction", c => c.Find("restrictions")),
-            Put("customers/{id}/restriction", c => { c.Table("restrictions").RemoveAll(r => (int)r["Id"] == c.Id); var r = (JObject)c.Body; r["Id"] = c.Id; c.Table("restrictions").Add(r); return Backend.Ok(r); }),
+            Post("customers/{id}/notes", c => Backend.Ok((int)c.Insert("notes", new JObject { ["CustomerId"] = c.Id, ["Note"] = Profile(c)["Note"] = c.Q("note"), ["BookingStart"] = DateTime.Now })["Id"])),
+            Get("customers/{id}/restriction", c => c.Find("restrictions") ?? new JObject { ["PaymentStatus"] = "POSTPAYING", ["BookingStatus"] = "NONE", ["Restriction"] = new JObject { ["Type"] = "NONE", ["StartDate"] = new DateTime(2010, 1, 1), ["EndDate"] = new DateTime(2070, 1, 1) } }),
+            Put("customers/{id}/restriction", c => { c.Table("restrictions").RemoveAll(r => (int)r["Id"] == c.Id); var r = (JObject)c.Body; r["Id"] = c.Id; c.Table("restrictions").Add(r); Profile(c)["IsRestricted"] = (string)r["PaymentStatus"] != "POSTPAYING" || (string)r["BookingStatus"] != "NONE" || (string)r["Restriction"]?["Type"] != "NONE"; return Backend.Ok(r); }),
             Get("customers/{id}/circlegroups", c => new JArray()),
             Get("customers/{id}/stats", Bookings.CustomerStats),
             Get("customers/{id}/appointments", c => Customer(c, Bookings.Feeds(c, a => (int)a["CustomerId"] == c.Id))),
@@ -63,16 +63,16 @@ namespace PrideRio.Server
             Post("staff/{id}/image", c => c.Set("staff", "ProfilePicture", c.Upload())),
             Post("staff/{id}/verifyemail", c => c.Find("staff") == null ? Backend.Fail("Not found.") : Backend.Ok(c.Id)),
             Get("staff/{id}/integrations", c => new JArray()),
-            Get("staff/{id}/workschedules/regular", c => c.List("workschedules", w => (string)w["Type"] == "REGULAR" && (int)w["StaffId"] == c.Id)),
+            Get("staff/{id}/workschedules/regular", c => c.List("workschedules", w => (string)w["Type"] == "REGULAR" && (c.Id == 0 || (int)w["StaffId"] == c.Id))),
 
             // Services, categories, add-ons
             Get("services", c => c.List("services")),
             Get("services/search", c => c.Search("services", "Title", "Description")),
             Post("services", c => c.Add("services", r => { if (!(r["image"] is JObject)) r["image"] = new JObject { ["Cover"] = null, ["Gallery"] = new JArray() }; })),
-            Put("services/active", c => c.Set("services", "IsDisable", false)),
-            Put("services/inactive", c => c.Set("services", "IsDisable", true)),
-            Put("services/public", c => c.Set("services", "IsHiddenFromAdmin", false)),
-            Put("services/private", c => c.Set("services", "IsHiddenFromAdmin", true)),
+            Put("services/active", c => c.Set("services", "IsHiddenFromAdmin", false)),
+            Put("services/inactive", c => c.Set("services", "IsHiddenFromAdmin", true)),
+            Put("services/public", c => c.Set("services", "IsDisable", false)),
+            Put("services/private", c => c.Set("services", "IsDisable", true)),
             Get("services/{id}", c => c.Find("services")),
             Put("services/{id}", c => c.Update("services")),
             Delete("services/{id}", c => c.Delete("services")),
@@ -217,6 +217,33 @@ namespace PrideRio.Server
                 customer["Profile"] = profile = new JObject();
             }
             return profile;
+        }
+
+        /// <summary>A customer's address as the server keeps it: the city's state and country filled in, no null street.</summary>
+        static void Place(Call c, JObject customer)
+        {
+            if (!(customer["Address"] is JObject address))
+            {
+                return;
+            }
+            address["Address1"] = (string)address["Address1"] ?? "";
+            var city = address["City"] is JObject given ? c.Find("cities", (int)given["Id"]) : null;
+            var state = city == null ? null : c.Find("states", (int)city["StateId"]);
+            if (state != null)
+            {
+                address["State"] = state;
+                address["Country"] = c.Find("countries", (int)state["CountryId"]);
+            }
+        }
+
+        /// <summary>The customer's profile carries the start of their latest booking (1900-01-01 when none).</summary>
+        static JObject LastAppointment(Call c, JObject customer)
+        {
+            if (customer?["Profile"] is JObject profile)
+            {
+                profile["LastAppointmentDate"] = c.Table("appointments").Where(a => (int)a["CustomerId"] == c.Id).Select(a => (DateTime)a["StartTime"]).DefaultIfEmpty(new DateTime(1900, 1, 1)).Max();
+            }
+            return customer;
         }
 
         /// <summary>A customer's list: one page, or with start and end the plain list of that span.</summary>

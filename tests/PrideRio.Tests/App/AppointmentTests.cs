@@ -50,7 +50,7 @@ namespace PrideRio.Tests.App
         {
             var phone = Phone.SignedIn(server);
             var (service, staff) = ServiceAndStaff("Cut");
-            Dump(phone, "tap addAppointmentButton", "tap selectServiceLayout");
+            Dump(phone, "tap addAppointmentButton", "tap selectServiceLayout", "pick listSelectService 1", "tap selectStaffLayout", "pick StaffListView 0", "tap selectDateText", $"date {Day.Year} {Day.Month} {Day.Day}", "tap selectTimeText", "pick availableTimeListView 1", "tap selectTimeButton", "tap unkownCustomerLayout", "tap addAppointmentButton", "pick appointmentListView 0");
         }
     }
 }
