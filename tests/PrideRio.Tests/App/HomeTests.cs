@@ -132,7 +132,7 @@ namespace PrideRio.Tests.App
 
             var filter = phone.Run("tap filter_btn");
             Assert.StartsWith("activity: ListFilterActivity", filter);
-            filter = phone.Run("pick listView_filterMenu " + RowOf(filter, "listView_filterMenu", "Staff"));
+            filter = phone.Run("pick listView_filterMenu " + RowOf(filter, "listView_filterMenu", "\"Staff "));
             phone.Run("pick listView_filterStaff " + RowOf(filter, "listView_filterStaff", a.Staff));
             var byStaff = phone.Run("tap punchPopButton");
             Assert.True(Shows(byStaff, "appointmentListView", a.Staff));
@@ -215,7 +215,7 @@ namespace PrideRio.Tests.App
 
             filter = phone.Run("tap Message_btnOk");
             phone.Run("pick listView_filterService " + RowOf(filter, "listView_filterService", service));
-            filter = phone.Run("pick listView_filterMenu " + RowOf(filter, "listView_filterMenu", "Staff"));
+            filter = phone.Run("pick listView_filterMenu " + RowOf(filter, "listView_filterMenu", "\"Staff "));
             phone.Run("pick listView_filterStaff " + RowOf(filter, "listView_filterStaff", staff));
             var times = Rows(phone.Run("tap punchPopButton"), DateTime.Today.DayOfWeek.ToString().ToLowerInvariant() + "TimesListView");
             Assert.Contains(times, t => t.Contains("02:30 pm"));
