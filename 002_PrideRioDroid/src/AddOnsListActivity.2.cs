@@ -14,7 +14,8 @@ namespace PrideRio.Droid
 {
     /// <summary>
     /// The add-ons offered with services; an add-on opens for editing in AddAddOnsActivity, the
-    /// add button makes a new one, the delete button of a row removes it after a question.
+    /// add button makes a new one, the delete button of a row removes it after a question, the
+    /// preview shows them all in AddOnsActivity.
     /// </summary>
     [Activity(Label = "AddOnsListActivity", Theme = "@android:style/Theme.NoTitleBar")]
     public class AddOnsListActivity : Activity
@@ -45,6 +46,8 @@ namespace PrideRio.Droid
 
             _backButton.Click += delegate { Finish(); };
             _addButton.Click += delegate { StartActivityForResult(typeof(AddAddOnsActivity), 0); };
+            // AddOnsActivity shows every add-on the way the booking form asks it.
+            FindViewById<RelativeLayout>(Resource.Id.PreviewLayout).Click += delegate { StartActivity(typeof(AddOnsActivity)); };
 
             _addOnListView.ItemClick += (sender, e) =>
             {

@@ -145,12 +145,13 @@ namespace PrideRio.Droid
 				LoadingLayout.Visibility = ViewStates.Visible;
 
 				// The background thread reads the EditTexts and the checkbox and replaces
-				// Vm.PostalCodes, so the entered values are captured only when the request starts;
-				// any staff already in Vm.PostalCodes.Staff is rebuilt from Vm.StaffList.
+				// Vm.PostalCodes (keeping its Id, so an edit updates the code), so the entered values
+				// are captured only when the request starts; any staff already in
+				// Vm.PostalCodes.Staff is rebuilt from Vm.StaffList.
 				new Thread(new ThreadStart(() => {
 					try
 					{
-						Vm.PostalCodes = new PostalCodes();
+						Vm.PostalCodes = new PostalCodes { Id = Vm.PostalCodes.Id };
 						Vm.PostalCodes.Code = PostalCodeText.Text.Trim();
 						Vm.PostalCodes.Area = PostalAreaText.Text.Trim();
 						Vm.PostalCodes.Staff = Vm.StaffList.Select(k => k.Id).ToList();

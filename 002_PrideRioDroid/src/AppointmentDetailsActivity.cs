@@ -35,7 +35,11 @@ namespace PrideRio.Droid
         private Order _notificationOrder;
         private bool IsGroup, IsChanged;
         private int _shownStatusIndex = -1;
-        private Button _backButton, _approveButton, _rescheduleButton, _cancelButton, _showFullOrderButton, _addNoteButton, _paymentDetailViewButton;
+        private Button _backButton, _approveButton, _rescheduleButton, _cancelButton, _showFullOrderButton, _addNoteButton, _paymentDetailViewButton,
+            _reviewRequestButton, _reminderButton, _payButton;
+        private AddPaymentViewModel AddPaymentVm;
+        private LocalNotification _localNotification;
+        private bool IsReminderChanged, IsReminderSet;
         private TextView _serviceNameText, _appointmentDateText, _appointmentTimeText, _appointmentCostText, _appointmentStaffName,
             _customerNameText, _phoneNumberText, _bookingStatusText, _noteText;
         private ImageView _serviceColorImageView;
@@ -74,6 +78,7 @@ namespace PrideRio.Droid
             {
                 _booking = JsonConvert.DeserializeObject<Booking>(Intent.GetStringExtra("object"));
                 DetailVm.AppointmentFeedViewModel = _booking;
+                IsReminderSet = _booking.IsReminderSet;
             }
 
             LoadData();
@@ -102,11 +107,36 @@ namespace PrideRio.Droid
             _showFullOrderButton = FindViewById<Button>(Resource.Id.ShowFullOrderButton);
             _paymentDetailViewButton = FindViewById<Button>(Resource.Id.PaymentDetailViewButton);
             _paymentDetailList = FindViewById<ListView>(Resource.Id.PaymentDetailList);
+            _reviewRequestButton = FindViewById<Button>(Resource.Id.ReviewRequestButton);
+            _reminderButton = FindViewById<Button>(Resource.Id.reminder_button);
+            _payButton = FindViewById<Button>(Resource.Id.PayButton);
+            _localNotification = new LocalNotification();
 
             _backButton.Click += delegate { OnBackPressed(); };
             _approveButton.Click += delegate { RunOrderAction(() => Vm.ApproveOrder(), false); };
             _cancelButton.Click += delegate { ShowCancelDialog(); };
             _addNoteButton.Click += delegate { ShowNoteDialog(); };
+            _reviewRequestButton.Click += delegate { RunOrderAction(() => Vm.RequestForReview(), false, "Review request sent"); };
+            _payButton.Click += delegate { ShowAddPaymentDialog(); };
+
+            // The reminder is a local alarm keyed by the appointment id; the home screen stores
+            // the new state when it gets the appointment back.
+            _reminderButton.Click += delegate
+            {
+                var appointment = Vm.CurrentAppointment;
+                IsReminderSet = !IsReminderSet;
+                appointment.IsReminderSet = IsReminderSet;
+                if (appointment.IsReminderSet)
+                {
+                    _localNotification.SetNotification(Vm.FillLocalNotificationDetails(), appointment.Id);
+                }
+                else
+                {
+                    _localNotification.CancelNotification(Vm.FillLocalNotificationDetails(), appointment.Id);
+                }
+                IsReminderChanged = true;
+                _reminderButton.Text = appointment.IsReminderSet ? "Reminder On" : "Reminder Off";
+            };
 
             _rescheduleButton.Click += delegate
             {
@@ -180,6 +210,10 @@ namespace PrideRio.Droid
                     }
                     Vm.Order = DetailVm.Order;
                     Vm.CurrentAppointment = DetailVm.CurrentAppointment;
+                    if (Vm.CurrentAppointment != null)
+                    {
+                        Vm.CurrentAppointment.IsReminderSet = IsReminderSet;
+                    }
                     Vm.TaxList = DetailVm.TaxList;
                     // The stored copy of the order is kept in step by the note, status and cancel
                     // calls.
@@ -246,6 +280,10 @@ namespace PrideRio.Droid
             _customerNameText.Text = customer != null ? FormatHelper.ProperCase(customer.FullName) : "Unknown User";
             _phoneNumberText.Text = customer != null && customer.ContactNumber != null ? customer.ContactNumber.Cell : "";
             _noteText.Text = Vm.Order.Note;
+            _reminderButton.Text = appointment.IsReminderSet ? "Reminder On" : "Reminder Off";
+            _reviewRequestButton.Visibility = appointment.IsCancelled ? ViewStates.Gone : ViewStates.Visible;
+            Vm.CalculateOrderAmount();
+            _payButton.Visibility = !appointment.IsCancelled && Vm.RemainingBalanceCalculation() > 0 ? ViewStates.Visible : ViewStates.Gone;
 
             _bookingStatusText.Text = appointment.IsCancelled ? "CANCELLED" : appointment.IsRescheduled ? "RESCHEDULED" : !appointment.IsApproved ? "UNAPPROVED" : "BOOKED";
             _approveButton.Visibility = !appointment.IsApproved && !appointment.IsCancelled ? ViewStates.Visible : ViewStates.Gone;
@@ -270,7 +308,7 @@ namespace PrideRio.Droid
         /// Runs an order call of Vm off the UI thread; on success the details are read again
         /// (or the screen closes when closeOnSuccess), and the caller is told to reload.
         /// </summary>
-        private void RunOrderAction(Action action, bool closeOnSuccess)
+        private void RunOrderAction(Action action, bool closeOnSuccess, string doneMessage = null)
         {
             _loadingLayout.Visibility = ViewStates.Visible;
             _loadingLayout.BringToFront();
@@ -298,6 +336,10 @@ namespace PrideRio.Droid
                         return;
                     }
                     IsChanged = true;
+                    if (doneMessage != null)
+                    {
+                        Toast.MakeText(this, doneMessage, ToastLength.Short).Show();
+                    }
                     if (closeOnSuccess)
                     {
                         OnBackPressed();
@@ -355,6 +397,127 @@ namespace PrideRio.Droid
             };
         }
 
+        /// <summary>
+        /// Takes a payment for the order: OFFLINE records money the business took itself (cash,
+        /// check) in the mode chosen; SQUARE hands the amount to Point of Sale through
+        /// PaymentDetailActivity once the server has verified it.
+        /// </summary>
+        private void ShowAddPaymentDialog()
+        {
+            _loadingLayout.Visibility = ViewStates.Visible;
+            new Thread(() =>
+            {
+                string message = null;
+                try
+                {
+                    AddPaymentVm = new AddPaymentViewModel { Order = Vm.Order, TaxList = Vm.TaxList, AppointmentDetail = Vm.AppointmentDetail, FullOrderAmount = Vm.FullOrderAmountWithTax };
+                    AddPaymentVm.GetBatchForPayment();
+                    AddPaymentVm.GetPaymentOptionList();
+                }
+                catch (Exception e)
+                {
+                    message = ExceptionHandlerClass.CheckExceptionHandle(e);
+                }
+                RunOnUiThread(() =>
+                {
+                    _loadingLayout.Visibility = ViewStates.Gone;
+                    if (message != null)
+                    {
+                        ShowAlertDialog(message);
+                        return;
+                    }
+                    Dialog paymentDialog = new Dialog(this, Resource.Style.Theme_Build);
+                    paymentDialog.SetContentView(Resource.Layout.AddPaymentLayout);
+                    var optionSpinner = (Spinner)paymentDialog.FindViewById(Resource.Id.PaymentTypeSpinner);
+                    var modeSpinner = (Spinner)paymentDialog.FindViewById(Resource.Id.listMode);
+                    var toPayEditText = (EditText)paymentDialog.FindViewById(Resource.Id.ToPayEditText);
+                    optionSpinner.Adapter = new ArrayAdapter<string>(this, Resource.Layout.ListCustomDisplayLayout, Resource.Id.listCustomText, AddPaymentVm.PaymentOptionList);
+                    modeSpinner.Adapter = new CustomAdapterForPaymentMode(this, Resource.Layout.TextView, AddPaymentVm.PaymentModeList);
+                    toPayEditText.Text = AddPaymentVm.SetAmountFormat(Vm.RemainingBalanceAmount);
+                    optionSpinner.ItemSelected += (sender, e) =>
+                    {
+                        modeSpinner.Visibility = AddPaymentVm.PaymentOptionList[e.Position] == "OFFLINE" ? ViewStates.Visible : ViewStates.Gone;
+                    };
+                    paymentDialog.Show();
+                    var saveButton = (Button)paymentDialog.FindViewById(Resource.Id.paymentSaveButton);
+                    saveButton.Click += delegate
+                    {
+                        decimal amount;
+                        if (!decimal.TryParse(toPayEditText.Text, out amount) || amount <= 0)
+                        {
+                            ShowAlertDialog("Please enter the amount to pay.");
+                            return;
+                        }
+                        AddPaymentVm.Validate_ToPayAmtNotGreaterThenOrder(toPayEditText.Text);
+                        if (!string.IsNullOrEmpty(AddPaymentVm.Result.Message))
+                        {
+                            ShowAlertDialog(AddPaymentVm.Result.Message);
+                            return;
+                        }
+                        paymentDialog.Dismiss();
+                        bool isSquare = AddPaymentVm.PaymentOptionList[optionSpinner.SelectedItemPosition] == "SQUARE";
+                        var mode = isSquare ? null : AddPaymentVm.PaymentModeList.ElementAtOrDefault(modeSpinner.SelectedItemPosition);
+                        TakePayment(amount, isSquare, mode == null ? 0 : mode.Id);
+                    };
+                });
+            }).Start();
+        }
+
+        private void TakePayment(decimal amount, bool isSquare, int paymentModeId)
+        {
+            _loadingLayout.Visibility = ViewStates.Visible;
+            new Thread(() =>
+            {
+                string message = null;
+                try
+                {
+                    if (isSquare)
+                    {
+                        AddPaymentVm.VerifyPayment(amount, 0, 0, "", "");
+                        if (!AddPaymentVm.PosResult.IsSuccess)
+                        {
+                            message = AddPaymentVm.PosResult.Message;
+                        }
+                    }
+                    else
+                    {
+                        var reply = AddPaymentVm.CallPayment(0, "", Vm.Order.OrderId.ToString(), amount, 0, 0, "", "", paymentModeId, false);
+                        var result = JsonConvert.DeserializeObject<ResultHelper<int>>(reply.Content.ReadAsStringAsync().Result);
+                        if (!result.IsSuccess)
+                        {
+                            message = result.Message;
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    message = ExceptionHandlerClass.CheckExceptionHandle(e);
+                }
+                RunOnUiThread(() =>
+                {
+                    _loadingLayout.Visibility = ViewStates.Gone;
+                    if (message != null)
+                    {
+                        ShowAlertDialog(message);
+                        return;
+                    }
+                    if (isSquare)
+                    {
+                        var square = AddPaymentVm.PosResult.Result[0];
+                        var intent = new Intent(this, typeof(PaymentDetailActivity));
+                        intent.PutExtra("OrderId", square.id);
+                        intent.PutExtra("LocationId", square.locationId);
+                        intent.PutExtra("Amount", Convert.ToInt32(square.amount));
+                        intent.PutExtra("CurrencySymbol", square.currencycode);
+                        intent.PutExtra("IsPaymentDetail", true);
+                        StartActivityForResult(intent, 5);
+                        return;
+                    }
+                    UpdateDataAfterPaymentRefund();
+                });
+            }).Start();
+        }
+
         public void ShowAlertDialog(string message)
         {
             JsonConvertionHelper.ShowAlertDialog(this, "Alert", message);
@@ -388,7 +551,7 @@ namespace PrideRio.Droid
                     Finish();
                 }
             }
-            else if (requestCode == 3 || (requestCode == 4 && data != null && !string.IsNullOrEmpty(data.GetStringExtra("imageBitmap"))))
+            else if (requestCode == 3 || (requestCode == 5 && resultCode == Result.Ok) || (requestCode == 4 && data != null && !string.IsNullOrEmpty(data.GetStringExtra("imageBitmap"))))
             {
                 // The order list may have cancelled or moved appointments; a new customer
                 // picture shows up on the next read as well.
@@ -403,6 +566,12 @@ namespace PrideRio.Droid
         /// </summary>
         public override void OnBackPressed()
         {
+            if (!IsChanged && IsReminderChanged)
+            {
+                var reminderIntent = new Intent(this, typeof(HomeActivity));
+                reminderIntent.PutExtra("Appointment", JsonConvert.SerializeObject(Vm.CurrentAppointment));
+                SetResult(Result.Canceled, reminderIntent);
+            }
             if (IsChanged && Vm.CurrentAppointment != null)
             {
                 var intent = new Intent(this, typeof(HomeActivity));

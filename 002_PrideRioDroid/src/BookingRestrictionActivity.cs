@@ -259,6 +259,7 @@ namespace PrideRio.Droid
         /// </summary>
         void UpdateBookingLimit()
         {
+            isAllowInternational = isDetectCustomerTimezone = isDomains = false;
             var bookingLimitModel = new BookingLimit()
             {
                 BookingAllowed = Convert.ToInt32(NoOfBookingText.Text),

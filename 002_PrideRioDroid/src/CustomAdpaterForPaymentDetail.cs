@@ -200,6 +200,7 @@ namespace PrideRio.Droid
             holder.MenuView.BringToFront();
             holder.TopLayout.SetOnClickListener(new LayoutClickListener());
             holder.RefundButton.SetOnClickListener(new RefundLayoutClickListener(payment, this));
+            holder.DeleteButton.SetOnClickListener(new DeleteLayoutClickListener(payment, this));
 
             holder.BottomView.Visibility = ViewStates.Visible;
             holder.DeleteAndEditLayout.Visibility = ViewStates.Gone;
@@ -506,6 +507,23 @@ namespace PrideRio.Droid
             public void OnClick(View v)
             {
                 adapter.ShowMessageDialog("Refund Payment?", payment, true);
+            }
+        }
+
+        class DeleteLayoutClickListener : Java.Lang.Object, View.IOnClickListener
+        {
+            public Payment payment;
+
+            private CustomAdpaterForPaymentDetail adapter;
+            public DeleteLayoutClickListener(Payment payment, CustomAdpaterForPaymentDetail adapter)
+            {
+                this.payment = payment;
+                this.adapter = adapter;
+            }
+
+            public void OnClick(View v)
+            {
+                adapter.ShowMessageDialog("Delete Payment?", payment, false);
             }
         }
         #endregion

@@ -133,6 +133,23 @@ namespace PrideRio.Droid
                 AppointmentsTimeIntervalDayButton.SetTextColor(Color.ParseColor("#85858b"));
                 AppointmentsTimeIntervalHrsButton.SetTextColor(Color.ParseColor("#17a2c4"));
             };
+
+            // Each setting is sent as soon as it changes: its number as typed, its unit as tapped.
+            NoticePeriodForBookingText.AfterTextChanged += delegate { SaveBookingData(); };
+            NoticePeriodForBookingDayButton.Click += delegate { SaveBookingData(); };
+            NoticePeriodForBookingHrsButton.Click += delegate { SaveBookingData(); };
+            NoticePeriodForBookingMinButton.Click += delegate { SaveBookingData(); };
+            NoticePeriodForCancellingText.AfterTextChanged += delegate { SaveCancellingData(); };
+            NoticePeriodForCancellingDayButton.Click += delegate { SaveCancellingData(); };
+            NoticePeriodForCancellingHrsButton.Click += delegate { SaveCancellingData(); };
+            NoticePeriodForReschedulingText.AfterTextChanged += delegate { SaveReschedulingData(); };
+            NoticePeriodForReschedulingDayButton.Click += delegate { SaveReschedulingData(); };
+            NoticePeriodForReschedulingHrsButton.Click += delegate { SaveReschedulingData(); };
+            AdvanceAppointmentBookedText.AfterTextChanged += delegate { SaveAdvanceAppointmentBookedData(); };
+            AppointmentsTimeIntervalText.AfterTextChanged += delegate { SaveBufferTimeData(); };
+            AppointmentsTimeIntervalDayButton.Click += delegate { SaveBufferTimeData(); };
+            AppointmentsTimeIntervalHrsButton.Click += delegate { SaveBufferTimeData(); };
+            AdminTimeIntervalSpinner.ItemSelected += delegate { SaveAdminTimeIntervalData(); };
         }
         /// <summary>
         /// An empty box is sent as 0. Text that is not a whole number, or one outside the int

@@ -12,7 +12,7 @@ using PrideRio.Core;
 namespace PrideRio.Droid
 {
     /// <summary>
-    /// The bookable resources (rooms, equipment); the edit button of a row opens it in
+    /// The bookable resources (rooms, equipment); a row opens it for editing in
     /// AddResourceActivity, the add button makes a new one.
     /// </summary>
     [Activity(Label = "ResourceListActivity", Theme = "@android:style/Theme.NoTitleBar")]
@@ -43,6 +43,14 @@ namespace PrideRio.Droid
 
             _backButton.Click += delegate { Finish(); };
             _addButton.Click += delegate { StartActivityForResult(typeof(AddResourceActivity), 0); };
+
+            // The row's own edit button is kept hidden by the adapter, so a tap on the row opens it.
+            _resourceListView.ItemClick += (sender, e) =>
+            {
+                var intent = new Intent(this, typeof(AddResourceActivity));
+                intent.PutExtra("ResourceObject", JsonConvertionHelper.SerializeObjectOfResources(_customAdapter.getItem(e.Position)));
+                StartActivityForResult(intent, 0);
+            };
 
             LoadData();
         }

@@ -100,6 +100,7 @@ namespace PrideRio.Server
                 deal["TimesUsed"] = ((int?)deal["TimesUsed"] ?? 0) + 1;
             }
             c.Server.Notify(c.Biz, "AddBooking", made.Select(a => Feed(c, a)));
+            Messages.Booking(c, made, "Booking", (bool?)submit["Sms"] == true);
             return Backend.Ok(Order(c, order));
         }
 
@@ -157,6 +158,10 @@ namespace PrideRio.Server
             {
                 c.Server.Notify(c.Biz, notice, appointments.Select(a => Feed(c, a)));
             }
+            if (property == "IsCancelled")
+            {
+                Messages.Booking(c, appointments, "Cancellation", false);
+            }
         }
 
         public static object OrderCustomer(Call c)
@@ -202,6 +207,7 @@ namespace PrideRio.Server
             appointment["Quantity"] = quantity;
             appointment["IsRescheduled"] = true;
             Change(c, new List<JObject> { appointment }, "IsRescheduled", true, "UpdateBooking");
+            Messages.Booking(c, new List<JObject> { appointment }, "Reschedule", c.QB("sms"));
             var reply = (JObject)appointment.DeepClone();
             reply["Staff"] = c.Find("staff", staffId);
             reply["Service"] = c.Find("services", (int)appointment["ServiceId"]);
@@ -544,14 +550,14 @@ namespace PrideRio.Server
 
         // ---- Reports: each over the span from..to (whole days) with the filters given
 
-        static bool InSpan(Call c, DateTime when)
+        public static bool InSpan(Call c, DateTime when)
         {
             var from = (c.QD("from") ?? DateTime.MinValue).Date;
             var to = (c.QD("to") ?? DateTime.MaxValue.AddDays(-1)).Date.AddDays(1);
             return when >= from && when < to;
         }
 
-        static bool Matches(string filter, JToken value)
+        public static bool Matches(string filter, JToken value)
         {
             return string.IsNullOrEmpty(filter) || string.Equals(filter, (string)value, StringComparison.OrdinalIgnoreCase);
         }
@@ -658,7 +664,8 @@ namespace PrideRio.Server
         public static object CustomerReport(Call c)
         {
             var rows = c.Table("customers").Where(r => (int)r["Id"] != 1 && r["RegistrationDate"]?.Type == JTokenType.Date && InSpan(c, (DateTime)r["RegistrationDate"])
-                && Matches(c.Q("userTag"), (r["Profile"] as JObject)?["UserTag"])).Select(r =>
+                && Matches(c.Q("userTag"), (r["Profile"] as JObject)?["UserTag"])
+                && (string.IsNullOrEmpty(c.Q("clientStatus")) || (c.Q("clientStatus") == "Verified") == ((bool?)r["IsEmailVerified"] == true))).Select(r =>
                 {
                     var address = r["Address"] as JObject ?? new JObject();
                     return new JObject

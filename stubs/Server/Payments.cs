@@ -50,7 +50,7 @@ namespace PrideRio.Server
             return Value("AmountToPay") + Value("AdditionalAmount") - Value("Discount");
         }
 
-        /// <summary>A gateway payment for an order: settled only when a test has set the order paid.</summary>
+        /// <summary>A gateway payment for an order: settled only when a test has set the order paid; an offline one is recorded.</summary>
         public static object Start(Call c)
         {
             var order = c.Find("orders", c.QI("orderId"));
@@ -59,6 +59,12 @@ namespace PrideRio.Server
                 return Backend.Fail("Order not found.");
             }
             c.Server.Pending[(int)order["OrderId"]] = (JObject)c.Body;
+            // An offline payment (no gateway, not point of sale) is money the business took
+            // itself (cash, check): it is recorded as given.
+            if (c.QI("gatewayId") == 0 && !c.QB("isPos"))
+            {
+                c.Server.SetPaid((int)order["OrderId"]);
+            }
             return Settle(c, order);
         }
 
@@ -95,7 +101,7 @@ namespace PrideRio.Server
                 ["CustomerId"] = order["CustomerId"],
                 ["amountPaid"] = amount,
                 ["PaidOn"] = DateTime.Now,
-                ["PaymentType"] = c.QB("IsPos") ? "POS" : "ONLINE",
+                ["PaymentType"] = c.QB("IsPos") ? "POS" : c.QI("GatewayId") == 0 ? "OFFLINE" : "ONLINE",
                 ["PaymentNote"] = c.Q("PaymentNote"),
                 ["PaymentMode"] = c.Find("paymentmodes", c.QI("PaymentModeId")),
                 ["PaymentTax"] = new JArray(),

@@ -26,7 +26,7 @@ namespace PrideRio.Server
             Get("customers/search", c => c.Page(c.Search("customers", "FirstName", "LastName", "UserName", "ContactNumber.Cell"))),
             Post("customers", c => c.Add("customers", r => { r["RegistrationDate"] = DateTime.Now; r["RegisteredUsing"] = "ADMIN"; r["Profile"] = new JObject { ["Note"] = "", ["UserTag"] = "", ["IsRestricted"] = false }; Place(c, r); })),
             Get("customers/{id}", c => LastAppointment(c, c.Find("customers"))),
-            Put("customers/{id}", c => { var r = (JObject)c.Body; foreach (var own in new[] { "Profile", "RegistrationDate", "RegisteredUsing", "ProfilePicture", "IsEmailVerified" }) r.Remove(own); Place(c, r); return c.Update("customers"); }),
+            Put("customers/{id}", c => { var r = (JObject)c.Body; foreach (var own in new[] { "Profile", "RegistrationDate", "RegisteredUsing", "ProfilePicture", "IsEmailVerified" }) r.Remove(own); Place(c, r); return c.Update("customers", r, c.Id); }),
             Delete("customers/{id}", c => c.Delete("customers")),
             Put("customers/{id}/tags", c => Profile(c)["UserTag"] = c.Q("tags"), c => Backend.Ok(c.Id)),
             Put("customers/{id}/verify", c => c.Set("customers", "IsEmailVerified", true)),
@@ -34,7 +34,7 @@ namespace PrideRio.Server
             Post("customers/{id}/image", c => c.Set("customers", "ProfilePicture", c.Upload())),
             Get("customers/{id}/notes", c => c.Paged("notes", r => (int)r["CustomerId"] == c.Id)),
             Post("customers/{id}/notes", c => Backend.Ok((int)c.Insert("notes", new JObject { ["CustomerId"] = c.Id, ["Note"] = Profile(c)["Note"] = c.Q("note"), ["BookingStart"] = DateTime.Now })["Id"])),
-            Get("customers/{id}/restriction", c => c.Find("restrictions") ?? new JObject { ["PaymentStatus"] = "POSTPAYING", ["BookingStatus"] = "NONE", ["Restriction"] = new JObject { ["Type"] = "NONE", ["StartDate"] = new DateTime(2010, 1, 1), ["EndDate"] = new DateTime(2070, 1, 1) } }),
+            Get("customers/{id}/restriction", c => c.Find("restrictions") ?? new JObject { ["PaymentStatus"] = "POSTPAYING", ["BookingStatus"] = "NONE", ["Restriction"] = new JObject { ["Type"] = "NONE", ["BookingAllowed"] = 1, ["DayFrom"] = "SUNDAY", ["DateFrom"] = 1, ["MonthFrom"] = "JANUARY", ["StartDate"] = new DateTime(2010, 1, 1), ["EndDate"] = new DateTime(2070, 1, 1) } }),
             Put("customers/{id}/restriction", c => { c.Table("restrictions").RemoveAll(r => (int)r["Id"] == c.Id); var r = (JObject)c.Body; r["Id"] = c.Id; c.Table("restrictions").Add(r); Profile(c)["IsRestricted"] = (string)r["PaymentStatus"] != "POSTPAYING" || (string)r["BookingStatus"] != "NONE" || (string)r["Restriction"]?["Type"] != "NONE"; return Backend.Ok(r); }),
             Get("customers/{id}/circlegroups", c => new JArray()),
             Get("customers/{id}/stats", Bookings.CustomerStats),
@@ -44,7 +44,7 @@ namespace PrideRio.Server
             Get("customers/{id}/giftcertificates", c => Customer(c, c.Table("giftcertificatepurchases").Where(p => (int?)p["BuyerId"] == c.Id))),
 
             // Staff
-            Get("staff", c => c.List("staff")),
+            Get("staff", c => c.User.StaffId == 0 || (bool?)c.Find("staff", c.User.StaffId)?["IsManager"] == true ? c.List("staff") : c.List("staff", s => (int)s["Id"] == c.User.StaffId)),
             Get("staff/search", c => c.Search("staff", "Name", "Email")),
             Post("staff", c => c.Add("staff", r => r["RegisteredDate"] = DateTime.Now)),
             Put("staff/active", c => c.Set("staff", "IsHiddenFromAdmin", false)),
@@ -129,7 +129,7 @@ namespace PrideRio.Server
             Put("business/profile", UpdateProfile),
             Get("business/settings", c => c.Biz.Settings),
             Get("business/settings/paymentoption", c => c.Biz.Settings["PaymentOption"]),
-            Put("business/settings/{key}", c => { c.Biz.Settings[c.Route["key"]] = c.Body; return Backend.Ok(c.Body); }),
+            Put("business/settings/{key}", Setting),
             Put("business/policy", c => { c.Biz.Profile["Policy"] = new JObject { ["Appointment"] = c.Q("appointment"), ["Cancellation"] = c.Q("cancellation"), ["TermsAndCondition"] = c.Q("termsAndCondition") }; return Backend.Ok(c.Biz.Profile["Policy"]); }),
             Put("business/language", c => { c.Biz.Settings["Localization"]["Language"] = c.Body; return Backend.Ok(c.Body); }),
             Post("business/logo", c => Backend.Ok(c.Biz.Profile["LogoImageURL"] = c.Upload())),
@@ -197,11 +197,11 @@ namespace PrideRio.Server
             Get("reports/sales", c => Bookings.SalesReport(c, false)),
             Get("reports/tips", c => Bookings.SalesReport(c, true)),
             Get("reports/customers", Bookings.CustomerReport),
-            Get("reports/alerts", c => c.Page(new JArray())),
-            Get("reports/sms", c => c.Page(new JArray())),
-            Get("reports/credits", c => c.Page(new JArray())),
-            Get("reviews", c => c.Paged("reviews")),
-            Post("reviews/{id}/reply", c => c.Set("reviews", "Reply", c.Q("replyText"))),
+            Get("reports/alerts", Messages.AlertReport),
+            Get("reports/sms", Messages.SmsReport),
+            Get("reports/credits", Messages.CreditReport),
+            Get("reviews", Messages.Reviews),
+            Post("reviews/{id}/reply", c => string.IsNullOrWhiteSpace(c.Q("replyText")) ? Backend.Fail("Please Enter Reply.") : c.Set("reviews", "Reply", c.Q("replyText"))),
         };
 
         static Route Put(string pattern, Func<Call, object> change, Func<Call, object> reply)
@@ -303,6 +303,33 @@ namespace PrideRio.Server
             var gallery = keep("Image2");
             service["image"] = new JObject { ["Cover"] = cover, ["Gallery"] = gallery == null ? new JArray() : new JArray(new JObject { ["Thumb"] = gallery, ["Large"] = gallery }) };
             return Backend.Ok(service["image"]);
+        }
+
+        /// <summary>One setting, named by its path in camel case ("bookingAccess.isInternationalClientAllowed"); a number setting takes only a number.</summary>
+        static object Setting(Call c)
+        {
+            var names = c.Route["key"].Split('.');
+            var parent = c.Biz.Settings;
+            foreach (var name in names.Take(names.Length - 1))
+            {
+                parent = parent.GetValue(name, StringComparison.OrdinalIgnoreCase) as JObject;
+                if (parent == null)
+                {
+                    return Backend.Fail("Unknown setting.");
+                }
+            }
+            var old = parent.Properties().FirstOrDefault(p => p.Name.Equals(names.Last(), StringComparison.OrdinalIgnoreCase));
+            var value = c.Body;
+            if (old?.Value.Type == JTokenType.Integer)
+            {
+                if (!(value is JValue) || !int.TryParse((string)value, out var number))
+                {
+                    return Backend.Fail("Please enter a valid number.");
+                }
+                value = number;
+            }
+            parent[old?.Name ?? names.Last()] = value;
+            return Backend.Ok(value);
         }
 
         /// <summary>The account's own fields (key, membership, payment state) are the server's; the rest is the business's to edit.</summary>

@@ -40,7 +40,6 @@ namespace Android.Content.Res
 
         public static Assembly App { get; private set; }
         public static string AppDir { get; private set; }
-        public static string ResDir => System.IO.Path.Combine(AppDir ?? "", "Resources");
 
         public static void Load(Assembly app)
         {
@@ -95,16 +94,26 @@ namespace Android.Content.Res
             return IdOf(char.ToUpperInvariant(kind[0]) + kind.Substring(1), s.Substring(slash + 1));
         }
 
-        public static string LayoutFile(int id)
+        // A drawable resource (@drawable/x): its Resources/drawable/x.xml says what it is (a layer-list, a shape); missing art is a blank drawable.
+        public static Drawable DrawableOf(string reference)
+        {
+            var file = ResourceFile("Resources/drawable/" + reference.Substring(reference.IndexOf('/') + 1) + ".xml");
+            var root = file == null ? null : XDocument.Load(file).Root.Name.LocalName;
+            return root == "layer-list" ? new LayerDrawable() : root == "shape" ? new GradientDrawable() : new Drawable();
+        }
+
+        // The app's resource files are embedded in its assembly as "Resources/KIND/NAME.xml", as an APK carries them.
+        public static Stream ResourceFile(string path)
+        {
+            var names = App?.GetManifestResourceNames() ?? new string[0];
+            var found = names.FirstOrDefault(n => n == path) ?? names.FirstOrDefault(n => string.Equals(n, path, StringComparison.OrdinalIgnoreCase));
+            return found == null ? null : App.GetManifestResourceStream(found);
+        }
+
+        public static Stream LayoutFile(int id)
         {
             var name = NameOf(id) ?? throw new Resources.NotFoundException("Resource ID #0x" + id.ToString("x"));
-            var dir = System.IO.Path.Combine(ResDir, "layout");
-            var path = System.IO.Path.Combine(dir, name + ".xml");
-            if (File.Exists(path)) return path;
-            if (Directory.Exists(dir))
-                foreach (var f in Directory.GetFiles(dir, "*.xml"))
-                    if (string.Equals(System.IO.Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase)) return f;
-            throw new Resources.NotFoundException("layout/" + name + " not found in " + dir);
+            return ResourceFile("Resources/layout/" + name + ".xml") ?? throw new Resources.NotFoundException("layout/" + name + " not found in the app");
         }
 
         // Entries of values/*.xml of one element kind (string, color...), by name.
@@ -114,10 +123,8 @@ namespace Android.Content.Res
             {
                 if (values.TryGetValue(element, out var d)) return d;
                 d = new Dictionary<string, string>();
-                var dir = System.IO.Path.Combine(ResDir, "values");
-                if (Directory.Exists(dir))
-                    foreach (var f in Directory.GetFiles(dir, "*.xml"))
-                        foreach (var e in XDocument.Load(f).Root.Elements(element))
+                foreach (var f in App?.GetManifestResourceNames().Where(n => n.StartsWith("Resources/values/")) ?? new string[0])
+                        foreach (var e in XDocument.Load(App.GetManifestResourceStream(f)).Root.Elements(element))
                             d[(string)e.Attribute("name")] = e.Value;
                 values[element] = d;
                 return d;

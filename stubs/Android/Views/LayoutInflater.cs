@@ -102,6 +102,7 @@ namespace Android.Views
                     case "hint": if (view is TextView h) h.Hint = ResourceTable.Text(v); break;
                     case "checked": if (view is CompoundButton c) c.Checked = v == "true"; break;
                     case "orientation": if (view is LinearLayout l) l.Orientation = v == "vertical" ? Orientation.Vertical : Orientation.Horizontal; break;
+                    case "background": if (v.StartsWith("@drawable/")) view.Background = ResourceTable.DrawableOf(v); break;
                 }
             }
         }

@@ -1,4 +1,4 @@
-// Stand-in for the layouts and containers of Mono.Android (Android.Widget LinearLayout, RelativeLayout, FrameLayout, ScrollView, HorizontalScrollView, ViewAnimator, ViewSwitcher, TextSwitcher, TabHost, DatePicker, TimePicker, SearchView, Toolbar) and Toast: containers hold their children; a switcher shows one; a toast is shown by the device.
+// Stand-in for the layouts and containers of Mono.Android (Android.Widget LinearLayout, RadioGroup, RelativeLayout, FrameLayout, ScrollView, HorizontalScrollView, ViewAnimator, ViewSwitcher, TextSwitcher, TabHost, DatePicker, TimePicker, SearchView, Toolbar) and Toast: containers hold their children; a switcher shows one; a toast is shown by the device.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,6 +43,13 @@ namespace Android.Widget
             public LayoutParams(ViewGroup.LayoutParams p) : base(p) { }
             public GravityFlags Gravity { get; set; }
         }
+    }
+
+    // Its radio buttons are checked one at a time (see RadioButton.Checked).
+    public class RadioGroup : LinearLayout
+    {
+        public RadioGroup(Context context) : base(context) { }
+        public RadioGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public enum LayoutRules { LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15 }

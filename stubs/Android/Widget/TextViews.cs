@@ -153,6 +153,18 @@ namespace Android.Widget
     {
         public RadioButton(Context context) : base(context) { }
         public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        // Checking a button of a RadioGroup unchecks the others of that group.
+        public override bool Checked
+        {
+            get => base.Checked;
+            set
+            {
+                base.Checked = value;
+                if (value && Parent is RadioGroup group)
+                    for (int i = 0; i < group.ChildCount; i++) if (group.GetChildAt(i) is RadioButton other && other != this) other.Checked = false;
+            }
+        }
     }
 
     public class Switch : CompoundButton
@@ -173,7 +185,8 @@ namespace Android.Widget
 
         public Drawable Drawable { get; private set; }
         public void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new BitmapDrawable(bm);
-        public void SetImageResource(int resId) => Drawable = new Drawable();
+        // A drawable resource is a picture (missing art is a blank one), as SetImageResource gives for a bitmap on Android.
+        public void SetImageResource(int resId) => Drawable = new BitmapDrawable(Bitmap.CreateBitmap(1, 1, Bitmap.Config.Argb8888));
         public void SetImageURI(Android.Net.Uri uri) => Drawable = uri == null ? null : new Drawable();
         public void SetScaleType(ScaleType scaleType) { }
     }

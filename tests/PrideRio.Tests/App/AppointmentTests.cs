@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrideRio.Core.Data.Models;
 using PrideRio.Core;
+using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data.Services;
 using PrideRio.Tests.Server;
 using Xunit;
 
 namespace PrideRio.Tests.App
 {
+    /// <summary>A new appointment made on the add screen, then its details, payments and order.</summary>
     [Collection(ServerCollection.Name)]
     public class AppointmentTests
     {
@@ -21,9 +22,10 @@ namespace PrideRio.Tests.App
             this.server = server;
         }
 
-        /// <summary>A service and a staff member who gives it on Monday mornings (set up as the settings screens do).</summary>
-        static (Service Service, Staff Staff) ServiceAndStaff(string title)
+        /// <summary>Signed in, with a service and a staff member who gives it on Monday mornings (set up as the settings screens do).</summary>
+        Android.App.Device Phone_WithServiceAndStaff(string title)
         {
+            var phone = Phone.SignedIn(server);
             var category = ServiceCategoryService.Insert(new Category { Name = "Hair" }).Result[0];
             var service = ServiceService.Insert(new Service { Title = title, DurationInMinutes = 30, Price = 20, Capacity = 2, Category = category }).Result[0];
             var staff = StaffService.Insert(new Staff { Name = "Bo " + title }).Result[0];
@@ -31,7 +33,36 @@ namespace PrideRio.Tests.App
             {
                 new RegularWorkScheduleSubmitModel { StaffId = new List<int> { staff.Id }, ServiceId = new List<int> { service.Id }, WorkDay = new List<string> { "MONDAY" }, StartTime = Day.AddHours(9), EndTime = Day.AddHours(11) },
             });
-            return (service, staff);
+            return phone;
+        }
+
+        /// <summary>The number of the first list row on the screen that shows this text.</summary>
+        static int Row(string screen, string text)
+        {
+            var rows = screen.Split("    row ");
+            return int.Parse(rows.Skip(1).First(r => r.Contains(text)).Split(':')[0]);
+        }
+
+        /// <summary>On the add screen: the service, its staff member, Day and its second free time (9:15).</summary>
+        static void ChooseServiceStaffAndTime(Android.App.Device phone, string title)
+        {
+            phone.Run("pick listSelectService " + Row(phone.Run("tap selectServiceLayout"), title.ToUpper()));
+            phone.Run("pick StaffListView " + Row(phone.Run("tap selectStaffLayout"), "Bo " + title));
+            phone.Run("tap selectDateText");
+            phone.Run($"date {Day.Year} {Day.Month} {Day.Day}");
+            phone.Run("tap selectTimeText");
+            phone.Run("pick availableTimeListView 1");
+            phone.Run("tap selectTimeButton");
+        }
+
+        /// <summary>Books the unknown customer at 9:15 through the add screen and opens it from home.</summary>
+        static string BookAndOpen(Android.App.Device phone, string title)
+        {
+            phone.Run("tap addAppointmentButton");
+            ChooseServiceStaffAndTime(phone, title);
+            phone.Run("tap unkownCustomerLayout");
+            phone.Run("tap addAppointmentButton");
+            return phone.Run("pick appointmentListView " + Row(phone.Screen(), title));
         }
 
         static string Dump(Android.App.Device phone, params string[] commands)
@@ -46,11 +77,39 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
+        public void NewAppointment_NeedsServiceStaffAndTime_ThenShowsOnHome_WithTwoSeats()
+        {
+            var phone = Phone_WithServiceAndStaff("Cut");
+            phone.Run("tap addAppointmentButton");
+            phone.Run("tap selectTimeText");
+            Assert.DoesNotContain("availableTimeListView", phone.Screen());
+            ChooseServiceStaffAndTime(phone, "Cut");
+            Assert.Contains("selectTimeText TextView \"09:15am\"", phone.Screen());
+            phone.Run("tap selectTimeText");
+            Assert.Contains("textViewMessage TextView \"Select available time\"", phone.Run("tap selectTimeButton"));
+            phone.Run("tap buttonOk");
+            phone.Run("tap selectTimeText");
+            phone.Run("pick availableTimeListView 1");
+            phone.Run("tap selectTimeButton");
+            Assert.Contains("selectCustomerText TextView \"Unknown \"", phone.Run("tap unkownCustomerLayout"));
+            Assert.Contains("quantityText TextView \"2\"", phone.Run("tap addQuantityButton"));
+            Assert.Contains("quantityText TextView \"2\"", phone.Run("tap addQuantityButton"));
+            var home = phone.Run("tap addAppointmentButton");
+            Assert.StartsWith("activity: HomeActivity", home);
+            Assert.Contains("timeLabel TextView \"09:15 am\"", home);
+            Assert.Contains("serviceNameLabel TextView \"Cut \"", home);
+            Assert.DoesNotContain("lblMessage", home);
+        }
+
+        [Fact]
         public void Explore()
         {
-            var phone = Phone.SignedIn(server);
-            var (service, staff) = ServiceAndStaff("Cut");
-            Dump(phone, "tap addAppointmentButton", "tap selectServiceLayout", "pick listSelectService 1", "tap selectStaffLayout", "pick StaffListView 0", "tap selectDateText", $"date {Day.Year} {Day.Month} {Day.Day}", "tap selectTimeText", "pick availableTimeListView 1", "tap selectTimeButton", "tap unkownCustomerLayout", "tap addAppointmentButton", "pick appointmentListView 0");
+            var phone = Phone_WithServiceAndStaff("Trim");
+            var option = BusinessSettingService.GetBusinessSetting(server.DbPath).PaymentOption;
+            option.PaymentGateWay[0].Setting.Single(s => s.Name == "enable").Value = "true";
+            BusinessSettingService.UpdateSetting("PaymentOption", option);
+            BookAndOpen(phone, "Trim");
+            Dump(phone, "tap PayButton", "type ToPayEditText 15", "tap paymentSaveButton", "tap refundButton", "tap yesButton", "tap deleteButton", "tap yesButton", "tap PayButton", "pick PaymentTypeSpinner 1", "tap paymentSaveButton");
         }
     }
 }

@@ -222,5 +222,105 @@ namespace PrideRio.Tests.App
             Assert.Contains(times, t => t.Contains("03:30 pm"));
             Assert.DoesNotContain(times, t => t.Contains("03:00 pm"));
         }
+        [Fact]
+        public void Bookings_ListsTheNewBooking_AndOpensIt()
+        {
+            var (staff, _) = Book(15);
+            var phone = Phone.SignedIn(server);
+            var bookings = phone.Run("tap bookingLinearLayout");
+            Assert.StartsWith("activity: BookingActivity", bookings);
+            Assert.True(Shows(bookings, "BookingListView", "BOOKING", "03:00 PM", staff));
+            var details = phone.Run("pick BookingListView " + RowOf(bookings, "BookingListView", staff));
+            Assert.StartsWith("activity: AppointmentDetailsActivity", details);
+            Assert.Contains("AppointmentStaffName TextView \"" + staff, details);
+        }
+
+        [Fact]
+        public void Marketing_OpensGiftCertificatesCouponsAndOffers()
+        {
+            var phone = Phone.SignedIn(server);
+            Assert.StartsWith("activity: MarketingActivity", phone.Run("tap marketingLinearLayout"));
+            Assert.StartsWith("activity: GiftCertificateListActivity", phone.Run("tap GiftCertificateLayout"));
+            phone.Run("back");
+            Assert.StartsWith("activity: DiscountActivity", phone.Run("tap DiscountCouponsLayout"));
+            phone.Run("back");
+            Assert.StartsWith("activity: DiscountActivity", phone.Run("tap OfferLayout"));
+        }
+
+        [Fact]
+        public void BusinessProfile_NeedsAName_ThenSavesItWithTheProfessionPicked()
+        {
+            var profile = server.Backend.Businesses[0].Profile;
+            var name = (string)profile["BusinessName"];
+            try
+            {
+                var phone = Phone.SignedIn(server);
+                var screen = phone.Run("tap logoImageTextViewLayout");
+                Assert.Contains("BusinessNameText EditText \"" + name + "\"", screen);
+                Assert.Contains("BusinessAddressText TextView \"San Diego\"", screen);
+                phone.Run("type BusinessNameText  ");
+                Assert.Contains("lblMessage TextView \"Enter Business Name.\"", phone.Run("tap saveButton"));
+                phone.Run("tap Message_btnOk");
+
+                var professions = phone.Run("tap BusinessTypeLayout");
+                Assert.StartsWith("activity: ProfessionListActivity", professions);
+                Assert.Contains("BusinessTypeText TextView \"Hair Salon\"", phone.Run("pick ProfessionList " + RowOf(professions, "ProfessionList", "Hair Salon")));
+                phone.Run("type BusinessNameText Rio Salon");
+                phone.Run("type BusinessPhoneText 555-0100");
+                Assert.StartsWith("activity: HomeActivity", phone.Run("tap saveButton"));
+                Assert.Contains("BusinessNameText EditText \"Rio Salon\"", phone.Run("tap logoImageTextViewLayout"));
+                Assert.Equal("Rio Salon", (string)profile["BusinessName"]);
+            }
+            finally
+            {
+                profile["BusinessName"] = name;
+            }
+        }
+
+        [Fact]
+        public void ChangeBackground_AsksTheGalleryForAPicture_OrPutsTheDefaultBack()
+        {
+            var phone = Phone.SignedIn(server);
+            Assert.StartsWith("activity: ChangeBackgroundActivity", phone.Run("tap changeBackgroundLinearLayout"));
+            Assert.Contains("intent: Intent { act=android.intent.action.GET_CONTENT typ=image/* }", phone.Run("tap LayoutBrowseImage"));
+            var home = phone.Run("tap LayoutDefaultImage");
+            Assert.StartsWith("activity: HomeActivity", home);
+            Assert.DoesNotContain("crash", home);
+        }
+
+        [Fact]
+        public void Feedback_SendsAMailThroughTheChooser_AndAboutShowsTheVersion()
+        {
+            var phone = Phone.SignedIn(server);
+            Assert.StartsWith("activity: FeedBackActivity", phone.Run("tap feedbackLinearLayout"));
+            var sent = phone.Run("tap sendButton");
+            Assert.Contains("act=android.intent.action.CHOOSER", sent);
+            Assert.Contains("act=android.intent.action.SEND typ=plain/text", sent);
+            phone.Run("back");
+            Assert.Contains("VersionInfo TextView \"Version ", phone.Run("tap aboutLinearLayout"));
+        }
+
+        [Fact]
+        public void AnAccountNotReady_AsksForSetup_UntilTheServerSaysItIs()
+        {
+            var settings = server.Backend.Businesses[0].Settings;
+            var (staff, _) = Book(15);
+            try
+            {
+                settings["IsAccountReady"] = false;
+                var phone = Phone.SignedIn(server);
+                Assert.Contains("buttonSetupAccount Button", phone.Screen());
+                Assert.Contains("buttonSetupAccount Button", phone.Run("tap buttonSetupAccount"));
+
+                settings["IsAccountReady"] = true;
+                var home = phone.Run("tap buttonSetupAccount");
+                Assert.DoesNotContain("buttonSetupAccount", home);
+                Assert.True(Shows(home, "appointmentListView", "03:00 pm", staff));
+            }
+            finally
+            {
+                settings["IsAccountReady"] = true;
+            }
+        }
     }
 }

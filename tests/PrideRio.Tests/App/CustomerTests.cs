@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using PrideRio.Tests.Server;
+using Xunit;
+
+namespace PrideRio.Tests.App
+{
+    [Collection(ServerCollection.Name)]
+    public class CustomerTests
+    {
+        readonly ServerFixture server;
+
+        public CustomerTests(ServerFixture server)
+        {
+            this.server = server;
+        }
+
+        static string Unique(string name) => name + Guid.NewGuid().ToString("N").Substring(0, 6);
+
+        /// <summary>A row the server holds for what customers do online (bookings, payments, reviews, gift certificates).</summary>
+        void Row(string table, JObject row)
+        {
+            var business = server.Backend.Businesses[0];
+            row["Id"] = server.Backend.NextId++;
+            if (!business.Tables.TryGetValue(table, out var rows))
+            {
+                business.Tables[table] = rows = new List<JObject>();
+            }
+            rows.Add(row);
+        }
+
+        int IdOf(string last) => (int)server.Backend.Businesses[0].Tables["customers"].First(c => (string)c["LastName"] == last)["Id"];
+
+        /// <summary>Adds a customer through the customer list's add screen and goes back to the list.</summary>
+        static string Add(Android.App.Device phone, string first, string last)
+        {
+            phone.Run("tap addTextView");
+            phone.Run("type editTextFirstNameId " + first);
+            phone.Run("type editTextLastNameId " + last);
+            phone.Run("type editTextAddressId 12 Harbor Rd");
+            phone.Run("tap buttonAddNewCustomerId");
+            phone.Run("tap alertDialogOk");
+            return phone.Run("tap buttonCrossId");
+        }
+
+        /// <summary>Opens the detail screen of the customer found by a search of the customer list.</summary>
+        static string Open(Android.App.Device phone, string last)
+        {
+            phone.Run("type searchCustomerText " + last);
+            phone.Run("tap searchCustomerButton");
+            return phone.Run("tap usernameText");
+        }
+
+        [Fact]
+        public void AddCustomer_PicksCountryStateCity_AndAnEmptyNameIsRefused()
+        {
+            var phone = Phone.SignedIn(server);
+            phone.Run("tap customersLinearLayout");
+            phone.Run("tap addTextView");
+            Assert.Contains("lblMessage TextView \"Please enter customer name.\"", phone.Run("tap buttonAddNewCustomerId"));
+            phone.Run("tap Message_btnOk");
+
+            var last = Unique("Stone");
+            phone.Run("type editTextFirstNameId Maya");
+            phone.Run("type editTextLastNameId " + last);
+            phone.Run("type editTextEmailId " + last + "@example.test");
+            Assert.Contains("txtCountryValue TextView \"United States \"", phone.Run("tap textViewSelectCountryId"));
+            Assert.Contains("textViewSelectCountryId TextView \"United States\"", phone.Run("pick selectCountryListView 0"));
+            Assert.Contains("txtStateValue TextView \"California \"", phone.Run("tap textViewSelectState"));
+            phone.Run("pick stateListView 0");
+            Assert.Contains("txtCityValue TextView \"San Diego \"", phone.Run("tap textViewSelectCityId"));
+            Assert.Contains("textViewSelectCityId TextView \"San Diego\"", phone.Run("pick cityList 0"));
+            Assert.Contains("alertDialogErrorTextId TextView \"Customer saved successfully.\"", phone.Run("tap buttonAddNewCustomerId"));
+            phone.Run("tap alertDialogOk");
+
+            var list = phone.Run("tap buttonCrossId");
+            Assert.StartsWith("activity: SelectExistingCustomerActivity", list);
+            Assert.Contains("usernameText TextView \"Maya " + last + " \"", list);
+        }
+
+        [Fact]
+        public void CustomerList_SearchFindsByName_AndAnUnmatchedSearchSaysNoResult()
+        {
+            var phone = Phone.SignedIn(server);
+            phone.Run("tap customersLinearLayout");
+            var last = Unique("Quill");
+            Add(phone, "Ann", last);
+
+            phone.Run("type searchCustomerText " + last.ToLower());
+            var found = phone.Run("tap searchCustomerButton");
+            Assert.Single(found.Split("usernameText ").Skip(1));
+            Assert.Contains("usernameText TextView \"Ann " + last + " \"", found);
+
+            phone.Run("type searchCustomerText nobody" + last);
+            Assert.Contains("lblMessage TextView \"No Result Found\"", phone.Run("tap searchCustomerButton"));
+        }
+
+        [Fact]
+        public void PickingACustomerForABooking_KeepsItInRecentSearches()
+        {
+            var phone = Phone.SignedIn(server);
+            phone.Run("tap customersLinearLayout");
+            var last = Unique("Reed");
+            Add(phone, "Ida", last);
+            phone.Run("tap backButton");
+
+            phone.Run("tap addAppointmentButton");
+            phone.Run("tap existingCustomerLayout");
+            phone.Run("type searchCustomerText " + last);
+            phone.Run("tap searchCustomerButton");
+            Assert.Contains("selectCustomerText TextView \"Ida " + last + " \"", phone.Run("pick customerDetailListView 0"));
+
+            var search = phone.Run("tap existingCustomerLayout");
+            Assert.Contains("- TextView \"Recent Searches\"", search);
+            Assert.Contains("customerLabel TextView \"Ida " + last + " \"", search);
+            Assert.Contains("selectCustomerText TextView \"Ida " + last + " \"", phone.Run("pick customerListView 0"));
+        }
+
+        [Fact]
+        public void EditCustomer_UpdatesTheDetailScreen_AndEmptyNamesAreRefused()
+        {
+            var phone = Phone.SignedIn(server);
+            phone.Run("tap customersLinearLayout");
+            var last = Unique("Lark");
+            Add(phone, "Eve", last);
+            var detail = Open(phone, last);
+            Assert.StartsWith("activity: CustomerDetailActivity", detail);
+            Assert.Contains("CustomerInfoAddress TextView \"12 Harbor Rd San Diego California United States\"", detail);
+            Assert.Contains("CustomerInfoRegistered TextView \"" + DateTime.Today.ToString("dd MMM yyyy"), detail);
+
+            var edit = phone.Run("tap EditButton");
+            Assert.Contains("BackText TextView \"Edit Customer\"", edit);
+            Assert.Contains("editTextLastNameId EditText \"" + last + "\"", edit);
+            phone.Run("type editTextFirstNameId");
+            phone.Run("type editTextLastNameId");
+            Assert.Contains("lblMessage TextView \"Please enter customer name.\"", phone.Run("tap buttonAddNewCustomerId"));
+            phone.Run("tap Message_btnOk");
+
+            phone.Run("type editTextFirstNameId Eva");
+            phone.Run("type editTextLastNameId " + last);
+            phone.Run("type editTextHomePhoneText 6195550111");
+            detail = phone.Run("tap buttonAddNewCustomerId");
+            Assert.StartsWith("activity: CustomerDetailActivity", detail);
+            Assert.Contains("HeaderCustomerText TextView \"Eva " + last + " \"", detail);
+            Assert.Contains("CustomerInfoPhoneNumber TextView \", 6195550111(H)\"", detail);
+            Assert.Contains("Created By Admin", Open(ReopenList(phone), last));
+        }
+
+        static Android.App.Device ReopenList(Android.App.Device phone)
+        {
+            phone.Run("tap CancelButton");
+            return phone;
+        }
+
+        [Fact]
+        public void Notes_AreAddedAndEditedOnTheDetailScreen_AndListedWithTheirTimes()
+        {
+            var phone = Phone.SignedIn(server);
+            phone.Run("tap customersLinearLayout");
+            var last = Unique("Moss");
+            Add(phone, "Uma", last);
+            Open(phone, last);
+
+            phone.Run("tap NoteEditText");
+            phone.Run("type CustomerText Prefers mornings");
+            Assert.Contains("NoteEditText TextView \"Prefers mornings\"", phone.Run("tap FirstButton"));
+            var edit = phone.Run("tap CustomerEditButton");
+            Assert.Contains("CustomerText EditText \"Prefers mornings\"", edit);
+            phone.Run("type CustomerText");
+            Assert.Contains("NoteEditText TextView \"Prefers mornings\"", phone.Run("tap FirstButton"));
+            phone.Run("tap CustomerEditButton");
+            phone.Run("type CustomerText Prefers evenings");
+            phone.Run("tap FirstButton");
+
+            var notes = phone.Run("tap NotesLabel");
+            Assert.StartsWith("activity: CustomerNoteActivity", notes);
+            Assert.Contains("NameText TextView \"Prefers mornings\"", notes);
+            Assert.Contains("NameText TextView \"Prefers evenings\"", notes);
+            Assert.Contains("DueAmount TextView \"" + DateTime.Now.ToString("MMM dd,yyyy").ToUpper(), notes);
+            phone.Run("tap back_button");
+            Assert.Contains("NoteEditText TextView \"Prefers evenings\"", Open(ReopenList(phone), last));
+        }
+
+        [Fact]
+        public void BookingRestriction_MarksTheCustomer_ZeroBookingsRefused_AsPerSettingsLiftsIt()
+        {
+            var phone = Phone.SignedIn(server);
+            phone.Run("tap customersLinearLayout");
+            var last = Unique("Finch");
+            Add(phone, "Oli", last);
+            Assert.Contains("BookingRestrictionText TextView \" Not Restricted\"", Open(phone, last));
+
+            phone.Run("tap BookingRestrictionButton");
+            phone.Run("pick BookingRestrictionListSpinner 4");
+            phone.Run("type AllowedBookingText 0");
+            Assert.Contains("lblMessage TextView \"Booking count should be greater than 0.\"", phone.Run("tap DoneButton"));
+            phone.Run("tap Message_btnOk");
+            phone.Run("type AllowedBookingText 2");
+            Assert.Contains("BookingRestrictionText TextView \" Restricted\"", phone.Run("tap DoneButton"));
+
+            var rules = phone.Run("tap BookingRestrictionButton");
+            Assert.Contains("itemSpinnerText TextView \"WEEKLY\"", rules);
+            Assert.Contains("AllowedBookingText EditText \"2\"", rules);
+            phone.Run("pick BookingRestrictionListSpinner 0");
+            Assert.Contains("BookingRestrictionText TextView \" Not Restricted\"", phone.Run("tap DoneButton"));
+        }
+
+        [Fact]
+        public void CustomerTabs_ListTheCustomersBookingsPaymentsGiftCertificatesReviewsAndJourney()
+        {
+            var phone = Phone.SignedIn(server);
+            phone.Run("tap customersLinearLayout");
+            var last = Unique("Wren");
+            Add(phone, "Zoe", last);
+            var id = IdOf(last);
+            var day = DateTime.Today.AddDays(-40).AddHours(10);
+            Row("staff", new JObject { ["Name"] = "Bo Tabs" });
+            var staffId = server.Backend.NextId - 1;
+            Row("services", new JObject { ["Title"] = "Trim", ["Color"] = "#17a2c4" });
+            Row("appointments", new JObject { ["CustomerId"] = id, ["StaffId"] = staffId, ["ServiceId"] = server.Backend.NextId - 1, ["OrderId"] = 0, ["StartTime"] = day, ["EndTime"] = day.AddMinutes(30), ["BookingTime"] = day.AddDays(-1), ["LastActivityDateTime"] = day.AddDays(-1), ["Cost"] = 25m, ["Quantity"] = 1, ["AddOn"] = new JArray(), ["DiscountCode"] = "", ["DiscountAmount"] = 0m, ["IsApproved"] = true });
+            Row("payments", new JObject { ["CustomerId"] = id, ["OrderId"] = 0, ["amountPaid"] = 25m, ["PaidOn"] = day, ["PaymentType"] = "OFFLINE", ["PaymentNote"] = "at the desk", ["PaymentMode"] = new JObject { ["Id"] = 1, ["Name"] = "Cash" }, ["AdditionalAmount"] = 0m, ["Discount"] = 0m, ["Status"] = 1 });
+            Row("giftcertificatepurchases", new JObject { ["BuyerId"] = id, ["Code"] = "GIFT-" + last, ["BuyerEmail"] = last + "@example.test", ["PurchaseOption"] = new JObject { ["SellingPrice"] = 40m, ["ServiceValue"] = 50m }, ["PaymentStatus"] = "PAID", ["PurchasedOn"] = day, ["ExpiresOn"] = day.AddYears(1), ["IsEnabled"] = true, ["Balance"] = 50m });
+            Row("reviews", new JObject { ["CustomerId"] = id, ["Rating"] = 5, ["Comment"] = "Lovely trim", ["Reply"] = "", ["ReviewDate"] = day.AddHours(2) });
+            Open(phone, last);
+
+            var bookings = phone.Run("tap AppointmentLabel");
+            Assert.Contains("Trim", bookings);
+            Assert.Contains("Bo Tabs", bookings);
+            phone.Run("tap back_button");
+            Assert.Contains("at the desk", phone.Run("tap PaymentsLabel"));
+            phone.Run("tap back_button");
+            Assert.Contains("GIFT-" + last, phone.Run("tap GiftCertificateLabel"));
+            phone.Run("tap back_button");
+            Assert.Contains("Lovely trim", phone.Run("tap ReviewsLabel"));
+            phone.Run("tap back_button");
+            var journey = phone.Run("tap JourneyLabel");
+            System.IO.File.WriteAllText("/tmp/pr/customers/tabs.txt", journey);
+            Assert.StartsWith("activity: CustomerJourneyActivity", journey);
+            Assert.Contains("Trim", journey);
+            Assert.Contains("Lovely trim", journey);
+        }
+    }
+}

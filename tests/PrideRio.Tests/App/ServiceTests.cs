@@ -1,0 +1,208 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Android.App;
+using Newtonsoft.Json.Linq;
+using PrideRio.Core;
+using PrideRio.Core.Data.Models;
+using PrideRio.Core.Data.Services;
+using PrideRio.Tests.Server;
+using Xunit;
+
+namespace PrideRio.Tests.App
+{
+    /// <summary>Services, their categories and dependencies, add-ons, resources and the intake form, through the settings screens.</summary>
+    [Collection(ServerCollection.Name)]
+    public class ServiceTests
+    {
+        readonly ServerFixture server;
+
+        public ServiceTests(ServerFixture server)
+        {
+            this.server = server;
+        }
+
+        static string Do(Device phone, params string[] commands)
+        {
+            string screen = null;
+            foreach (var command in commands)
+            {
+                screen = phone.Run(command);
+            }
+            return screen;
+        }
+
+        /// <summary>The number of the list row that shows <paramref name="text"/>.</summary>
+        static int RowOf(string screen, string text)
+        {
+            Assert.Contains(text, screen);
+            return int.Parse(Regex.Match(screen.Substring(0, screen.IndexOf(text)), @"row (\d+):", RegexOptions.RightToLeft).Groups[1].Value);
+        }
+
+        JObject Record(string table, int id) => server.Backend.Businesses[0].Tables[table].Single(r => (int)r["Id"] == id);
+
+        /// <summary>A service made as the add screen does, in a category of its own name.</summary>
+        static Service Made(string title)
+        {
+            var category = ServiceCategoryService.Insert(new Category { Name = title + " Care" }).Result[0];
+            return ServiceService.Insert(new Service { Title = title, DurationInMinutes = 30, Price = 20, Capacity = 1, Category = category, Description = "" }).Result[0];
+        }
+
+        /// <summary>Settings, services, found by title, in edit mode with the service selected: its menu.</summary>
+        static string Menu(Device phone, string title)
+        {
+            Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText " + title, "tap EditButton", "pick ServiceList 1");
+            return phone.Run("tap MenuButton");
+        }
+
+        [Fact]
+        public void NewService_AfterTheAlertsForNoCategoryAndTooShortADuration_ShowsUnderItsNewCategory_AndEdits()
+        {
+            var phone = Phone.SignedIn(server);
+            var alert = Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap add");
+            Assert.Contains("lblMessage TextView \"Select Category\"", alert);
+
+            Assert.Contains("lblMessage TextView \"Enter category name.\"", Do(phone, "tap Message_btnOk", "tap category", "tap bottomFloatingButton", "tap addNewCategoryButton"));
+            var categories = Do(phone, "tap Message_btnOk", "type categoryName Nails", "tap addNewCategoryButton");
+            var form = phone.Run("pick listView " + RowOf(categories, "label TextView \"Nails\""));
+            Assert.Contains("categoryText TextView \"Nails\"", form);
+
+            var tooShort = Do(phone, "type serviceTitleText Manicure", "type serviceDurationText 3", "type serviceBasePriceText 25", "tap add");
+            Assert.Contains("toast: Enter a valid duration, minimum should be 5 min", tooShort);
+            Assert.Contains("lblMessage TextView \"Enter Duration\"", tooShort);
+            Assert.Contains("message TextView \"Success\"", Do(phone, "tap Message_btnOk", "type serviceDurationText 40", "tap add"));
+            var list = Do(phone, "tap alertOk", "type searchText Manicure");
+            Assert.Contains("serviceName TextView \"Nails \"", list);
+            Assert.Contains("serviceduration TextView \"Duration: 40 min\"", list);
+
+            Assert.Contains("templateName TextView \"Edit Service\"", phone.Run("pick ServiceList 1"));
+            var edited = Do(phone, "type serviceBasePriceText 27.5", "tap add", "type searchText Manicure");
+            Assert.StartsWith("activity: ServiceDetailListActivity", edited);
+            Assert.Contains("serviceCost TextView \"Price: $ 27.5\"", edited);
+        }
+
+        [Fact]
+        public void DurationInHours_IsSavedInMinutes_AndMoreThanADayIsRefused()
+        {
+            server.SignIn();
+            Made("Braid");
+            var phone = Phone.SignedIn(server);
+            Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText Braid", "pick ServiceList 1");
+            var hours = phone.Run("tap durationType");
+            Assert.Contains("durationType Button \"In mins?\"", hours);
+            Assert.Contains("durationInMin EditText \"30\"", hours);
+
+            var refused = Do(phone, "type durationInHour 24", "tap add");
+            Assert.Contains("toast: Minutes cannot exceed 1440 min", refused);
+            Assert.Contains("lblMessage TextView \"Enter Duration\"", refused);
+            var saved = Do(phone, "tap Message_btnOk", "type durationInHour 2", "type durationInMin 15", "tap add", "type searchText Braid");
+            Assert.Contains("serviceduration TextView \"Duration: 135 min\"", saved);
+        }
+
+        [Fact]
+        public void ServiceMenu_SuspendMarksTheServiceHiddenUntilRestored_PrivateLetsOnlyTheAdminBook()
+        {
+            server.SignIn();
+            var service = Made("Pedicure");
+            var phone = Phone.SignedIn(server);
+            var menu = Menu(phone, "Pedicure");
+            Assert.DoesNotContain("\"RESTORE\"", menu);
+            var suspended = phone.Run("pick MenuButton " + RowOf(menu, "\"SUSPEND\""));
+            Assert.Contains("statusView TextView \"SUSPENDED\"", suspended);
+            Assert.Equal((true, false), ((bool)Record("services", service.Id)["IsHiddenFromAdmin"], (bool)Record("services", service.Id)["IsDisable"]));
+
+            menu = Do(phone, "tap EditButton", "pick ServiceList 1", "tap MenuButton");
+            Assert.DoesNotContain("\"SUSPEND\"", menu);
+            var restored = phone.Run("pick MenuButton " + RowOf(menu, "\"RESTORE\""));
+            Assert.DoesNotContain("SUSPENDED", restored);
+            menu = Do(phone, "tap EditButton", "pick ServiceList 1", "tap MenuButton");
+            phone.Run("pick MenuButton " + RowOf(menu, "\"PRIVATE\""));
+            Assert.Equal((false, true), ((bool)Record("services", service.Id)["IsHiddenFromAdmin"], (bool)Record("services", service.Id)["IsDisable"]));
+        }
+
+        [Fact]
+        public void DependentServices_AreSavedForTheChosenService_WhichThenCannotDependOnIt()
+        {
+            server.SignIn();
+            var wax = Made("Wax");
+            var peel = Made("Peel");
+            var phone = Phone.SignedIn(server);
+            var menu = Menu(phone, "Wax");
+            var empty = phone.Run("pick MenuButton " + RowOf(menu, "\"DEPENDENT SERVICES\""));
+            Assert.Contains("headerLabel TextView \"Wax\"", empty);
+            Assert.Contains("Emptyview TextView \"No Dependent Services\"", empty);
+
+            var choices = phone.Run("tap EditButton");
+            Assert.DoesNotContain("\"Wax \"", choices);
+            var saved = Do(phone, "pick ServiceListView " + RowOf(choices, "\"Peel \""), "tap EditButton");
+            Assert.Contains("EditButton Button \"Edit\"", saved);
+            Assert.Contains("ServiceDetail_txtServiceName TextView \"Peel \"", saved);
+            Assert.Equal(new[] { peel.Id }, Record("services", wax.Id)["DependentServiceIds"].Select(i => (int)i));
+
+            // Peel may not depend on Wax, which depends on it.
+            menu = Do(phone, "back", "type searchText Peel", "tap EditButton", "pick ServiceList 1", "tap MenuButton");
+            Assert.Contains("headerLabel TextView \"Peel\"", phone.Run("pick MenuButton " + RowOf(menu, "\"DEPENDENT SERVICES\"")));
+            Assert.DoesNotContain("\"Wax \"", phone.Run("tap EditButton"));
+        }
+
+        [Fact]
+        public void AddOn_WithOneOption_AfterTheAlertForNoType_KeepsItsOptionWhenReopened_AndIsDeleted()
+        {
+            var phone = Phone.SignedIn(server);
+            var alert = Do(phone, "tap settingsLinearLayout", "tap AddOnsLayout", "tap addButton", "type AddOnsNameText Gloss", "tap Savebutton");
+            Assert.Contains("lblMessage TextView \"Select Type\"", alert);
+
+            var list = Do(phone, "tap Message_btnOk", "tap addonsdisplay", "pick addonsdisplay 1", "type optionnameText Shine", "type optioncostText 5", "tap Savebutton");
+            var reopened = phone.Run("pick AddOnListView " + RowOf(list, "\"Gloss \""));
+            Assert.Contains("AddOnsTypeDisplayText TextView \"MULTIPLE SELECTION\"", reopened);
+            Assert.Contains("optionnameText EditText \"Shine\"", reopened);
+            Assert.Contains("optioncostText EditText \"5", reopened);
+
+            Assert.Contains("CheckBox \"Gloss\"", Do(phone, "back", "tap PreviewLayout"));
+            list = phone.Run("back");
+            var ask = phone.Run("tap delete_addon_btn#" + RowOf(list, "\"Gloss \""));
+            Assert.Contains("messageHeader TextView \"Delete Add-On?\"", ask);
+            Assert.DoesNotContain("Gloss", phone.Run("tap yesButton"));
+        }
+
+        [Fact]
+        public void Resource_AfterTheAlertForNoName_IsLinkedToAService_ThenMadeInactive()
+        {
+            server.SignIn();
+            var service = Made("Sauna");
+            var phone = Phone.SignedIn(server);
+            var alert = Do(phone, "tap settingsLinearLayout", "tap ResourceLayout", "tap addButton", "tap addResourceAddButton");
+            Assert.Contains("lblMessage TextView \"Enter Resource Name\"", alert);
+
+            var services = Do(phone, "tap Message_btnOk", "type addResourceNameText Cabin", "tap addResourcelinkedServicesLayout");
+            var linked = Do(phone, "pick ServiceListView " + RowOf(services, "\"Sauna \""), "tap DoneButton");
+            Assert.Contains("addResourceLinkedServicesText TextView \"1 Services Linked\"", linked);
+            var list = Do(phone, "tap addResourceAddButton", "tap okButton", "tap leftMenuButton");
+            var row = RowOf(list, "\"CABIN\"");
+            Assert.Contains("resource_active TextView \"Active\"", list.Substring(list.IndexOf("\"CABIN\"")));
+
+            Assert.Contains("addResourceBackText TextView \"Edit Resource\"", phone.Run("pick ResourceListView " + row));
+            list = Do(phone, "tap addResourceActiveCheckBox", "tap addResourceAddButton");
+            Assert.Contains("resource_active TextView \"Inactive\"", list.Substring(list.IndexOf("\"CABIN\"")));
+            var cabin = server.Backend.Businesses[0].Tables["resources"].Single(r => (string)r["Name"] == "Cabin");
+            Assert.Equal(new[] { service.Id }, cabin["ServiceIds"].Select(i => (int)i));
+        }
+
+        [Fact]
+        public void IntakeListField_AfterTheAlertForAnEmptyOption_KeepsBothOptions_AndIsDeleted()
+        {
+            var phone = Phone.SignedIn(server);
+            var alert = Do(phone, "tap settingsLinearLayout", "tap IntakeFormLayout", "tap addButton", "tap display_layout", "pick display_layout 3", "type addintake_edit_text Hair type", "type display_edit_text Curly", "tap addbutton");
+            Assert.Contains("lblMessage TextView \"Fields Can't be empty\"", alert);
+
+            var list = Do(phone, "tap Message_btnOk", "type display_edit_text#1 Straight", "tap addbutton");
+            var reopened = phone.Run("pick IntakeFormListView " + RowOf(list, "\"Hair Type \""));
+            Assert.Contains("display_text TextView \"SINGLE SELECTION\"", reopened);
+            Assert.Contains("display_edit_text EditText \"Curly\"", reopened);
+            Assert.Contains("display_edit_text EditText \"Straight\"", reopened);
+
+            list = phone.Run("back");
+            Do(phone, "tap delete_addon_btn#" + RowOf(list, "\"Hair Type \""), "tap yesButton");
+            Assert.DoesNotContain("Hair Type", Do(Phone.Start(), "tap settingsLinearLayout", "tap IntakeFormLayout"));
+        }
+    }
+}
