@@ -145,9 +145,10 @@ namespace PrideRio.Droid
                         adapter.Activity.LoadingLayout.Visibility = ViewStates.Gone;
                         if (adapter.Activity.AppointmentStatusViewModel.IntResult != null && adapter.Activity.AppointmentStatusViewModel.IntResult.IsSuccess)
                         {
-                            // Removes the status from the view model's list, marks the activity as
-                            // updated and redraws the adapter.
+                            // Removes the status from the view model's list and from the rows a
+                            // search shows, marks the activity as updated and redraws the adapter.
                             adapter.Activity.Vm.AppointmentStatusList.Remove(AppointmentStatus);
+                            adapter.StatusList.Remove(AppointmentStatus);
                             adapter.Activity.IsUpdated = true;
                             adapter.NotifyDataSetChanged();
                         }

@@ -102,14 +102,76 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void Explore()
+        public void Payments_OfflineIsRecorded_RefundedAndDeleted_SquareIsNotInstalled_SoStaysUnpaid()
         {
             var phone = Phone_WithServiceAndStaff("Trim");
             var option = BusinessSettingService.GetBusinessSetting(server.DbPath).PaymentOption;
             option.PaymentGateWay[0].Setting.Single(s => s.Name == "enable").Value = "true";
             BusinessSettingService.UpdateSetting("PaymentOption", option);
             BookAndOpen(phone, "Trim");
-            Dump(phone, "tap PayButton", "type ToPayEditText 15", "tap paymentSaveButton", "tap refundButton", "tap yesButton", "tap deleteButton", "tap yesButton", "tap PayButton", "pick PaymentTypeSpinner 1", "tap paymentSaveButton");
+
+            Assert.Contains("ToPayEditText EditText \"20.0\"", phone.Run("tap PayButton"));
+            phone.Run("type ToPayEditText 500");
+            Assert.Contains("lblMessage TextView \"Paying amount is greater then order amount.\"", phone.Run("tap paymentSaveButton"));
+            phone.Run("tap Message_btnOk");
+            phone.Run("type ToPayEditText 15");
+            var paid = phone.Run("tap paymentSaveButton");
+            Assert.Contains("amountPaidText TextView \"$ 15.00\"", paid);
+            Assert.Contains("modeText TextView \"Cash\"", paid);
+            Assert.Contains("typeText TextView \"OFFLINE\"", paid);
+
+            phone.Run("tap refundButton");
+            Assert.Contains("refundButton Button \"REFUNDED\" (disabled)", phone.Run("tap yesButton"));
+            phone.Run("tap deleteButton");
+            Assert.DoesNotContain("amountPaidText", phone.Run("tap yesButton"));
+
+            phone.Run("tap PayButton");
+            phone.Run("pick PaymentTypeSpinner 1");
+            var square = phone.Run("tap paymentSaveButton");
+            Assert.StartsWith("activity: PaymentDetailActivity", square);
+            Assert.Contains("lblMessage TextView \"Square Point of Sale is not installed\"", square);
+            Assert.Contains("market://details?id=com.squareup", square);
+            phone.Run("tap Message_btnOk");
+            Assert.DoesNotContain("amountPaidText", phone.Run("tap back_button"));
+        }
+
+        [Fact]
+        public void Details_Reminder_ReviewRequest_Status_Reschedule_AndCancel()
+        {
+            var phone = Phone_WithServiceAndStaff("Wash");
+            Assert.Contains("BookingStatusText TextView \"BOOKED\"", BookAndOpen(phone, "Wash"));
+            Assert.Contains("reminder_button Button \"Reminder On\"", phone.Run("tap reminder_button"));
+            var asked = phone.Run("tap ReviewRequestButton");
+            Assert.Contains("toast: Review request sent", asked);
+            Assert.Contains("reminder_button Button \"Reminder On\"", asked);
+            Assert.Contains("listCustomText TextView \"Late\"", phone.Run("pick StatusSpinner 1"));
+
+            var reschedule = phone.Run("tap RescheduleButton");
+            Assert.StartsWith("activity: RescheduleAppointmentActivity", reschedule);
+            Assert.Contains("selectedTime TextView \"09:15 AM\"", reschedule);
+            phone.Run("back");
+
+            Assert.Contains("messageHeader TextView \"Cancel this appointment?\"", phone.Run("tap CancelButton"));
+            Assert.StartsWith("activity: HomeActivity", phone.Run("tap yesButton"));
+            Assert.Contains("BookingStatusText TextView \"CANCELLED\"", phone.Run("pick appointmentListView " + Row(phone.Screen(), "Wash")));
+        }
+
+        [Fact]
+        public void GroupAppointment_TwoBookingsAtOneTime_OpenAsAGroup_ThenEachAppointment()
+        {
+            var phone = Phone_WithServiceAndStaff("Braid");
+            phone.Run("tap addAppointmentButton");
+            ChooseServiceStaffAndTime(phone, "Braid");
+            phone.Run("tap addAppointmentButton");
+            phone.Run("tap addAppointmentButton");
+            ChooseServiceStaffAndTime(phone, "Braid");
+            var home = phone.Run("tap addAppointmentButton");
+            Assert.Contains("clientNameLabel TextView \"2 People Coming : [2] \"", home);
+
+            var group = phone.Run("pick appointmentListView " + Row(home, "Braid"));
+            Dump(phone, "screen", "pick groupAppointmentlistView 1");
+            Assert.StartsWith("activity: GroupAppointmentDetailsActivity", group);
+            Assert.StartsWith("activity: AppointmentDetailsActivity", phone.Run("pick groupAppointmentlistView 1"));
         }
     }
 }

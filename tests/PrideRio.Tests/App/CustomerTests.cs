@@ -54,7 +54,7 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void AddCustomer_PicksCountryStateCity_AndAnEmptyNameIsRefused()
+        public void AddCustomer_PicksCountryStateCity_EmptyNameRefused_UnknownCountryListsNone()
         {
             var phone = Phone.SignedIn(server);
             phone.Run("tap customersLinearLayout");
@@ -67,6 +67,8 @@ namespace PrideRio.Tests.App
             phone.Run("type editTextLastNameId " + last);
             phone.Run("type editTextEmailId " + last + "@example.test");
             Assert.Contains("txtCountryValue TextView \"United States \"", phone.Run("tap textViewSelectCountryId"));
+            Assert.DoesNotContain("txtCountryValue", phone.Run("type searchCountryEditText can"));
+            Assert.Contains("txtCountryValue TextView \"United States \"", phone.Run("tap customerstyleSearchAContact"));
             Assert.Contains("textViewSelectCountryId TextView \"United States\"", phone.Run("pick selectCountryListView 0"));
             Assert.Contains("txtStateValue TextView \"California \"", phone.Run("tap textViewSelectState"));
             phone.Run("pick stateListView 0");
@@ -236,7 +238,6 @@ namespace PrideRio.Tests.App
             Assert.Contains("Lovely trim", phone.Run("tap ReviewsLabel"));
             phone.Run("tap back_button");
             var journey = phone.Run("tap JourneyLabel");
-            System.IO.File.WriteAllText("/tmp/pr/customers/tabs.txt", journey);
             Assert.StartsWith("activity: CustomerJourneyActivity", journey);
             Assert.Contains("Trim", journey);
             Assert.Contains("Lovely trim", journey);

@@ -181,6 +181,13 @@ namespace PrideRio.Tests.App
             Assert.Contains("Lea  Reyes", alerts);
             Assert.Contains(@"Cut Lea\nBy Bo Lea", alerts);
             Assert.DoesNotContain("Lou", alerts);
+
+            phone.Run("tap FilterButton");
+            phone.Run("type EmailFilterText nobody@");
+            Assert.Contains("TotalRecordText TextView \"0\"", phone.Run("tap ApplyFilterButton"));
+            phone.Run("tap FilterButton");
+            phone.Run("type EmailFilterText lea@");
+            Assert.Contains("Lea  Reyes", phone.Run("tap ApplyFilterButton"));
         }
 
         [Fact]

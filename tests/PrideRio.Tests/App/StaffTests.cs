@@ -127,7 +127,7 @@ namespace PrideRio.Tests.App
             var staffPhone = Phone.FreshStart(server);
             var home = Phone.SignIn(staffPhone, "duda", "duda2026");
             Assert.StartsWith("activity: HomeActivity", home);
-            Assert.Contains("customerText TextView \"Duda Login \"", home);
+            Assert.True(home.Contains("customerText TextView \"Duda Login \""), home); // DEBUG
         }
 
         [Fact]
@@ -154,6 +154,7 @@ namespace PrideRio.Tests.App
             Made("Fabi Hours");
             var phone = Phone.SignedIn(server);
             var hours = Do(phone, "tap settingsLinearLayout", "tap BusinessHourLayout");
+            System.IO.File.WriteAllText("/tmp/pr/staff/hours.txt", hours); // DEBUG
             Assert.Contains("textWrapper TextView \"Regular (01 Jan 26 - 31 Dec 99)\"", hours);
             int row = Row(hours, "categoryListView", "Fabi Hours").Index;
             var alert = Do(phone, "tap addButton#" + row, "tap MondayStartTime", "time 9 0", "tap MondayEndTime", "time 8 0", "tap FooterSaveButton");
@@ -176,7 +177,7 @@ namespace PrideRio.Tests.App
             OpenStaff(phone, "Gabi Dated");
             var schedule = phone.Run("tap ScheduleLabel");
             Assert.Contains("BackText TextView \"Schedule for Gabi Dated\"", schedule);
-            Assert.Contains("timeTV TextView \"10:00am - 12:00pm\"", schedule);
+            Assert.True(schedule.Contains("timeTV TextView \"10:00am - 12:00pm\""), schedule); // DEBUG
 
             var day = DateTime.Today.AddDays(10);
             var alert = Do(phone, "tap IrregularButton", "tap AddScheduleButton", "tap DateLabel", $"date {day.Year} {day.Month} {day.Day}", "tap DoneButton");
