@@ -183,7 +183,7 @@ namespace PrideRio.Droid
                 if (status.Id == 0)
                 {
                     _statusSpinner.SetSelection(_shownStatusIndex);
-                    StartActivity(typeof(ArrivalStatusListActivity));
+                    StartActivityForResult(typeof(ArrivalStatusListActivity), 6);
                     return;
                 }
                 Vm.SelectedAppointmentStatus = status;
@@ -551,9 +551,10 @@ namespace PrideRio.Droid
                     Finish();
                 }
             }
-            else if (requestCode == 3 || (requestCode == 5 && resultCode == Result.Ok) || (requestCode == 4 && data != null && !string.IsNullOrEmpty(data.GetStringExtra("imageBitmap"))))
+            else if (requestCode == 3 || requestCode == 6 || (requestCode == 5 && resultCode == Result.Ok) || (requestCode == 4 && data != null && !string.IsNullOrEmpty(data.GetStringExtra("imageBitmap"))))
             {
-                // The order list may have cancelled or moved appointments; a new customer
+                // The order list may have cancelled or moved appointments, the status list may
+                // have changed (and the picker left on "Add New Status"); a new customer
                 // picture shows up on the next read as well.
                 LoadData();
             }

@@ -437,6 +437,10 @@ namespace PrideRio.Droid
                         JsonConvertionHelper.ShowAlertDialog(this, "Alert", Vm.Result.Message);
                         return;
                     }
+                    if (valueType is BookingLimit bookingLimit)
+                    {
+                        MainApp.BusinessSetting.BookingLimit = bookingLimit;
+                    }
                     if (isAllowInternational)
                     {
                         MainApp.BusinessSetting.BookingAccess.IsInternationalClientAllowed = GeographicalRestrictionSwitch.Checked;

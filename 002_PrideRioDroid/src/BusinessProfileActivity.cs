@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Android.App;
@@ -10,19 +11,22 @@ using Android.Widget;
 using Newtonsoft.Json;
 using PrideRio.Core;
 using PrideRio.Core.Data.Models;
+using Square.Picasso;
 
 namespace PrideRio.Droid
 {
     /// <summary>
-    /// Edits the business profile: name, phone, description and business type (profession).
+    /// Edits the business profile: name, phone, description, address line, business type
+    /// (profession) and logo.
     /// </summary>
     [Activity(Label = "BusinessProfileActivity", Theme = "@android:style/Theme.NoTitleBar")]
     public class BusinessProfileActivity : Activity
     {
         public BusinessProfileViewModel Vm;
         private Button _backButton, _saveButton;
-        private EditText _businessNameText, _businessPhoneText, _businessDescriptionText;
-        private TextView _businessTypeText, _businessAddressText;
+        private EditText _businessNameText, _businessPhoneText, _businessDescriptionText, _businessAddressText;
+        private TextView _businessTypeText;
+        private ImageView _logoImage;
         private RelativeLayout _businessTypeLayout, _loadingLayout;
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -40,7 +44,8 @@ namespace PrideRio.Droid
             _businessDescriptionText = FindViewById<EditText>(Resource.Id.BusinessDescriptionText);
             _businessTypeLayout = FindViewById<RelativeLayout>(Resource.Id.BusinessTypeLayout);
             _businessTypeText = FindViewById<TextView>(Resource.Id.BusinessTypeText);
-            _businessAddressText = FindViewById<TextView>(Resource.Id.BusinessAddressText);
+            _businessAddressText = FindViewById<EditText>(Resource.Id.BusinessAddressText);
+            _logoImage = FindViewById<ImageView>(Resource.Id.Logo);
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
 
             // The profile is edited on a copy, so leaving without saving keeps the app's profile.
@@ -50,7 +55,12 @@ namespace PrideRio.Droid
             _businessDescriptionText.Text = Vm.BusinessProfile.BusinessDescription;
             if (Vm.BusinessProfile.Address != null)
             {
-                _businessAddressText.Text = string.Join(", ", new[] { Vm.BusinessProfile.Address.Address1, Vm.BusinessProfile.Address.City?.Name, Vm.BusinessProfile.Address.ZipCode }.Where(p => !string.IsNullOrEmpty(p)));
+                _businessAddressText.Text = Vm.BusinessProfile.Address.Address1;
+                _businessAddressText.Hint = string.Join(", ", new[] { Vm.BusinessProfile.Address.City?.Name, Vm.BusinessProfile.Address.ZipCode }.Where(p => !string.IsNullOrEmpty(p)));
+            }
+            if (!string.IsNullOrEmpty(Vm.BusinessProfile.LogoImageURL))
+            {
+                Picasso.With(this).Load(Vm.BusinessProfile.LogoImageURL).Transform(new CircleTransform()).Into(_logoImage);
             }
 
             _backButton.Click += delegate
@@ -66,6 +76,14 @@ namespace PrideRio.Droid
             _saveButton.Click += delegate
             {
                 SaveProfile();
+            };
+
+            // The logo is picked and cropped on the picture screen, as the customer photo is.
+            _logoImage.Click += delegate
+            {
+                var intent = new Intent(this, typeof(ChangeBackgroundActivity));
+                intent.PutExtra("CurrentActivity", "BusinessProfile");
+                StartActivityForResult(intent, 1);
             };
 
             LoadProfessions();
@@ -114,6 +132,7 @@ namespace PrideRio.Droid
             {
                 Vm.BusinessProfile.Address = new Address();
             }
+            Vm.BusinessProfile.Address.Address1 = _businessAddressText.Text.Trim();
             _loadingLayout.Visibility = ViewStates.Visible;
             new Thread(() =>
             {
@@ -154,6 +173,61 @@ namespace PrideRio.Droid
                     _businessTypeText.Text = Vm.SelectedProfession.Name;
                 }
             }
+            if (requestCode == 1 && resultCode == Result.Ok && data != null && !string.IsNullOrEmpty(data.GetStringExtra("CropImage")))
+            {
+                UploadLogo(data.Data);
+            }
+        }
+
+        /// <summary>
+        /// Sends the cropped picture as the new logo; the home screen reloads it when it comes
+        /// back (MainApp.IsLogoUpdate).
+        /// </summary>
+        private void UploadLogo(Android.Net.Uri uri)
+        {
+            _loadingLayout.Visibility = ViewStates.Visible;
+            new Thread(() =>
+            {
+                string message = null;
+                try
+                {
+                    var image = new MemoryStream();
+                    using (var stream = ContentResolver.OpenInputStream(uri))
+                    {
+                        stream.CopyTo(image);
+                    }
+                    Vm.UplaodBusinessLogo(image.ToArray());
+                    if (Vm.ObjectResult.IsSuccess && Vm.ObjectResult.Result != null && Vm.ObjectResult.Result.Count > 0)
+                    {
+                        Vm.BusinessProfile.LogoImageURL = Vm.ObjectResult.Result[0].ToString();
+                        if (MainApp.Businessprofile != null)
+                        {
+                            MainApp.Businessprofile.LogoImageURL = Vm.BusinessProfile.LogoImageURL;
+                        }
+                        MainApp.IsLogoUpdate = true;
+                    }
+                    else
+                    {
+                        message = Vm.ObjectResult.Message;
+                    }
+                }
+                catch (Exception e)
+                {
+                    message = ExceptionHandlerClass.CheckExceptionHandle(e);
+                }
+                RunOnUiThread(() =>
+                {
+                    _loadingLayout.Visibility = ViewStates.Gone;
+                    if (message != null)
+                    {
+                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", message);
+                    }
+                    else
+                    {
+                        Picasso.With(this).Load(Vm.BusinessProfile.LogoImageURL).Transform(new CircleTransform()).Into(_logoImage);
+                    }
+                });
+            }).Start();
         }
     }
 }

@@ -547,7 +547,7 @@ namespace PrideRio.Droid
             _notificationLinearLayout.Click += delegate
             {
                 HideHalfLayoutMenuBar();
-                StartActivityForResult(typeof(NotificationSettingsActivity), 4);
+                StartActivityForResult(typeof(NotificationListActivity), 4);
             };
 
             _dateBackButton.Click += ((object sender, EventArgs e) =>

@@ -273,6 +273,12 @@ namespace PrideRio.Droid
                     {
                         JsonConvertionHelper.ShowAlertDialog(this, "Alert", Vm.Result.Message);
                     }
+                    else
+                    {
+                        // The cached settings take the saved value, so the screen shows it when
+                        // opened again.
+                        MainApp.BusinessSetting.GetType().GetProperty(key, System.Reflection.BindingFlags.IgnoreCase | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(MainApp.BusinessSetting, valueType);
+                    }
                 });
             })).Start();
         }

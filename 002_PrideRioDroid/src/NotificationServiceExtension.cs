@@ -55,6 +55,8 @@ namespace PrideRio.Droid
                     // CustomData is JSON, and its custom.CustomData part is itself turned back
                     // into a JSON string and parsed a second time.
                     var data = JsonConvert.DeserializeObject<NotificationRequest>(message.CustomData);
+                    // Kept for the notification list (NotificationListActivity's second page).
+                    NotificationSettingsViewModal.InsertOfflineRemoteNotification(new PushNotification { Message = message.Message, Type = data?.custom?.type, Date = DateTime.Now }, SQLiteConnection.ConnectionString());
                     if (data != null && data.custom != null)
                     {
                         if (data.custom.type == "square_payment")

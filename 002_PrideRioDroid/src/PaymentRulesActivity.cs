@@ -147,6 +147,12 @@ namespace PrideRio.Droid
                         return;
                     }else
                     {
+                        // The cached settings take the saved value, so the screen shows it when
+                        // opened again.
+                        if (key == "paymentOption.chargeType")
+                            MainApp.BusinessSetting.PaymentOption.ChargeType = value;
+                        else
+                            MainApp.BusinessSetting.PaymentOption.ChargeValue = Convert.ToInt32(value);
                         // The middle section follows the switch only once the server accepts the
                         // change; a rejected save leaves the section as it was while the switch
                         // keeps its new position.

@@ -33,6 +33,7 @@ namespace PrideRio.Droid
         public EditText SearchText;
         public RelativeLayout LoadingLayout;
         public List<Category> CategoryList;
+        System.EventHandler AddCategoryClick, CancelClick;
         Typeface font = Typeface.CreateFromAsset(Android.App.Application.Context.Assets, "fonts/icomoon.ttf");
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -189,9 +190,11 @@ namespace PrideRio.Droid
 
             Button CancelButton = CustomDialog.FindViewById<Button>(Resource.Id.creditHistoryDetailsCancelButton);
             CancelButton.Typeface = Typeface.CreateFromAsset(Android.App.Application.Context.Assets, "fonts/GillSansLight.ttf");
-            // Each call to this method adds another Click handler to the same Cancel and Add
-            // buttons. After the form has been opened n times, one tap runs n handlers.
-            CancelButton.Click += (a, b) =>
+            // The Cancel and Add buttons are the same each time the form opens, so the handlers of
+            // an earlier opening are taken off first and one tap runs only this opening's.
+            CancelButton.Click -= CancelClick;
+            AddCategoryButton.Click -= AddCategoryClick;
+            CancelButton.Click += CancelClick = (a, b) =>
             {
                 // The layout is only set to Gone once the slide-down finishes. Hiding it at once
                 // would cut off the animation.
@@ -201,7 +204,7 @@ namespace PrideRio.Droid
                 imm.HideSoftInputFromWindow(categoryName.WindowToken, 0);
             };
 
-            AddCategoryButton.Click += delegate
+            AddCategoryButton.Click += AddCategoryClick = delegate
             {
                 // An empty name stops the submit before any thread starts or the loading overlay
                 // is shown.

@@ -237,7 +237,7 @@ namespace PrideRio.Server
                 ["CustomerLastName"] = customer["LastName"],
                 ["CustomerUserName"] = customer["UserName"],
                 ["CustomerProfileImage"] = customer["ProfilePicture"],
-                ["CustomerContact"] = customer["ContactNumber"],
+                ["CustomerContact"] = customer["ContactNumber"] ?? new JObject(),
                 ["CustomerTimezone"] = (customer["Timezone"] as JObject)?["Description"],
                 ["CustomerAddress"] = (customer["Address"] as JObject)?["Address1"],
                 ["CustomerRemark"] = (customer["Profile"] as JObject)?["Note"],

@@ -123,13 +123,30 @@ namespace PrideRio.Server
 
         // ---- Gift certificates (purchases are looked up by their code) and discount codes
 
+        /// <summary>Filters: dateType 1 purchased / 2 expiring between start and end; paymentType 1 online / 2 at desk; paymentStatus as PurchaseStatus.</summary>
         public static object Purchases(Call c)
         {
             var start = c.QD("start");
             var end = c.QD("end");
+            var dateField = c.QI("dateType") == 2 ? "ExpiresOn" : "PurchasedOn";
             return c.Paged("giftcertificatepurchases", p => (string.IsNullOrEmpty(c.Q("code")) || string.Equals((string)p["Code"], c.Q("code"), StringComparison.OrdinalIgnoreCase))
                 && (c.QI("customerId") == 0 || (int)p["BuyerId"] == c.QI("customerId"))
-                && (c.QI("dateType") == 0 || start == null || ((DateTime)p["PurchasedOn"] >= start.Value.Date && (DateTime)p["PurchasedOn"] < end.Value.Date.AddDays(1))));
+                && (c.QI("paymentType") == 0 || (int?)p["PaymentType"] == c.QI("paymentType"))
+                && (c.QI("paymentStatus") == 0 || PurchaseStatus(p) == c.QI("paymentStatus"))
+                && (c.QI("dateType") == 0 || start == null || ((DateTime)p[dateField] >= start.Value.Date && (DateTime)p[dateField] < end.Value.Date.AddDays(1))));
+        }
+
+        /// <summary>1 outstanding, 2 void, 3 expired, 4 completed (nothing left), 5 failed (never paid); void goes before expired, expired before failed, as the app shows a status.</summary>
+        static int PurchaseStatus(JObject p)
+        {
+            return !((bool?)p["IsEnabled"] ?? false) ? 2 : (DateTime)p["ExpiresOn"] < DateTime.Today ? 3
+                : string.IsNullOrEmpty((string)p["PaymentStatus"]) ? 5 : (decimal)p["Balance"] == 0 ? 4 : 1;
+        }
+
+        /// <summary>What was paid with a gift certificate (kept with the purchase's code where it was spent, outside the app).</summary>
+        public static object History(Call c)
+        {
+            return c.Page(c.Table("giftcertificatehistory").Where(h => string.Equals((string)h["Code"], c.Q("code"), StringComparison.OrdinalIgnoreCase)));
         }
 
         static JObject Purchase(Call c)

@@ -181,7 +181,7 @@ namespace PrideRio.Server
             Put("giftcertificates/{code}/active", c => Payments.SetPurchase(c, "IsEnabled", true)),
             Put("giftcertificates/{code}/inactive", c => Payments.SetPurchase(c, "IsEnabled", false)),
             Put("giftcertificates/{code}/markpaid", c => Payments.SetPurchase(c, "PaymentStatus", "Paid")),
-            Get("giftcertificates/{id}/history", c => c.Page(new JArray())),
+            Get("giftcertificates/{id}/history", Payments.History),
             Put("giftcertificates/{id}", c => c.Update("giftcertificates")),
             Delete("giftcertificates/{id}", c => c.Delete("giftcertificates")),
             Get("deals", c => c.Paged("deals", d => string.IsNullOrEmpty(c.Q("type")) || (string)d["Type"] == c.Q("type"))),
@@ -219,20 +219,24 @@ namespace PrideRio.Server
             return profile;
         }
 
-        /// <summary>A customer's address as the server keeps it: the city's state and country filled in, no null street.</summary>
+        /// <summary>A customer's address and phones as the server keeps them: always there, the city's state and country filled in, no null street.</summary>
         static void Place(Call c, JObject customer)
         {
             if (!(customer["Address"] is JObject address))
             {
-                return;
+                customer["Address"] = address = new JObject();
+            }
+            if (!(customer["ContactNumber"] is JObject))
+            {
+                customer["ContactNumber"] = new JObject();
             }
             address["Address1"] = (string)address["Address1"] ?? "";
             var city = address["City"] is JObject given ? c.Find("cities", (int)given["Id"]) : null;
             var state = city == null ? null : c.Find("states", (int)city["StateId"]);
             if (state != null)
             {
-                address["State"] = state;
-                address["Country"] = c.Find("countries", (int)state["CountryId"]);
+                address["State"] = state.DeepClone();
+                address["Country"] = c.Find("countries", (int)state["CountryId"])?.DeepClone();
             }
         }
 

@@ -11,7 +11,7 @@ namespace PrideRio.Tests.App
 {
     /// <summary>A new appointment made on the add screen, then its details, payments and order.</summary>
     [Collection(ServerCollection.Name)]
-    public class AppointmentTests
+    public class AppointmentTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
         // A Monday one to two weeks ahead; the staff member works 9:00-11:00 on Mondays.
@@ -46,8 +46,8 @@ namespace PrideRio.Tests.App
         /// <summary>On the add screen: the service, its staff member, Day and its second free time (9:15).</summary>
         static void ChooseServiceStaffAndTime(Android.App.Device phone, string title)
         {
-            phone.Run("pick listSelectService " + Row(phone.Run("tap selectServiceLayout"), title.ToUpper()));
-            phone.Run("pick StaffListView " + Row(phone.Run("tap selectStaffLayout"), "Bo " + title));
+            phone.Run("pick listSelectService " + Row(phone.Run("tap selectServiceLayout"), "\"" + title.ToUpper() + "\""));
+            phone.Run("pick StaffListView " + Row(phone.Run("tap selectStaffLayout"), "\"Bo " + title + " \""));
             phone.Run("tap selectDateText");
             phone.Run($"date {Day.Year} {Day.Month} {Day.Day}");
             phone.Run("tap selectTimeText");
@@ -65,25 +65,14 @@ namespace PrideRio.Tests.App
             return phone.Run("pick appointmentListView " + Row(phone.Screen(), title));
         }
 
-        static string Dump(Android.App.Device phone, params string[] commands)
-        {
-            var all = "";
-            foreach (var c in commands)
-            {
-                all += "> " + c + "\n" + phone.Run(c);
-            }
-            System.IO.File.WriteAllText("/tmp/pr/appointments/dump/last.txt", all);
-            return all;
-        }
-
         [Fact]
         public void NewAppointment_NeedsServiceStaffAndTime_ThenShowsOnHome_WithTwoSeats()
         {
-            var phone = Phone_WithServiceAndStaff("Cut");
+            var phone = Phone_WithServiceAndStaff("Fade");
             phone.Run("tap addAppointmentButton");
             phone.Run("tap selectTimeText");
             Assert.DoesNotContain("availableTimeListView", phone.Screen());
-            ChooseServiceStaffAndTime(phone, "Cut");
+            ChooseServiceStaffAndTime(phone, "Fade");
             Assert.Contains("selectTimeText TextView \"09:15am\"", phone.Screen());
             phone.Run("tap selectTimeText");
             Assert.Contains("textViewMessage TextView \"Select available time\"", phone.Run("tap selectTimeButton"));
@@ -97,18 +86,48 @@ namespace PrideRio.Tests.App
             var home = phone.Run("tap addAppointmentButton");
             Assert.StartsWith("activity: HomeActivity", home);
             Assert.Contains("timeLabel TextView \"09:15 am\"", home);
-            Assert.Contains("serviceNameLabel TextView \"Cut \"", home);
+            Assert.Contains("serviceNameLabel TextView \"Fade \"", home);
             Assert.DoesNotContain("lblMessage", home);
+        }
+
+        [Fact]
+        public void NewAppointment_ForAnExistingCustomer_FoundBySearch()
+        {
+            var phone = Phone_WithServiceAndStaff("Curl");
+            CustomerService.Insert(new Customer { FirstName = "Nia", LastName = "Moss", UserName = "nia@mail.test" });
+            phone.Run("tap addAppointmentButton");
+            ChooseServiceStaffAndTime(phone, "Curl");
+            phone.Run("tap existingCustomerLayout");
+            phone.Run("type searchCustomerText Nia");
+            var found = phone.Run("tap searchCustomerButton");
+            Assert.Contains("selectCustomerText TextView \"Nia Moss \"", phone.Run("pick customerDetailListView " + Row(found, "Nia")));
+            var home = phone.Run("tap addAppointmentButton");
+            Assert.Contains("clientNameLabel TextView \"Nia Moss \"", home);
+        }
+
+        [Fact]
+        public void NewAppointment_ForANewCustomer_AddedOnTheWay()
+        {
+            var phone = Phone_WithServiceAndStaff("Tint");
+            phone.Run("tap addAppointmentButton");
+            ChooseServiceStaffAndTime(phone, "Tint");
+            Assert.StartsWith("activity: AddNewCustomer", phone.Run("tap newCustomerLayout"));
+            phone.Run("type editTextFirstNameId Ada");
+            phone.Run("type editTextLastNameId Lind");
+            phone.Run("type editTextEmailId ada@mail.test");
+            var back = phone.Run("tap buttonAddNewCustomerId");
+            Assert.Contains("selectCustomerText TextView \"Ada Lind \"", back);
+            Assert.Contains("clientNameLabel TextView \"Ada Lind \"", phone.Run("tap addAppointmentButton"));
         }
 
         [Fact]
         public void Payments_OfflineIsRecorded_RefundedAndDeleted_SquareIsNotInstalled_SoStaysUnpaid()
         {
-            var phone = Phone_WithServiceAndStaff("Trim");
+            var phone = Phone_WithServiceAndStaff("Shave");
             var option = BusinessSettingService.GetBusinessSetting(server.DbPath).PaymentOption;
             option.PaymentGateWay[0].Setting.Single(s => s.Name == "enable").Value = "true";
             BusinessSettingService.UpdateSetting("PaymentOption", option);
-            BookAndOpen(phone, "Trim");
+            BookAndOpen(phone, "Shave");
 
             Assert.Contains("ToPayEditText EditText \"20.0\"", phone.Run("tap PayButton"));
             phone.Run("type ToPayEditText 500");
@@ -136,7 +155,7 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void Details_Reminder_ReviewRequest_Status_Reschedule_AndCancel()
+        public void Details_Reminder_ReviewRequest_ArrivalStatus_Reschedule_AndCancel()
         {
             var phone = Phone_WithServiceAndStaff("Wash");
             Assert.Contains("BookingStatusText TextView \"BOOKED\"", BookAndOpen(phone, "Wash"));
@@ -146,10 +165,16 @@ namespace PrideRio.Tests.App
             Assert.Contains("reminder_button Button \"Reminder On\"", asked);
             Assert.Contains("listCustomText TextView \"Late\"", phone.Run("pick StatusSpinner 1"));
 
-            var reschedule = phone.Run("tap RescheduleButton");
-            Assert.StartsWith("activity: RescheduleAppointmentActivity", reschedule);
-            Assert.Contains("selectedTime TextView \"09:15 AM\"", reschedule);
-            phone.Run("back");
+            Assert.StartsWith("activity: ArrivalStatusListActivity", phone.Run("pick StatusSpinner 4"));
+            Assert.Contains("listCustomText TextView \"Late\"", phone.Run("back"));
+
+            Assert.Contains("selectedTime TextView \"09:15 AM\"", phone.Run("tap RescheduleButton"));
+            phone.Run("tap selectedTime");
+            phone.Run("pick timeList 4");
+            Assert.Contains("selectedEndTime TextView \"10:30 AM\"", phone.Run("tap closeView"));
+            var moved = phone.Run("tap rescheduleAppointment");
+            Assert.Contains("AppointmentTimeText TextView \"10:00 AM → 10:30 AM\"", moved);
+            Assert.Contains("BookingStatusText TextView \"RESCHEDULED\"", moved);
 
             Assert.Contains("messageHeader TextView \"Cancel this appointment?\"", phone.Run("tap CancelButton"));
             Assert.StartsWith("activity: HomeActivity", phone.Run("tap yesButton"));
@@ -169,9 +194,69 @@ namespace PrideRio.Tests.App
             Assert.Contains("clientNameLabel TextView \"2 People Coming : [2] \"", home);
 
             var group = phone.Run("pick appointmentListView " + Row(home, "Braid"));
-            Dump(phone, "screen", "pick groupAppointmentlistView 1");
             Assert.StartsWith("activity: GroupAppointmentDetailsActivity", group);
             Assert.StartsWith("activity: AppointmentDetailsActivity", phone.Run("pick groupAppointmentlistView 1"));
+        }
+
+        [Fact]
+        public void IntakeForm_MustBeFilledBeforeBooking_WhenTheBusinessAsksForIt()
+        {
+            server.SignIn();
+            var option = BusinessSettingService.GetBusinessSetting(server.DbPath).BookingOption;
+            option.IsIntakeFormEnable = true;
+            BusinessSettingService.UpdateSetting("BookingOption", option);
+            try
+            {
+                CustomFormService.CRUD(new IntakeFormSubmit { Items = new List<CustomFormSubmit> { new CustomFormSubmit { Name = "Allergies", Type = "TEXT", ServiceIds = new List<int>(), Options = new List<string>() } } });
+                var phone = Phone_WithServiceAndStaff("Perm");
+                phone.Run("tap addAppointmentButton");
+                ChooseServiceStaffAndTime(phone, "Perm");
+                Assert.Contains("additionalInformationButton Button \"Additional Information (Fill custom form)\"", phone.Run("tap addAppointmentButton"));
+                var form = phone.Run("tap additionalInformationButton");
+                Assert.StartsWith("activity: CustomFormActivity", form);
+                Assert.Contains("EditText \"(Allergies)\"", form);
+                Assert.Contains("additionalInformationButton Button \"Additional Information\"", phone.Run("tap savebutton"));
+                Assert.Contains("serviceNameLabel TextView \"Perm \"", phone.Run("tap addAppointmentButton"));
+            }
+            finally
+            {
+                option.IsIntakeFormEnable = false;
+                BusinessSettingService.UpdateSetting("BookingOption", option);
+            }
+        }
+
+        [Fact]
+        public void AddOns_OfTheService_AreOfferedForTheAppointment()
+        {
+            var phone = Phone_WithServiceAndStaff("Gloss");
+            AddOnService.Insert(new AddOns { Title = "Scalp massage", Type = "SingleChoiceDropDown", AttachOn = "Appointment", ServiceIds = new List<int> { 0 }, Items = new List<Item> { new Item { Title = "Ten minutes", Cost = 5 } } });
+            phone.Run("tap addAppointmentButton");
+            ChooseServiceStaffAndTime(phone, "Gloss");
+            phone.Run("tap firstTaxLayout");
+            var addOns = phone.Run("tap serviceAdd_on_layout");
+            Assert.StartsWith("activity: AddAppointmentAddOnList", addOns);
+            Assert.Contains("TextView \"Scalp massage\"", addOns);
+            // Nothing chosen (the choices are views the screen makes without ids): the total stays the service's.
+            Assert.Contains("grandTotalValue TextView \"$20.00\"", phone.Run("tap appointmentSubmit"));
+            Assert.Contains("serviceNameLabel TextView \"Gloss \"", phone.Run("tap addAppointmentButton"));
+        }
+
+        [Fact]
+        public void Recurring_NextWeekToo_MakesAnOrderOfTwo_ShownInFull()
+        {
+            var phone = Phone_WithServiceAndStaff("Dye");
+            phone.Run("tap addAppointmentButton");
+            ChooseServiceStaffAndTime(phone, "Dye");
+            phone.Run("tap recurringButton");
+            var weekly = phone.Run("tap firstWeekDayLayout");
+            Assert.Contains("date_text TextView \"Mon 28, Dec 26 at 09:15AM\"".Replace("Mon 28, Dec 26", Day.AddDays(7).ToString("ddd dd, MMM yy")), weekly);
+            Assert.Contains("grandTotalValue TextView \"$40.00\"", phone.Run("tap confirmationOKButton"));
+            phone.Run("tap addAppointmentButton");
+
+            var order = phone.Run("pick appointmentListView " + Row(phone.Screen(), "Dye")) + phone.Run("tap ShowFullOrderButton");
+            Assert.Contains("activity: OrderListActivity", order);
+            Assert.Contains("DateText TextView \"" + Day.ToString("dddd, MMM dd, yyyy") + "\"", order);
+            Assert.Contains("DateText TextView \"" + Day.AddDays(7).ToString("dddd, MMM dd, yyyy") + "\"", order);
         }
     }
 }

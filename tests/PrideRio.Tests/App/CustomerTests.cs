@@ -2,13 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using PrideRio.Core;
+using PrideRio.Core.Data.Models;
+using PrideRio.Core.Data.Services;
 using PrideRio.Tests.Server;
 using Xunit;
 
 namespace PrideRio.Tests.App
 {
     [Collection(ServerCollection.Name)]
-    public class CustomerTests
+    public class CustomerTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
 
@@ -19,7 +22,7 @@ namespace PrideRio.Tests.App
 
         static string Unique(string name) => name + Guid.NewGuid().ToString("N").Substring(0, 6);
 
-        /// <summary>A row the server holds for what customers do online (bookings, payments, reviews, gift certificates).</summary>
+        /// <summary>A row the server holds for what is done outside these screens (payments, reviews, gift certificates bought online).</summary>
         void Row(string table, JObject row)
         {
             var business = server.Backend.Businesses[0];
@@ -218,13 +221,20 @@ namespace PrideRio.Tests.App
             Add(phone, "Zoe", last);
             var id = IdOf(last);
             var day = DateTime.Today.AddDays(-40).AddHours(10);
-            Row("staff", new JObject { ["Name"] = "Bo Tabs" });
-            var staffId = server.Backend.NextId - 1;
-            Row("services", new JObject { ["Title"] = "Trim", ["Color"] = "#17a2c4" });
-            Row("appointments", new JObject { ["CustomerId"] = id, ["StaffId"] = staffId, ["ServiceId"] = server.Backend.NextId - 1, ["OrderId"] = 0, ["StartTime"] = day, ["EndTime"] = day.AddMinutes(30), ["BookingTime"] = day.AddDays(-1), ["LastActivityDateTime"] = day.AddDays(-1), ["Cost"] = 25m, ["Quantity"] = 1, ["AddOn"] = new JArray(), ["DiscountCode"] = "", ["DiscountAmount"] = 0m, ["IsApproved"] = true });
-            Row("payments", new JObject { ["CustomerId"] = id, ["OrderId"] = 0, ["amountPaid"] = 25m, ["PaidOn"] = day, ["PaymentType"] = "OFFLINE", ["PaymentNote"] = "at the desk", ["PaymentMode"] = new JObject { ["Id"] = 1, ["Name"] = "Cash" }, ["AdditionalAmount"] = 0m, ["Discount"] = 0m, ["Status"] = 1 });
-            Row("giftcertificatepurchases", new JObject { ["BuyerId"] = id, ["Code"] = "GIFT-" + last, ["BuyerEmail"] = last + "@example.test", ["PurchaseOption"] = new JObject { ["SellingPrice"] = 40m, ["ServiceValue"] = 50m }, ["PaymentStatus"] = "PAID", ["PurchasedOn"] = day, ["ExpiresOn"] = day.AddYears(1), ["IsEnabled"] = true, ["Balance"] = 50m });
-            Row("reviews", new JObject { ["CustomerId"] = id, ["Rating"] = 5, ["Comment"] = "Lovely trim", ["Reply"] = "", ["ReviewDate"] = day.AddHours(2) });
+            var service = ServiceService.Insert(new Service { Title = "Trim", DurationInMinutes = 30, Price = 25, Capacity = 1 }).Result[0];
+            var staff = StaffService.Insert(new Staff { Name = "Bo Tabs" }).Result[0];
+            WorkScheduleService.RegularInsert(new List<RegularWorkScheduleSubmitModel>
+            {
+                new RegularWorkScheduleSubmitModel { StaffId = new List<int> { staff.Id }, ServiceId = new List<int> { service.Id }, WorkDay = new List<string> { day.DayOfWeek.ToString().ToUpper() }, StartTime = day, EndTime = day.AddHours(1) },
+            });
+            var order = OrderService.Insert(new SubmitOrder
+            {
+                CustomerId = id, AddOn = new List<OrderAddOn>(), CustomField = new List<CustomField>(), DiscountCode = "",
+                Appointments = new List<SubmitAppointment> { new SubmitAppointment { ServiceId = service.Id, StaffId = staff.Id, StartTime = day, EndTime = day.AddMinutes(30), Quantity = 1, AddOn = new List<OrderAddOn>() } },
+            }).Result[0];
+            Row("payments", new JObject { ["CustomerId"] = id, ["OrderId"] = order.OrderId, ["amountPaid"] = 25m, ["PaidOn"] = day, ["PaymentType"] = "OFFLINE", ["PaymentNote"] = "at the desk", ["PaymentMode"] = new JObject { ["Id"] = 1, ["Name"] = "Cash" }, ["PaymentTax"] = new JArray(), ["AdditionalAmount"] = 0m, ["Discount"] = 0m, ["Status"] = 1 });
+            Row("giftcertificatepurchases", new JObject { ["GiftCertificateId"] = 0, ["BuyerId"] = id, ["BuyerName"] = "Zoe " + last, ["RecipientName"] = "Zoe " + last, ["RecipientEmail"] = last + "@example.test", ["Note"] = "", ["Code"] = "GIFT-" + last, ["BuyerEmail"] = last + "@example.test", ["PaymentType"] = 1, ["PurchaseOption"] = new JObject { ["SellingPrice"] = 40m, ["ServiceValue"] = 50m }, ["PaymentStatus"] = "PAID", ["PurchasedOn"] = day, ["ExpiresOn"] = day.AddYears(1), ["IsEnabled"] = true, ["Balance"] = 50m });
+            Row("reviews", new JObject { ["CustomerId"] = id, ["Rating"] = 100, ["Comment"] = "Lovely trim", ["Reply"] = null, ["ReviewDate"] = day.AddHours(2) });
             Open(phone, last);
 
             var bookings = phone.Run("tap AppointmentLabel");

@@ -13,7 +13,7 @@ namespace PrideRio.Tests.App
 {
     /// <summary>The home feed, the calendar views and the screens of the home menu, driven on the device.</summary>
     [Collection(ServerCollection.Name)]
-    public class HomeTests
+    public class HomeTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
         static int made;
@@ -23,12 +23,13 @@ namespace PrideRio.Tests.App
             this.server = server;
         }
 
-        /// <summary>A service and a staff member of their own (working 8:00-21:00 every day), booked at the given hours from today's midnight.</summary>
+        /// <summary>A service (in a category, as the app makes them) and a staff member of their own (working 8:00-21:00 every day), booked at the given hours from today's midnight.</summary>
         (string Staff, string Service) Book(params double[] hours)
         {
             server.SignIn();
             var n = Interlocked.Increment(ref made) + Guid.NewGuid().ToString("N").Substring(0, 4);
-            var service = ServiceService.Insert(new Service { Title = "Cut" + n, DurationInMinutes = 30, Price = 20, Capacity = 1 }).Result[0];
+            var category = ServiceCategoryService.Insert(new Category { Name = "Hair" }).Result[0];
+            var service = ServiceService.Insert(new Service { Title = "Cut" + n, DurationInMinutes = 30, Price = 20, Capacity = 1, Category = category }).Result[0];
             var staff = StaffService.Insert(new Staff { Name = "Bo" + n }).Result[0];
             var week = new List<string> { "SUNDAY", "MONDAY", "TUESDAY", "WEDNESDAY", "THURSDAY", "FRIDAY", "SATURDAY" };
             Assert.True(WorkScheduleService.RegularInsert(new List<RegularWorkScheduleSubmitModel>
@@ -88,11 +89,12 @@ namespace PrideRio.Tests.App
             // Another day of this month: yesterday, or tomorrow on the first.
             var other = DateTime.Today.Day > 1 ? -1 : 1;
             var (staff, _) = Book(15, other * 24 + 10);
-            var home = Phone.SignedIn(server).Screen();
+            var phone = Phone.SignedIn(server);
+            var home = phone.Screen();
             Assert.True(Shows(home, "appointmentListView", "03:00 pm", staff));
             Assert.False(Shows(home, "appointmentListView", "10:00 am", staff));
 
-            var day = Phone.Start().Run("pick calendarView " + DateTime.Today.AddDays(other).Day);
+            var day = phone.Run("pick calendarView " + DateTime.Today.AddDays(other).Day);
             Assert.Contains(DayTitle(DateTime.Today.AddDays(other)), day);
             Assert.True(Shows(day, "appointmentListView", "10:00 am", staff));
             Assert.False(Shows(day, "appointmentListView", "03:00 pm", staff));
@@ -169,6 +171,11 @@ namespace PrideRio.Tests.App
             var phone = Phone.SignedIn(server);
             string Count(string screen) => screen.Split('\n').First(l => l.Contains("bookingNotificationText"));
             var before = Count(phone.Screen());
+            // The hub is joined in the background once home has loaded.
+            for (int i = 0; i < 5; i++)
+            {
+                phone.Run("wait");
+            }
             Book(18);
             var after = before;
             for (int i = 0; i < 50 && after == before; i++)
@@ -179,7 +186,7 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void WeekView_ListsTheWeeksBookingsUnderTheirDay()
+        public void WeekView_ListsTheWeeksBookingsUnderTheirDay_AndOpensOne()
         {
             var (staff, _) = Book(15);
             var phone = Phone.SignedIn(server);
@@ -187,6 +194,28 @@ namespace PrideRio.Tests.App
             Assert.StartsWith("activity: CalendarViewActivity", week);
             Assert.Contains("dateLabel TextView \"" + DateTime.Today.ToString("dddd, MMM dd, yyyy", CultureInfo.InvariantCulture), week);
             Assert.True(Shows(week, "listView", "03:00 pm", staff));
+
+            // A row opens its booking: the K-th service label on screen is that of the booking's row.
+            var k = week.Substring(0, week.IndexOf(staff)).Split("serviceNameLabel TextView").Length - 2;
+            var details = phone.Run("tap serviceNameLabel#" + k);
+            Assert.StartsWith("activity: AppointmentDetailsActivity", details);
+            Assert.Contains("AppointmentStaffName TextView \"" + staff, details);
+        }
+
+        [Fact]
+        public void WeekView_FilteredByStaff_ShowsOnlyTheirBookingsAndRevenue()
+        {
+            var a = Book(15);
+            var b = Book(16);
+            var phone = Phone.SignedIn(server);
+            phone.Run("tap weekViewLabel");
+            var filter = phone.Run("tap filterButton");
+            filter = phone.Run("pick listView_filterMenu " + RowOf(filter, "listView_filterMenu", "\"Staff "));
+            phone.Run("pick listView_filterStaff " + RowOf(filter, "listView_filterStaff", a.Staff));
+            var week = phone.Run("tap punchPopButton");
+            Assert.True(Shows(week, "listView", "03:00 pm", a.Staff));
+            Assert.DoesNotContain(b.Staff, week);
+            Assert.Contains("revenueText TextView \"$20\"", week);
         }
 
         [Fact]
@@ -205,7 +234,7 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void QuickView_AsksForAServiceFirst_ThenShowsItsOpenTimes()
+        public void QuickView_AsksForAServiceFirst_ThenShowsItsOpenTimes_AndBooksOne()
         {
             var (staff, service) = Book(15);
             var phone = Phone.SignedIn(server);
@@ -217,10 +246,17 @@ namespace PrideRio.Tests.App
             phone.Run("pick listView_filterService " + RowOf(filter, "listView_filterService", service));
             filter = phone.Run("pick listView_filterMenu " + RowOf(filter, "listView_filterMenu", "\"Staff "));
             phone.Run("pick listView_filterStaff " + RowOf(filter, "listView_filterStaff", staff));
-            var times = Rows(phone.Run("tap punchPopButton"), DateTime.Today.DayOfWeek.ToString().ToLowerInvariant() + "TimesListView");
+            var today = DateTime.Today.DayOfWeek.ToString().ToLowerInvariant() + "TimesListView";
+            var times = Rows(phone.Run("tap punchPopButton"), today);
             Assert.Contains(times, t => t.Contains("02:30 pm"));
             Assert.Contains(times, t => t.Contains("03:30 pm"));
             Assert.DoesNotContain(times, t => t.Contains("03:00 pm"));
+
+            var booking = phone.Run("pick " + today + " " + times.FindIndex(t => t.Contains("03:30 pm")));
+            Assert.StartsWith("activity: AddAppointmentActivity", booking);
+            Assert.Contains("selectServiceText TextView \"" + service, booking);
+            Assert.Contains("selectStaffText TextView \"" + staff, booking);
+            Assert.Contains("selectTimeText TextView \"03:30pm\"", booking);
         }
         [Fact]
         public void Bookings_ListsTheNewBooking_AndOpensIt()
@@ -248,16 +284,16 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void BusinessProfile_NeedsAName_ThenSavesItWithTheProfessionPicked()
+        public void BusinessProfile_NeedsAName_ThenSavesNameAndAddressWithTheProfessionPicked()
         {
             var profile = server.Backend.Businesses[0].Profile;
-            var name = (string)profile["BusinessName"];
+            var (name, address) = ((string)profile["BusinessName"], (string)profile["Address"]["Address1"]);
             try
             {
                 var phone = Phone.SignedIn(server);
                 var screen = phone.Run("tap logoImageTextViewLayout");
                 Assert.Contains("BusinessNameText EditText \"" + name + "\"", screen);
-                Assert.Contains("BusinessAddressText TextView \"San Diego\"", screen);
+                Assert.Contains("BusinessAddressText EditText \"(San Diego", screen);
                 phone.Run("type BusinessNameText  ");
                 Assert.Contains("lblMessage TextView \"Enter Business Name.\"", phone.Run("tap saveButton"));
                 phone.Run("tap Message_btnOk");
@@ -267,13 +303,19 @@ namespace PrideRio.Tests.App
                 Assert.Contains("BusinessTypeText TextView \"Hair Salon\"", phone.Run("pick ProfessionList " + RowOf(professions, "ProfessionList", "Hair Salon")));
                 phone.Run("type BusinessNameText Rio Salon");
                 phone.Run("type BusinessPhoneText 555-0100");
+                phone.Run("type BusinessAddressText 12 Ocean Ave");
                 Assert.StartsWith("activity: HomeActivity", phone.Run("tap saveButton"));
                 Assert.Contains("BusinessNameText EditText \"Rio Salon\"", phone.Run("tap logoImageTextViewLayout"));
-                Assert.Equal("Rio Salon", (string)profile["BusinessName"]);
+                Assert.Equal(("Rio Salon", "12 Ocean Ave", "San Diego"), ((string)profile["BusinessName"], (string)profile["Address"]["Address1"], (string)profile["Address"]["City"]["Name"]));
+
+                // The new logo is cropped from a picture of the gallery, which the device doesn't have.
+                Assert.StartsWith("activity: ChangeBackgroundActivity", phone.Run("tap Logo"));
+                Assert.Contains("act=android.intent.action.GET_CONTENT", phone.Run("tap LayoutStartTemplate"));
             }
             finally
             {
                 profile["BusinessName"] = name;
+                profile["Address"]["Address1"] = address;
             }
         }
 
@@ -297,7 +339,10 @@ namespace PrideRio.Tests.App
             Assert.Contains("act=android.intent.action.CHOOSER", sent);
             Assert.Contains("act=android.intent.action.SEND typ=plain/text", sent);
             phone.Run("back");
-            Assert.Contains("VersionInfo TextView \"Version ", phone.Run("tap aboutLinearLayout"));
+            var about = phone.Run("tap aboutLinearLayout");
+            Assert.Contains("VersionInfo TextView \"Version ", about);
+            // Its sign-up button (RegistrationActivity) is hidden.
+            Assert.DoesNotContain("TopBarRightButton", about);
         }
 
         [Fact]

@@ -13,7 +13,7 @@ namespace PrideRio.Tests.App
 {
     /// <summary>The reports (Home menu > Reports) and the reviews (Home menu > Reviews), each over data made as the app makes it.</summary>
     [Collection(ServerCollection.Name)]
-    public class ReportTests
+    public class ReportTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
         static readonly DateTime Today = DateTime.Today;

@@ -12,7 +12,7 @@ namespace PrideRio.Tests.App
 {
     /// <summary>Services, their categories and dependencies, add-ons, resources and the intake form, through the settings screens.</summary>
     [Collection(ServerCollection.Name)]
-    public class ServiceTests
+    public class ServiceTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
 
@@ -81,12 +81,23 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
+        public void Category_AddedThenRenamedOnOneVisit_StaysOneCategory()
+        {
+            var phone = Phone.SignedIn(server);
+            var list = Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap category", "tap bottomFloatingButton", "type categoryName Lashes", "tap addNewCategoryButton");
+            Assert.Contains("addNewCategoryButton Button \"Update\"", phone.Run("tap button_edit#" + RowOf(list, "\"Lashes\"")));
+            var renamed = Do(phone, "type categoryName Lash Lift", "tap addNewCategoryButton");
+            Assert.DoesNotContain("\"Lashes\"", renamed);
+            Assert.Single(Regex.Matches(renamed, "label TextView \"Lash Lift\""));
+        }
+
+        [Fact]
         public void DurationInHours_IsSavedInMinutes_AndMoreThanADayIsRefused()
         {
             server.SignIn();
-            Made("Braid");
+            Made("Locs");
             var phone = Phone.SignedIn(server);
-            Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText Braid", "pick ServiceList 1");
+            Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText Locs", "pick ServiceList 1");
             var hours = phone.Run("tap durationType");
             Assert.Contains("durationType Button \"In mins?\"", hours);
             Assert.Contains("durationInMin EditText \"30\"", hours);
@@ -94,7 +105,7 @@ namespace PrideRio.Tests.App
             var refused = Do(phone, "type durationInHour 24", "tap add");
             Assert.Contains("toast: Minutes cannot exceed 1440 min", refused);
             Assert.Contains("lblMessage TextView \"Enter Duration\"", refused);
-            var saved = Do(phone, "tap Message_btnOk", "type durationInHour 2", "type durationInMin 15", "tap add", "type searchText Braid");
+            var saved = Do(phone, "tap Message_btnOk", "type durationInHour 2", "type durationInMin 15", "tap add", "type searchText Locs");
             Assert.Contains("serviceduration TextView \"Duration: 135 min\"", saved);
         }
 

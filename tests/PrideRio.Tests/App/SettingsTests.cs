@@ -12,7 +12,7 @@ namespace PrideRio.Tests.App
 {
     /// <summary>The business settings screens (home menu > Settings) and the marketing deals, driven on the device.</summary>
     [Collection(ServerCollection.Name)]
-    public class SettingsTests
+    public class SettingsTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
 
@@ -83,7 +83,9 @@ namespace PrideRio.Tests.App
             // Saving the limit leaves the timezone box as the last change set it.
             Assert.Contains("BookingRestrictionClientTimezoneCheckBoxId CheckBox [x]", saved);
 
-            var shown = Reopen("BookingRestictionLayout").Screen();
+            var shown = Run(phone, "tap BookingRestrictionBackButtonId", "tap BookingRestictionLayout");
+            Assert.Equal("WEEKLY", Stored("BookingLimit.Type"));
+            Assert.Equal("False", Stored("BookingAccess.IsInternationalClientAllowed"));
             Assert.Contains("StaffDomainNameTextid TextView \"riostudio.test\"", shown);
             Assert.Contains("BookingInternationalClientSwitchId Switch [ ]", shown);
             Assert.Contains("BookingRestrictionClientTimezoneCheckBoxId CheckBox [x]", shown);
@@ -114,7 +116,8 @@ namespace PrideRio.Tests.App
             var phone = Settings("LeadCancelationLayout");
             Run(phone, "type NoticePeriodForBookingText 2", "tap NoticePeriodForBookingDayButton");
             Run(phone, "type NoticePeriodForCancellingText 5", "type NoticePeriodForCancellingText");
-            Run(phone, "type NoticePeriodForReschedulingText 4", "type AdvanceAppointmentBookedText 30");
+            Run(phone, "type NoticePeriodForReschedulingText 4", "type AdvanceAppointmentBookedText 30", "tap backButton");
+            Assert.Contains("NoticePeriodForBookingText EditText \"2\"", phone.Run("tap LeadCancelationLayout"));
 
             var shown = Reopen("LeadCancelationLayout").Screen();
             Assert.Contains("NoticePeriodForBookingText EditText \"2\"", shown);
@@ -132,10 +135,10 @@ namespace PrideRio.Tests.App
             Assert.Contains("phone_blocked_switchButton Switch [ ]", phone.Screen());
             Run(phone, "tap phone_blocked_switchButton", "tap paymentruleBookingFeeRadioButton", "type paymentruleBookingFeeEditText ten");
             Assert.Contains("lblMessage TextView \"Please enter a valid number.\"", phone.Run("tap paymentSaveButton"));
-            Run(phone, "tap Message_btnOk", "type paymentruleBookingFeeEditText 15", "tap paymentSaveButton");
+            Run(phone, "tap Message_btnOk", "type paymentruleBookingFeeEditText 15", "tap paymentSaveButton", "tap back");
 
-            phone = Reopen("PaymentRulesLayout");
-            var shown = phone.Screen();
+            var shown = phone.Run("tap PaymentRulesLayout");
+            Assert.Equal("FIXED", Stored("PaymentOption.ChargeType"));
             Assert.Contains("phone_blocked_switchButton Switch [x]", shown);
             Assert.Contains("paymentruleServiceFullAmountRadioButton RadioButton [ ]", shown);
             Assert.Contains("paymentruleBookingFeeRadioButton RadioButton [x]", shown);
@@ -168,14 +171,13 @@ namespace PrideRio.Tests.App
         [Fact]
         public void Localization_ShowsTheBusinessSettings_AndItsPickersListAndSearch()
         {
-            var shown = Settings("LocalizationLayout").Screen();
+            var phone = Settings("LocalizationLayout");
+            var shown = phone.Screen();
             Assert.Contains("TimezoneText TextView \"(UTC-08:00) Pacific Time\"", shown);
             Assert.Contains("CurrencyFormat TextView \"USD\"", shown);
             Assert.Contains("LanguageText TextView \"en-US\"", shown);
             Assert.Contains("TimeFormat TextView \"12:00\"", shown);
 
-            var phone = Phone.Start();
-            Run(phone, "tap settingsLinearLayout", "tap LocalizationLayout");
             Assert.Contains("txtSelectTimezoneValue AutofitTextView \"(utc-08:00) Pacific Time \"", phone.Run("tap TimezoneText"));
             Assert.StartsWith("activity: LocalizationActivity", phone.Run("pick timeZoneList 0"));
             phone.Run("tap CurrencySymbol");

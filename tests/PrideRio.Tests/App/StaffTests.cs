@@ -13,7 +13,7 @@ namespace PrideRio.Tests.App
 {
     /// <summary>Staff, their working hours and their blocked time, through the settings and home screens.</summary>
     [Collection(ServerCollection.Name)]
-    public class StaffTests
+    public class StaffTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
 
@@ -36,7 +36,8 @@ namespace PrideRio.Tests.App
         static (int Index, string Text) Row(string screen, string list, string text)
         {
             var lines = screen.Split('\n');
-            int start = Array.FindIndex(lines, l => l.TrimStart().StartsWith(list + " "));
+            int start = Array.FindIndex(lines, l => (l.TrimStart() + " ").StartsWith(list + " "));
+            Assert.True(start >= 0, list + " is not shown:\n" + screen);
             int indent = lines[start].Length - lines[start].TrimStart().Length;
             var rows = new List<List<string>>();
             for (int i = start + 1; i < lines.Length && lines[i].Length - lines[i].TrimStart().Length > indent; i++)
@@ -56,7 +57,8 @@ namespace PrideRio.Tests.App
         (Staff Staff, Service Service) Made(string name)
         {
             server.SignIn();
-            var service = ServiceService.Insert(new Service { Title = name + " Cut", DurationInMinutes = 30, Price = 20, Capacity = 1 }).Result[0];
+            var category = ServiceCategoryService.Insert(new Category { Name = "Hair" }).Result[0];
+            var service = ServiceService.Insert(new Service { Title = name + " Cut", DurationInMinutes = 30, Price = 20, Capacity = 1, Category = category }).Result[0];
             var staff = StaffService.Insert(new Staff { Name = name, Email = name.Replace(" ", ".").ToLower() + "@riostudio.test", Mobile = "21999990000", Description = "" }).Result[0];
             return (staff, service);
         }
@@ -127,7 +129,11 @@ namespace PrideRio.Tests.App
             var staffPhone = Phone.FreshStart(server);
             var home = Phone.SignIn(staffPhone, "duda", "duda2026");
             Assert.StartsWith("activity: HomeActivity", home);
-            Assert.True(home.Contains("customerText TextView \"Duda Login \""), home); // DEBUG
+            Assert.Contains("customerText TextView \"Duda Login \"", home);
+            // A staff member blocks their own time: the home button skips the staff picker.
+            Assert.StartsWith("activity: TabbedActivityForBlockDateTime", staffPhone.Run("tap blockDateTimeImageButton"));
+            // The token and role are process-wide: the next test starts as the admin again.
+            server.SignIn();
         }
 
         [Fact]
@@ -149,20 +155,24 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void BusinessHours_RegularHours_AfterTheAlertForAnEndBeforeTheStart_ShowOnTheirDay()
+        public void BusinessHours_RegularHours_RepeatedForAnotherStaffMember_AfterTheAlertForAnEndBeforeTheStart()
         {
             Made("Fabi Hours");
+            Made("Gil Hours");
             var phone = Phone.SignedIn(server);
             var hours = Do(phone, "tap settingsLinearLayout", "tap BusinessHourLayout");
-            System.IO.File.WriteAllText("/tmp/pr/staff/hours.txt", hours); // DEBUG
             Assert.Contains("textWrapper TextView \"Regular (01 Jan 26 - 31 Dec 99)\"", hours);
-            int row = Row(hours, "categoryListView", "Fabi Hours").Index;
-            var alert = Do(phone, "tap addButton#" + row, "tap MondayStartTime", "time 9 0", "tap MondayEndTime", "time 8 0", "tap FooterSaveButton");
-            Assert.Contains("lblMessage TextView \"End Time should be greater than Start Time.\"", alert);
+            var others = Do(phone, "tap addButton#" + Row(hours, "categoryListView", "Fabi Hours").Index, "tap staffSectionName");
+            Assert.StartsWith("activity: StaffMultiSelectionActivity", others);
+            var repeated = Do(phone, "pick staffListView " + Row(others, "staffListView", "Gil Hours").Index, "tap DoneButton");
+            Assert.Contains("staffSectionName TextView \"+ Repeating for 2 more Staff\"", repeated);
 
+            var alert = Do(phone, "tap MondayStartTime", "time 9 0", "tap MondayEndTime", "time 8 0", "tap FooterSaveButton");
+            Assert.Contains("lblMessage TextView \"End Time should be greater than Start Time.\"", alert);
             var saved = Do(phone, "tap Message_btnOk", "tap MondayEndTime", "time 17 0", "tap FooterSaveButton");
             Assert.StartsWith("activity: BusinessHourActivity", saved);
             Assert.Contains("button TextView \"09:00am - 05:00pm\"", Row(saved, "categoryListView", "Fabi Hours").Text);
+            Assert.Contains("button TextView \"09:00am - 05:00pm\"", Row(saved, "categoryListView", "Gil Hours").Text);
         }
 
         [Fact]
@@ -177,7 +187,7 @@ namespace PrideRio.Tests.App
             OpenStaff(phone, "Gabi Dated");
             var schedule = phone.Run("tap ScheduleLabel");
             Assert.Contains("BackText TextView \"Schedule for Gabi Dated\"", schedule);
-            Assert.True(schedule.Contains("timeTV TextView \"10:00am - 12:00pm\""), schedule); // DEBUG
+            Assert.Contains("timeTV TextView \"10:00am - 12:00pm\"", schedule);
 
             var day = DateTime.Today.AddDays(10);
             var alert = Do(phone, "tap IrregularButton", "tap AddScheduleButton", "tap DateLabel", $"date {day.Year} {day.Month} {day.Day}", "tap DoneButton");
@@ -190,6 +200,27 @@ namespace PrideRio.Tests.App
             var asked = Do(phone, "tap RegularButton", "tap MondayDeleteButton");
             Assert.Contains("action_message TextView \"Are you sure you want to delete selected schedule?\"", asked);
             Assert.DoesNotContain("timeTV", phone.Run("tap message_ok"));
+        }
+
+        [Fact]
+        public void ServiceSchedule_FromTheServicesMenu_ShowsEachStaffMembersHours_AndAddsHoursAfterTheAlertForMissingTimes()
+        {
+            var (staff, service) = Made("Ivo Svc");
+            WorkScheduleService.RegularInsert(new List<RegularWorkScheduleSubmitModel>
+            {
+                new RegularWorkScheduleSubmitModel { StaffId = new List<int> { staff.Id }, ServiceId = new List<int> { service.Id }, WorkDay = new List<string> { "MONDAY" }, StartTime = DateTime.Today.AddHours(10), EndTime = DateTime.Today.AddHours(12), ScheduleId = 6 },
+            });
+            var phone = Phone.SignedIn(server);
+            var menu = Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText Ivo Svc Cut", "tap EditButton", "pick ServiceList 1", "tap MenuButton");
+            var schedule = phone.Run("pick MenuButton " + Row(menu, "MenuButton ListView", "\"WORK SCHEDULE\"").Index);
+            Assert.Contains("BackText TextView \"Schedule for Ivo Svc Cut\"", schedule);
+            Assert.Contains("grid_layout_time_select_text TextView \"10:00am - 12:00pm\"", Row(schedule, "ScheduleListView", "Ivo Svc").Text);
+
+            var alert = Do(phone, "tap AddButton#" + Row(schedule, "ScheduleListView", "Ivo Svc").Index, "tap FooterSaveButton");
+            Assert.Contains("lblMessage TextView \"Please select a valid start and end time\"", alert);
+            var saved = Do(phone, "tap Message_btnOk", "tap MondayStartTime", "time 13 0", "tap MondayEndTime", "time 15 0", "tap FooterSaveButton");
+            Assert.StartsWith("activity: ServiceScheduleActivity", saved);
+            Assert.Contains("grid_layout_time_select_text TextView \"01:00pm - 03:00pm\"", Row(saved, "ScheduleListView", "Ivo Svc").Text);
         }
 
         [Fact]

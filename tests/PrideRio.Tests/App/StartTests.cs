@@ -4,7 +4,7 @@ using Xunit;
 namespace PrideRio.Tests.App
 {
     [Collection(ServerCollection.Name)]
-    public class StartTests
+    public class StartTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
 

@@ -12,7 +12,7 @@ namespace PrideRio.Tests.Server
 {
     /// <summary>What the server computes, each through the core call that uses it.</summary>
     [Collection(ServerCollection.Name)]
-    public class ComputedTests
+    public class ComputedTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
         // A Monday one to two weeks ahead; the staff member works 9:00-11:00 on Mondays.

@@ -7,7 +7,7 @@ using Xunit;
 namespace PrideRio.Tests.Server
 {
     [Collection(ServerCollection.Name)]
-    public class CustomerTests
+    public class CustomerTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
 

@@ -11,7 +11,7 @@ namespace PrideRio.Tests.Server
     /// Starts the booking server (stubs/Server) on a free loopback port and points the core at it
     /// through PRIDERIO_SERVER; the app's settings file and offline database go to a fresh
     /// temporary folder. The address, the token and the settings are process-wide, so every class
-    /// that uses it joins the one "server" collection and they run one at a time.
+    /// that uses it joins the one "server" collection, so they run one at a time, and each class gets a server of its own.
     /// </summary>
     public sealed class ServerFixture : IDisposable
     {
@@ -56,8 +56,9 @@ namespace PrideRio.Tests.Server
         }
     }
 
+    /// <summary>The classes that start a server or the device run one at a time; each class has its own server.</summary>
     [CollectionDefinition(Name)]
-    public class ServerCollection : ICollectionFixture<ServerFixture>
+    public class ServerCollection
     {
         public const string Name = "server";
     }

@@ -5,7 +5,7 @@ using Xunit;
 namespace PrideRio.Tests.Server
 {
     [Collection(ServerCollection.Name)]
-    public class SignInTests
+    public class SignInTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
 
