@@ -160,6 +160,8 @@ namespace PrideRio.Tests.App
             var phone = Phone_WithServiceAndStaff("Wash");
             Assert.Contains("BookingStatusText TextView \"BOOKED\"", BookAndOpen(phone, "Wash"));
             Assert.Contains("reminder_button Button \"Reminder On\"", phone.Run("tap reminder_button"));
+            Assert.StartsWith("activity: HomeActivity", phone.Run("back"));
+            Assert.Contains("reminder_button Button \"Reminder On\"", phone.Run("pick appointmentListView " + Row(phone.Screen(), "Wash")));
             var asked = phone.Run("tap ReviewRequestButton");
             Assert.Contains("toast: Review request sent", asked);
             Assert.Contains("reminder_button Button \"Reminder On\"", asked);
@@ -242,7 +244,7 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void Recurring_NextWeekToo_MakesAnOrderOfTwo_ShownInFull()
+        public void Recurring_NextWeekToo_MakesAnOrderOfTwo_ShownInFull_OneCancelledThere()
         {
             var phone = Phone_WithServiceAndStaff("Dye");
             phone.Run("tap addAppointmentButton");
@@ -257,6 +259,10 @@ namespace PrideRio.Tests.App
             Assert.Contains("activity: OrderListActivity", order);
             Assert.Contains("DateText TextView \"" + Day.ToString("dddd, MMM dd, yyyy") + "\"", order);
             Assert.Contains("DateText TextView \"" + Day.AddDays(7).ToString("dddd, MMM dd, yyyy") + "\"", order);
+            phone.Run("tap cancelBtn#1");
+            var cancelled = phone.Run("tap yesButton");
+            Assert.Contains("bookingStatus TextView \"BOOKING\"", cancelled);
+            Assert.Contains("bookingStatus TextView \"CANCELLED\"", cancelled);
         }
     }
 }

@@ -150,10 +150,11 @@ namespace PrideRio.Tests.App
             Assert.StartsWith("activity: CustomerDetailActivity", detail);
             Assert.Contains("HeaderCustomerText TextView \"Eva " + last + " \"", detail);
             Assert.Contains("CustomerInfoPhoneNumber TextView \", 6195550111(H)\"", detail);
-            Assert.Contains("Created By Admin", Open(ReopenList(phone), last));
+            Assert.Contains("Created By Admin", Open(BackToList(phone), last));
         }
 
-        static Android.App.Device ReopenList(Android.App.Device phone)
+        /// <summary>The detail screen's close button, back to the customer list.</summary>
+        static Android.App.Device BackToList(Android.App.Device phone)
         {
             phone.Run("tap CancelButton");
             return phone;
@@ -185,7 +186,7 @@ namespace PrideRio.Tests.App
             Assert.Contains("NameText TextView \"Prefers evenings\"", notes);
             Assert.Contains("DueAmount TextView \"" + DateTime.Now.ToString("MMM dd,yyyy").ToUpper(), notes);
             phone.Run("tap back_button");
-            Assert.Contains("NoteEditText TextView \"Prefers evenings\"", Open(ReopenList(phone), last));
+            Assert.Contains("NoteEditText TextView \"Prefers evenings\"", Open(BackToList(phone), last));
         }
 
         [Fact]
@@ -213,7 +214,7 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void CustomerTabs_ListTheCustomersBookingsPaymentsGiftCertificatesReviewsAndJourney()
+        public void CustomerTabs_ListTheCustomersBookingsPaymentsGiftCertificatesReviewsAndJourney_AndBookForThem()
         {
             var phone = Phone.SignedIn(server);
             phone.Run("tap customersLinearLayout");
@@ -251,6 +252,10 @@ namespace PrideRio.Tests.App
             Assert.StartsWith("activity: CustomerJourneyActivity", journey);
             Assert.Contains("Trim", journey);
             Assert.Contains("Lovely trim", journey);
+            phone.Run("tap back_button");
+
+            phone.Run("tap AppointmentLabel");
+            Assert.Contains("selectCustomerText TextView \"Zoe " + last + " \"", phone.Run("tap BottomFloatingButton"));
         }
     }
 }
