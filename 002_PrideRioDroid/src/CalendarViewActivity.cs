@@ -914,7 +914,7 @@ namespace PrideRio.Droid
             // The month calendar shows whole months and starts weeks on Monday.
             MonthMaterialCalendar.InvokeState().Edit()
                .SetCalendarDisplayMode(CalendarMode.Months)
-               .SetFirstDayOfWeek((int)DayOfWeek.Monday)
+               .SetFirstDayOfWeek(Java.Util.Calendar.Monday)
                .Commit();
 
             WeekAppointmentListView = FindViewById<StickyListHeadersListView>(Resource.Id.listView);

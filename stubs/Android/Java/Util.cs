@@ -21,6 +21,7 @@ namespace Java.Util
     public abstract class Calendar : Java.Lang.Object
     {
         internal DateTime Value = DateTime.Now;
+        public const int Monday = 2;
         public static Calendar Instance => new GregorianCalendar();
         public Date Time { get => new Date(Value); set => Value = value.Value; }
         public long TimeInMillis { get => new Date(Value).Time; set => Value = new Date(value).Value; }
