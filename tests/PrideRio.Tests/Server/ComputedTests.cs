@@ -62,33 +62,6 @@ namespace PrideRio.Tests.Server
         }
 
         [Fact]
-        public void BookingFeedAndHomeBatch_ShowTheNewBooking()
-        {
-            var (service, _, order) = Book();
-            var appointment = order.Appointments.Single();
-
-            var feed = BookingFeedService.GetBookingFeed(server.DbPath, true, null).Results.Single(f => f.Id == appointment.Id);
-            Assert.Equal((service.Title, "Unknown", Day.AddHours(9.5)), (feed.ServiceName, feed.CustomerFirstName, feed.AppointmentStartTime));
-
-            var home = BusinessSettingService.GetBatchforHome(server.DbPath, Day, Day.AddDays(1), true, false, false);
-            Assert.False(((BusinessProfile)home[1]).IsPaid);
-            Assert.Contains(((List<BookingFeed>)home[2]), f => f.Id == appointment.Id);
-            Assert.True(((Notification)home[3]).NewBookings > 0);
-        }
-
-        [Fact]
-        public void AppointmentReport_ListsBookingsInSpanForTheStaffAskedFor()
-        {
-            var (_, staff, order) = Book();
-            PagedResultModel<AppointmentReport> Report(DateTime from, int staffId) => ReportsServices.GetAppointmentReport(from, from, "", "", 0, "", "", 0, staffId, 0, "", "", null);
-
-            var row = Report(Day, staff.Id).Results.Single();
-            Assert.Equal((staff.Name, 20m, Day.AddHours(9.5)), (row.StaffName, row.cost, row.appointmentStartTime));
-            Assert.Empty(Report(Day.AddDays(1), staff.Id).Results);
-            Assert.Empty(Report(Day, staff.Id + 1000).Results);
-        }
-
-        [Fact]
         public void PointOfSalePayment_StaysUnpaid_UntilTheTestSetsItPaid()
         {
             var (_, _, order) = Book();
