@@ -36,18 +36,11 @@ namespace PrideRio.Tests.App
             return phone;
         }
 
-        /// <summary>The number of the first list row on the screen that shows this text.</summary>
-        static int Row(string screen, string text)
-        {
-            var rows = screen.Split("    row ");
-            return int.Parse(rows.Skip(1).First(r => r.Contains(text)).Split(':')[0]);
-        }
-
         /// <summary>On the add screen: the service, its staff member, Day and its second free time (9:15).</summary>
         static void ChooseServiceStaffAndTime(Android.App.Device phone, string title)
         {
-            phone.Run("pick listSelectService " + Row(phone.Run("tap selectServiceLayout"), "\"" + title.ToUpper() + "\""));
-            phone.Run("pick StaffListView " + Row(phone.Run("tap selectStaffLayout"), "\"Bo " + title + " \""));
+            phone.Run("pick listSelectService " + Phone.Row(phone.Run("tap selectServiceLayout"), "\"" + title.ToUpper() + "\""));
+            phone.Run("pick StaffListView " + Phone.Row(phone.Run("tap selectStaffLayout"), "\"Bo " + title + " \""));
             phone.Run("tap selectDateText");
             phone.Run($"date {Day.Year} {Day.Month} {Day.Day}");
             phone.Run("tap selectTimeText");
@@ -62,7 +55,7 @@ namespace PrideRio.Tests.App
             ChooseServiceStaffAndTime(phone, title);
             phone.Run("tap unkownCustomerLayout");
             phone.Run("tap addAppointmentButton");
-            return phone.Run("pick appointmentListView " + Row(phone.Screen(), title));
+            return phone.Run("pick appointmentListView " + Phone.Row(phone.Screen(), title));
         }
 
         [Fact]
@@ -100,7 +93,7 @@ namespace PrideRio.Tests.App
             phone.Run("tap existingCustomerLayout");
             phone.Run("type searchCustomerText Nia");
             var found = phone.Run("tap searchCustomerButton");
-            Assert.Contains("selectCustomerText TextView \"Nia Moss \"", phone.Run("pick customerDetailListView " + Row(found, "Nia")));
+            Assert.Contains("selectCustomerText TextView \"Nia Moss \"", phone.Run("pick customerDetailListView " + Phone.Row(found, "Nia")));
             var home = phone.Run("tap addAppointmentButton");
             Assert.Contains("clientNameLabel TextView \"Nia Moss \"", home);
         }
@@ -161,7 +154,7 @@ namespace PrideRio.Tests.App
             Assert.Contains("BookingStatusText TextView \"BOOKED\"", BookAndOpen(phone, "Wash"));
             Assert.Contains("reminder_button Button \"Reminder On\"", phone.Run("tap reminder_button"));
             Assert.StartsWith("activity: HomeActivity", phone.Run("back"));
-            Assert.Contains("reminder_button Button \"Reminder On\"", phone.Run("pick appointmentListView " + Row(phone.Screen(), "Wash")));
+            Assert.Contains("reminder_button Button \"Reminder On\"", phone.Run("pick appointmentListView " + Phone.Row(phone.Screen(), "Wash")));
             var asked = phone.Run("tap ReviewRequestButton");
             Assert.Contains("toast: Review request sent", asked);
             Assert.Contains("reminder_button Button \"Reminder On\"", asked);
@@ -180,7 +173,7 @@ namespace PrideRio.Tests.App
 
             Assert.Contains("messageHeader TextView \"Cancel this appointment?\"", phone.Run("tap CancelButton"));
             Assert.StartsWith("activity: HomeActivity", phone.Run("tap yesButton"));
-            Assert.Contains("BookingStatusText TextView \"CANCELLED\"", phone.Run("pick appointmentListView " + Row(phone.Screen(), "Wash")));
+            Assert.Contains("BookingStatusText TextView \"CANCELLED\"", phone.Run("pick appointmentListView " + Phone.Row(phone.Screen(), "Wash")));
         }
 
         [Fact]
@@ -195,7 +188,7 @@ namespace PrideRio.Tests.App
             var home = phone.Run("tap addAppointmentButton");
             Assert.Contains("clientNameLabel TextView \"2 People Coming : [2] \"", home);
 
-            var group = phone.Run("pick appointmentListView " + Row(home, "Braid"));
+            var group = phone.Run("pick appointmentListView " + Phone.Row(home, "Braid"));
             Assert.StartsWith("activity: GroupAppointmentDetailsActivity", group);
             Assert.StartsWith("activity: AppointmentDetailsActivity", phone.Run("pick groupAppointmentlistView 1"));
         }
@@ -255,7 +248,7 @@ namespace PrideRio.Tests.App
             Assert.Contains("grandTotalValue TextView \"$40.00\"", phone.Run("tap confirmationOKButton"));
             phone.Run("tap addAppointmentButton");
 
-            var order = phone.Run("pick appointmentListView " + Row(phone.Screen(), "Dye")) + phone.Run("tap ShowFullOrderButton");
+            var order = phone.Run("pick appointmentListView " + Phone.Row(phone.Screen(), "Dye")) + phone.Run("tap ShowFullOrderButton");
             Assert.Contains("activity: OrderListActivity", order);
             Assert.Contains("DateText TextView \"" + Day.ToString("dddd, MMM dd, yyyy") + "\"", order);
             Assert.Contains("DateText TextView \"" + Day.AddDays(7).ToString("dddd, MMM dd, yyyy") + "\"", order);

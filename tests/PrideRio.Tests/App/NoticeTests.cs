@@ -64,11 +64,6 @@ namespace PrideRio.Tests.App
             return (order.Result[0], service.Title, staff.Name);
         }
 
-        static int Row(string screen, string text)
-        {
-            return int.Parse(screen.Split("    row ").Skip(1).First(r => r.Contains(text)).Split(':')[0]);
-        }
-
         /// <summary>What a gift certificate paid for (spent on the booking page, outside the app).</summary>
         void Spent(string code, DateTime on, string service, decimal amount, decimal left)
         {
@@ -147,7 +142,7 @@ namespace PrideRio.Tests.App
             var certificate = Purchase("ON" + tag, "Buyer" + tag, 1, 60m, DateTime.Today.AddYears(1));
             var unpaid = Purchase("NP" + tag, "Buyer" + tag, 2, 0m, DateTime.Today.AddYears(1), status: null);
             var phone = GiftCertificates(tag);
-            var preview = phone.Run("pick GiftCertificateListView " + Row(phone.Screen(), "ON" + tag));
+            var preview = phone.Run("pick GiftCertificateListView " + Phone.Row(phone.Screen(), "ON" + tag));
             Assert.StartsWith("activity: GiftCertificatePreviewActivity", preview);
             Assert.Contains("purchasedText TextView \"Purchased: Online on", preview);
             Assert.Contains("statusText TextView \"Status: Outstanding\"", preview);
@@ -158,12 +153,12 @@ namespace PrideRio.Tests.App
             Assert.False((bool)certificate["IsEnabled"]);
             // The list is read again: it shows the certificate void.
             Assert.Contains("statusText TextView \"Status: Void\"", phone.Run("tap backButton"));
-            phone.Run("pick GiftCertificateListView " + Row(phone.Screen(), "ON" + tag));
+            phone.Run("pick GiftCertificateListView " + Phone.Row(phone.Screen(), "ON" + tag));
             Assert.Contains("statusText TextView \"Status: Outstanding\"", phone.Run("tap voidButton"));
             Assert.True((bool)certificate["IsEnabled"]);
             phone.Run("tap backButton");
 
-            preview = phone.Run("pick GiftCertificateListView " + Row(phone.Screen(), "NP" + tag));
+            preview = phone.Run("pick GiftCertificateListView " + Phone.Row(phone.Screen(), "NP" + tag));
             Assert.Contains("statusText TextView \"Status: Failed\"", preview);
             Assert.DoesNotContain("paidButton", phone.Run("tap paidButton"));
             Assert.Equal("Paid", (string)unpaid["PaymentStatus"]);
@@ -178,7 +173,7 @@ namespace PrideRio.Tests.App
             Spent("ON" + tag, DateTime.Today.AddDays(-2), "color", 20m, 25m);
             Spent("ON" + tag, DateTime.Today.AddDays(-5), "cut", 15m, 45m);
             var phone = GiftCertificates(tag);
-            phone.Run("pick GiftCertificateListView " + Row(phone.Screen(), "ON" + tag));
+            phone.Run("pick GiftCertificateListView " + Phone.Row(phone.Screen(), "ON" + tag));
             var history = phone.Run("tap historyButton");
             Assert.StartsWith("activity: GiftCertificateListHistoryActivity", history);
             Assert.Contains("userForLabel TextView \"Cut", history);
@@ -189,7 +184,7 @@ namespace PrideRio.Tests.App
 
             phone.Run("back");
             phone.Run("back");
-            phone.Run("pick GiftCertificateListView " + Row(phone.Screen(), "NO" + tag));
+            phone.Run("pick GiftCertificateListView " + Phone.Row(phone.Screen(), "NO" + tag));
             history = phone.Run("tap historyButton");
             Assert.Contains("emptyTextView", history);
             Assert.DoesNotContain("userForLabel", history);
@@ -251,7 +246,7 @@ namespace PrideRio.Tests.App
             var start = DateTime.Now.AddMinutes(3);
             var (_, service, staff) = Book(start.Date.AddHours(start.Hour).AddMinutes(start.Minute));
             var phone = Phone.SignedIn(server);
-            phone.Run("pick appointmentListView " + Row(phone.Screen(), staff));
+            phone.Run("pick appointmentListView " + Phone.Row(phone.Screen(), staff));
             var details = phone.Run("tap reminder_button");
             Assert.Contains("reminder_button Button \"Reminder On\"", details);
             Assert.Contains("notification: Mirevio: ", details);

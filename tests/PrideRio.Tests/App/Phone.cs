@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Android.App;
 using PrideRio.Tests.Server;
 using Xunit;
@@ -31,6 +32,23 @@ namespace PrideRio.Tests.App
             SignIn(phone, ServerFixture.AdminUser, ServerFixture.AdminPassword);
             Assert.StartsWith("activity: HomeActivity", phone.Screen());
             return phone;
+        }
+
+        /// <summary>Runs the commands one after another and returns the screen after the last.</summary>
+        public static string Do(Device phone, params string[] commands)
+        {
+            string screen = null;
+            foreach (var command in commands)
+            {
+                screen = phone.Run(command);
+            }
+            return screen;
+        }
+
+        /// <summary>The number of the first list row on the screen that shows this text.</summary>
+        public static int Row(string screen, string text)
+        {
+            return int.Parse(screen.Split("    row ").Skip(1).First(r => r.Contains(text)).Split(':')[0]);
         }
 
         public static string SignIn(Device phone, string user, string password)

@@ -21,16 +21,6 @@ namespace PrideRio.Tests.App
             this.server = server;
         }
 
-        static string Do(Device phone, params string[] commands)
-        {
-            string screen = null;
-            foreach (var command in commands)
-            {
-                screen = phone.Run(command);
-            }
-            return screen;
-        }
-
         /// <summary>The number of the list row that shows <paramref name="text"/>.</summary>
         static int RowOf(string screen, string text)
         {
@@ -50,7 +40,7 @@ namespace PrideRio.Tests.App
         /// <summary>Settings, services, found by title, in edit mode with the service selected: its menu.</summary>
         static string Menu(Device phone, string title)
         {
-            Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText " + title, "tap EditButton", "pick ServiceList 1");
+            Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText " + title, "tap EditButton", "pick ServiceList 1");
             return phone.Run("tap MenuButton");
         }
 
@@ -58,24 +48,24 @@ namespace PrideRio.Tests.App
         public void NewService_AfterTheAlertsForNoCategoryAndTooShortADuration_ShowsUnderItsNewCategory_AndEdits()
         {
             var phone = Phone.SignedIn(server);
-            var alert = Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap add");
+            var alert = Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap add");
             Assert.Contains("lblMessage TextView \"Select Category\"", alert);
 
-            Assert.Contains("lblMessage TextView \"Enter category name.\"", Do(phone, "tap Message_btnOk", "tap category", "tap bottomFloatingButton", "tap addNewCategoryButton"));
-            var categories = Do(phone, "tap Message_btnOk", "type categoryName Nails", "tap addNewCategoryButton");
+            Assert.Contains("lblMessage TextView \"Enter category name.\"", Phone.Do(phone, "tap Message_btnOk", "tap category", "tap bottomFloatingButton", "tap addNewCategoryButton"));
+            var categories = Phone.Do(phone, "tap Message_btnOk", "type categoryName Nails", "tap addNewCategoryButton");
             var form = phone.Run("pick listView " + RowOf(categories, "label TextView \"Nails\""));
             Assert.Contains("categoryText TextView \"Nails\"", form);
 
-            var tooShort = Do(phone, "type serviceTitleText Manicure", "type serviceDurationText 3", "type serviceBasePriceText 25", "tap add");
+            var tooShort = Phone.Do(phone, "type serviceTitleText Manicure", "type serviceDurationText 3", "type serviceBasePriceText 25", "tap add");
             Assert.Contains("toast: Enter a valid duration, minimum should be 5 min", tooShort);
             Assert.Contains("lblMessage TextView \"Enter Duration\"", tooShort);
-            Assert.Contains("message TextView \"Success\"", Do(phone, "tap Message_btnOk", "type serviceDurationText 40", "tap add"));
-            var list = Do(phone, "tap alertOk", "type searchText Manicure");
+            Assert.Contains("message TextView \"Success\"", Phone.Do(phone, "tap Message_btnOk", "type serviceDurationText 40", "tap add"));
+            var list = Phone.Do(phone, "tap alertOk", "type searchText Manicure");
             Assert.Contains("serviceName TextView \"Nails \"", list);
             Assert.Contains("serviceduration TextView \"Duration: 40 min\"", list);
 
             Assert.Contains("templateName TextView \"Edit Service\"", phone.Run("pick ServiceList 1"));
-            var edited = Do(phone, "type serviceBasePriceText 27.5", "tap add", "type searchText Manicure");
+            var edited = Phone.Do(phone, "type serviceBasePriceText 27.5", "tap add", "type searchText Manicure");
             Assert.StartsWith("activity: ServiceDetailListActivity", edited);
             Assert.Contains("serviceCost TextView \"Price: $ 27.5\"", edited);
         }
@@ -84,9 +74,9 @@ namespace PrideRio.Tests.App
         public void Category_AddedThenRenamedOnOneVisit_StaysOneCategory()
         {
             var phone = Phone.SignedIn(server);
-            var list = Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap category", "tap bottomFloatingButton", "type categoryName Lashes", "tap addNewCategoryButton");
+            var list = Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap category", "tap bottomFloatingButton", "type categoryName Lashes", "tap addNewCategoryButton");
             Assert.Contains("addNewCategoryButton Button \"Update\"", phone.Run("tap button_edit#" + RowOf(list, "\"Lashes\"")));
-            var renamed = Do(phone, "type categoryName Lash Lift", "tap addNewCategoryButton");
+            var renamed = Phone.Do(phone, "type categoryName Lash Lift", "tap addNewCategoryButton");
             Assert.DoesNotContain("\"Lashes\"", renamed);
             Assert.Single(Regex.Matches(renamed, "label TextView \"Lash Lift\""));
         }
@@ -97,15 +87,15 @@ namespace PrideRio.Tests.App
             server.SignIn();
             Made("Locs");
             var phone = Phone.SignedIn(server);
-            Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText Locs", "pick ServiceList 1");
+            Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText Locs", "pick ServiceList 1");
             var hours = phone.Run("tap durationType");
             Assert.Contains("durationType Button \"In mins?\"", hours);
             Assert.Contains("durationInMin EditText \"30\"", hours);
 
-            var refused = Do(phone, "type durationInHour 24", "tap add");
+            var refused = Phone.Do(phone, "type durationInHour 24", "tap add");
             Assert.Contains("toast: Minutes cannot exceed 1440 min", refused);
             Assert.Contains("lblMessage TextView \"Enter Duration\"", refused);
-            var saved = Do(phone, "tap Message_btnOk", "type durationInHour 2", "type durationInMin 15", "tap add", "type searchText Locs");
+            var saved = Phone.Do(phone, "tap Message_btnOk", "type durationInHour 2", "type durationInMin 15", "tap add", "type searchText Locs");
             Assert.Contains("serviceduration TextView \"Duration: 135 min\"", saved);
         }
 
@@ -121,11 +111,11 @@ namespace PrideRio.Tests.App
             Assert.Contains("statusView TextView \"SUSPENDED\"", suspended);
             Assert.Equal((true, false), ((bool)Record("services", service.Id)["IsHiddenFromAdmin"], (bool)Record("services", service.Id)["IsDisable"]));
 
-            menu = Do(phone, "tap EditButton", "pick ServiceList 1", "tap MenuButton");
+            menu = Phone.Do(phone, "tap EditButton", "pick ServiceList 1", "tap MenuButton");
             Assert.DoesNotContain("\"SUSPEND\"", menu);
             var restored = phone.Run("pick MenuButton " + RowOf(menu, "\"RESTORE\""));
             Assert.DoesNotContain("SUSPENDED", restored);
-            menu = Do(phone, "tap EditButton", "pick ServiceList 1", "tap MenuButton");
+            menu = Phone.Do(phone, "tap EditButton", "pick ServiceList 1", "tap MenuButton");
             phone.Run("pick MenuButton " + RowOf(menu, "\"PRIVATE\""));
             Assert.Equal((false, true), ((bool)Record("services", service.Id)["IsHiddenFromAdmin"], (bool)Record("services", service.Id)["IsDisable"]));
         }
@@ -144,13 +134,13 @@ namespace PrideRio.Tests.App
 
             var choices = phone.Run("tap EditButton");
             Assert.DoesNotContain("\"Wax \"", choices);
-            var saved = Do(phone, "pick ServiceListView " + RowOf(choices, "\"Peel \""), "tap EditButton");
+            var saved = Phone.Do(phone, "pick ServiceListView " + RowOf(choices, "\"Peel \""), "tap EditButton");
             Assert.Contains("EditButton Button \"Edit\"", saved);
             Assert.Contains("ServiceDetail_txtServiceName TextView \"Peel \"", saved);
             Assert.Equal(new[] { peel.Id }, Record("services", wax.Id)["DependentServiceIds"].Select(i => (int)i));
 
             // Peel may not depend on Wax, which depends on it.
-            menu = Do(phone, "back", "type searchText Peel", "tap EditButton", "pick ServiceList 1", "tap MenuButton");
+            menu = Phone.Do(phone, "back", "type searchText Peel", "tap EditButton", "pick ServiceList 1", "tap MenuButton");
             Assert.Contains("headerLabel TextView \"Peel\"", phone.Run("pick MenuButton " + RowOf(menu, "\"DEPENDENT SERVICES\"")));
             Assert.DoesNotContain("\"Wax \"", phone.Run("tap EditButton"));
         }
@@ -159,16 +149,16 @@ namespace PrideRio.Tests.App
         public void AddOn_WithOneOption_AfterTheAlertForNoType_KeepsItsOptionWhenReopened_AndIsDeleted()
         {
             var phone = Phone.SignedIn(server);
-            var alert = Do(phone, "tap settingsLinearLayout", "tap AddOnsLayout", "tap addButton", "type AddOnsNameText Gloss", "tap Savebutton");
+            var alert = Phone.Do(phone, "tap settingsLinearLayout", "tap AddOnsLayout", "tap addButton", "type AddOnsNameText Gloss", "tap Savebutton");
             Assert.Contains("lblMessage TextView \"Select Type\"", alert);
 
-            var list = Do(phone, "tap Message_btnOk", "tap addonsdisplay", "pick addonsdisplay 1", "type optionnameText Shine", "type optioncostText 5", "tap Savebutton");
+            var list = Phone.Do(phone, "tap Message_btnOk", "tap addonsdisplay", "pick addonsdisplay 1", "type optionnameText Shine", "type optioncostText 5", "tap Savebutton");
             var reopened = phone.Run("pick AddOnListView " + RowOf(list, "\"Gloss \""));
             Assert.Contains("AddOnsTypeDisplayText TextView \"MULTIPLE SELECTION\"", reopened);
             Assert.Contains("optionnameText EditText \"Shine\"", reopened);
             Assert.Contains("optioncostText EditText \"5", reopened);
 
-            Assert.Contains("CheckBox \"Gloss\"", Do(phone, "back", "tap PreviewLayout"));
+            Assert.Contains("CheckBox \"Gloss\"", Phone.Do(phone, "back", "tap PreviewLayout"));
             list = phone.Run("back");
             var ask = phone.Run("tap delete_addon_btn#" + RowOf(list, "\"Gloss \""));
             Assert.Contains("messageHeader TextView \"Delete Add-On?\"", ask);
@@ -181,18 +171,18 @@ namespace PrideRio.Tests.App
             server.SignIn();
             var service = Made("Sauna");
             var phone = Phone.SignedIn(server);
-            var alert = Do(phone, "tap settingsLinearLayout", "tap ResourceLayout", "tap addButton", "tap addResourceAddButton");
+            var alert = Phone.Do(phone, "tap settingsLinearLayout", "tap ResourceLayout", "tap addButton", "tap addResourceAddButton");
             Assert.Contains("lblMessage TextView \"Enter Resource Name\"", alert);
 
-            var services = Do(phone, "tap Message_btnOk", "type addResourceNameText Cabin", "tap addResourcelinkedServicesLayout");
-            var linked = Do(phone, "pick ServiceListView " + RowOf(services, "\"Sauna \""), "tap DoneButton");
+            var services = Phone.Do(phone, "tap Message_btnOk", "type addResourceNameText Cabin", "tap addResourcelinkedServicesLayout");
+            var linked = Phone.Do(phone, "pick ServiceListView " + RowOf(services, "\"Sauna \""), "tap DoneButton");
             Assert.Contains("addResourceLinkedServicesText TextView \"1 Services Linked\"", linked);
-            var list = Do(phone, "tap addResourceAddButton", "tap okButton", "tap leftMenuButton");
+            var list = Phone.Do(phone, "tap addResourceAddButton", "tap okButton", "tap leftMenuButton");
             var row = RowOf(list, "\"CABIN\"");
             Assert.Contains("resource_active TextView \"Active\"", list.Substring(list.IndexOf("\"CABIN\"")));
 
             Assert.Contains("addResourceBackText TextView \"Edit Resource\"", phone.Run("pick ResourceListView " + row));
-            list = Do(phone, "tap addResourceActiveCheckBox", "tap addResourceAddButton");
+            list = Phone.Do(phone, "tap addResourceActiveCheckBox", "tap addResourceAddButton");
             Assert.Contains("resource_active TextView \"Inactive\"", list.Substring(list.IndexOf("\"CABIN\"")));
             var cabin = server.Backend.Businesses[0].Tables["resources"].Single(r => (string)r["Name"] == "Cabin");
             Assert.Equal(new[] { service.Id }, cabin["ServiceIds"].Select(i => (int)i));
@@ -202,18 +192,18 @@ namespace PrideRio.Tests.App
         public void IntakeListField_AfterTheAlertForAnEmptyOption_KeepsBothOptions_AndIsDeleted()
         {
             var phone = Phone.SignedIn(server);
-            var alert = Do(phone, "tap settingsLinearLayout", "tap IntakeFormLayout", "tap addButton", "tap display_layout", "pick display_layout 3", "type addintake_edit_text Hair type", "type display_edit_text Curly", "tap addbutton");
+            var alert = Phone.Do(phone, "tap settingsLinearLayout", "tap IntakeFormLayout", "tap addButton", "tap display_layout", "pick display_layout 3", "type addintake_edit_text Hair type", "type display_edit_text Curly", "tap addbutton");
             Assert.Contains("lblMessage TextView \"Fields Can't be empty\"", alert);
 
-            var list = Do(phone, "tap Message_btnOk", "type display_edit_text#1 Straight", "tap addbutton");
+            var list = Phone.Do(phone, "tap Message_btnOk", "type display_edit_text#1 Straight", "tap addbutton");
             var reopened = phone.Run("pick IntakeFormListView " + RowOf(list, "\"Hair Type \""));
             Assert.Contains("display_text TextView \"SINGLE SELECTION\"", reopened);
             Assert.Contains("display_edit_text EditText \"Curly\"", reopened);
             Assert.Contains("display_edit_text EditText \"Straight\"", reopened);
 
             list = phone.Run("back");
-            Do(phone, "tap delete_addon_btn#" + RowOf(list, "\"Hair Type \""), "tap yesButton");
-            Assert.DoesNotContain("Hair Type", Do(Phone.Start(), "tap settingsLinearLayout", "tap IntakeFormLayout"));
+            Phone.Do(phone, "tap delete_addon_btn#" + RowOf(list, "\"Hair Type \""), "tap yesButton");
+            Assert.DoesNotContain("Hair Type", Phone.Do(Phone.Start(), "tap settingsLinearLayout", "tap IntakeFormLayout"));
         }
     }
 }

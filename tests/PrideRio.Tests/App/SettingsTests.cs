@@ -21,16 +21,6 @@ namespace PrideRio.Tests.App
             this.server = server;
         }
 
-        static string Run(Device phone, params string[] commands)
-        {
-            string screen = null;
-            foreach (var command in commands)
-            {
-                screen = phone.Run(command);
-            }
-            return screen;
-        }
-
         /// <summary>The settings screen, and the setting its row opens.</summary>
         static Device Open(Device phone, string setting)
         {
@@ -64,8 +54,8 @@ namespace PrideRio.Tests.App
             Assert.StartsWith("activity: SettingsActivity", phone.Run("tap LeftSideButtonLayout"));
 
             phone.Run("tap BookingPolicyLayout");
-            Run(phone, "tap TermsAndConditionsLayout", "type DetailText Pay at the desk.", "tap ServiceSaveButton", "tap DialogCloseButton");
-            Run(phone, "tap CancellationPolicyLayout", "type DetailText Cancel a day ahead.", "tap ServiceSaveButton", "tap DialogCloseButton");
+            Phone.Do(phone, "tap TermsAndConditionsLayout", "type DetailText Pay at the desk.", "tap ServiceSaveButton", "tap DialogCloseButton");
+            Phone.Do(phone, "tap CancellationPolicyLayout", "type DetailText Cancel a day ahead.", "tap ServiceSaveButton", "tap DialogCloseButton");
             Assert.Contains("DetailText EditText \"Pay at the desk.\"", phone.Run("tap TermsAndConditionsLayout"));
 
             phone = Reopen("BookingPolicyLayout");
@@ -76,14 +66,14 @@ namespace PrideRio.Tests.App
         public void BookingRestriction_DomainInternationalTimezoneAndLimit_Persist()
         {
             var phone = Settings("BookingRestictionLayout");
-            Run(phone, "type InnerDomainText riostudio.test", "tap BookingRestrictionAddSalesChannelButtonId");
+            Phone.Do(phone, "type InnerDomainText riostudio.test", "tap BookingRestrictionAddSalesChannelButtonId");
             phone.Run("tap BookingInternationalClientSwitchId");
             phone.Run("tap BookingRestrictionClientTimezoneCheckBoxId");
-            var saved = Run(phone, "tap BookingLimitSwitchId", "tap radioBtnCustom", "pick FrequencyListId 1", "type NoOfBookingEditText 3", "pick WeeklyListId 2", "tap WorkingHourSaveButtonId");
+            var saved = Phone.Do(phone, "tap BookingLimitSwitchId", "tap radioBtnCustom", "pick FrequencyListId 1", "type NoOfBookingEditText 3", "pick WeeklyListId 2", "tap WorkingHourSaveButtonId");
             // Saving the limit leaves the timezone box as the last change set it.
             Assert.Contains("BookingRestrictionClientTimezoneCheckBoxId CheckBox [x]", saved);
 
-            var shown = Run(phone, "tap BookingRestrictionBackButtonId", "tap BookingRestictionLayout");
+            var shown = Phone.Do(phone, "tap BookingRestrictionBackButtonId", "tap BookingRestictionLayout");
             Assert.Equal("WEEKLY", Stored("BookingLimit.Type"));
             Assert.Equal("False", Stored("BookingAccess.IsInternationalClientAllowed"));
             Assert.Contains("StaffDomainNameTextid TextView \"riostudio.test\"", shown);
@@ -101,7 +91,7 @@ namespace PrideRio.Tests.App
             var phone = Settings("AdvanceBookingLayout");
             phone.Run("tap CustomerCheckBox");
             phone.Run("tap BackToBackBookingSwitch");
-            Run(phone, "tap QuantityBookingSwitch", "type QuantityTextLayout", "tap QuantityBookingSaveButton", "tap QuantityBookingSwitch");
+            Phone.Do(phone, "tap QuantityBookingSwitch", "type QuantityTextLayout", "tap QuantityBookingSaveButton", "tap QuantityBookingSwitch");
             Assert.Equal("Seat", Stored("QuantityAlias.singular"));
 
             var shown = Reopen("AdvanceBookingLayout").Screen();
@@ -114,9 +104,9 @@ namespace PrideRio.Tests.App
         public void LeadAndCancellation_EachValueIsSentAsItChanges_AnEmptyBoxAsZero()
         {
             var phone = Settings("LeadCancelationLayout");
-            Run(phone, "type NoticePeriodForBookingText 2", "tap NoticePeriodForBookingDayButton");
-            Run(phone, "type NoticePeriodForCancellingText 5", "type NoticePeriodForCancellingText");
-            Run(phone, "type NoticePeriodForReschedulingText 4", "type AdvanceAppointmentBookedText 30", "tap backButton");
+            Phone.Do(phone, "type NoticePeriodForBookingText 2", "tap NoticePeriodForBookingDayButton");
+            Phone.Do(phone, "type NoticePeriodForCancellingText 5", "type NoticePeriodForCancellingText");
+            Phone.Do(phone, "type NoticePeriodForReschedulingText 4", "type AdvanceAppointmentBookedText 30", "tap backButton");
             Assert.Contains("NoticePeriodForBookingText EditText \"2\"", phone.Run("tap LeadCancelationLayout"));
 
             var shown = Reopen("LeadCancelationLayout").Screen();
@@ -133,9 +123,9 @@ namespace PrideRio.Tests.App
         {
             var phone = Settings("PaymentRulesLayout");
             Assert.Contains("phone_blocked_switchButton Switch [ ]", phone.Screen());
-            Run(phone, "tap phone_blocked_switchButton", "tap paymentruleBookingFeeRadioButton", "type paymentruleBookingFeeEditText ten");
+            Phone.Do(phone, "tap phone_blocked_switchButton", "tap paymentruleBookingFeeRadioButton", "type paymentruleBookingFeeEditText ten");
             Assert.Contains("lblMessage TextView \"Please enter a valid number.\"", phone.Run("tap paymentSaveButton"));
-            Run(phone, "tap Message_btnOk", "type paymentruleBookingFeeEditText 15", "tap paymentSaveButton", "tap back");
+            Phone.Do(phone, "tap Message_btnOk", "type paymentruleBookingFeeEditText 15", "tap paymentSaveButton", "tap back");
 
             var shown = phone.Run("tap PaymentRulesLayout");
             Assert.Equal("FIXED", Stored("PaymentOption.ChargeType"));
@@ -145,7 +135,7 @@ namespace PrideRio.Tests.App
             Assert.Contains("paymentruleBookingFeeEditText EditText \"15\"", shown);
             Assert.StartsWith("activity: TaxesListActivtiy", phone.Run("tap bottomVodafrelLayout"));
             phone.Run("back");
-            Run(phone, "tap phone_blocked_switchButton");
+            Phone.Do(phone, "tap phone_blocked_switchButton");
             Assert.Equal("NONE", Stored("PaymentOption.ChargeType"));
         }
 
@@ -156,7 +146,7 @@ namespace PrideRio.Tests.App
             var phone = Settings("TaxesLayout");
             phone.Run("tap button_bottomfloatingbutton");
             Assert.Contains("lblMessage TextView \"Enter Tax Name\"", phone.Run("tap button_save"));
-            var list = Run(phone, "tap Message_btnOk", "type textview_taxname " + name, "type textview_taxamount 7.5", "tap button_save");
+            var list = Phone.Do(phone, "tap Message_btnOk", "type textview_taxname " + name, "type textview_taxamount 7.5", "tap button_save");
             Assert.StartsWith("activity: TaxesListActivtiy", list);
             Assert.Contains("txt_taxname TextView \"" + name + "\"", list);
             Assert.Contains("txt_taxvalue TextView \"7.5%\"", list);
@@ -164,7 +154,7 @@ namespace PrideRio.Tests.App
 
             phone = Reopen("TaxesLayout");
             Assert.Contains("\"" + name + "\"", phone.Run("type textview_search " + name));
-            Run(phone, "tap btn_delete", "tap btn_yes");
+            Phone.Do(phone, "tap btn_delete", "tap btn_yes");
             Assert.DoesNotContain("\"" + name + "\"", Reopen("TaxesLayout").Screen());
         }
 
@@ -194,13 +184,13 @@ namespace PrideRio.Tests.App
             var phone = Settings("PostalcodeLayout");
             phone.Run("tap addButton");
             Assert.Contains("lblMessage TextView \"Enter Postal Code\"", phone.Run("tap AddButton"));
-            Run(phone, "tap Message_btnOk", "type PostalCode " + code, "type PostalArea Downtown");
+            Phone.Do(phone, "tap Message_btnOk", "type PostalCode " + code, "type PostalArea Downtown");
             Assert.Contains("Message TextView \"Success\"", phone.Run("tap AddButton"));
-            var list = Run(phone, "tap Button1", "tap EventsBack", "type searchText " + code);
+            var list = Phone.Do(phone, "tap Button1", "tap EventsBack", "type searchText " + code);
             Assert.Contains("CodeText TextView \"" + code + " - DOWNTOWN\"", list);
             Assert.Contains("postal_code_selection_active_tv TextView \"Active\"", list);
 
-            Run(phone, "pick postalCodeList 0", "type PostalArea Uptown", "tap AddButton");
+            Phone.Do(phone, "pick postalCodeList 0", "type PostalArea Uptown", "tap AddButton");
             list = Reopen("PostalcodeLayout").Run("type searchText " + code);
             Assert.Contains("CodeText TextView \"" + code + " - UPTOWN\"", list);
             Assert.DoesNotContain("DOWNTOWN", list);
@@ -235,12 +225,12 @@ namespace PrideRio.Tests.App
             Assert.StartsWith("activity: ArrivalStatusListActivity", phone.Run("pick StatusSpinner " + manage));
             Assert.Contains("txtLookupItemName TextView \"No Show\"", phone.Screen());
 
-            Run(phone, "tap AddButton", "tap btn_yes");
+            Phone.Do(phone, "tap AddButton", "tap btn_yes");
             Assert.Equal(manage, server.Backend.Businesses[0].Tables["appointmentstatus"].Count);
-            var list = Run(phone, "tap AddButton", "type txt_dialog Running late " + n, "tap btn_yes");
+            var list = Phone.Do(phone, "tap AddButton", "type txt_dialog Running late " + n, "tap btn_yes");
             Assert.Contains("txtLookupItemName TextView \"Running late " + n + "\"", list);
 
-            list = Run(phone, "type searchText late " + n, "tap btnDeleteLookupList");
+            list = Phone.Do(phone, "type searchText late " + n, "tap btnDeleteLookupList");
             Assert.DoesNotContain("Running late " + n, list);
             Assert.DoesNotContain(server.Backend.Businesses[0].Tables["appointmentstatus"], s => (string)s["Status"] == "Running late " + n);
         }
@@ -261,9 +251,9 @@ namespace PrideRio.Tests.App
             var list = phone.Run("tap DiscountCouponsLayout");
             var preview = phone.Run("pick DiscountListView " + Row(list, code));
             Assert.Contains("txt_discount TextView \"10.0%\"", preview);
-            Assert.Contains("Applicable for any number of bookings.", Run(phone, "tap btn_editbookinglimit", "type txt_dialog", "tap btn_yes"));
-            Assert.Contains("Applicable for first 5 bookings.", Run(phone, "tap btn_editbookinglimit", "type txt_dialog 5", "tap btn_yes"));
-            Run(phone, "tap btn_disable", "tap btn_yes", "tap btn_close", "back");
+            Assert.Contains("Applicable for any number of bookings.", Phone.Do(phone, "tap btn_editbookinglimit", "type txt_dialog", "tap btn_yes"));
+            Assert.Contains("Applicable for first 5 bookings.", Phone.Do(phone, "tap btn_editbookinglimit", "type txt_dialog 5", "tap btn_yes"));
+            Phone.Do(phone, "tap btn_disable", "tap btn_yes", "tap btn_close", "back");
 
             preview = phone.Run("pick DiscountListView " + Row(phone.Run("tap DiscountCouponsLayout"), code));
             Assert.Contains("txt_disable TextView \"Enable\"", preview);

@@ -22,16 +22,6 @@ namespace PrideRio.Tests.App
             this.server = server;
         }
 
-        static string Do(Device phone, params string[] commands)
-        {
-            string screen = null;
-            foreach (var command in commands)
-            {
-                screen = phone.Run(command);
-            }
-            return screen;
-        }
-
         /// <summary>The row of the list <paramref name="list"/> (rows of lists inside it not counted) that shows <paramref name="text"/>: its number and its lines.</summary>
         static (int Index, string Text) Row(string screen, string list, string text)
         {
@@ -68,7 +58,7 @@ namespace PrideRio.Tests.App
         /// <summary>Settings, staff list, the one staff member found by name: their detail screen.</summary>
         static string OpenStaff(Device phone, string name)
         {
-            Do(phone, "tap settingsLinearLayout", "tap StaffLayout", "type searchText " + name);
+            Phone.Do(phone, "tap settingsLinearLayout", "tap StaffLayout", "type searchText " + name);
             return phone.Run("pick staffDetailsList 0");
         }
 
@@ -76,16 +66,16 @@ namespace PrideRio.Tests.App
         public void AddStaff_AfterTheAlertForAMissingMobile_ThenEditTheirEmail()
         {
             var phone = Phone.SignedIn(server);
-            var alert = Do(phone, "tap settingsLinearLayout", "tap StaffLayout", "tap addStaff", "type txtextname Bia Add", "tap btnAdd");
+            var alert = Phone.Do(phone, "tap settingsLinearLayout", "tap StaffLayout", "tap addStaff", "type txtextname Bia Add", "tap btnAdd");
             Assert.Contains("lblMessage TextView \"Enter Mobile Number\"", alert);
 
-            var added = Do(phone, "tap Message_btnOk", "type txtMobile 21999990002", "type txtextEmail bia@riostudio.test", "tap btnAdd");
+            var added = Phone.Do(phone, "tap Message_btnOk", "type txtMobile 21999990002", "type txtextEmail bia@riostudio.test", "tap btnAdd");
             Assert.Contains("txtPopUpMessage TextView \"Success\"", added);
-            var list = Do(phone, "tap btnOk", "type searchText Bia Add");
+            var list = Phone.Do(phone, "tap btnOk", "type searchText Bia Add");
             Assert.StartsWith("activity: StaffDetailListActivity", list);
             Assert.Contains("TitleText TextView \"Bia Add \"", list);
 
-            Do(phone, "pick staffDetailsList 0", "tap editButton", "type txtextEmail bia.add@riostudio.test");
+            Phone.Do(phone, "pick staffDetailsList 0", "tap editButton", "type txtextEmail bia.add@riostudio.test");
             var detail = phone.Run("tap btnAdd");
             Assert.StartsWith("activity: StaffDetailActivity", detail);
             Assert.Contains("EmailVerificationText TextView \"bia.add@riostudio.test\"", detail);
@@ -97,7 +87,7 @@ namespace PrideRio.Tests.App
             var (staff, _) = Made("Cris Switch");
             var phone = Phone.SignedIn(server);
             OpenStaff(phone, "Cris Switch");
-            Do(phone, "tap ActiveCheckBox", "tap BookCheckBox");
+            Phone.Do(phone, "tap ActiveCheckBox", "tap BookCheckBox");
             // The detail screen shows what the server now holds.
             var list = phone.Run("back");
             var again = phone.Run("pick staffDetailsList " + Row(list, "staffDetailsList", "Cris Switch").Index);
@@ -105,12 +95,12 @@ namespace PrideRio.Tests.App
             Assert.Contains("ActiveCheckBox Switch [ ]", again);
             Assert.Contains("BookCheckBox Switch [x]", again);
 
-            var suspended = Do(phone, "back", "tap FilterButton", "pick FilterList 2");
+            var suspended = Phone.Do(phone, "back", "tap FilterButton", "pick FilterList 2");
             Assert.Contains("TitleText TextView \"Cris Switch \"", suspended);
             Assert.Contains("staff_role TextView \"SUSPENDED\"", suspended);
-            var menu = Do(phone, "tap EditButton", "pick staffDetailsList " + Row(suspended, "staffDetailsList", "Cris Switch").Index, "tap MenuButton");
+            var menu = Phone.Do(phone, "tap EditButton", "pick staffDetailsList " + Row(suspended, "staffDetailsList", "Cris Switch").Index, "tap MenuButton");
             Assert.Contains("listCustomText TextView \"RESTORE\"", menu);
-            var restored = Do(phone, "pick MenuButton 0", "tap FilterButton", "pick FilterList 2");
+            var restored = Phone.Do(phone, "pick MenuButton 0", "tap FilterButton", "pick FilterList 2");
             Assert.DoesNotContain("TitleText TextView \"Cris Switch \"", restored);
             Assert.Equal((false, true), ((bool)Record("staff", staff.Id)["IsHiddenFromAdmin"], (bool)Record("staff", staff.Id)["IsDisable"]));
         }
@@ -121,9 +111,9 @@ namespace PrideRio.Tests.App
             Made("Duda Login");
             var phone = Phone.SignedIn(server);
             OpenStaff(phone, "Duda Login");
-            var alert = Do(phone, "tap LoginAllowedCheckBox", "tap EditLoginText", "type StaffNameText duda", "type PasswordText duda2026", "type ConfirmPasswordText duda2027", "tap CancelButton");
+            var alert = Phone.Do(phone, "tap LoginAllowedCheckBox", "tap EditLoginText", "type StaffNameText duda", "type PasswordText duda2026", "type ConfirmPasswordText duda2027", "tap CancelButton");
             Assert.Contains("lblMessage TextView \"Passwords must match.\"", alert);
-            var saved = Do(phone, "tap Message_btnOk", "type ConfirmPasswordText duda2026", "tap CancelButton");
+            var saved = Phone.Do(phone, "tap Message_btnOk", "type ConfirmPasswordText duda2026", "tap CancelButton");
             Assert.DoesNotContain("dialog:", saved);
 
             var staffPhone = Phone.FreshStart(server);
@@ -142,14 +132,14 @@ namespace PrideRio.Tests.App
             var (staff, service) = Made("Edu Assign");
             var code = PostalCodesService.Insert(new PostalCodes { Code = "22031", Area = "Ipanema", Staff = new List<int>(), IsEnabled = true }).Result[0];
             var phone = Phone.SignedIn(server);
-            var services = Do(phone, "tap settingsLinearLayout", "tap StaffLayout", "type searchText Edu Assign", "pick staffDetailsList 0", "tap ServiceLabel");
-            Do(phone, "pick ServiceList " + Row(services, "ServiceList", "Edu Assign Cut").Index);
+            var services = Phone.Do(phone, "tap settingsLinearLayout", "tap StaffLayout", "type searchText Edu Assign", "pick staffDetailsList 0", "tap ServiceLabel");
+            Phone.Do(phone, "pick ServiceList " + Row(services, "ServiceList", "Edu Assign Cut").Index);
             Assert.StartsWith("activity: StaffDetailActivity", phone.Run("tap saveButton"));
             Assert.Equal(service.Id, (int)Record("staff", staff.Id)["AssignedService"].Single()["ServiceId"]);
 
             var codes = phone.Run("tap PostalCodeLabel");
-            Do(phone, "pick postalCodeList " + Row(codes, "postalCodeList", "22031").Index, "tap saveButton");
-            var served = Do(phone, "back", "back", "tap PostalcodeLayout");
+            Phone.Do(phone, "pick postalCodeList " + Row(codes, "postalCodeList", "22031").Index, "tap saveButton");
+            var served = Phone.Do(phone, "back", "back", "tap PostalcodeLayout");
             Assert.Contains("selection_postalcode TextView \"1 Staff Linked.\"", Row(served, "postalCodeList", "22031").Text);
             Assert.Equal(new[] { staff.Id }, Record("postalcodes", code.Id)["Staff"].Select(s => (int)s));
         }
@@ -160,16 +150,16 @@ namespace PrideRio.Tests.App
             Made("Fabi Hours");
             Made("Gil Hours");
             var phone = Phone.SignedIn(server);
-            var hours = Do(phone, "tap settingsLinearLayout", "tap BusinessHourLayout");
+            var hours = Phone.Do(phone, "tap settingsLinearLayout", "tap BusinessHourLayout");
             Assert.Contains("textWrapper TextView \"Regular (01 Jan 26 - 31 Dec 99)\"", hours);
-            var others = Do(phone, "tap addButton#" + Row(hours, "categoryListView", "Fabi Hours").Index, "tap staffSectionName");
+            var others = Phone.Do(phone, "tap addButton#" + Row(hours, "categoryListView", "Fabi Hours").Index, "tap staffSectionName");
             Assert.StartsWith("activity: StaffMultiSelectionActivity", others);
-            var repeated = Do(phone, "pick staffListView " + Row(others, "staffListView", "Gil Hours").Index, "tap DoneButton");
+            var repeated = Phone.Do(phone, "pick staffListView " + Row(others, "staffListView", "Gil Hours").Index, "tap DoneButton");
             Assert.Contains("staffSectionName TextView \"+ Repeating for 2 more Staff\"", repeated);
 
-            var alert = Do(phone, "tap MondayStartTime", "time 9 0", "tap MondayEndTime", "time 8 0", "tap FooterSaveButton");
+            var alert = Phone.Do(phone, "tap MondayStartTime", "time 9 0", "tap MondayEndTime", "time 8 0", "tap FooterSaveButton");
             Assert.Contains("lblMessage TextView \"End Time should be greater than Start Time.\"", alert);
-            var saved = Do(phone, "tap Message_btnOk", "tap MondayEndTime", "time 17 0", "tap FooterSaveButton");
+            var saved = Phone.Do(phone, "tap Message_btnOk", "tap MondayEndTime", "time 17 0", "tap FooterSaveButton");
             Assert.StartsWith("activity: BusinessHourActivity", saved);
             Assert.Contains("button TextView \"09:00am - 05:00pm\"", Row(saved, "categoryListView", "Fabi Hours").Text);
             Assert.Contains("button TextView \"09:00am - 05:00pm\"", Row(saved, "categoryListView", "Gil Hours").Text);
@@ -190,14 +180,14 @@ namespace PrideRio.Tests.App
             Assert.Contains("timeTV TextView \"10:00am - 12:00pm\"", schedule);
 
             var day = DateTime.Today.AddDays(10);
-            var alert = Do(phone, "tap IrregularButton", "tap AddScheduleButton", "tap DateLabel", $"date {day.Year} {day.Month} {day.Day}", "tap DoneButton");
+            var alert = Phone.Do(phone, "tap IrregularButton", "tap AddScheduleButton", "tap DateLabel", $"date {day.Year} {day.Month} {day.Day}", "tap DoneButton");
             Assert.Contains("lblMessage TextView \"Fill valid time\"", alert);
-            var dated = Do(phone, "tap Message_btnOk", "tap StartTimeText", "time 13 0", "tap EndTimeText", "time 15 30", "tap DoneButton");
+            var dated = Phone.Do(phone, "tap Message_btnOk", "tap StartTimeText", "time 13 0", "tap EndTimeText", "time 15 30", "tap DoneButton");
             Assert.StartsWith("activity: StaffScheduleActivity", dated);
             Assert.Contains("headerData TextView \"" + day.ToString("MMM dd yyyy") + "\"", dated);
             Assert.Contains("startText TextView \"01:00 PM\\n03:30 PM\"", dated);
 
-            var asked = Do(phone, "tap RegularButton", "tap MondayDeleteButton");
+            var asked = Phone.Do(phone, "tap RegularButton", "tap MondayDeleteButton");
             Assert.Contains("action_message TextView \"Are you sure you want to delete selected schedule?\"", asked);
             Assert.DoesNotContain("timeTV", phone.Run("tap message_ok"));
         }
@@ -211,14 +201,14 @@ namespace PrideRio.Tests.App
                 new RegularWorkScheduleSubmitModel { StaffId = new List<int> { staff.Id }, ServiceId = new List<int> { service.Id }, WorkDay = new List<string> { "MONDAY" }, StartTime = DateTime.Today.AddHours(10), EndTime = DateTime.Today.AddHours(12), ScheduleId = 6 },
             });
             var phone = Phone.SignedIn(server);
-            var menu = Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText Ivo Svc Cut", "tap EditButton", "pick ServiceList 1", "tap MenuButton");
+            var menu = Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "type searchText Ivo Svc Cut", "tap EditButton", "pick ServiceList 1", "tap MenuButton");
             var schedule = phone.Run("pick MenuButton " + Row(menu, "MenuButton ListView", "\"WORK SCHEDULE\"").Index);
             Assert.Contains("BackText TextView \"Schedule for Ivo Svc Cut\"", schedule);
             Assert.Contains("grid_layout_time_select_text TextView \"10:00am - 12:00pm\"", Row(schedule, "ScheduleListView", "Ivo Svc").Text);
 
-            var alert = Do(phone, "tap AddButton#" + Row(schedule, "ScheduleListView", "Ivo Svc").Index, "tap FooterSaveButton");
+            var alert = Phone.Do(phone, "tap AddButton#" + Row(schedule, "ScheduleListView", "Ivo Svc").Index, "tap FooterSaveButton");
             Assert.Contains("lblMessage TextView \"Please select a valid start and end time\"", alert);
-            var saved = Do(phone, "tap Message_btnOk", "tap MondayStartTime", "time 13 0", "tap MondayEndTime", "time 15 0", "tap FooterSaveButton");
+            var saved = Phone.Do(phone, "tap Message_btnOk", "tap MondayStartTime", "time 13 0", "tap MondayEndTime", "time 15 0", "tap FooterSaveButton");
             Assert.StartsWith("activity: ServiceScheduleActivity", saved);
             Assert.Contains("grid_layout_time_select_text TextView \"01:00pm - 03:00pm\"", Row(saved, "ScheduleListView", "Ivo Svc").Text);
         }
@@ -236,21 +226,21 @@ namespace PrideRio.Tests.App
             var blocks = phone.Run("pick staffListView " + Row(staffList, "staffListView", "Hugo Block").Index);
             Assert.StartsWith("activity: TabbedActivityForBlockDateTime", blocks);
 
-            var alert = Do(phone, "tap AddBlockDateText", "tap saveButton");
+            var alert = Phone.Do(phone, "tap AddBlockDateText", "tap saveButton");
             Assert.Contains("lblMessage TextView \"Please select Block Date.\"", alert);
-            Do(phone, "tap Message_btnOk", "tap SelectDateText");
+            Phone.Do(phone, "tap Message_btnOk", "tap SelectDateText");
             var today = DateTime.Today;
             if (today.Day > 1)
             {
                 Assert.Contains("errorMessage TextView \"A past date can not be blocked.\"", phone.Run("pick calendarView " + (today.Day - 1)));
             }
-            var picked = Do(phone, "pick calendarView " + today.Day, "tap doneButton", "type ReasonEditText Holiday", "tap saveButton");
+            var picked = Phone.Do(phone, "pick calendarView " + today.Day, "tap doneButton", "type ReasonEditText Holiday", "tap saveButton");
             Assert.Contains("listCustomText TextView \"" + today.ToString("MMMM dd yyyy") + " - Holiday\"", picked);
 
-            var times = Do(phone, "tap BlockTimeText", "tap BlockAddButton", "tap SelectDateText", "pick calendarView " + today.Day, "tap doneButton",
+            var times = Phone.Do(phone, "tap BlockTimeText", "tap BlockAddButton", "tap SelectDateText", "pick calendarView " + today.Day, "tap doneButton",
                 "tap startTimeText", "time 14 0", "tap endtimeText", "time 16 30", "tap saveButton");
             Assert.Contains(" 2:00 PM (02 hrs 30 min)\"", times);
-            var deleted = Do(phone, "pick GridLayoutForBlockTime 0", "tap yesButton");
+            var deleted = Phone.Do(phone, "pick GridLayoutForBlockTime 0", "tap yesButton");
             Assert.Contains("AddBlockDateTimeText TextView \"+ Add Block Time\"", deleted);
 
             var google = phone.Run("tap GoogleCalendarText");
