@@ -217,6 +217,17 @@ namespace PrideRio.Server
         // ---- Booking feed
 
         /// <summary>A booking feed row for an appointment, filled from its order, staff, service and customer.</summary>
+        /// <summary>An appointment as the sales and alert reports list it.</summary>
+        public static JObject ReportAppointment(Call c, JToken a) => new JObject
+        {
+            ["StaffName"] = c.Find("staff", (int)a["StaffId"])?["Name"],
+            ["ServiceName"] = c.Find("services", (int)a["ServiceId"])?["Title"],
+            ["appointmentStartTime"] = a["StartTime"],
+            ["appointmentEndTime"] = a["EndTime"],
+            ["appointmentBookingTime"] = a["BookingTime"],
+            ["Quantity"] = a["Quantity"],
+        };
+
         public static JObject Feed(Call c, JObject a)
         {
             var staff = c.Find("staff", (int)a["StaffId"]) ?? new JObject();
@@ -640,15 +651,7 @@ namespace PrideRio.Server
                         ["Status"] = (int)p["Status"] == Payments.Refunded ? "Refunded" : "Paid",
                         ["Tax"] = p["PaymentTax"] ?? new JArray(),
                         ["Tip"] = p["AdditionalAmount"],
-                        ["Appointment"] = new JArray(appointments.Select(a => new JObject
-                        {
-                            ["StaffName"] = c.Find("staff", (int)a["StaffId"])?["Name"],
-                            ["ServiceName"] = c.Find("services", (int)a["ServiceId"])?["Title"],
-                            ["appointmentStartTime"] = a["StartTime"],
-                            ["appointmentEndTime"] = a["EndTime"],
-                            ["appointmentBookingTime"] = a["BookingTime"],
-                            ["Quantity"] = a["Quantity"],
-                        })),
+                        ["Appointment"] = new JArray(appointments.Select(a => ReportAppointment(c, a))),
                     },
                     Appointments = appointments,
                     Customer = customer,

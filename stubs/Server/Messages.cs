@@ -94,15 +94,7 @@ namespace PrideRio.Server
                 ["CustomerUserName"] = o.Customer["UserName"],
                 ["Cell"] = o.Customer["ContactNumber"]?["Cell"],
                 ["EmailAlertOn"] = o.On,
-                ["Appointment"] = new JArray(o.Appointments.Select(a => new JObject
-                {
-                    ["StaffName"] = c.Find("staff", (int)a["StaffId"])?["Name"],
-                    ["ServiceName"] = c.Find("services", (int)a["ServiceId"])?["Title"],
-                    ["appointmentStartTime"] = a["StartTime"],
-                    ["appointmentEndTime"] = a["EndTime"],
-                    ["appointmentBookingTime"] = a["BookingTime"],
-                    ["Quantity"] = a["Quantity"],
-                })),
+                ["Appointment"] = new JArray(o.Appointments.Select(a => Bookings.ReportAppointment(c, a))),
             });
             return c.Page(rows);
         }

@@ -26,7 +26,6 @@ namespace StickyListHeaders
 
         readonly Rows rows;
         readonly Dictionary<long, View> headers = new Dictionary<long, View>();
-        View emptyView;
 
         public StickyListHeadersListView(Context context) : base(context) { rows = new Rows(this); }
         public StickyListHeadersListView(Context context, IAttributeSet attrs) : base(context, attrs) { rows = new Rows(this); }
@@ -38,7 +37,7 @@ namespace StickyListHeaders
 
         public IStickyListHeadersAdapter Adapter { get => (IStickyListHeadersAdapter)rows.Adapter; set { headers.Clear(); rows.Adapter = value; } }
         public AdapterView.IOnItemClickListener OnItemClickListener { get; set; }
-        public View EmptyView { get => emptyView; set { emptyView = value; rows.Invalidate(); } }
+        public View EmptyView { get => rows.EmptyView; set { rows.EmptyView = value; rows.Invalidate(); } }
         public int Count => rows.Adapter?.Count ?? 0;
         public void SetOnItemClickListener(AdapterView.IOnItemClickListener listener) => OnItemClickListener = listener;
         public void SetOnScrollListener(AbsListView.IOnScrollListener listener) { }
@@ -64,15 +63,6 @@ namespace StickyListHeaders
                 AddView(rows.Views[i]);
             }
             return true;
-        }
-
-        // As in a plain list, the empty view or the list shows as soon as the adapter is set or its data change.
-        internal void UpdateEmptyStatus()
-        {
-            if (emptyView == null) return;
-            bool empty = (rows.Adapter?.Count ?? 0) == 0;
-            emptyView.Visibility = empty ? ViewStates.Visible : ViewStates.Gone;
-            Visibility = empty ? ViewStates.Gone : ViewStates.Visible;
         }
 
         List<View> IPickable.RowViews => rows.Views;

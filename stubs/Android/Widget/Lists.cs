@@ -126,7 +126,18 @@ namespace Android.Widget
             }
         }
 
-        public void Invalidate() { dirty = true; (owner as AdapterView)?.UpdateEmptyStatus(); (owner as StickyListHeaders.StickyListHeadersListView)?.UpdateEmptyStatus(); }
+        public void Invalidate() { dirty = true; ShowEmpty(); }
+
+        // The list's empty view, if it has one: as on Android, the empty view or the list shows as soon as the adapter is set or its data change.
+        public View EmptyView;
+
+        void ShowEmpty()
+        {
+            if (EmptyView == null) return;
+            bool empty = (Adapter?.Count ?? 0) == 0;
+            EmptyView.Visibility = empty ? ViewStates.Visible : ViewStates.Gone;
+            owner.Visibility = empty ? ViewStates.Gone : ViewStates.Visible;
+        }
 
         public bool Update(Func<int, View, View> make)
         {
@@ -161,7 +172,6 @@ namespace Android.Widget
         internal readonly Rows Rows;
         internal readonly List<View> Headers = new List<View>();
         internal readonly List<View> Footers = new List<View>();
-        View emptyView;
 
         protected AdapterView(Context context) : base(context) { Rows = new Rows(this); }
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { Rows = new Rows(this); }
@@ -174,7 +184,7 @@ namespace Android.Widget
         public IOnItemClickListener OnItemClickListener { get; set; }
         public void SetOnItemClickListener(IOnItemClickListener listener) => OnItemClickListener = listener;
 
-        public View EmptyView { get => emptyView; set { emptyView = value; Rows.Invalidate(); } }
+        public View EmptyView { get => Rows.EmptyView; set { Rows.EmptyView = value; Rows.Invalidate(); } }
         public int Count => (Rows.Adapter?.Count ?? 0) + Headers.Count + Footers.Count;
         public int FirstVisiblePosition => 0;
         internal Java.Lang.Object GetItemAtPosition(int position) => Rows.Adapter?.GetItem(position - Headers.Count);
@@ -202,15 +212,6 @@ namespace Android.Widget
             RemoveAllViews();
             foreach (var v in Headers.Concat(Rows.Views).Concat(Footers)) AddView(v, -1);
             return true;
-        }
-
-        // As on Android, a list with an empty view shows either it or itself as soon as its adapter is set or its data change.
-        internal void UpdateEmptyStatus()
-        {
-            if (emptyView == null) return;
-            bool empty = (Rows.Adapter?.Count ?? 0) == 0;
-            emptyView.Visibility = empty ? ViewStates.Visible : ViewStates.Gone;
-            Visibility = empty ? ViewStates.Gone : ViewStates.Visible;
         }
 
         List<View> IPickable.RowViews => Rows.Views;
