@@ -16,18 +16,18 @@ using Square.Picasso;
 namespace PrideRio.Droid
 {
     /// <summary>
-    /// Edits the business profile: name, phone, description, address line, business type
-    /// (profession) and logo.
+    /// Edits the business profile: name, phone, description, address (line, country, state, city,
+    /// zip code), business type (profession) and logo.
     /// </summary>
     [Activity(Label = "BusinessProfileActivity", Theme = "@android:style/Theme.NoTitleBar")]
     public class BusinessProfileActivity : Activity
     {
         public BusinessProfileViewModel Vm;
         private Button _backButton, _saveButton;
-        private EditText _businessNameText, _businessPhoneText, _businessDescriptionText, _businessAddressText;
-        private TextView _businessTypeText;
+        private EditText _businessNameText, _businessPhoneText, _businessDescriptionText, _businessAddressText, _businessZipcodeText;
+        private TextView _businessTypeText, _businessCountryText, _businessStateText, _businessCityText;
         private ImageView _logoImage;
-        private RelativeLayout _businessTypeLayout, _loadingLayout;
+        private RelativeLayout _businessTypeLayout, _businessCountryLayout, _loadingLayout;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -45,6 +45,11 @@ namespace PrideRio.Droid
             _businessTypeLayout = FindViewById<RelativeLayout>(Resource.Id.BusinessTypeLayout);
             _businessTypeText = FindViewById<TextView>(Resource.Id.BusinessTypeText);
             _businessAddressText = FindViewById<EditText>(Resource.Id.BusinessAddressText);
+            _businessCountryLayout = FindViewById<RelativeLayout>(Resource.Id.BusinessCountryLayout);
+            _businessCountryText = FindViewById<TextView>(Resource.Id.BusinessCountryText);
+            _businessStateText = FindViewById<TextView>(Resource.Id.BusinessStateText);
+            _businessCityText = FindViewById<TextView>(Resource.Id.BusinessCityText);
+            _businessZipcodeText = FindViewById<EditText>(Resource.Id.BusinessZipcodeText);
             _logoImage = FindViewById<ImageView>(Resource.Id.Logo);
             _loadingLayout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
 
@@ -53,11 +58,15 @@ namespace PrideRio.Droid
             _businessNameText.Text = Vm.BusinessProfile.BusinessName;
             _businessPhoneText.Text = Vm.BusinessProfile.BusinessPhone;
             _businessDescriptionText.Text = Vm.BusinessProfile.BusinessDescription;
-            if (Vm.BusinessProfile.Address != null)
+            if (Vm.BusinessProfile.Address == null)
             {
-                _businessAddressText.Text = Vm.BusinessProfile.Address.Address1;
-                _businessAddressText.Hint = string.Join(", ", new[] { Vm.BusinessProfile.Address.City?.Name, Vm.BusinessProfile.Address.ZipCode }.Where(p => !string.IsNullOrEmpty(p)));
+                Vm.BusinessProfile.Address = new Address();
             }
+            _businessAddressText.Text = Vm.BusinessProfile.Address.Address1;
+            _businessCountryText.Text = Vm.BusinessProfile.Address.Country?.Name;
+            _businessStateText.Text = Vm.BusinessProfile.Address.State?.Name;
+            _businessCityText.Text = Vm.BusinessProfile.Address.City?.Name;
+            _businessZipcodeText.Text = Vm.BusinessProfile.Address.ZipCode;
             if (!string.IsNullOrEmpty(Vm.BusinessProfile.LogoImageURL))
             {
                 Picasso.With(this).Load(Vm.BusinessProfile.LogoImageURL).Transform(new CircleTransform()).Into(_logoImage);
@@ -71,6 +80,33 @@ namespace PrideRio.Droid
             _businessTypeLayout.Click += delegate
             {
                 StartActivityForResult(typeof(ProfessionListActivity), 0);
+            };
+
+            _businessCountryLayout.Click += delegate
+            {
+                StartActivityForResult(typeof(SelectCountryActivity), 2);
+            };
+
+            // The states are those of the chosen country and the cities those of the chosen
+            // state; until these are chosen the taps do nothing, as on the customer form.
+            _businessStateText.Click += delegate
+            {
+                if (Vm.BusinessProfile.Address.Country != null)
+                {
+                    var intent = new Intent(this, typeof(SelectStateActivity));
+                    intent.PutExtra("CountryObject", JsonConvert.SerializeObject(Vm.BusinessProfile.Address.Country));
+                    StartActivityForResult(intent, 3);
+                }
+            };
+
+            _businessCityText.Click += delegate
+            {
+                if (Vm.BusinessProfile.Address.State != null)
+                {
+                    var intent = new Intent(this, typeof(SelectCityActivity));
+                    intent.PutExtra("StateObject", JsonConvert.SerializeObject(Vm.BusinessProfile.Address.State));
+                    StartActivityForResult(intent, 4);
+                }
             };
 
             _saveButton.Click += delegate
@@ -128,11 +164,8 @@ namespace PrideRio.Droid
             Vm.BusinessProfile.BusinessName = _businessNameText.Text.Trim();
             Vm.BusinessProfile.BusinessPhone = _businessPhoneText.Text.Trim();
             Vm.BusinessProfile.BusinessDescription = _businessDescriptionText.Text;
-            if (Vm.BusinessProfile.Address == null)
-            {
-                Vm.BusinessProfile.Address = new Address();
-            }
             Vm.BusinessProfile.Address.Address1 = _businessAddressText.Text.Trim();
+            Vm.BusinessProfile.Address.ZipCode = _businessZipcodeText.Text.Trim();
             _loadingLayout.Visibility = ViewStates.Visible;
             new Thread(() =>
             {
@@ -172,6 +205,28 @@ namespace PrideRio.Droid
                 {
                     _businessTypeText.Text = Vm.SelectedProfession.Name;
                 }
+            }
+            // A new country clears the state and city of the old one, and a new state the city.
+            if (requestCode == 2 && resultCode == Result.Ok && data != null)
+            {
+                Vm.BusinessProfile.Address.Country = JsonConvert.DeserializeObject<Country>(data.GetStringExtra("object"));
+                Vm.BusinessProfile.Address.State = null;
+                Vm.BusinessProfile.Address.City = null;
+                _businessCountryText.Text = Vm.BusinessProfile.Address.Country.Name;
+                _businessStateText.Text = "";
+                _businessCityText.Text = "";
+            }
+            if (requestCode == 3 && resultCode == Result.Ok && data != null)
+            {
+                Vm.BusinessProfile.Address.State = JsonConvert.DeserializeObject<State>(data.GetStringExtra("object"));
+                Vm.BusinessProfile.Address.City = null;
+                _businessStateText.Text = Vm.BusinessProfile.Address.State.Name;
+                _businessCityText.Text = "";
+            }
+            if (requestCode == 4 && resultCode == Result.Ok && data != null)
+            {
+                Vm.BusinessProfile.Address.City = JsonConvert.DeserializeObject<City>(data.GetStringExtra("object"));
+                _businessCityText.Text = Vm.BusinessProfile.Address.City.Name;
             }
             if (requestCode == 1 && resultCode == Result.Ok && data != null && !string.IsNullOrEmpty(data.GetStringExtra("CropImage")))
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 using PrideRio.Core;
 using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data.Services;
@@ -287,13 +288,18 @@ namespace PrideRio.Tests.App
         public void BusinessProfile_NeedsAName_ThenSavesNameAndAddressWithTheProfessionPicked()
         {
             var profile = server.Backend.Businesses[0].Profile;
-            var (name, address) = ((string)profile["BusinessName"], (string)profile["Address"]["Address1"]);
+            var (name, address) = ((string)profile["BusinessName"], profile["Address"].DeepClone());
+            var places = new[] { ("countries", new JObject { ["Id"] = 2, ["Name"] = "Canada" }), ("states", new JObject { ["Id"] = 2, ["Name"] = "Ontario", ["CountryId"] = 2 }), ("cities", new JObject { ["Id"] = 2, ["Name"] = "Toronto", ["StateId"] = 2 }) };
+            foreach (var (table, place) in places)
+            {
+                server.Backend.Reference[table].Add(place);
+            }
             try
             {
                 var phone = Phone.SignedIn(server);
                 var screen = phone.Run("tap logoImageTextViewLayout");
                 Assert.Contains("BusinessNameText EditText \"" + name + "\"", screen);
-                Assert.Contains("BusinessAddressText EditText \"(San Diego", screen);
+                Assert.Contains("BusinessCityText TextView \"San Diego\"", screen);
                 phone.Run("type BusinessNameText  ");
                 Assert.Contains("lblMessage TextView \"Enter Business Name.\"", phone.Run("tap saveButton"));
                 phone.Run("tap Message_btnOk");
@@ -304,9 +310,26 @@ namespace PrideRio.Tests.App
                 phone.Run("type BusinessNameText Rio Salon");
                 phone.Run("type BusinessPhoneText 555-0100");
                 phone.Run("type BusinessAddressText 12 Ocean Ave");
+
+                // A new country clears the state and the city, and the city waits for a state.
+                var countries = phone.Run("tap BusinessCountryLayout");
+                screen = phone.Run("pick selectCountryListView " + RowOf(countries, "selectCountryListView", "Canada"));
+                Assert.Contains("BusinessCountryText TextView \"Canada\"", screen);
+                Assert.DoesNotContain("California", screen);
+                Assert.DoesNotContain("San Diego", phone.Run("tap BusinessCityText"));
+                var states = phone.Run("tap BusinessStateText");
+                Assert.False(Shows(states, "stateListView", "California"));
+                phone.Run("pick stateListView " + RowOf(states, "stateListView", "Ontario"));
+                var cities = phone.Run("tap BusinessCityText");
+                phone.Run("pick cityList " + RowOf(cities, "cityList", "Toronto"));
+                phone.Run("type BusinessZipcodeText M5V 2T6");
                 Assert.StartsWith("activity: HomeActivity", phone.Run("tap saveButton"));
-                Assert.Contains("BusinessNameText EditText \"Rio Salon\"", phone.Run("tap logoImageTextViewLayout"));
-                Assert.Equal(("Rio Salon", "12 Ocean Ave", "San Diego"), ((string)profile["BusinessName"], (string)profile["Address"]["Address1"], (string)profile["Address"]["City"]["Name"]));
+                screen = phone.Run("tap logoImageTextViewLayout");
+                Assert.Contains("BusinessNameText EditText \"Rio Salon\"", screen);
+                Assert.Contains("BusinessStateText TextView \"Ontario\"", screen);
+                Assert.Contains("BusinessCityText TextView \"Toronto\"", screen);
+                Assert.Contains("BusinessZipcodeText EditText \"M5V 2T6\"", screen);
+                Assert.Equal(("Rio Salon", "12 Ocean Ave", "Canada", "Ontario", "Toronto", "M5V 2T6"), ((string)profile["BusinessName"], (string)profile["Address"]["Address1"], (string)profile["Address"]["Country"]["Name"], (string)profile["Address"]["State"]["Name"], (string)profile["Address"]["City"]["Name"], (string)profile["Address"]["ZipCode"]));
 
                 // The new logo is cropped from a picture of the gallery, which the device doesn't have.
                 Assert.StartsWith("activity: ChangeBackgroundActivity", phone.Run("tap Logo"));
@@ -315,7 +338,11 @@ namespace PrideRio.Tests.App
             finally
             {
                 profile["BusinessName"] = name;
-                profile["Address"]["Address1"] = address;
+                profile["Address"] = address;
+                foreach (var (table, place) in places)
+                {
+                    server.Backend.Reference[table].Remove(place);
+                }
             }
         }
 
