@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Android.App;
@@ -186,6 +187,38 @@ namespace PrideRio.Tests.App
             Assert.Contains("resource_active TextView \"Inactive\"", list.Substring(list.IndexOf("\"CABIN\"")));
             var cabin = server.Backend.Businesses[0].Tables["resources"].Single(r => (string)r["Name"] == "Cabin");
             Assert.Equal(new[] { service.Id }, cabin["ServiceIds"].Select(i => (int)i));
+        }
+
+        [Fact]
+        public void Resources_SelectedInEditMode_AreMadeInactive_ThenDeleted_OneLeft()
+        {
+            server.SignIn();
+            foreach (var name in new[] { "Easel", "Lamp", "Mirror" })
+            {
+                ResourcesService.Insert(new Resources { Name = name, ServiceIds = new List<int>(), IsEnabled = true });
+            }
+            var phone = Phone.SignedIn(server);
+            string Row(string screen, string name) => screen.Split("    row ").First(r => r.Contains("\"" + name + "\""));
+            var list = Phone.Do(phone, "tap settingsLinearLayout", "tap ResourceLayout", "tap EditButton");
+            phone.Run("pick ResourceListView " + RowOf(list, "\"EASEL\""));
+            var menu = Phone.Do(phone, "pick ResourceListView " + RowOf(list, "\"LAMP\""), "tap MenuButton");
+            Assert.DoesNotContain("\"ACTIVE\"", menu);
+            list = phone.Run("pick MenuButton " + RowOf(menu, "\"INACTIVE\""));
+            Assert.Contains("EditButton Button \"Edit\"", list);
+            Assert.Contains("\"Inactive\"", Row(list, "EASEL"));
+            Assert.Contains("\"Inactive\"", Row(list, "LAMP"));
+            Assert.Contains("\"Active\"", Row(list, "MIRROR"));
+
+            phone.Run("tap EditButton");
+            phone.Run("pick ResourceListView " + RowOf(list, "\"EASEL\""));
+            menu = Phone.Do(phone, "pick ResourceListView " + RowOf(list, "\"LAMP\""), "tap MenuButton");
+            Assert.Contains("\"ACTIVE\"", menu);
+            phone.Run("pick MenuButton " + RowOf(menu, "\"DELETE\""));
+            list = Phone.Do(phone, "back", "tap ResourceLayout");
+            Assert.Contains("\"MIRROR\"", list);
+            Assert.DoesNotContain("\"EASEL\"", list);
+            Assert.DoesNotContain("\"LAMP\"", list);
+            Assert.Equal(new[] { "Mirror" }, server.Backend.Businesses[0].Tables["resources"].Select(r => (string)r["Name"]).Where(n => n != "Cabin"));
         }
 
         [Fact]
