@@ -76,6 +76,7 @@ namespace PrideRio.Server
             ["services"] = new[] { "Title" },
             ["categories"] = new[] { "Name" },
             ["taxes"] = new[] { "Name" },
+            ["deals"] = new[] { "Code" },
         };
 
         public List<JObject> Table(string name)

@@ -236,24 +236,37 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void Discounts_ListByType_PreviewLimitsDisablesAndDeletes()
+        public void Discounts_AreAddedListedByType_PreviewLimitsDisablesAndDeletes()
         {
             server.SignIn();
-            var code = "SAVE" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
-            var deals = new DealViewModel { Deal = new Deal { Title = "Ten off", Code = code, Type = "DISCOUNT", DiscountType = "PERCENTAGE", DiscountValue = 10, IsEnabled = true, StartDateTime = DateTime.Today, EndDateTime = DateTime.Today.AddDays(30), ExpiresOn = DateTime.Today.AddDays(30), AppliesOnService = new List<CollectionModel>(), AppliesOnStaff = new List<CollectionModel>(), AppliesOnClient = new CollectionModel() } };
-            deals.Insert();
-            Assert.True(deals.Result.IsSuccess);
+            var n = Guid.NewGuid().ToString("N").Substring(0, 6);
+            var code = "SAVE" + n;
+            ServiceService.Insert(new Service { Title = "Cut" + n, DurationInMinutes = 30, Price = 20, Capacity = 1 });
+            ServiceService.Insert(new Service { Title = "Dye" + n, DurationInMinutes = 60, Price = 50, Capacity = 1 });
+            StaffService.Insert(new Staff { Name = "Lu" + n });
 
             var phone = Phone.SignedIn(server);
-            phone.Run("tap marketingLinearLayout");
-            Assert.DoesNotContain(code, phone.Run("tap OfferLayout"));
-            phone.Run("back");
-            var list = phone.Run("tap DiscountCouponsLayout");
+            var services = Phone.Do(phone, "tap marketingLinearLayout", "tap DiscountCouponsLayout", "tap AddButton", "type CouponTypeText " + code, "type DiscountValueText 15", "type DiscountTitleText Fifteen off", "tap ForServiceText");
+            Phone.Do(phone, "pick ServiceListView " + Row(services, "Cut" + n), "pick ServiceListView " + Row(services, "Dye" + n), "tap DoneButton");
+            var staff = phone.Run("tap ByStaffText");
+            var form = Phone.Do(phone, "pick staffListView " + Row(staff, "Lu" + n), "tap DoneButton", "pick WeekDayLayout 1");
+            Assert.Contains("• Fifteen off.\\n• Applies to Cut" + n + ", Dye" + n + " Lu" + n + " .\\n• Works on MONDAY from", form);
+            var list = phone.Run("tap SaveButton");
+            var saved = server.Backend.Businesses[0].Tables["deals"].Single(d => (string)d["Code"] == code);
+            Assert.Equal(("DISCOUNT", "PERCENTAGE", 15m, 2, "MONDAY"), ((string)saved["Type"], (string)saved["DiscountType"], (decimal)saved["DiscountValue"], saved["AppliesOnService"].Count(), (string)saved["BYDAY"][0]));
+
             var preview = phone.Run("pick DiscountListView " + Row(list, code));
-            Assert.Contains("txt_discount TextView \"10.0%\"", preview);
+            Assert.Contains("txt_discount TextView \"15.0%\"", preview);
+            Assert.Contains("txt_address TextView \"Applies to Cut" + n + ",Dye" + n + "\"", preview);
             Assert.Contains("Applicable for any number of bookings.", Phone.Do(phone, "tap btn_editbookinglimit", "type txt_dialog", "tap btn_yes"));
             Assert.Contains("Applicable for first 5 bookings.", Phone.Do(phone, "tap btn_editbookinglimit", "type txt_dialog 5", "tap btn_yes"));
-            Phone.Do(phone, "tap btn_disable", "tap btn_yes", "tap btn_close", "back");
+            Phone.Do(phone, "tap btn_disable", "tap btn_yes", "tap btn_close");
+
+            // An amount off, in the business's currency; offers are listed apart.
+            list = Phone.Do(phone, "tap AddButton", "type CouponTypeText OFF" + n, "type DiscountValueText 10", "tap DiscountType", "tap SaveButton");
+            Assert.Contains("txt_discount TextView \"$10.0\"", phone.Run("pick DiscountListView " + Row(list, "OFF" + n)));
+            Assert.DoesNotContain(code, Phone.Do(phone, "tap btn_close", "back", "tap OfferLayout"));
+            phone.Run("back");
 
             preview = phone.Run("pick DiscountListView " + Row(phone.Run("tap DiscountCouponsLayout"), code));
             Assert.Contains("txt_disable TextView \"Enable\"", preview);
