@@ -109,16 +109,31 @@ namespace PrideRio.Server
                 ["Discount"] = decimal.TryParse(c.Q("Discount"), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var discount) ? discount : 0,
                 ["Status"] = Paid,
             });
-            order["AmountPaid"] = (decimal)order["AmountPaid"] + amount;
             order["PaymentMode"] = (payment["PaymentMode"] as JObject)?["Name"] ?? payment["PaymentType"];
-            var appointments = c.Table("appointments").Where(a => (int)a["OrderId"] == orderId).ToList();
-            if ((decimal)order["AmountPaid"] >= appointments.Sum(a => (decimal)a["Cost"]) - (decimal)order["Discount"])
-            {
-                appointments.ForEach(a => a["IsPaid"] = true);
-            }
+            AddPaid(c, order, amount);
             var reply = Backend.Ok((int)payment["Id"]);
             reply["Message"] = "Payment Done";
             return reply;
+        }
+
+        /// <summary>Adds to the order's paid amount; its appointments are paid while it covers their cost.</summary>
+        static void AddPaid(Call c, JObject order, decimal amount)
+        {
+            order["AmountPaid"] = (decimal)order["AmountPaid"] + amount;
+            var appointments = c.Table("appointments").Where(a => (int)a["OrderId"] == (int)order["OrderId"]).ToList();
+            var paid = (decimal)order["AmountPaid"] >= appointments.Sum(a => (decimal)a["Cost"]) - (decimal)order["Discount"];
+            appointments.ForEach(a => a["IsPaid"] = paid);
+        }
+
+        /// <summary>A payment refunded or deleted no longer counts toward its order (once: a refunded one is already out).</summary>
+        public static void TakeBack(Call c)
+        {
+            var payment = c.Find("payments");
+            var order = payment == null || (int)payment["Status"] != Paid ? null : c.Find("orders", (int)payment["OrderId"]);
+            if (order != null)
+            {
+                AddPaid(c, order, -(decimal)payment["amountPaid"]);
+            }
         }
 
         // ---- Gift certificates (purchases are looked up by their code) and discount codes

@@ -51,7 +51,7 @@ namespace PrideRio.Server
             Put("staff/inactive", c => c.Set("staff", "IsHiddenFromAdmin", true)),
             Put("staff/public", c => c.Set("staff", "IsDisable", false)),
             Put("staff/private", c => c.Set("staff", "IsDisable", true)),
-            Put("staff/login/enable", c => c.Set("staff", "IsLoginEnable", true)),
+            Put("staff/login/enable", c => LoginLimit(c, c.Ids()) ?? c.Set("staff", "IsLoginEnable", true)),
             Put("staff/login/disable", c => c.Set("staff", "IsLoginEnable", false)),
             Put("staff/manager/allow", c => c.Set("staff", "IsManager", true)),
             Put("staff/manager/disallow", c => c.Set("staff", "IsManager", false)),
@@ -172,8 +172,8 @@ namespace PrideRio.Server
             Delete("postalcodes", c => c.Delete("postalcodes")),
 
             // Payments, gift certificates, deals
-            Delete("payments/{id}", c => c.Delete("payments")),
-            Post("payments/{id}/refund", c => c.Set("payments", "Status", Payments.Refunded)),
+            Delete("payments/{id}", c => { Payments.TakeBack(c); return c.Delete("payments"); }),
+            Post("payments/{id}/refund", c => { Payments.TakeBack(c); return c.Set("payments", "Status", Payments.Refunded); }),
             Put("payments/{id}/date", c => c.Set("payments", "PaidOn", c.QD("date"))),
             Post("giftcertificates", c => c.Add("giftcertificates", r => r["CreatedOn"] = DateTime.Now)),
             Get("giftcertificates/purchases", Payments.Purchases),
@@ -284,10 +284,21 @@ namespace PrideRio.Server
             {
                 return Backend.Fail("This user name is taken.");
             }
+            if (LoginLimit(c, new[] { c.Id }) is JObject refused)
+            {
+                return refused;
+            }
             c.Server.Logins.RemoveAll(l => l.StaffId == c.Id);
             c.Server.Logins.Add(new Login { Id = c.Server.NextId++, UserName = username, Password = c.Q("password"), Name = (string)staff["Name"], Role = "STAFF", BusinessId = c.Biz.Id, StaffId = c.Id });
             staff["IsLoginEnable"] = true;
             return Backend.Ok(c.Id);
+        }
+
+        /// <summary>The plan's limit: no more staff may sign in than the business's StaffLogin add-on allows.</summary>
+        static JObject LoginLimit(Call c, IEnumerable<int> ids)
+        {
+            var logins = c.Table("staff").Count(s => (bool?)s["IsLoginEnable"] == true || ids.Contains((int)s["Id"]));
+            return logins > ((int?)c.Biz.Profile["BusinessAddOn"]?["StaffLogin"] ?? 0) ? Backend.Fail("Please Upgrade your Membership to continue.") : null;
         }
 
         static object ServiceImage(Call c)

@@ -137,7 +137,8 @@ namespace PrideRio.Tests.App
             phone.Run("tap deleteButton");
             Assert.DoesNotContain("amountPaidText", phone.Run("tap yesButton"));
 
-            phone.Run("tap PayButton");
+            // The refunded and the deleted payment no longer count: the whole cost is to pay again.
+            Assert.Contains("ToPayEditText EditText \"20.0\"", phone.Run("tap PayButton"));
             phone.Run("pick PaymentTypeSpinner 1");
             var square = phone.Run("tap paymentSaveButton");
             Assert.StartsWith("activity: PaymentDetailActivity", square);

@@ -111,7 +111,12 @@ namespace PrideRio.Tests.App
             Made("Duda Login");
             var phone = Phone.SignedIn(server);
             OpenStaff(phone, "Duda Login");
-            var alert = Phone.Do(phone, "tap LoginAllowedCheckBox", "tap EditLoginText", "type StaffNameText duda", "type PasswordText duda2026", "type ConfirmPasswordText duda2027", "tap CancelButton");
+            // The seed's Free plan has no staff login add-on: the switch is refused and turns back off.
+            var refused = phone.Run("tap LoginAllowedCheckBox");
+            Assert.Contains("lblMessage TextView \"Please Upgrade your Membership to continue.\"", refused);
+            Assert.Contains("LoginAllowedCheckBox Switch [ ]", refused);
+            server.Backend.Businesses[0].Profile["BusinessAddOn"]["StaffLogin"] = 1;
+            var alert = Phone.Do(phone, "tap Message_btnOk", "tap LoginAllowedCheckBox", "tap EditLoginText", "type StaffNameText duda", "type PasswordText duda2026", "type ConfirmPasswordText duda2027", "tap CancelButton");
             Assert.Contains("lblMessage TextView \"Passwords must match.\"", alert);
             var saved = Phone.Do(phone, "tap Message_btnOk", "type ConfirmPasswordText duda2026", "tap CancelButton");
             Assert.DoesNotContain("dialog:", saved);
