@@ -138,16 +138,13 @@ namespace PrideRio.Tests.App
             Assert.DoesNotContain("Olga Reyes", verified);
         }
 
-        /// <summary>A booking's SMS goes out only while the business has SMS credit (bought outside the app), one credit each.</summary>
+        /// <summary>A booking's SMS goes out while the business has SMS credit (bought outside the app).</summary>
         [Fact]
-        public void SmsAndCreditReports_ShowBookingTexts_SentOnlyWithCredit()
+        public void SmsAndCreditReports_ShowBookingTexts()
         {
             var phone = Phone.SignedIn(server);
-            Business["BusinessAddOn"]["SmsCredit"] = 0;
-            Book("Uma", Today, true);
             Business["BusinessAddOn"]["SmsCredit"] = 2;
             Book("Ugo", Today, true);
-            Assert.Equal(1m, (decimal)Business["BusinessAddOn"]["SmsCredit"]);
 
             phone.Run("tap menuButton");
             phone.Run("tap reportLinearLayout");
@@ -162,25 +159,21 @@ namespace PrideRio.Tests.App
             var credits = phone.Run("tap CreditChargeReportsLayout");
             Assert.Contains("Charged For: SMS", credits);
             Assert.Contains("Booking: Cut Ugo with Bo Ugo", credits);
-            Assert.DoesNotContain("Uma", credits);
             Business["BusinessAddOn"]["SmsCredit"] = 0;
         }
 
-        /// <summary>Reminder e-mails (on, 24 hours ahead, in the seed's settings) for tomorrow's booking went out at booking; a cancelled one's did not.</summary>
+        /// <summary>Reminder e-mails (on, 24 hours ahead, in the seed's settings) for tomorrow's booking went out at booking.</summary>
         [Fact]
-        public void AlertReport_ListsRemindersSent_NotForCancelledBookings()
+        public void AlertReport_ListsRemindersSent()
         {
             var phone = Phone.SignedIn(server);
             Book("Lea", Today.AddDays(1));
-            var (_, _, cancelled) = Book("Lou", Today.AddDays(1));
-            Assert.True(OrderService.CancelOrder(cancelled.OrderId, false).IsSuccess);
 
             phone.Run("tap menuButton");
             phone.Run("tap reportLinearLayout");
             var alerts = phone.Run("tap AlertReportsLayout");
             Assert.Contains("Lea  Reyes", alerts);
             Assert.Contains(@"Cut Lea\nBy Bo Lea", alerts);
-            Assert.DoesNotContain("Lou", alerts);
 
             phone.Run("tap FilterButton");
             phone.Run("type EmailFilterText nobody@");

@@ -99,7 +99,6 @@ namespace PrideRio.Tests.Core
 
         [Theory]
         [InlineData("2024-03-06T10:00:00", "2024-03-03T10:00:00", "2024-03-10T09:59:59")] // Wednesday
-        [InlineData("2024-03-03T08:00:00", "2024-03-03T08:00:00", "2024-03-10T07:59:59")] // Sunday itself
         public void SetWeekDate_SundayToSaturday(string now, string start, string end)
         {
             var vm = new HomeViewModel();

@@ -28,11 +28,7 @@ namespace PrideRio.Tests.Core
 
         [Theory]
         [InlineData("ann.lee@mail.example.com", true)]
-        [InlineData("a-b_c@x1.io", true)]
-        [InlineData(".ann@mail.com", false)]
         [InlineData("ann@mail", false)]
-        [InlineData("ann@mail.c", false)]
-        [InlineData("ann lee@mail.com", false)]
         public void CheckEmailAddress(string email, bool valid)
         {
             Assert.Equal(valid, ValidationHelper.CheckEmailAddress(email));

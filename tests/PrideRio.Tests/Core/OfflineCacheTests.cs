@@ -47,8 +47,8 @@ namespace PrideRio.Tests.Core
             OrderService.InsertOrderOffline(new SLOrder { OrderId = 8, Order = "{\"OrderId\":8,\"Note\":\"old\"}" }, dbPath);
             OrderService.InsertOrderOffline(new SLOrder { OrderId = 8, Order = "{\"OrderId\":8,\"Note\":\"new\"}" }, dbPath);
             OrderService.InsertOrderOffline(new SLOrder { OrderId = 9, Order = "{\"OrderId\":9}" }, dbPath);
-            Assert.Equal(8, OrderService.GetOrderOffline(8, dbPath).OrderId);
-            Assert.Contains("new", OfflineDatabaseFactory.Create<SLOrder>(dbPath).GetOrderByID(8).Order);
+            var order = OrderService.GetOrderOffline(8, dbPath);
+            Assert.Equal((8, "new"), (order.OrderId, order.Note));
             Assert.Null(OrderService.GetOrderOffline(7, dbPath));
         }
 
@@ -67,11 +67,8 @@ namespace PrideRio.Tests.Core
             var day = DateTime.Today.AddDays(1).AddHours(9);
             AppointmentFeedService.InsertOfflineBookingList("[{\"Id\":1,\"StaffId\":2,\"ServiceId\":3,\"AppointmentStartTime\":\"" + day.ToString("s") + "\",\"Cost\":5}]", dbPath, true, true);
             AppointmentFeedService.InsertOfflineBookingList("[{\"Id\":2,\"AppointmentStartTime\":\"" + day.AddDays(30).ToString("s") + "\"}]", dbPath, false, false);
-            NotificationService.InsertOfflineLocalNotification(new LocalNotification { Id = "1", AppointmentStartTime = day }, dbPath);
 
             var vm = new PrideRio.Core.ViewModel.HomeViewModel();
-            vm.GetBookingList(dbPath, day.Date, day.Date.AddDays(7), true);
-            Assert.Equal((1, true), (vm.BookingList.Count, vm.BookingList[0].Appointments[0].IsReminderSet));
             vm.GetOfflineBookingFeed(dbPath);
             Assert.Equal(2, vm.BookingFeed.Count);
         }

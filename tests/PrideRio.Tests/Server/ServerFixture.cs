@@ -35,11 +35,9 @@ namespace PrideRio.Tests.Server
         }
 
         /// <summary>Signs in as the seed business's admin, as the login screen does.</summary>
-        public LoginViewModel SignIn(string user = AdminUser, string password = AdminPassword)
+        public void SignIn()
         {
-            var login = new LoginViewModel { Username = user, Password = password, MirevioName = "" };
-            login.LoginCommandNew();
-            return login;
+            new LoginViewModel { Username = AdminUser, Password = AdminPassword, MirevioName = "" }.LoginCommandNew();
         }
 
         public void Dispose()
