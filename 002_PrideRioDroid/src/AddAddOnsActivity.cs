@@ -158,8 +158,8 @@ namespace PrideRio.Droid
                 return;
             }
             // Index 0 of OptionLayout is FirstOptionLayout, whose button is the "+" AddMoreButton,
-            // and index 1 is SecondOptionLayout; rows added later by AddDynamicView are
-            // read from index 2 on.
+            // and index 1 is SecondOptionLayout; every row is read, these two and those added
+            // later by AddDynamicView.
             for (int i = 0; i < OptionLayout.ChildCount; i++)
             {
                 LinearLayout OptionLayouts = (LinearLayout)OptionLayout.GetChildAt(i);

@@ -293,9 +293,15 @@ namespace PrideRio.Droid
 
             if (DetailVm.AppointmentStatusList != null)
             {
-                _statusSpinner.Adapter = new ArrayAdapter<string>(this, Resource.Layout.ListCustomDisplayLayout, Resource.Id.listCustomText, DetailVm.AppointmentStatusList.Select(p => p.Status).ToList());
                 int index = appointment.AppointmentStatus == null ? -1 : DetailVm.AppointmentStatusList.FindIndex(p => p.Id == appointment.AppointmentStatus.Id);
-                _shownStatusIndex = Math.Max(index, 0);
+                if (index < 0)
+                {
+                    // No status yet: a first row shows so, and every status below it is a choice.
+                    DetailVm.AppointmentStatusList.Insert(0, new AppointmentStatus { Id = -1, Status = "None" });
+                    index = 0;
+                }
+                _statusSpinner.Adapter = new ArrayAdapter<string>(this, Resource.Layout.ListCustomDisplayLayout, Resource.Id.listCustomText, DetailVm.AppointmentStatusList.Select(p => p.Status).ToList());
+                _shownStatusIndex = index;
                 _statusSpinner.SetSelection(_shownStatusIndex);
             }
 
@@ -367,7 +373,12 @@ namespace PrideRio.Droid
             yesButton.Click += delegate
             {
                 deleteMessageDialog.Dismiss();
-                RunOrderAction(() => Vm.CancelAppointment(false, SQLiteConnection.ConnectionString()), true);
+                RunOrderAction(() =>
+                {
+                    Vm.CancelAppointment(false, SQLiteConnection.ConnectionString());
+                    // The view model marks only the stored copy; the group screen reads this one.
+                    Vm.CurrentAppointment.IsCancelled = Vm.Result.IsSuccess;
+                }, true);
             };
             var noButton = (Button)deleteMessageDialog.FindViewById(Resource.Id.noButton);
             noButton.Click += delegate

@@ -193,7 +193,12 @@ namespace PrideRio.Droid
                     // marked paid twice from this screen.
                     if (Vm.StringResult != null && Vm.StringResult.IsSuccess)
                     {
+                        // Paid now: the status is shown again, and the calling list reads its
+                        // rows again when this screen closes.
+                        GiftCertificate.PaymentStatus = "Paid";
+                        LoadData();
                         PaidButton.Visibility = ViewStates.Gone;
+                        SetResult(Result.Ok);
                     }
                     else
                     {

@@ -119,7 +119,8 @@ namespace PrideRio.Droid
             List<System.DateTime> appointmentDayList;
             public CalendarDotDecorator(List<System.DateTime> appointmentDayList, HomeActivity activity)
             {
-                this.appointmentDayList = appointmentDayList;
+                // A copy: the screen clears and refills its own list on each load.
+                this.appointmentDayList = appointmentDayList == null ? null : new List<System.DateTime>(appointmentDayList);
                 this.activity = activity;
             }
 

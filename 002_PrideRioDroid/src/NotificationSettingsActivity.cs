@@ -35,7 +35,10 @@ namespace PrideRio.Droid
 			Window.AddFlags(WindowManagerFlags.DrawsSystemBarBackgrounds);
 			InitializeComponents();
 			// Stored tags must be loaded before SetSettings, because SetSettings reads
-			// Vm.NotificationSetting.NotificationTags.
+			// Vm.NotificationSetting.NotificationTags. A fresh install stores the default tags
+			// first, once: SetDefaultNotificationTags runs while the first-time flag is empty.
+			Vm.SetDefaultNotificationTags();
+			PrideRio.Core.Helpers.Settings.ISFIRSTTIME = "false";
 			Vm.GetNotificationSetting();
 			SetSettings();
 

@@ -192,6 +192,7 @@ namespace PrideRio.Droid
             if (MainApp.BusinessSetting.PaymentOption.ChargeType == "FIXED")
             {
                 FixedBookingFeeRadioButton.Checked = true;
+                IsFixedBookingFee = true;
                 // A fixed fee of 15 shows as "15"; the exact text comes from the ToString of the
                 // stored value.
                 FixedBookingFeeText.Text = MainApp.BusinessSetting.PaymentOption.ChargeValue.ToString();
@@ -203,6 +204,7 @@ namespace PrideRio.Droid
             if (MainApp.BusinessSetting.PaymentOption.ChargeType == "PERCENTAGE")
             {
                 ServiceValueRadioButton.Checked = true;
+                IsServiceValue = true;
                 ServiceValueText.Text = MainApp.BusinessSetting.PaymentOption.ChargeValue.ToString();
                 FixedBookingFeeText.Visibility = ViewStates.Invisible;
                 ServiceValueText.Visibility = ViewStates.Visible;

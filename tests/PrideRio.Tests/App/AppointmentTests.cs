@@ -158,10 +158,14 @@ namespace PrideRio.Tests.App
             var asked = phone.Run("tap ReviewRequestButton");
             Assert.Contains("toast: Review request sent", asked);
             Assert.Contains("reminder_button Button \"Reminder On\"", asked);
-            Assert.Contains("listCustomText TextView \"Late\"", phone.Run("pick StatusSpinner 1"));
+            // No status yet: the picker says so, and its first status (Arrived) is stored like any other.
+            Assert.Contains("listCustomText TextView \"None\"", asked);
+            Assert.Contains("listCustomText TextView \"Arrived\"", phone.Run("pick StatusSpinner 1"));
+            phone.Run("back");
+            Assert.Contains("listCustomText TextView \"Arrived\"", phone.Run("pick appointmentListView " + Phone.Row(phone.Screen(), "Wash")));
 
             Assert.StartsWith("activity: ArrivalStatusListActivity", phone.Run("pick StatusSpinner 4"));
-            Assert.Contains("listCustomText TextView \"Late\"", phone.Run("back"));
+            Assert.Contains("listCustomText TextView \"Arrived\"", phone.Run("back"));
 
             Assert.Contains("selectedTime TextView \"09:15 AM\"", phone.Run("tap RescheduleButton"));
             phone.Run("tap selectedTime");
@@ -191,6 +195,10 @@ namespace PrideRio.Tests.App
             var group = phone.Run("pick appointmentListView " + Phone.Row(home, "Braid"));
             Assert.StartsWith("activity: GroupAppointmentDetailsActivity", group);
             Assert.StartsWith("activity: AppointmentDetailsActivity", phone.Run("pick groupAppointmentlistView 1"));
+            phone.Run("tap CancelButton");
+            group = phone.Run("tap yesButton");
+            Assert.StartsWith("activity: GroupAppointmentDetailsActivity", group);
+            Assert.Contains("statusNameLabel TextView \"Cancelled\"", group);
         }
 
         [Fact]

@@ -209,6 +209,9 @@ namespace PrideRio.Tests.App
             var rules = phone.Run("tap BookingRestrictionButton");
             Assert.Contains("itemSpinnerText TextView \"WEEKLY\"", rules);
             Assert.Contains("AllowedBookingText EditText \"2\"", rules);
+            // Pre-paying and post-paying exclude each other.
+            Assert.Contains("PostPayingRadioButton RadioButton [ ]", phone.Run("tap PrePayingRadioButton"));
+            Assert.Contains("PrePayingRadioButton RadioButton [ ]", phone.Run("tap PostPayingRadioButton"));
             phone.Run("pick BookingRestrictionListSpinner 0");
             Assert.Contains("BookingRestrictionText TextView \" Not Restricted\"", phone.Run("tap DoneButton"));
         }

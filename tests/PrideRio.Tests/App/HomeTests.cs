@@ -98,6 +98,8 @@ namespace PrideRio.Tests.App
             Assert.Contains(DayTitle(DateTime.Today.AddDays(other)), day);
             Assert.True(Shows(day, "appointmentListView", "10:00 am", staff));
             Assert.False(Shows(day, "appointmentListView", "03:00 pm", staff));
+            // The days with bookings keep their dots after the day has changed.
+            Assert.Matches("DotSpan[^,]* on [^,]*\\b" + DateTime.Today.AddDays(other).Day + "\\b", day);
         }
 
         [Fact]

@@ -160,8 +160,12 @@ namespace PrideRio.Tests.App
 
             preview = phone.Run("pick GiftCertificateListView " + Phone.Row(phone.Screen(), "NP" + tag));
             Assert.Contains("statusText TextView \"Status: Failed\"", preview);
-            Assert.DoesNotContain("paidButton", phone.Run("tap paidButton"));
+            preview = phone.Run("tap paidButton");
+            Assert.DoesNotContain("paidButton", preview);
+            Assert.Contains("statusText TextView \"Status: Consumed\"", preview);
             Assert.Equal("Paid", (string)unpaid["PaymentStatus"]);
+            // The list is read again: it shows the certificate paid.
+            Assert.DoesNotContain("Status: Failed", phone.Run("tap backButton"));
         }
 
         [Fact]
@@ -198,6 +202,10 @@ namespace PrideRio.Tests.App
             Assert.StartsWith("activity: NotificationListActivity", phone.Run("tap notificationLinearLayout"));
             var settings = phone.Run("tap type_button");
             Assert.StartsWith("activity: NotificationSettingsActivity", settings);
+            // A fresh install starts with every kind on; a first tick of one kind is kept.
+            Assert.Contains("parent_switch Switch [x]", settings);
+            Assert.Contains("unapproved_checkbox CheckBox [ ]", phone.Run("tap unapproved_checkbox"));
+            phone.Run("tap approved_checkbox");
             settings = phone.Run("tap parent_switch");
             Assert.Contains("approved_checkbox CheckBox [x]", settings);
             Assert.Contains("unapproved_checkbox CheckBox [x]", settings);
@@ -209,8 +217,8 @@ namespace PrideRio.Tests.App
             settings = phone.Run("tap type_button");
             Assert.Contains("approved_checkbox CheckBox [ ]", settings);
             Assert.Contains("unapproved_checkbox CheckBox [x]", settings);
-            Assert.Contains("cancel_switch Switch [x]", settings);
-            Assert.Contains("reschedule_switch Switch [ ]", settings);
+            Assert.Contains("cancel_switch Switch [ ]", settings);
+            Assert.Contains("reschedule_switch Switch [x]", settings);
             Assert.Contains("parent_switch Switch [ ]", settings);
         }
 

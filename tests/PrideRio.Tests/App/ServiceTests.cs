@@ -74,7 +74,9 @@ namespace PrideRio.Tests.App
         public void Category_AddedThenRenamedOnOneVisit_StaysOneCategory()
         {
             var phone = Phone.SignedIn(server);
-            var list = Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap category", "tap bottomFloatingButton", "type categoryName Lashes", "tap addNewCategoryButton");
+            // The add form shows only once + is tapped.
+            Assert.DoesNotContain("details_popup", Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap category"));
+            var list = Phone.Do(phone, "tap bottomFloatingButton", "type categoryName Lashes", "tap addNewCategoryButton");
             Assert.Contains("addNewCategoryButton Button \"Update\"", phone.Run("tap button_edit#" + RowOf(list, "\"Lashes\"")));
             var renamed = Phone.Do(phone, "type categoryName Lash Lift", "tap addNewCategoryButton");
             Assert.DoesNotContain("\"Lashes\"", renamed);

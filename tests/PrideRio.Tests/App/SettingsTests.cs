@@ -133,6 +133,8 @@ namespace PrideRio.Tests.App
             Assert.Contains("paymentruleServiceFullAmountRadioButton RadioButton [ ]", shown);
             Assert.Contains("paymentruleBookingFeeRadioButton RadioButton [x]", shown);
             Assert.Contains("paymentruleBookingFeeEditText EditText \"15\"", shown);
+            Phone.Do(phone, "type paymentruleBookingFeeEditText 30", "tap paymentSaveButton");
+            Assert.Equal("30", Stored("PaymentOption.ChargeValue"));
             Assert.StartsWith("activity: TaxesListActivtiy", phone.Run("tap bottomVodafrelLayout"));
             phone.Run("back");
             Phone.Do(phone, "tap phone_blocked_switchButton");
@@ -220,9 +222,9 @@ namespace PrideRio.Tests.App
 
             var phone = Phone.SignedIn(server);
             phone.Run("pick appointmentListView " + Row(phone.Screen(), "Trim" + n));
-            // The spinner's last row, after the business's statuses, manages them.
+            // The spinner's last row, after "None" (no status yet) and the business's statuses, manages them.
             int manage = server.Backend.Businesses[0].Tables["appointmentstatus"].Count;
-            Assert.StartsWith("activity: ArrivalStatusListActivity", phone.Run("pick StatusSpinner " + manage));
+            Assert.StartsWith("activity: ArrivalStatusListActivity", phone.Run("pick StatusSpinner " + (manage + 1)));
             Assert.Contains("txtLookupItemName TextView \"No Show\"", phone.Screen());
 
             Phone.Do(phone, "tap AddButton", "tap btn_yes");
