@@ -109,7 +109,8 @@ namespace PrideRio.Server
             Delete("appointmentstatus/{id}", c => c.Delete("appointmentstatus")),
             Get("intakeform", c => c.Biz.IntakeForm ?? new JObject { ["Items"] = new JArray() }),
             Post("intakeform", c => Backend.Ok(c.Biz.IntakeForm = (JObject)c.Body)),
-            Get("customforms", c => new JObject { ["Items"] = new JArray((c.Biz.IntakeForm?["Items"] ?? new JArray()).Where(i => !(i["ServiceIds"] is JArray s) || s.Count == 0 || s.Any(x => (int)x == c.QI("serviceId")))) }),
+            // A field asks on the services it names; none, or the app's 0 ("ask on all services"), asks on all.
+            Get("customforms", c => new JObject { ["Items"] = new JArray((c.Biz.IntakeForm?["Items"] ?? new JArray()).Where(i => !(i["ServiceIds"] is JArray s) || s.Count == 0 || s.Any(x => (int)x == 0 || (int)x == c.QI("serviceId")))) }),
             Get("bookingfeed", Bookings.BookingFeed),
             Get("bookings", c => new JArray(Bookings.Feeds(c, a => (DateTime)a["StartTime"] >= (c.QD("start") ?? DateTime.Today) && (DateTime)a["StartTime"] < (c.QD("end") ?? DateTime.Today.AddDays(1))))),
             Get("notifications/count", Bookings.NotificationCount),

@@ -78,7 +78,7 @@ namespace Android.Widget
         public void SetFilters(IInputFilter[] filters) { }
         public void SetGravity(GravityFlags gravity) => Gravity = gravity;
 
-        internal override string ScreenText => Text.Length > 0 ? Text : null;
+        internal override string ScreenText => Text.Length > 0 ? Text : Hint != null ? "(" + Hint + ")" : null;
     }
 
     public class EditText : TextView
@@ -91,8 +91,6 @@ namespace Android.Widget
         public void SetSelection(int index) { }
         public void SetSelection(int start, int stop) { }
         public void SelectAll() { }
-
-        internal override string ScreenText => Text.Length > 0 ? Text : Hint != null ? "(" + Hint + ")" : null;
     }
 
     public class Button : TextView

@@ -194,7 +194,7 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
-        public void IntakeForm_MustBeFilledBeforeBooking_WhenTheBusinessAsksForIt()
+        public void IntakeForm_MustBeFilledBeforeBooking_WhenTheBusinessAsksForIt_AndIsBookedWithTheChosenAddOn()
         {
             server.SignIn();
             var option = BusinessSettingService.GetBusinessSetting(server.DbPath).BookingOption;
@@ -202,16 +202,30 @@ namespace PrideRio.Tests.App
             BusinessSettingService.UpdateSetting("BookingOption", option);
             try
             {
-                CustomFormService.CRUD(new IntakeFormSubmit { Items = new List<CustomFormSubmit> { new CustomFormSubmit { Name = "Allergies", Type = "TEXT", ServiceIds = new List<int>(), Options = new List<string>() } } });
+                CustomFormService.CRUD(new IntakeFormSubmit { Items = new List<CustomFormSubmit> { new CustomFormSubmit { Name = "Allergies", Type = "TEXT", ServiceIds = new List<int>(), Options = new List<string>() },
+                    new CustomFormSubmit { Name = "Hair type", Type = "LIST", ServiceIds = new List<int> { 0 }, Options = new List<string> { "Curly", "Straight" } } } });
                 var phone = Phone_WithServiceAndStaff("Perm");
+                AddOnService.Insert(new AddOns { Title = "Hot towel", Type = "SingleChoiceDropDown", AttachOn = "Appointment", ServiceIds = new List<int> { 0 }, Items = new List<Item> { new Item { Title = "Small", Cost = 5 }, new Item { Title = "Large", Cost = 9 } } });
                 phone.Run("tap addAppointmentButton");
                 ChooseServiceStaffAndTime(phone, "Perm");
+                phone.Run("tap firstTaxLayout");
+                var addOns = phone.Run("tap serviceAdd_on_layout");
+                phone.Run("tap " + addOns.Split('\n').Single(l => l.Contains("\"Hot towel\"")).Trim().Split(' ')[0]);
+                phone.Run("pick /0 1");
+                Assert.Contains("grandTotalValue TextView \"$29.00\"", phone.Run("tap appointmentSubmit"));
                 Assert.Contains("additionalInformationButton Button \"Additional Information (Fill custom form)\"", phone.Run("tap addAppointmentButton"));
                 var form = phone.Run("tap additionalInformationButton");
                 Assert.StartsWith("activity: CustomFormActivity", form);
-                Assert.Contains("EditText \"(Allergies)\"", form);
+                Assert.Contains("linearLayout/0 EditText \"(Allergies)\"", form);
+                Assert.Contains("linearLayout/1/0 TextView \"(Hair type)\"", form);
+                phone.Run("type linearLayout/0 Nuts");
+                phone.Run("tap linearLayout/1/0");
+                phone.Run("pick /0 1");
                 Assert.Contains("additionalInformationButton Button \"Additional Information\"", phone.Run("tap savebutton"));
                 Assert.Contains("serviceNameLabel TextView \"Perm \"", phone.Run("tap addAppointmentButton"));
+                var booked = server.Backend.Businesses[0].Tables["appointments"].Last();
+                Assert.Equal("Hot towel Large 9.0", string.Join(" ", booked["AddOn"].Select(a => a["Title"] + " " + a["Value"] + " " + a["Cost"])));
+                Assert.Equal("Nuts Straight", string.Join(" ", booked["CustomField"].Select(f => (string)f["Value"])));
             }
             finally
             {
@@ -231,7 +245,7 @@ namespace PrideRio.Tests.App
             var addOns = phone.Run("tap serviceAdd_on_layout");
             Assert.StartsWith("activity: AddAppointmentAddOnList", addOns);
             Assert.Contains("TextView \"Scalp massage\"", addOns);
-            // Nothing chosen (the choices are views the screen makes without ids): the total stays the service's.
+            // Nothing chosen: the total stays the service's.
             Assert.Contains("grandTotalValue TextView \"$20.00\"", phone.Run("tap appointmentSubmit"));
             Assert.Contains("serviceNameLabel TextView \"Gloss \"", phone.Run("tap addAppointmentButton"));
         }

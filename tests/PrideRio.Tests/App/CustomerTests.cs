@@ -118,7 +118,7 @@ namespace PrideRio.Tests.App
             Assert.Contains("selectCustomerText TextView \"Ida " + last + " \"", phone.Run("pick customerDetailListView 0"));
 
             var search = phone.Run("tap existingCustomerLayout");
-            Assert.Contains("- TextView \"Recent Searches\"", search);
+            Assert.Contains(" TextView \"Recent Searches\"", search);
             Assert.Contains("customerLabel TextView \"Ida " + last + " \"", search);
             Assert.Contains("selectCustomerText TextView \"Ida " + last + " \"", phone.Run("pick customerListView 0"));
         }
