@@ -422,6 +422,7 @@ namespace PrideRio.Droid
                 try
                 {
                     AddPaymentVm = new AddPaymentViewModel { Order = Vm.Order, TaxList = Vm.TaxList, AppointmentDetail = Vm.AppointmentDetail, FullOrderAmount = Vm.FullOrderAmountWithTax };
+                    AddPaymentVm.RemainingBalanceCalculation();
                     AddPaymentVm.GetBatchForPayment();
                     AddPaymentVm.GetPaymentOptionList();
                 }

@@ -123,14 +123,17 @@ namespace PrideRio.Tests.App
             BookAndOpen(phone, "Shave");
 
             Assert.Contains("ToPayEditText EditText \"20.0\"", phone.Run("tap PayButton"));
-            phone.Run("type ToPayEditText 500");
-            Assert.Contains("lblMessage TextView \"Paying amount is greater then order amount.\"", phone.Run("tap paymentSaveButton"));
-            phone.Run("tap Message_btnOk");
             phone.Run("type ToPayEditText 15");
             var paid = phone.Run("tap paymentSaveButton");
             Assert.Contains("amountPaidText TextView \"$ 15.00\"", paid);
             Assert.Contains("modeText TextView \"Cash\"", paid);
             Assert.Contains("typeText TextView \"OFFLINE\"", paid);
+            // 5.50 is less than the whole order but more than the 5.00 that remains.
+            phone.Run("tap PayButton");
+            phone.Run("type ToPayEditText 5.50");
+            Assert.Contains("lblMessage TextView \"Paying amount is greater then order amount.\"", phone.Run("tap paymentSaveButton"));
+            phone.Run("tap Message_btnOk");
+            phone.Run("back");
 
             phone.Run("tap refundButton");
             Assert.Contains("refundButton Button \"REFUNDED\" (disabled)", phone.Run("tap yesButton"));

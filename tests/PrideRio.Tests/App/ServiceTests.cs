@@ -75,8 +75,10 @@ namespace PrideRio.Tests.App
         public void Category_AddedThenRenamedOnOneVisit_StaysOneCategory()
         {
             var phone = Phone.SignedIn(server);
-            // The add form shows only once + is tapped.
-            Assert.DoesNotContain("details_popup", Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap category"));
+            // The add form and its mask show only once + is tapped.
+            var categories = Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap category");
+            Assert.DoesNotContain("details_popup", categories);
+            Assert.DoesNotContain("maskView", categories);
             var list = Phone.Do(phone, "tap bottomFloatingButton", "type categoryName Lashes", "tap addNewCategoryButton");
             Assert.Contains("addNewCategoryButton Button \"Update\"", phone.Run("tap button_edit#" + RowOf(list, "\"Lashes\"")));
             var renamed = Phone.Do(phone, "type categoryName Lash Lift", "tap addNewCategoryButton");

@@ -115,6 +115,7 @@ namespace PrideRio.Tests.App
             var refused = phone.Run("tap LoginAllowedCheckBox");
             Assert.Contains("lblMessage TextView \"Please Upgrade your Membership to continue.\"", refused);
             Assert.Contains("LoginAllowedCheckBox Switch [ ]", refused);
+            Assert.DoesNotContain("EditLoginText", refused);
             server.Backend.Businesses[0].Profile["BusinessAddOn"]["StaffLogin"] = 1;
             var alert = Phone.Do(phone, "tap Message_btnOk", "tap LoginAllowedCheckBox", "tap EditLoginText", "type StaffNameText duda", "type PasswordText duda2026", "type ConfirmPasswordText duda2027", "tap CancelButton");
             Assert.Contains("lblMessage TextView \"Passwords must match.\"", alert);
