@@ -116,6 +116,7 @@ namespace PrideRio.Core
                 if (t.StartTime == DateTime.MinValue || t.EndTime == DateTime.MinValue)
                 {
                      string message = "Fill valid time for "+t.Weekday;
+                    RegularResult = new List<ResultHelper<WorkSchedule>>() { new ResultHelper<WorkSchedule>() { Message = message } };
                     return;
                 }
                 else
