@@ -73,6 +73,11 @@ namespace PrideRio.Core
                     Result.Message = "Enter Phone No.";
                     return;
                 }
+                if(SelectedProfession == null)
+                {
+                    Result.Message = "Select Profession.";
+                    return;
+                }
                 // SelectedProfession must be set before saving; the chosen profession is copied
                 // onto the profile just before sending it.
                 BusinessProfile.ProfessionId = SelectedProfession.Id;
