@@ -258,9 +258,8 @@ namespace PrideRio.Core
 
                     if (Level == 3)
                     {
-                        // Both "Sms" blocks run in turn, so for isBookingAlertOn and
-                        // hourBeforeAlertIsSent the second block's Email wording is what remains,
-                        // and every other name ends up as the raw property name.
+                        // The "Sms" and "Email" groups each get their own wording; any name not
+                        // matched in a group ends up as the raw property name.
                         if (settingName == "Sms")
                         {
                             if (prop.Name == "isBookingNotificationEnableForAdmin")
@@ -284,7 +283,7 @@ namespace PrideRio.Core
                                 settingInfo.DisplayName = prop.Name;
                             }
                         }
-                        if (settingName == "Sms")
+                        if (settingName == "Email")
                         {
                             if (prop.Name == "isBookingAlertOn")
                             {
