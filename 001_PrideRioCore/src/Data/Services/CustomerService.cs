@@ -363,13 +363,10 @@ namespace PrideRio.Core.Data.Services
                 {
                     if (IsRemove)
                     {
-                        // SingleOrDefault throws if two stored entries share this Id. With
-                        // IsRemove false, duplicates can build up, and a later call with IsRemove
-                        // true would then throw.
-                        var TempCustomer = tempList.Where(p => p.Id == recentSearchCustomer.Id).SingleOrDefault();
-                        // When no entry matches, TempCustomer is null and Remove leaves the list
-                        // as it was.
-                        tempList.Remove(TempCustomer);
+                        // With IsRemove false, duplicates can build up, so every stored entry
+                        // sharing this Id is dropped here.
+                        // When no entry matches, RemoveAll leaves the list as it was.
+                        tempList.RemoveAll(p => p.Id == recentSearchCustomer.Id);
                     }
                     // Without IsRemove, a duplicate Id is appended next to the existing one.
                     tempList.Add(recentSearchCustomer);
