@@ -412,12 +412,15 @@ namespace PrideRio.Core.Data.Services
                 if (!string.IsNullOrEmpty(jsonList[1]))
                 {
                     ResultHelper<int> serviceResult = JsonConvert.DeserializeObject<ResultHelper<int>>(jsonList[1]);
-                    // When the second answer is non-empty but IsSuccess is false, nothing is added
-                    // and the result has only one element. Callers must check Count before reading
-                    // index 1.
+                    // When the second answer is non-empty but IsSuccess is false, null is added
+                    // at index 1.
                     if (serviceResult.IsSuccess)
                     {
                         batchRespose.Add(serviceResult.Result.ToList());
+                    }
+                    else
+                    {
+                        batchRespose.Add(null);
                     }
                 }
                 else
