@@ -82,9 +82,9 @@ namespace PrideRio.Core
                GiftCertificateHistoryPageResult = GiftCertificateService.GetGiftCertificateHistory(code,gcId,NextUrl);
                 if (GiftCertificateHistoryPageResult != null)
                 {
-                    // Unlike the list, an empty page leaves NextUrl unchanged, so the same URL is
-                    // requested again on the next call.
-                    if (GiftCertificateHistoryPageResult.Results.Count > 0)
+                    // As with the list, an empty page still resets the history on a first-page
+                    // load and updates NextUrl.
+                    if (GiftCertificateHistoryPageResult.Results.Count >= 0)
                     {
                         if (string.IsNullOrEmpty(NextUrl))
                         {
