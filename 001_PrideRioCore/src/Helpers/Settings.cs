@@ -35,7 +35,7 @@ namespace PrideRio.Core.Helpers
         static string NotiSettings = "noti_key";
         static string notificationSetting = string.Empty;
         const string NotificationSettingFirstTimeKey = "rs_nsfirsttime";
-        const string BackgroundImageForMobile = "FALSE";
+        const string BackgroundImageForMobile = "rs_backgroundimageformobile";
 
         static ISettings AppSettings
         {
@@ -215,7 +215,7 @@ namespace PrideRio.Core.Helpers
         {
             get
             {
-                return AppSettings.GetValueOrDefault(BackgroundImageForMobile, BackgroundImageForMobile);
+                return AppSettings.GetValueOrDefault(BackgroundImageForMobile, "FALSE");
             }
             set
             {
