@@ -34,12 +34,12 @@ namespace PrideRio.Core
         {
             try
             {
-                this.PostalCodesList = PostalCodesService.GetAllPostalCodes();
+                this.PostalCodesList = PostalCodesService.GetAllPostalCodes() ?? new List<PostalCodes>();
                 // Ordering by a bool puts false first, so enabled codes come before disabled ones;
                 // OrderBy is stable, so server order is kept within each group.
                 this.PostalCodesList = PostalCodesList.OrderBy(p => p.IsEnabled == false).ToList();
-                // Depends on PostalCodesList having been set; a null list from the service makes
-                // the OrderBy call throw.
+                // Depends on PostalCodesList having been set; a null list from the service is
+                // replaced by an empty one.
                 this.FilterByStaff(staffIds);
             }
             catch (Exception ex)
