@@ -171,9 +171,10 @@ namespace PrideRio.Core
         /// </summary>
         public void Submit()
         {
-            if (ServiceList != null || ServiceList.Count > 0)
+            if (ServiceList != null)
             {
-                // Overwrites the resource's service links with the Ids from ServiceList.
+                // Overwrites the resource's service links with the Ids from ServiceList; an empty
+                // list unlinks every service.
                 Resources.ServiceIds = ServiceList.Select(p => p.Id).ToList();
             }
             if (Resources.Id == 0)
