@@ -84,9 +84,11 @@ namespace PrideRio.Core
             try
             {
                 string JsonResultstr = ApiCaller.DeleteScheduleGroup(TokenHelper.TokenKey, Id);
-                // Unlike Insert and Update there is no empty check here, so an empty or null
-                // response goes straight to the deserializer.
-                result = JsonConvert.DeserializeObject<ResultHelper<int>>(JsonResultstr);
+                // As in Insert and Update, an empty or null response keeps the default result.
+                if (!string.IsNullOrEmpty(JsonResultstr))
+                {
+                    result = JsonConvert.DeserializeObject<ResultHelper<int>>(JsonResultstr) ?? result;
+                }
             }
             catch (Exception exc)
             {
