@@ -87,9 +87,9 @@ namespace PrideRio.Core
 				List<Profession> listProfession = ProfessionService.GetProfessions();
 				if (SelectedProfessionIds != null && SelectedProfessionIds.Count > 0)
 				{
-					// listProfession is null when the API returned nothing, which makes this call
-					// throw.
-					this.Profession = listProfession.Where(m=>SelectedProfessionIds.Contains(m.Id)).ToList();
+					// listProfession is null when the API returned nothing, so an empty list is
+					// filtered instead.
+					this.Profession = (listProfession ?? new List<Profession>()).Where(m=>SelectedProfessionIds.Contains(m.Id)).ToList();
 				}
 				else
 				{
