@@ -49,7 +49,7 @@ namespace PrideRio.Tests.Core
 
             Assert.Equal("Bo Lee : [3]", Group(Feed(1, Ten, cancelled: true), Feed(2, Ten, first: "Bo"), Feed(3, Ten, cancelled: true)).BookingCustomerDetail);
             var group = Group(Feed(1, Ten, quantity: 1), Feed(2, Ten, quantity: 2), Feed(3, Ten, quantity: 4, cancelled: true));
-            Assert.Equal(("7 People Coming : [2]", true), (group.BookingCustomerDetail, group.IsGroupBooking));
+            Assert.Equal(("3 People Coming : [2]", true), (group.BookingCustomerDetail, group.IsGroupBooking));
             Assert.Equal(new List<int> { 1, 2, 3 }, group.AppointmentIdsList);
             Assert.Equal("Cancelled", Group(Feed(1, Ten, cancelled: true), Feed(2, Ten, cancelled: true)).AppointmentStatus);
         }

@@ -52,7 +52,7 @@ namespace TalreRia.Core
                         booking.AppointmentStatus = "Cancelled";
                     }
                     // With zero active appointments the else branch still runs, giving for example
-                    // "3 People Coming : [0]" next to the Cancelled status.
+                    // "0 People Coming : [0]" next to the Cancelled status.
                     if (personsCount == 1)
                     {
                         var customerDetail = booking.Appointments.Where(q => q.IsCancelled != true).Select(q => q.CustomerFirstName + " " + q.CustomerLastName).ToList();
@@ -62,9 +62,9 @@ namespace TalreRia.Core
                     }
                     else
                     {
-                        // Sums Quantity over every appointment, cancelled ones too: quantities 1,
-                        // 2 and 4 with one cancelled give "7 People Coming : [2]".
-                        var totalGuest = booking.Appointments.Sum(x => x.Quantity);
+                        // Sums Quantity over appointments not cancelled: quantities 1, 2 and 4
+                        // with the 4 cancelled give "3 People Coming : [2]".
+                        var totalGuest = booking.Appointments.Where(x => x.IsCancelled != true).Sum(x => x.Quantity);
                         booking.BookingCustomerDetail = totalGuest + " People Coming : [" + personsCount + "]";
                     }
                     booking.IsGroupBooking = true;
