@@ -166,7 +166,7 @@ namespace PrideRio.Core.ViewModel
 
                     // weekDateRange must hold at least seven days, Sunday first, as built by
                     // SetWeekDate. TryGetValue sets the day field to null when that date is
-                    // missing from the result.
+                    // missing from the result; it then gets an empty list.
                     RecurringAvailableList.TryGetValue(weekDateRange[0].Date, out SunResultvalue);
                     RecurringAvailableList.TryGetValue(weekDateRange[1].Date, out MonResultvalue);
                     RecurringAvailableList.TryGetValue(weekDateRange[2].Date, out TuesResultvalue);
@@ -175,13 +175,13 @@ namespace PrideRio.Core.ViewModel
                     RecurringAvailableList.TryGetValue(weekDateRange[5].Date, out FriResultvalue);
                     RecurringAvailableList.TryGetValue(weekDateRange[6].Date, out SatResultvalue);
 
-                    SunResultvalue.RemoveAll(x => !x.IsAvailable || !x.IsAvailableButBlock);
-                    MonResultvalue.RemoveAll(x => !x.IsAvailable || !x.IsAvailableButBlock);
-                    TuesResultvalue.RemoveAll(x => !x.IsAvailable || !x.IsAvailableButBlock);
-                    WedResultvalue.RemoveAll(x => !x.IsAvailable || !x.IsAvailableButBlock);
-                    ThursResultvalue.RemoveAll(x => !x.IsAvailable || !x.IsAvailableButBlock);
-                    FriResultvalue.RemoveAll(x => !x.IsAvailable || !x.IsAvailableButBlock);
-                    SatResultvalue.RemoveAll(x => !x.IsAvailable || !x.IsAvailableButBlock);
+                    (SunResultvalue ??= new List<SearchResultModel>()).RemoveAll(x => !x.IsAvailable && !x.IsAvailableButBlock);
+                    (MonResultvalue ??= new List<SearchResultModel>()).RemoveAll(x => !x.IsAvailable && !x.IsAvailableButBlock);
+                    (TuesResultvalue ??= new List<SearchResultModel>()).RemoveAll(x => !x.IsAvailable && !x.IsAvailableButBlock);
+                    (WedResultvalue ??= new List<SearchResultModel>()).RemoveAll(x => !x.IsAvailable && !x.IsAvailableButBlock);
+                    (ThursResultvalue ??= new List<SearchResultModel>()).RemoveAll(x => !x.IsAvailable && !x.IsAvailableButBlock);
+                    (FriResultvalue ??= new List<SearchResultModel>()).RemoveAll(x => !x.IsAvailable && !x.IsAvailableButBlock);
+                    (SatResultvalue ??= new List<SearchResultModel>()).RemoveAll(x => !x.IsAvailable && !x.IsAvailableButBlock);
                 }
 
             }
@@ -333,7 +333,7 @@ namespace PrideRio.Core.ViewModel
                     foreach (Tax t in TaxesList)
                         t.Amount = (amountWithoutTax * t.Percentage) / 100;
                 }
-                decimal TaxPercentage = decimal.One;
+                decimal TaxPercentage = decimal.Zero;
                 if (TaxesList != null)
                     TaxPercentage = TaxesList.Sum(t => t.Percentage);
 
@@ -362,7 +362,7 @@ namespace PrideRio.Core.ViewModel
                     foreach (Tax t in TaxesList)
                         t.Amount = (amountWithoutTax * t.Percentage) / 100;
                 }
-                decimal TaxPercentage = decimal.One;
+                decimal TaxPercentage = decimal.Zero;
                 if (TaxesList != null)
                 {
                     TaxPercentage = TaxesList.Sum(t => t.Percentage);
