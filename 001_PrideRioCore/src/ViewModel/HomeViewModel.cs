@@ -161,7 +161,7 @@ namespace PrideRio.Core.ViewModel
             try
             {
                 if (isweekView)
-                    filteredAppointmentFeed = BookingFeed.Where(p => p.AppointmentStartTime.Date >= StartDate && p.AppointmentStartTime.Date < EndDate).OrderBy(p => p.AppointmentStartTime).ToList();
+                    filteredAppointmentFeed = BookingFeed.Where(p => p.AppointmentStartTime.Date >= StartDate.Date && p.AppointmentStartTime.Date < StartDate.Date.AddDays(7)).OrderBy(p => p.AppointmentStartTime).ToList();
                 else if (isMonthView)
                 {
                     // DateTime.MinValue stands for no day chosen, so the whole month is returned.
@@ -222,7 +222,7 @@ namespace PrideRio.Core.ViewModel
                         BookingFeed.Where(c => c.Id == id).Select(c => { c.IsReminderSet = isReminderSet; return c; }).ToList();
 
                     BookingList = TalreRia.Core.AppointmentHelper.GroupAppointment(BookingFeed);
-                    BookingList.Where(c => AppointmentId.Contains(c.BookingId.ToString())).Select(c => { c.IsReminderSet = true; return c; }).ToList();
+                    BookingList.Where(c => AppointmentId == c.BookingId.ToString()).Select(c => { c.IsReminderSet = isReminderSet; return c; }).ToList();
                 }
                 else
                 {
