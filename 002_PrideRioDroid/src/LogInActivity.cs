@@ -86,13 +86,13 @@ namespace PrideRio.Droid
             _retryButton.Typeface = Android.Graphics.Typeface.CreateFromAsset(Android.App.Application.Context.Assets, "fonts/fontawesome-webfont.ttf");
             _loadingLayout.Visibility = ViewStates.Gone;
 
-            // Remember me keeps the last user name and password in the settings, so they are
-            // filled in again on the next visit.
+            // Remember me keeps the last user name in the settings and fills in its password from
+            // the account store, so both are filled in again on the next visit.
             if (Settings.RememberMeKEY == "TRUE")
             {
                 _rememberCheckBox.Checked = true;
                 _userNameText.Text = Settings.UsernameKEY;
-                _passwordText.Text = Settings.PasswordKEY;
+                _passwordText.Text = CredentialsService.UserName == Settings.UsernameKEY ? CredentialsService.Password : "";
             }
 
             // A staff login is kept until logout clears StaffUserName, so the screen opens in

@@ -134,7 +134,7 @@ namespace PrideRio.Core.ViewModel
             {
                 Settings.RememberMeKEY = "TRUE";
                 Settings.UsernameKEY = username;
-                Settings.PasswordKEY = password;
+                Settings.PasswordKEY = "";
             }
             else
             {
