@@ -2,6 +2,7 @@ using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data.Services;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace PrideRio.Core.ViewModel
 {
@@ -39,9 +40,9 @@ namespace PrideRio.Core.ViewModel
             this.SelectedStaff = _currentAppointment.Staff;
             this.SelectedService = _currentAppointment.Service;
             this.SelectedDate = _currentAppointment.StartTime;
-            // Time is kept as 12-hour text and later joined with the date and parsed, so both
-            // formats must match the current culture.
-            SelectedAvailableTime = _currentAppointment.StartTime.ToString("hh:mm tt");
+            // Time is kept as 12-hour text (24-hour when the culture has no AM/PM designator) and
+            // later joined with the date and parsed, so both formats must match the current culture.
+            SelectedAvailableTime = _currentAppointment.StartTime.ToString(string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : "hh:mm tt");
         }
         public DateTime SelectedDate { get; set; }
         public string SelectedAvailableTime { get; set; }
