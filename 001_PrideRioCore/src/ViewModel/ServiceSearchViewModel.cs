@@ -367,7 +367,11 @@ namespace PrideRio.Core.ViewModel
                 {
                     foreach (var b in serviceList)
                     {
-                        serviceListNew.Add(ServiceList.Where(c => c.Id == b).ToList().FirstOrDefault());
+                        var dependentService = ServiceList.Where(c => c.Id == b).ToList().FirstOrDefault();
+                        if (dependentService != null)
+                        {
+                            serviceListNew.Add(dependentService);
+                        }
                     }
                 }
                 serviceListNew.Select(c =>
