@@ -123,7 +123,7 @@ namespace PrideRio.Core.ViewModel
             }
         }
         /// <summary>
-        /// The local note changes even when the server call fails; the offline copy is saved only
+        /// The local note changes only when the server call succeeds; the offline copy is saved only
         /// for a non-empty note, so clearing a note never reaches it.
         /// </summary>
         public void UpdateNote(string note, string dbPath)
@@ -131,6 +131,8 @@ namespace PrideRio.Core.ViewModel
             try
             {
                 this.Result = OrderService.UpdateNote(this.Order.OrderId, note);
+                if (!this.Result.IsSuccess)
+                    return;
                 this.Order.Note = note;
 
                 if (!string.IsNullOrEmpty(this.Order.Note))
@@ -252,12 +254,13 @@ namespace PrideRio.Core.ViewModel
                     // counted even when cancelled.
                     if (this.Order.Appointments.Count > 1)
                     {
+                        ServiceAmount = decimal.Zero;
                         foreach (Appointment appointment in this.Order.Appointments)
                         {
                             if (appointment.IsCancelled == false)
                             {
-                                // ServiceAmount is not reset first, so repeated calls keep adding
-                                // to it.
+                                // ServiceAmount is reset before the loop, so each call starts
+                                // from zero.
                                 ServiceAmount += appointment.Cost;
                                 this.OrderAmount = this.OrderAmount + appointment.Cost + (appointment.AddOnAmount * appointment.Quantity);
                                 this.FullOrderAmount = FullOrderAmount + appointment.Cost + (appointment.AddOnAmount * appointment.Quantity);
