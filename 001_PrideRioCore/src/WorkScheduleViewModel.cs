@@ -163,7 +163,7 @@ namespace PrideRio.Core
                         RecurringRule = new RecuringRule
                         {
                             Byday = recurringRule.Byday,
-                            Until = DateTime.Parse(recurringRule.Until.ToString("d") + " " + additional.EndTime.ToString("hh:mm:ss tt")),
+                            Until = recurringRule.Until.Date.Add(additional.EndTime.TimeOfDay),
                             Count = recurringRule.Count,
                             Freq = recurringRule.Freq,
                             RepeatEvery = recurringRule.RepeatEvery
@@ -340,10 +340,10 @@ namespace PrideRio.Core
                         SelectedScheduleGroup = gp;
                     }
                 }
-                // DayOfWeek counts Sunday as 0, so this lands on the Sunday on or before today and
-                // the next line moves to Monday. On a Sunday the result is the following Monday,
-                // e.g. Sunday Mar 10 gives a week of Mar 11 to Mar 17 23:59:59.
-                WeekStart = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek);
+                // DayOfWeek counts Sunday as 0, so it is shifted to count from Monday; this lands on
+                // the day before the Monday on or before today and the next line moves to that
+                // Monday, e.g. Sunday Mar 10 gives a week of Mar 04 to Mar 10 23:59:59.
+                WeekStart = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7) - 1);
                 WeekStart = WeekStart.AddDays(1);
                 // The week ends one second before the next Monday, so it covers Monday 00:00:00 to
                 // Sunday 23:59:59 inclusive.
@@ -452,11 +452,12 @@ namespace PrideRio.Core
             AllWorkScheduleList = new List<WorkSchedule>();
             foreach (var id in serviceIds)
             {
-                // ServiceId 0 rows match every id, so they are added once per service and can
-                // appear several times.
+                // ServiceId 0 rows match every id, so they are added once per service; the
+                // repeats are removed after the loop.
                 AllWorkScheduleList.AddRange(WorkScheduleList.Where(m => m.ServiceId == id || m.ServiceId == 0).ToList());
 
             }
+            AllWorkScheduleList = AllWorkScheduleList.Distinct().ToList();
 
             RegularWorkScheduleList = AllWorkScheduleList.Where(x => x.Type == "REGULAR" && x.ScheduleId == SelectedScheduleGroup.Id).ToList();
             FilterForRegular();
@@ -523,11 +524,9 @@ namespace PrideRio.Core
 
         public string SetFutureDates()
         {
-            // Steps forward one week: the new start is a day after the old end. After
-            // GetWorkScheduleBatch the old end is Sunday 23:59:59, so the new start is Monday
-            // 23:59:59 rather than midnight, and the end is one second short of the following
-            // Monday at that same time.
-            WeekStart = WeekEnd.AddDays(1);
+            // Steps forward one week: the new start is a week after the old start, and the end
+            // is one second short of the following Monday.
+            WeekStart = WeekStart.AddDays(7);
             WeekEnd = WeekStart.AddDays(7);
             WeekEnd = WeekEnd.AddSeconds(-1);
             return WeekStart.ToString("MMM dd") + " - " + WeekEnd.ToString("MMM dd");
