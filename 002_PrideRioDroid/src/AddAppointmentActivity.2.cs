@@ -1138,10 +1138,8 @@ namespace PrideRio.Droid
 					imm1.HideSoftInputFromWindow(CustomRepeatText.WindowToken, 0);
 
 
-				// Labels and the dialog toggle only apply when the occurrence list has entries. If
-				// customAdapterForRecurringAppointment is null this line throws, because only
-				// RecurringList is null-checked.
-				if (customAdapterForRecurringAppointment.RecurringList != null && customAdapterForRecurringAppointment.RecurringList.Count > 0)
+				// Labels and the dialog toggle only apply when the occurrence list has entries.
+				if (customAdapterForRecurringAppointment != null && customAdapterForRecurringAppointment.RecurringList != null && customAdapterForRecurringAppointment.RecurringList.Count > 0)
 				{
 						if (LayoutId == 1)
 						{
@@ -1350,6 +1348,8 @@ namespace PrideRio.Droid
 						{
 							RunOnUiThread(() =>
 							{
+								_loadingLayout.Visibility = ViewStates.Gone;
+								IsDiscountDialogOpen = false;
 								JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Something Went Wrong...\n Try After Sometime");
 							});
 						}
