@@ -476,9 +476,9 @@ namespace PrideRio.Droid
 
         private void FilterWeekListData()
         {
-            // The list is cleared first. The submit model's start dates are added to here but not
-            // cleared.
+            // The list and the submit model's start dates are cleared first.
             Vm.recurringOptionList.Clear();
+            Vm.recurringSubmitModel.Startdate.Clear();
             // Ticked weekdays take priority. Without them, the repeat falls on the selected date's
             // own weekday every N weeks.
             if (WeekList != null && WeekList.Count > 0)
@@ -543,9 +543,9 @@ namespace PrideRio.Droid
                         {
                             // WeekList is compared with upper-case enum names such as "MONDAY".
                             // DayOfWeek.ToString gives the English enum name whatever the device
-                            // culture is. The end-date check stops a matching day in the last
-                            // scanned week from running past the chosen end.
-                            if (WeekList.Contains(date_range.DayOfWeek.ToString().ToUpper()) && date_range <= end_date)
+                            // culture is. The start- and end-date checks keep matching days in the
+                            // first and last scanned weeks within the chosen range.
+                            if (WeekList.Contains(date_range.DayOfWeek.ToString().ToUpper()) && date_range >= start_date && date_range <= end_date)
                             {
                                 Vm.recurringOptionList.Add(new RecurringModel()
                                 {
