@@ -74,11 +74,14 @@ namespace PrideRio.Droid
                     // which leaves one earlier slot visible above it.
                     AvailableTimesListView.SetSelectionFromTop(loc - 1, 0);
                     // The dialog opens only while a connection is reported, so offline the list is
-                    // filled but nothing is shown and the button stays disabled until the dialog
-                    // is cancelled.
+                    // filled but nothing is shown and the button is re-enabled.
                     if (CrossConnectivity.Current.IsConnected)
                     {
                         dialog.Show();
+                    }
+                    else
+                    {
+                        SelectedView.Enabled = true;
                     }
 
                 }
@@ -91,7 +94,11 @@ namespace PrideRio.Droid
                     ShowAlertDialog("Something Went Wrong...\n Try After Sometime");
                 }
             }
-            // Set by item taps; the OK handler reads _selectedItemStartTime instead.
+            else
+            {
+                SelectedView.Enabled = true;
+            }
+            // Set by item taps; the OK handler ignores the press until a slot has been tapped.
             int position = -1;
 
             AvailableTimesListView.ItemClick += (object sender, AdapterView.ItemClickEventArgs e) =>
@@ -99,7 +106,7 @@ namespace PrideRio.Droid
                 try
                 {
                     AvailableTime selectedView = Vm.AvailableTimeList.ElementAtOrDefault(e.Position);
-                    // If nothing is tapped, OK uses whatever _selectedItemStartTime held before.
+                    // OK reads _selectedItemStartTime only after a slot has been tapped here.
                     _selectedItemStartTime = selectedView.StartTime;
                     position = e.Position;
                     customAdapterForTimeList.setSelectedIndex(e.Position);
@@ -110,6 +117,10 @@ namespace PrideRio.Droid
             };
             OkButton.Click += (object sender, EventArgs e) =>
            {
+               if (position < 0)
+               {
+                   return;
+               }
                SelectedView.Enabled = true;
                // Lower-case 12-hour text such as "02:30pm". The same string is stored as the
                // recurring time, shown on the second-date button and parsed back into a DateTime
