@@ -97,17 +97,17 @@ namespace PrideRio.Droid
                             // date at EndDateTime's time, and the chosen slot
                             // (SelectedAvailableTime) is the time that gets checked.
                             dealStartDateTime = Vm.deal.StartDateTime;
-                            dealEndDateTime = DateTime.Parse(Vm.deal.ExpiresOn.ToString("d") + " " + Vm.deal.EndDateTime.ToString("h:mm tt"));
+                            dealEndDateTime = Vm.deal.ExpiresOn.Date + Vm.deal.EndDateTime.TimeOfDay;
                             SelectedDateTime = DateTime.Parse(Vm.SelectedDate.ToString("d") + " " + Vm.SelectedAvailableTime);
                         }
                     }
                     else
                     {
                         // Multi-day deal. The window is StartDateTime to EndDateTime, and the
-                        // checked time is EndDateTime's time on the selected date.
+                        // checked time is the chosen slot (SelectedAvailableTime) on the selected date.
                         dealStartDateTime = Vm.deal.StartDateTime;
                         dealEndDateTime = Vm.deal.EndDateTime;
-                        SelectedDateTime = DateTime.Parse(Vm.SelectedDate.ToString("d") + " " + Vm.deal.EndDateTime.ToString("h:mm tt"));
+                        SelectedDateTime = DateTime.Parse(Vm.SelectedDate.ToString("d") + " " + Vm.SelectedAvailableTime);
                     }
                     // A null or empty BYDAY leaves DayBased true, so the deal applies on any
                     // weekday. Otherwise the selected date's full weekday name, uppercased in the
