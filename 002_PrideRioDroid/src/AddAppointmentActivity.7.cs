@@ -12,6 +12,7 @@ using Newtonsoft.Json;
 using Square.Picasso;
 using System;
 using System.Linq;
+using System.Globalization;
 using Plugin.Connectivity;
 using View = Android.Views.View;
 using Android.Support.V4.Content;
@@ -62,10 +63,9 @@ namespace PrideRio.Droid
                     DateTime ApplyExpirationTime = DateTime.Now;
                     bool IsDayForCoupon = true;
 
-                    // The "h:mm tt" format follows the current culture, so the "11:59 PM"
-                    // comparison below only matches where the AM/PM designator is rendered as
-                    // "PM".
-                    var DealEndTime = Vm.deal.EndDateTime.ToString("h:mm tt");
+                    // The "h:mm tt" format uses the invariant culture, so the "11:59 PM"
+                    // comparison below matches whatever the device language is.
+                    var DealEndTime = Vm.deal.EndDateTime.ToString("h:mm tt", CultureInfo.InvariantCulture);
                     if (Vm.deal.StartDateTime.Date == Vm.deal.EndDateTime.Date)
                     {
 
@@ -75,10 +75,9 @@ namespace PrideRio.Droid
                         {
                             ApplyEndTime = Vm.deal.StartDateTime;
                             ApplyExpirationTime = Vm.deal.ExpiresOn;
-                            // DateTime.Parse rebuilds the value from culture-formatted text. The
-                            // "d" short date and the "h:mm tt" time must parse back under the same
-                            // culture, or Parse throws a FormatException.
-                            ApplyStartTime = DateTime.Parse(Vm.SelectedDate.ToString("d") + " " + Vm.deal.ExpiresOn.ToString("h:mm tt"));
+                            // DateTime.Parse rebuilds the value from text that is formatted and
+                            // parsed back under the invariant culture.
+                            ApplyStartTime = DateTime.Parse(Vm.SelectedDate.ToString("d", CultureInfo.InvariantCulture) + " " + Vm.deal.ExpiresOn.ToString("h:mm tt", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -86,7 +85,7 @@ namespace PrideRio.Droid
                             // The window end takes its date from ExpiresOn and its clock time from
                             // EndDateTime. For example, ExpiresOn of 10 June with an EndDateTime
                             // of 6:00 PM gives 10 June 6:00 PM.
-                            ApplyExpirationTime = DateTime.Parse(Vm.deal.ExpiresOn.ToString("d") + " " + Vm.deal.EndDateTime.ToString("h:mm tt"));
+                            ApplyExpirationTime = DateTime.Parse(Vm.deal.ExpiresOn.ToString("d", CultureInfo.InvariantCulture) + " " + Vm.deal.EndDateTime.ToString("h:mm tt", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                             // Only this branch tests the appointment time the user actually
                             // picked. Vm.SelectedAvailableTime must be text that Parse accepts
                             // after the short date.
@@ -109,9 +108,9 @@ namespace PrideRio.Droid
                     if (Vm.deal.BYDAY != null && Vm.deal.BYDAY.Count > 0)
                     {
                         // The selected date's weekday name is upper-cased before the lookup, for
-                        // example "MONDAY". The name comes from the current culture, so BYDAY
-                        // entries only match when they are written in that language.
-                        if (Vm.deal.BYDAY.Contains(Vm.SelectedDate.ToString("dddd").ToUpper()))
+                        // example "MONDAY". The name comes from the invariant culture, so it
+                        // does not depend on the device language.
+                        if (Vm.deal.BYDAY.Contains(Vm.SelectedDate.ToString("dddd", CultureInfo.InvariantCulture).ToUpperInvariant()))
                         {
                             IsDayForCoupon = true;
                         }
