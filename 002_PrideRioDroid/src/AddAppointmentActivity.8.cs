@@ -195,7 +195,8 @@ namespace PrideRio.Droid
                 {
                     // Layout 6 keeps only days that fall on the same weekday as the appointment.
                     // Any other layout adds every day from the start through the end date.
-                    // Startdate is not reset here, so it keeps what was in it before.
+                    // Startdate is reset here along with the option list.
+                    Vm.recurringSubmitModel.Startdate = new List<DateTime>();
                     Vm.recurringOptionList.Clear();
                     for (var i = Vm.SelectedDate; i <= e.Date; i = i.AddDays(1))
                     {
