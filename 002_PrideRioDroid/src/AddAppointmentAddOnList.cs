@@ -311,8 +311,12 @@ namespace PrideRio.Droid
 
 					if (AddOnsType == CustomFormType.MultiChoiceCheckBox)
 					{
-						// A checkbox group with null or empty items is skipped, so it adds no
-						// child view.
+						// A checkbox group with null or empty items adds an empty placeholder
+						// view, so SetValue still lines up children with add-ons.
+						if (_Addons.Items == null || _Addons.Items.Count == 0)
+						{
+							_linearLayout.AddView(new LinearLayout(this));
+						}
 						if (_Addons.Items != null)
 						{
 							if (_Addons.Items.Count > 0)
