@@ -262,6 +262,10 @@ namespace PrideRio.Droid
                     if(customFormMaster!=null)
                     {
                         IsEditMode = true;
+                        if (customFormMaster.ServiceIds == null)
+                        {
+                            customFormMaster.ServiceIds = new List<int>();
+                        }
                         if(customFormMaster.ServiceIds!=null && customFormMaster.ServiceIds.Count>0)
                         {
                             IsAllServiceSelected = false;
