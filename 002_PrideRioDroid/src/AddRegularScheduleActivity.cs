@@ -994,7 +994,7 @@ namespace PrideRio.Droid
 
             // "Select " plus ServiceAlias is the text OnActivityResult shows when the service
             // picker returns nothing. Matching that text counts as no service chosen.
-            if (ServiceLabel.Text == "Select " + ServiceAlias)
+            if (ServiceLabel.Text == "Select " + ServiceAlias || SelectedServiceIdList.Count == 0)
             {
                 JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Select " + ServiceAlias);
                 return;
@@ -1036,6 +1036,7 @@ namespace PrideRio.Droid
                                 // This return ends only the lambda, not the worker thread.
                                 return;
                             });
+                            return;
                         }
                         this.RunOnUiThread(() =>
                         {
