@@ -144,15 +144,18 @@ namespace PrideRio.Droid
                         Vm.Resources.IsEnabled = ActiveCheckBox.Checked;
                         Vm.Submit();
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        string message = ExceptionHandlerClass.CheckExceptionHandle(ex);
                         RunOnUiThread(new Action(() =>
                         {
                             LoadingLayout.Visibility = ViewStates.Gone;
+                            JsonConvertionHelper.ShowAlertDialog(this, "Alert", message);
                         }));
+                        return;
                     }
-                    // This runs whether or not the try block threw, so after a failure the UI
-                    // reads Vm.Result, which may still hold the outcome of an earlier submit.
+                    // This runs only when the try block completed, so the UI reads the Vm.Result
+                    // set by this submit.
                     RunOnUiThread(new Action(() =>
                     {
                         LoadingLayout.Visibility = ViewStates.Gone;
@@ -235,7 +238,7 @@ namespace PrideRio.Droid
                 }
                 AddButton.Text = "Update";
                 IsEditMode = true;
-                if (MainApp.BusinessSetting.ResourceAlias != null && !string.IsNullOrEmpty(MainApp.BusinessSetting.ResourceAlias.singular))
+                if (MainApp.BusinessSetting != null && MainApp.BusinessSetting.ResourceAlias != null && !string.IsNullOrEmpty(MainApp.BusinessSetting.ResourceAlias.singular))
                 {
                     BackText.Text = "Edit " + MainApp.BusinessSetting.ResourceAlias.singular;
                 }
