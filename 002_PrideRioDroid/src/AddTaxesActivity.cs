@@ -114,8 +114,8 @@ namespace PrideRio.Droid
                         {
                             LoadingLayout.Visibility = ViewStates.Gone;
 
-                            // A null Result reaches the else branch, where reading Message throws
-                            // on the UI thread.
+                            // A null Result reaches the else branch, which shows a general message
+                            // instead of reading Message.
                             if (Vm.Result != null && Vm.Result.IsSuccess == true)
                             {
                                 // Ok tells TaxesListActivtiy to reload its list.
@@ -124,7 +124,7 @@ namespace PrideRio.Droid
                             }
                             else
                             {
-                                JsonConvertionHelper.ShowAlertDialog(this, "Alert", Vm.Result.Message);
+                                JsonConvertionHelper.ShowAlertDialog(this, "Alert", Vm.Result != null ? Vm.Result.Message : "Unable to save tax.\n\n Please Try Again.");
                             }
                         });
                     }
