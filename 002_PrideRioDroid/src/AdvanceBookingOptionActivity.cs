@@ -175,13 +175,15 @@ namespace PrideRio.Droid
                 {
                     Vm.UpdateSetting(key, valueType);
                 }
-                catch
+                catch (System.Exception ex)
                 {
+                    string message = ExceptionHandlerClass.CheckExceptionHandle(ex);
                     RunOnUiThread(() =>
                     {
                         LoadingLayout.Visibility = ViewStates.Gone;
-                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", Vm.PolicyResult.Message);
+                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", message);
                     });
+                    return;
                 }
 
                 RunOnUiThread(() =>
