@@ -92,7 +92,7 @@ namespace PrideRio.Droid
                 SearchButton.Visibility = ViewStates.Visible;
                 // Search filters the current adapter rows locally; it does nothing until the first
                 // load has produced a list.
-                if (Vm.BookingAlertReportList != null)
+                if (CustomAdapterForAlertReports != null)
                     CustomAdapterForAlertReports.GetFilter(SearchText.Text);
             };
 
@@ -207,18 +207,17 @@ namespace PrideRio.Droid
                     });
                 }
 
-                // Guarantees a non-null list so the adapter and the Count shown below never see
-                // null, even after a failed call.
-                if (Vm.BookingAlertReportList == null)
-                    Vm.BookingAlertReportList = new List<BookingAlertReport>();
-
-
-                // A new adapter is built on every load and swapped in; handlers that reach the
-                // adapter through this field always see the latest one.
-                CustomAdapterForAlertReports = new CustomAdapterForAlertReports(this, Vm.BookingAlertReportList);
-
                 RunOnUiThread(() =>
                 {
+                    // Guarantees a non-null list so the adapter and the Count shown below never see
+                    // null, even after a failed call.
+                    if (Vm.BookingAlertReportList == null)
+                        Vm.BookingAlertReportList = new List<BookingAlertReport>();
+
+                    // A new adapter is built on every load and swapped in; handlers that reach the
+                    // adapter through this field always see the latest one.
+                    CustomAdapterForAlertReports = new CustomAdapterForAlertReports(this, Vm.BookingAlertReportList);
+
                     LoadingLayout.Visibility = ViewStates.Gone;
                     ListView.Adapter = CustomAdapterForAlertReports;
                     ListView.EmptyView = EmptyView;
