@@ -130,11 +130,11 @@ namespace PrideRio.Droid
                             // cost, and it uses the device's current culture.
                             decimal totalAddOnAmount = (from p in SelectedLocationContract.AppointmentAddonList.ToList()
                                                         select decimal.Parse(p.Cost)).Sum();
-                            // SelectedPosition comes from the filtered list, but here it indexes
-                            // the unfiltered recurringOptionList, so the two agree only when no
-                            // appointment before it is removed.
-                            Vm.recurringOptionList[SelectedPosition].Addonamount = totalAddOnAmount;
-                            Vm.recurringOptionList[SelectedPosition].AddonList = SelectedLocationContract.AppointmentAddonList;
+                            // SelectedPosition comes from the filtered list, so it indexes
+                            // recurringList, whose entries are the same objects held in
+                            // Vm.recurringOptionList.
+                            recurringList[SelectedPosition].Addonamount = totalAddOnAmount;
+                            recurringList[SelectedPosition].AddonList = SelectedLocationContract.AppointmentAddonList;
                             // SelectedRecurringModel and the adapter's row are written as well,
                             // because the list rows are drawn from the adapter's list rather than
                             // from Vm.
