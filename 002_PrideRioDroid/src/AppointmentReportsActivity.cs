@@ -358,8 +358,12 @@ namespace PrideRio.Droid
                             // are sent to the report.
                             if (FilterVm.SelectedService != null && FilterVm.SelectedService.Count > 0)
                                 service = FilterVm.SelectedService[0].Id;
+                            else
+                                service = 0;
                             if (FilterVm.SelectedStaff != null && FilterVm.SelectedStaff.Count > 0)
                                 staff = FilterVm.SelectedStaff[0].Id;
+                            else
+                                staff = 0;
                             discountCode = FilterVm.DiscountCode;
                             ClearFilterButton.Visibility = ViewStates.Visible;
                             LoadData(true);
