@@ -179,6 +179,7 @@ namespace PrideRio.Droid
                 var newDate = DateTime.FromOADate(date);
                 // Java Calendar months are zero-based and .NET months are one-based. For example,
                 // March (3) becomes 2.
+                _calendar.Set(Java.Util.CalendarField.DayOfMonth, 1);
                 _calendar.Set(Java.Util.CalendarField.Month, newDate.Month - 1);
                 _calendar.Set(Java.Util.CalendarField.Year, newDate.Year);
                 materialCalendar.SetCurrentDate(_calendar);
@@ -340,7 +341,7 @@ namespace PrideRio.Droid
                     if (activity.dateList.Contains(newDate1))
                     {
                         activity.dateList.Remove(newDate1);
-                        activity.adapter.NotifyDataSetChanged();
+                        activity.adapter?.NotifyDataSetChanged();
 
                     }
                     else
@@ -349,7 +350,7 @@ namespace PrideRio.Droid
                         // The list is re-sorted after every add so the grid beneath the calendar
                         // stays in date order no matter which order the days were tapped in.
                         activity.dateList.Sort();
-                        activity.adapter.NotifyDataSetChanged();
+                        activity.adapter?.NotifyDataSetChanged();
 
                     }
                 }
