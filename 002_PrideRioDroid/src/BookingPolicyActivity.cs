@@ -162,12 +162,13 @@ namespace PrideRio.Droid
                 {
                     Vm.UpdateBusinessPolicy(appointment, cancellation, termsConditions);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    string message = ExceptionHandlerClass.CheckExceptionHandle(ex);
                     RunOnUiThread(() =>
                     {
                         LoadingLayout.Visibility = ViewStates.Gone;
-                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", Vm.PolicyResult.Message);
+                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", message);
                     });
                     return;
                 }
