@@ -255,14 +255,14 @@ namespace PrideRio.Droid
         }
         /// <summary>
         /// Builds the whole limit from the current controls whatever the type, so hidden fields are
-        /// also sent. Convert.ToInt32 throws on text that is not a number.
+        /// also sent. A count that is not a number falls back to the saved count.
         /// </summary>
         void UpdateBookingLimit()
         {
             isAllowInternational = isDetectCustomerTimezone = isDomains = false;
             var bookingLimitModel = new BookingLimit()
             {
-                BookingAllowed = Convert.ToInt32(NoOfBookingText.Text),
+                BookingAllowed = int.TryParse(NoOfBookingText.Text, out int bookingCount) ? bookingCount : MainApp.BusinessSetting.BookingLimit.BookingAllowed,
                 DayFrom = WeekDayList[WeeklyListSpinner.SelectedItemPosition],
                 DateFrom = MonthlyListSpinner.SelectedItemPosition + 1,
                 MonthFrom = YearlyList[YearlyListSpinner.SelectedItemPosition],
@@ -426,8 +426,9 @@ namespace PrideRio.Droid
                         LoadingLayout.Visibility = ViewStates.Gone;
                         JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Something went wrong..");
                     });
+                    return;
                 }
-                // This runs after the try block in every case. It reads Vm.Result to decide
+                // This runs once the call has returned without an exception. It reads Vm.Result to decide
                 // between showing the error message and applying the change to the cache.
                 RunOnUiThread(() =>
                 {
