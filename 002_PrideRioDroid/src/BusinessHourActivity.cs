@@ -477,10 +477,12 @@ namespace PrideRio.Droid
 				ServiceButton.SetTextColor(Color.ParseColor("#17a2c4"));
 				IsStaffLayout = false;
 				// In the service layout the rows are services shown for one staff member, and the
-				// first staff member is the default. This indexes StaffList[0] directly, so it
-				// needs a non-empty staff list.
-				SelectionText.Text =Vm.StaffList[0].Name  ;
-				SetStaff (Vm.StaffList[0]);
+				// first staff member is the default; while no staff is loaded the selection is left
+				// as it is.
+				if(Vm.StaffList!=null && Vm.StaffList.Count>0){
+					SelectionText.Text =Vm.StaffList[0].Name  ;
+					SetStaff (Vm.StaffList[0]);
+				}
 			};
 			#endregion
 
@@ -489,8 +491,10 @@ namespace PrideRio.Droid
 				StaffButton.SetTextColor(Color.ParseColor("#85858b"));
 				ServiceButton.SetTextColor(Color.ParseColor("#17a2c4"));
 				IsStaffLayout = false;
-				SelectionText.Text = Vm.StaffList[0].Name ;
-				SetStaff (Vm.StaffList[0]);
+				if(Vm.StaffList!=null && Vm.StaffList.Count>0){
+					SelectionText.Text = Vm.StaffList[0].Name ;
+					SetStaff (Vm.StaffList[0]);
+				}
 			};
 			#endregion
 
@@ -882,10 +886,11 @@ namespace PrideRio.Droid
 					}
 					// A copy of the fetched list is given to the adapter, so clearing
 					// IrregularScheduleList later does not empty what is on screen.
-					IrregularScheduleAdapter.ScheduleList=IrregularScheduleList.ToList();
+					var fetchedList=IrregularScheduleList.ToList();
 					RunOnUiThread (() => {
 						loadingLayout.Visibility=ViewStates.Gone;
 						try{
+							IrregularScheduleAdapter.ScheduleList=fetchedList;
 							IrregularScheduleAdapter.NotifyDataSetChanged();
 							}catch{
 						}
@@ -2473,7 +2478,8 @@ namespace PrideRio.Droid
 								activity.ReloadIrregularListData (activity.SelectedIrregularDate);
 							}else{
 								activity.RunOnUiThread(()=>{
-									JsonConvertionHelper.ShowAlertDialog(activity,"Alert", activity.Vm.IntResult.Message);
+									activity.loadingLayout.Visibility=ViewStates.Gone;
+									JsonConvertionHelper.ShowAlertDialog(activity,"Alert", activity.Vm.IntResult!=null ? activity.Vm.IntResult.Message : "Something went wrong..");
 								});
 							}
 						} catch {
@@ -2513,8 +2519,12 @@ namespace PrideRio.Droid
 					}
 				}else{
 					// ServiceId 0 stands for all services. The label is built from the business's
-					// singular service alias, which must be set.
-					holder.ServiceNameText.Text = "All "+MainApp.BusinessSetting.ServiceAlias.singular;
+					// singular service alias when one is set.
+					if(MainApp.BusinessSetting!=null && MainApp.BusinessSetting.ServiceAlias!=null && !string.IsNullOrEmpty(MainApp.BusinessSetting.ServiceAlias.singular)){
+						holder.ServiceNameText.Text = "All "+MainApp.BusinessSetting.ServiceAlias.singular;
+					}else{
+						holder.ServiceNameText.Text = "All services";
+					}
 							holder.View.SetBackgroundColor(Color.ParseColor("#638EDE"));
 				}
 
