@@ -56,6 +56,7 @@ namespace PrideRio.Droid
                         {
                             LoadingLayout.Visibility = ViewStates.Gone;
                         });
+                        return;
                     }
                     RunOnUiThread(() =>
                     {
