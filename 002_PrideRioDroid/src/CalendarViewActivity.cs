@@ -637,6 +637,7 @@ namespace PrideRio.Droid
                             LoadingLayout.Visibility = ViewStates.Gone;
 
                         });
+                        return;
                     }
                     RunOnUiThread(() =>
                     {
@@ -652,16 +653,19 @@ namespace PrideRio.Droid
                         // This marks the list as covering the whole month, not a single tapped
                         // day. EndAnimationRunnable and the filter handling read it.
                         IsMonthSelected = true;
-                        var Revenue = Vm.MonthBookingFeed.Where(x => !(x.IsCancelled)).Select(x => x.Cost).ToList().Sum();
-						// A zero total is shown without decimal formatting. Any other value goes
-						// through FormatHelper. For example, 0 prints as the currency symbol
-						// followed by 0, while 45.5 is formatted.
-						if (Revenue == 0)
-							RevenueText.Text = MainApp.CurrencySymbol + Revenue;
-						else
-							RevenueText.Text = MainApp.CurrencySymbol + FormatHelper.SetDecimalFormat(Revenue);
-                        TotalText.Text = Vm.MonthBookingFeed.Count.ToString();
-                        FillAppointmentsInMonthViewCalendar();
+                        if (Vm.MonthBookingFeed != null)
+                        {
+                            var Revenue = Vm.MonthBookingFeed.Where(x => !(x.IsCancelled)).Select(x => x.Cost).ToList().Sum();
+							// A zero total is shown without decimal formatting. Any other value goes
+							// through FormatHelper. For example, 0 prints as the currency symbol
+							// followed by 0, while 45.5 is formatted.
+							if (Revenue == 0)
+								RevenueText.Text = MainApp.CurrencySymbol + Revenue;
+							else
+								RevenueText.Text = MainApp.CurrencySymbol + FormatHelper.SetDecimalFormat(Revenue);
+                            TotalText.Text = Vm.MonthBookingFeed.Count.ToString();
+                            FillAppointmentsInMonthViewCalendar();
+                        }
                         DateLabel.Text = SelectedDate.ToString("MMMM yyyy");
                     });
                 });
@@ -704,6 +708,7 @@ namespace PrideRio.Droid
                             LoadingLayout.Visibility = ViewStates.Gone;
 
                         });
+                        return;
                     }
                     RunOnUiThread(() =>
                     {
