@@ -65,8 +65,8 @@ namespace PrideRio.Droid
 		{
 			// StaffList is always rebuilt from FilterList, so narrowing then widening the search
 			// restores entries; matching ignores case on both name and e-mail, and an empty
-			// searchText matches every entry with a name and e-mail.
-			StaffList = FilterList.Where(p =>p.Name.ToLower().Contains(searchText.ToLower())||p.Email.ToLower().Contains(searchText.ToLower())).ToList();
+			// searchText matches every entry with a name or an e-mail.
+			StaffList = FilterList.Where(p =>(p.Name != null && p.Name.ToLower().Contains(searchText.ToLower()))||(p.Email != null && p.Email.ToLower().Contains(searchText.ToLower()))).ToList();
 			NotifyDataSetChanged ();
 		}
 		public override View GetView(int position, View convertView, ViewGroup parent)
