@@ -81,9 +81,9 @@ namespace PrideRio.Droid
             {
                 holder = (CustomerAppointmentViewHolder)convertView.Tag;
             }
-            // The service color is drawn into the row background drawable itself; recycled rows
-            // share that drawable's state, so it is reset on every bind.
-            drawable = (GradientDrawable)holder.ServiceColorView.Background;
+            // The service color is drawn into the row background drawable itself; it is mutated so
+            // each row keeps its own state, and reset on every bind since rows are recycled.
+            drawable = (GradientDrawable)holder.ServiceColorView.Background.Mutate();
             try
             {
                 drawable.SetColor(Color.ParseColor(item.ServiceColor));
