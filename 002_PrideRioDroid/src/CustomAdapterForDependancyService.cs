@@ -117,11 +117,11 @@ namespace PrideRio.Droid
             // without the colour tint in those cases.
             try
             {
-                LayerDrawable localLayerDrawable = (LayerDrawable)viewHolder.LogoImage.Background;
+                LayerDrawable localLayerDrawable = (LayerDrawable)viewHolder.LogoImage.Background.Mutate();
                 GradientDrawable localGradientDrawable = (GradientDrawable)localLayerDrawable.FindDrawableByLayerId(Resource.Id.profile_image_border_left);
                 localGradientDrawable.SetStroke(2, Color.ParseColor(item.Color));
 
-                LayerDrawable localTextLayerDrawable = (LayerDrawable)viewHolder.UserNameTextImage.Background;
+                LayerDrawable localTextLayerDrawable = (LayerDrawable)viewHolder.UserNameTextImage.Background.Mutate();
                 GradientDrawable localTextGradientDrawable = (GradientDrawable)localTextLayerDrawable.FindDrawableByLayerId(Resource.Id.profile_image_border_right);
                 localTextGradientDrawable.SetColor((int)(Color.ParseColor(item.Color)));
             }
