@@ -18,8 +18,7 @@ using PrideRio.Droid;
 
 /// <summary>
 /// Runnable that loads a review's customer picture and sets it on the row's image view. Run does
-/// the download and the view update in the same call, so where it runs decides which thread touches
-/// the view.
+/// the download on the calling thread and posts the view update to the UI thread.
 /// </summary>
 public class ImplementRunnable : Java.Lang.Object, IRunnable
 {
@@ -42,7 +41,7 @@ public class ImplementRunnable : Java.Lang.Object, IRunnable
 
         if (imageBitmap != null)
         {
-            _holder.logoImage.SetImageBitmap(imageBitmap);
+            _holder.logoImage.Post(() => _holder.logoImage.SetImageBitmap(imageBitmap));
         }
     }
 }
