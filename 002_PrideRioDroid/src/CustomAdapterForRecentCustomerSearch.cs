@@ -193,6 +193,7 @@ namespace PrideRio.Droid
                 this.url = url;
                 this.views = views;
                 this.position = position;
+                logoImage.Tag = new Java.Lang.Integer(position);
                 logoImage.Visibility = ViewStates.Invisible;
             }
             protected override Bitmap RunInBackground(params string[] @params)
@@ -212,8 +213,10 @@ namespace PrideRio.Droid
             }
             protected override void OnPostExecute(Bitmap result)
             {
-                // A null bitmap leaves the image hidden.
-                if (result != null)
+                // A null bitmap leaves the image hidden; a result for a row that has since been
+                // rebound to another position is not shown.
+                var tag = logoImage.Tag as Java.Lang.Integer;
+                if (result != null && tag != null && tag.IntValue() == position)
                 {
                     logoImage.SetImageBitmap(result);
                     logoImage.Visibility = ViewStates.Visible;

@@ -1,4 +1,4 @@
-// Stand-in for the Java.Lang types of Mono.Android that the app calls (Runnable, Thread and its uncaught-exception handler, Math).
+// Stand-in for the Java.Lang types of Mono.Android that the app calls (Runnable, Thread and its uncaught-exception handler, Integer, Math).
 using System;
 
 namespace Java.Lang
@@ -25,6 +25,13 @@ namespace Java.Lang
 
         // Kept only: the stand-in has no Java exceptions of its own to hand to it.
         public static IUncaughtExceptionHandler DefaultUncaughtExceptionHandler { get; set; }
+    }
+
+    public sealed class Integer : Object
+    {
+        readonly int value;
+        public Integer(int value) { this.value = value; }
+        public int IntValue() => value;
     }
 
     public static class Math
