@@ -203,8 +203,8 @@ namespace PrideRio.Droid
                     var RatingType = MiscellaneousHelper.GetReviewRatingType(review.Rating);
                     holder.ratingText.Text = RatingType;
                     // Turns the literal two-character sequence backslash-n into real line breaks.
-                    // A null Comment throws here.
-                    var comment = review.Comment.Replace(@"\n", System.Environment.NewLine);
+                    // A null Comment is shown as empty text.
+                    var comment = (review.Comment ?? string.Empty).Replace(@"\n", System.Environment.NewLine);
                     holder.commentText.Text = comment;
                     holder.ReviewDateText.Text = review.ReviewDate.ToString("dddd, MMM dd, yyyy");
                     holder.customerText.Text = FormatHelper.ProperCase(review.CustomerFirstName) + " " + FormatHelper.ProperCase(review.CustomerLastName);
