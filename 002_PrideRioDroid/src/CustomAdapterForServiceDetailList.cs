@@ -172,10 +172,10 @@ namespace PrideRio.Droid
 					// not a layer drawable, leaves the colours from the previous bind.
 					try
 					{
-						var backgroundView = (LayerDrawable)holder.LogoImage.Background;
+						var backgroundView = (LayerDrawable)holder.LogoImage.Background.Mutate();
 						var image = (GradientDrawable)backgroundView.FindDrawableByLayerId(Resource.Id.item_info);
 						image.SetStroke(2, Color.ParseColor(item.Color));
-						var background = (LayerDrawable)holder.UserNameTextImage.Background;
+						var background = (LayerDrawable)holder.UserNameTextImage.Background.Mutate();
 						var gradientDrawable = (GradientDrawable)background.FindDrawableByLayerId(Resource.Id.bgLabelEmplate);
 						gradientDrawable.SetColor(Color.ParseColor(item.Color));
 					}
@@ -200,11 +200,15 @@ namespace PrideRio.Droid
 					// and then "7.5". Otherwise 12.50m prints "12.50" and trims to "12.5".
 					if (units > 2)
 					{
-						price = MainApp.CurrencySymbol + " " + string.Format("{0:0.00}", item.Price).TrimEnd('0').TrimEnd('.');
+						price = MainApp.CurrencySymbol + " " + string.Format("{0:0.00}", item.Price).TrimEnd('0').TrimEnd(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToCharArray());
+					}
+					else if (units > 0)
+					{
+						price = MainApp.CurrencySymbol + " " + item.Price.ToString().TrimEnd('0').TrimEnd(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToCharArray());
 					}
 					else
 					{
-						price = MainApp.CurrencySymbol + " " + item.Price.ToString().TrimEnd('0').TrimEnd('.');
+						price = MainApp.CurrencySymbol + " " + item.Price.ToString();
 					}
 					holder.costText.Text = "Price: " + price;
 					holder.CapacityText.Text = "Capacity: "+item.Capacity.ToString();
