@@ -163,17 +163,17 @@ namespace PrideRio.Droid
                         activtiy.Vm.Delete(tax.TaxId);
                         activtiy.RunOnUiThread(() => {
                             activtiy.LoadingLayout.Visibility = Android.Views.ViewStates.Gone;
-                            // When the call fails with a null IntResult, the else branch throws on
-                            // the UI thread while reading Message.
+                            // When the call fails with a null IntResult, no alert is shown.
                             if ((activtiy.Vm.IntResult != null) && (activtiy.Vm.IntResult.IsSuccess))
                             {
                                 // Removing from the adapter's current List drops the row from the
                                 // view without fetching again.
                                 activtiy.CustomAdapter.List.Remove(tax);
+                                activtiy.CustomAdapter.FilterList.Remove(tax);
                                 activtiy.CustomAdapter.NotifyDataSetChanged();
 
                             }
-                            else
+                            else if (activtiy.Vm.IntResult != null)
                             {
                                 JsonConvertionHelper.ShowAlertDialog(activtiy, "Alert", activtiy.Vm.IntResult.Message);
                             }
