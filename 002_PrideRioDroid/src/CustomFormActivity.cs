@@ -158,9 +158,9 @@ namespace PrideRio.Droid
                                 isEmpty = true;
                                 return;
                             }
-                            // isvalid is true for an empty date, so an optional date left blank
+                            // IsValid is true for an empty date, so an optional date left blank
                             // still passes.
-                            if (isvalid == false)
+                            if (IsValid(_cutomFormList[i].Value) == false)
                             {
                                 ShowAlertDialog("Please fill valid date");
                                 isEmpty = true;
@@ -547,14 +547,11 @@ namespace PrideRio.Droid
                     {
 
                         EditText Value = (EditText)childView;
-                        // An empty box does not overwrite an earlier date, so clearing the field
-                        // keeps the value from the last read.
-                        if (!string.IsNullOrEmpty(Value.Text))
-                        {
-                            _cutomFormList[i].Value = Value.Text;
-                        }
-                        // Validates the stored value, not the box text, so a previously stored
-                        // date is what gets checked after the field is cleared.
+                        // An empty box clears the stored date, so the required check sees it as
+                        // missing.
+                        _cutomFormList[i].Value = string.IsNullOrEmpty(Value.Text) ? null : Value.Text;
+                        // Validates the stored value, which always matches the box text after
+                        // the read above.
                         isvalid = IsValid(_cutomFormList[i].Value);
                     }
                     else if (customFormType == CustomFormType.Checkbox)
