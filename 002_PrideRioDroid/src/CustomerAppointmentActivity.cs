@@ -79,11 +79,13 @@ namespace PrideRio.Droid
                 loadingLayout.Visibility = ViewStates.Visible;
                 Thread t = new Thread(() =>
                 {
+                    bool loaded = false;
                     try
                     {
                         // Errors are swallowed, but the loader is still hidden afterwards and
                         // nothing is appended.
                         Vm.GetCustomerAppointments(Vm.Customer.Id);
+                        loaded = true;
                     }
                     catch
                     {
@@ -93,7 +95,7 @@ namespace PrideRio.Droid
                     {
                         //set loader gone
                         loadingLayout.Visibility = ViewStates.Gone;
-                        if (Vm.BookingFeedList != null)
+                        if (loaded && Vm.BookingFeedList != null)
                         {
                             BookingFeedList.AddRange(Vm.BookingFeedList);
                             CustomAdapterForCustomerAppointmentList.BookingList = BookingFeedList;
