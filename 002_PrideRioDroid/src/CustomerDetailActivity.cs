@@ -33,6 +33,7 @@ namespace PrideRio.Droid
         string lastActivity;
         bool isAppointmentDetail;
         bool isImageUpdate;
+        bool infoLayoutClicksSet;
         Button _imageClickButton;
         Button _cancelButton;
         Button _backButton, _bottomFloatingButton;
@@ -960,21 +961,20 @@ namespace PrideRio.Droid
                             var imageUri = data.Data;
                             var ImageStream = this.ContentResolver.OpenInputStream(imageUri);
                             Bitmap rawBitmap = BitmapFactory.DecodeStream(ImageStream);
-                            // Shrinks the longer side to 200 px and keeps the other side. For
-                            // example, 800×600 becomes 200×600.
+                            // Scales the longer side to 200 px and the other side in proportion.
+                            // For example, 800×600 becomes 200×150.
                             if (rawBitmap.Width > rawBitmap.Height)
                             {
-                                bitmap = Bitmap.CreateScaledBitmap(rawBitmap, 200, rawBitmap.Height, true);
+                                bitmap = Bitmap.CreateScaledBitmap(rawBitmap, 200, Math.Max(1, rawBitmap.Height * 200 / rawBitmap.Width), true);
                             }
                             else
                             {
-                                bitmap = Bitmap.CreateScaledBitmap(rawBitmap, rawBitmap.Width, 200, true);
+                                bitmap = Bitmap.CreateScaledBitmap(rawBitmap, Math.Max(1, rawBitmap.Width * 200 / rawBitmap.Height), 200, true);
                             }
-                            // This then replaces that result whenever either side exceeds 200. So
-                            // 800×600 finally becomes 200×200 and the aspect ratio is lost.
-                            if (rawBitmap.Width > 200 || rawBitmap.Height > 200)
+                            // An image that already fits within 200 px is kept as it is.
+                            if (rawBitmap.Width <= 200 && rawBitmap.Height <= 200)
                             {
-                                bitmap = Bitmap.CreateScaledBitmap(rawBitmap, 200, 200, true);
+                                bitmap = rawBitmap;
                             }
                             MemoryStream stream = new MemoryStream();
                             // Lossless PNG; the quality value 100 has no effect for PNG.
@@ -1137,8 +1137,7 @@ namespace PrideRio.Droid
         }
 
         /// <summary>
-        /// If the call throws, the loading overlay is never hidden, because the UI update sits
-        /// inside the try.
+        /// If the call throws, the loading overlay is hidden and the error message is shown.
         /// </summary>
         void VerifyCustomer()
         {
@@ -1161,8 +1160,14 @@ namespace PrideRio.Droid
                         }
                     });
                 }
-                catch
+                catch (Exception ex)
                 {
+                    string exceptionMessage = ExceptionHandlerClass.CheckExceptionHandle(ex);
+                    RunOnUiThread(() =>
+                    {
+                        _loadingLayout.Visibility = ViewStates.Gone;
+                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", exceptionMessage);
+                    });
                 }
             }).Start();
         }
@@ -1499,9 +1504,13 @@ namespace PrideRio.Droid
                     BookingRestrictionText.Text = " Not Restricted";
                 }
             }
-            // LoadCustomerInfoLayout runs again after each load and edit, and each run adds one
-            // more Click handler to the same views. Repeated loads therefore make one tap run a
-            // handler several times.
+            // LoadCustomerInfoLayout runs again after each load and edit, so the Click handlers
+            // below are added to the same views only on the first run.
+            if (infoLayoutClicksSet)
+            {
+                return;
+            }
+            infoLayoutClicksSet = true;
             CustomerTagText.Click += (a, b) =>
                 {
                     if (Vm.Customer.Profile != null && !string.IsNullOrEmpty(Vm.Customer.Profile.UserTag))
