@@ -73,9 +73,11 @@ namespace PrideRio.Droid
                 loadingLayout.Visibility = ViewStates.Visible;
                 Thread t = new Thread(() =>
                 {
+                    bool loaded = false;
                     try
                     {
                         Vm.GetCustomerGiftCertificates(Vm.Customer.Id);
+                        loaded = true;
                     }
                     catch
                     {
@@ -85,7 +87,7 @@ namespace PrideRio.Droid
                     {
                         //set loader gone
                         loadingLayout.Visibility = ViewStates.Gone;
-                        if (Vm.GiftCertificateList != null)
+                        if (loaded && Vm.GiftCertificateList != null)
                         {
                             GiftCertificateList.AddRange(Vm.GiftCertificateList);
                             CustomAdapterForCustomerGiftCertificate.GiftCertificateList = GiftCertificateList;
