@@ -75,10 +75,11 @@ namespace PrideRio.Droid
                 // by the view model. Errors are ignored and the list keeps what it has.
                 new System.Threading.Thread(new System.Threading.ThreadStart(delegate ()
                 {
+                    bool loaded = false;
                     try
                     {
                         Vm.GetCustomerNotes(Vm.Customer.Id);
-
+                        loaded = true;
                     }
                     catch
                     {
@@ -88,7 +89,7 @@ namespace PrideRio.Droid
                     {
                         {
                             loadingLayout.Visibility = ViewStates.Gone;
-                            if (!(Vm.CustomerNotesList == null))
+                            if (loaded && !(Vm.CustomerNotesList == null))
                             {
                                 // Once the first load has run, CustomerNotesList is the view
                                 // model's first CustomerNotesList, so appending relies on each
