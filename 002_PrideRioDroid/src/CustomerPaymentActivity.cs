@@ -71,9 +71,10 @@ namespace PrideRio.Droid
                 CustomerPaymentMoreButton.Visibility = ViewStates.Gone;
                 loadingLayout.Visibility = ViewStates.Visible;
                 // Each click calls GetCustomerPayments with the same id; the view model decides
-                // which page follows. A throw is ignored and the current list stays.
+                // which page follows. A throw shows a message and the current list stays.
                 new System.Threading.Thread(new System.Threading.ThreadStart(delegate ()
                 {
+                    bool failed = false;
                     try
                     {
                         Vm.GetCustomerPayments(Vm.Customer.Id);
@@ -81,13 +82,18 @@ namespace PrideRio.Droid
                     }
                     catch
                     {
+                        failed = true;
                     }
 
                     RunOnUiThread(() =>
                     {
                         {
                             loadingLayout.Visibility = ViewStates.Gone;
-                            if (!(Vm.PaymentsList == null))
+                            if (failed)
+                            {
+                                Toast.MakeText(this, "Could not load more payments.", ToastLength.Short).Show();
+                            }
+                            if (!failed && !(Vm.PaymentsList == null))
                             {
                                 // PaymentList is the view model's first PaymentsList after the
                                 // initial load, so appending assumes each fetch yields a new list.
