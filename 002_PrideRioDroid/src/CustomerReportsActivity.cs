@@ -33,6 +33,11 @@ namespace PrideRio.Droid
         private ReportsViewModel Vm;
 
         /// <summary>
+        /// Lets only one load at a time work on the view model and its list
+        /// </summary>
+        private readonly object loadLock = new object();
+
+        /// <summary>
         /// Store value for filter viewmodel class
         /// </summary>
         private FilterViewModel FilterVm;
@@ -304,61 +309,65 @@ namespace PrideRio.Droid
         /// <param name="IsChange">This obj is check for add or remove</param>
         private void LoadData(bool IsChange)
         {
-            // clearing the exisiting list
-            if (Vm.CustomerReportList != null)
-            {
-                // The old rows are dropped before the worker starts, so a reload begins from an
-                // empty list. Paging through the More button also goes through this method.
-                Vm.CustomerReportList.Clear();
-            }
-
             // show preloader until the API gets response
             LoadingLayout.Visibility = ViewStates.Visible;
             // The fetch runs on a worker thread, so every view change after it must go through
             // RunOnUiThread; touching the views directly from this thread would throw.
             Thread thr = new Thread(delegate ()
             {
-                try
+                lock (loadLock)
                 {
-                    // Fetch customer reports list
-                    Vm.GetCustomerListReport(userTag, clientStatus, 0, IsChange);
-                }
-                catch
-                {
-                    // fetching report got failed
+                    // clearing the exisiting list
+                    if (IsChange)
+                    {
+                        // A fresh fetch starts from a new list, so a reload begins empty; paging
+                        // through the More button keeps the loaded rows. The shown adapter keeps its
+                        // own list until the new adapter is bound on the UI thread.
+                        Vm.CustomerReportList = new List<CustomerReport>();
+                    }
+
+                    try
+                    {
+                        // Fetch customer reports list
+                        Vm.GetCustomerListReport(userTag, clientStatus, 0, IsChange);
+                    }
+                    catch
+                    {
+                        // fetching report got failed
+                        RunOnUiThread(() =>
+                        {
+                            LoadingLayout.Visibility = ViewStates.Gone;
+                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Something went wrong..");
+                        });
+                    }
+
+                    // This check runs even after a failed fetch, so the adapter and the total below
+                    // are always built from a list, never from null. An empty list shows the empty
+                    // view and a total of 0.
+                    if (Vm.CustomerReportList == null)
+                    {
+                        Vm.CustomerReportList = new List<CustomerReport>();
+                    }
+
+                    // adding all the list data to adapter list
+                    this.CustomAdapterForCustomerReports = new CustomAdapterForCustomerReports(this, Vm.CustomerReportList);
+
+                    // assigning the adapter to the list view
                     RunOnUiThread(() =>
                     {
                         LoadingLayout.Visibility = ViewStates.Gone;
-                    JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Something went wrong..");
+                        ListView.Adapter = this.CustomAdapterForCustomerReports;
+
+                    ListView.EmptyView = EmptyView;
+
+                    // binding the total filtered records with textview
+                    TotalRecordText.Text = Vm.CustomerReportList.Count.ToString();
+                    // The period label comes from the view model's dates, not from the dropdown text.
+                    // Because of that, a preset range and a custom range show the same way, e.g. "Jun
+                    // 01, 2024 - Jun 30, 2024".
+                    DateText.Text = Vm.StartDate.ToString("MMM dd, yyyy") + " - " + Vm.EndDate.ToString("MMM dd, yyyy");
                     });
                 }
-
-                // This check runs even after a failed fetch, so the adapter and the total below
-                // are always built from a list, never from null. An empty list shows the empty
-                // view and a total of 0.
-                if (Vm.CustomerReportList == null)
-                {
-                    Vm.CustomerReportList = new List<CustomerReport>();
-                }
-
-                // adding all the list data to adapter list
-                this.CustomAdapterForCustomerReports = new CustomAdapterForCustomerReports(this, Vm.CustomerReportList);
-
-                // assigning the adapter to the list view
-                RunOnUiThread(() =>
-                {
-                    LoadingLayout.Visibility = ViewStates.Gone;
-                    ListView.Adapter = this.CustomAdapterForCustomerReports;
-
-                ListView.EmptyView = EmptyView;
-
-                // binding the total filtered records with textview
-                TotalRecordText.Text = Vm.CustomerReportList.Count.ToString();
-                // The period label comes from the view model's dates, not from the dropdown text.
-                // Because of that, a preset range and a custom range show the same way, e.g. "Jun
-                // 01, 2024 - Jun 30, 2024".
-                DateText.Text = Vm.StartDate.ToString("MMM dd, yyyy") + " - " + Vm.EndDate.ToString("MMM dd, yyyy");
-                });
             });
             thr.Start();
         }
