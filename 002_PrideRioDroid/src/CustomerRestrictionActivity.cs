@@ -159,17 +159,16 @@ namespace PrideRio.Droid
             // SetValues runs before validation, so the view model holds the edited values even
             // when an alert stops the save. The date check below reads these copied values.
             SetValues();
-            // This check applies to every restriction type, including NONE, UNLIMITED and
-            // NOTALLOWED, where the count field is hidden. The loaded count is still in the field
-            // in those cases.
-            if (string.IsNullOrEmpty(AllowedBookingText.Text))
+            // This check applies only to the restriction types that show the count field. NONE,
+            // UNLIMITED and NOTALLOWED (positions 0 to 2) hide it and are not checked.
+            if (BookingRestrictionListSpinner.SelectedItemPosition > 2 && string.IsNullOrEmpty(AllowedBookingText.Text))
             {
                 JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Enter Booking count");
                 return;
             }
             // Convert.ToInt32 throws on text that is not a whole number or that is outside the
             // Int32 range. Only the empty case and the zero case are caught above this line.
-            if (Convert.ToInt32(AllowedBookingText.Text) == 0)
+            if (BookingRestrictionListSpinner.SelectedItemPosition > 2 && Convert.ToInt32(AllowedBookingText.Text) == 0)
             {
                 JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Booking count should be greater than 0.");
                 return;
