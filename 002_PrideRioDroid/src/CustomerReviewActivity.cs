@@ -87,6 +87,11 @@ namespace PrideRio.Droid
                     }
                     catch
                     {
+                        RunOnUiThread(() =>
+                        {
+                            loadingLayout.Visibility = ViewStates.Gone;
+                        });
+                        return;
                     }
 
                     RunOnUiThread(() =>
