@@ -100,11 +100,12 @@ namespace PrideRio.Droid
                 catch
                 {
 
-                    // After a failure the loader is hidden here, and the block below still runs
-                    // and reads IntResult.
+                    // After a failure the loader is hidden here, and the thread returns without
+                    // reading IntResult.
                     this.RunOnUiThread(() => {
                         LoadingLayout.Visibility = ViewStates.Gone;
                     });
+                    return;
                 }
                 this.RunOnUiThread(() => {
                     LoadingLayout.Visibility = ViewStates.Gone;
