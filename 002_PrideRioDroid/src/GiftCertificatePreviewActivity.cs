@@ -109,6 +109,7 @@ namespace PrideRio.Droid
 
                         JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Something went wrong..");
                     });
+                    return;
                 }
 
                 this.RunOnUiThread(() =>
@@ -184,6 +185,7 @@ namespace PrideRio.Droid
 
                         JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Something went wrong..");
                     });
+                    return;
                 }
 
                 this.RunOnUiThread(() =>
@@ -247,7 +249,7 @@ namespace PrideRio.Droid
                 FromText.Text = GiftCertificate.BuyerName;
                 // The message may hold HTML line breaks. They are replaced with two spaces because
                 // the text view shows plain text.
-                MessageText.Text = GiftCertificate.Note.Replace("<br />", "  ");
+                MessageText.Text = (GiftCertificate.Note ?? string.Empty).Replace("<br />", "  ");
 
                 if (GiftCertificate.IsEnabled)
                 {
@@ -297,9 +299,9 @@ namespace PrideRio.Droid
                 }
 
                 // Unlike the check above, this equality compares the full DateTime, so it matches
-                // only at midnight on 1 Jan 2070. The string is parsed with the current culture's
-                // date rules.
-                DateTime today = DateTime.Parse("1/1/2070 12:00:00 AM");
+                // only at midnight on 1 Jan 2070. The date is built directly, independent of the
+                // current culture.
+                DateTime today = new DateTime(2070, 1, 1);
 
                 string expireDate = string.Empty;
 
