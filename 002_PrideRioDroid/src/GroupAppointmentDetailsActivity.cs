@@ -48,13 +48,7 @@ namespace PrideRio.Droid
 
             // The handler only shows the offline banner; it never hides it again, which is left to
             // the retry button and to OnActivityResult.
-            Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged += (sender, args) =>
-            {
-                if (!args.IsConnected)
-                {
-                    _noInternetConnectionLayout.Visibility = Android.Views.ViewStates.Visible;
-                }
-            };
+            Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged += OnConnectivityChanged;
 
             InternetConnectionDetector cd = new InternetConnectionDetector(ApplicationContext);
             bool isInternetPresent = cd.isConnectingToInternet();
@@ -222,6 +216,20 @@ namespace PrideRio.Droid
                 catch
                 { }
             };
+        }
+
+        private void OnConnectivityChanged(object sender, Plugin.Connectivity.Abstractions.ConnectivityChangedEventArgs args)
+        {
+            if (!args.IsConnected)
+            {
+                _noInternetConnectionLayout.Visibility = Android.Views.ViewStates.Visible;
+            }
+        }
+
+        protected override void OnDestroy()
+        {
+            Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged -= OnConnectivityChanged;
+            base.OnDestroy();
         }
 
         public void FillData()
