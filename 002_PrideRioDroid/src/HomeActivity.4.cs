@@ -28,9 +28,12 @@ namespace PrideRio.Droid
 {
     public partial class HomeActivity : Activity
     {
+        private ObjectAnimator _blinkDotAnimator;
+
         void BlinkNotificationDot()
         {
             _blinkingDot.Visibility = ViewStates.Visible;
+            _blinkDotAnimator?.Cancel();
             // The dot text colour swings between red and green each second and reverses forever
             // until the view is hidden.
             ObjectAnimator anim = ObjectAnimator.OfInt(_blinkingDot, "textColor", Color.Red, Color.Green);
@@ -39,6 +42,7 @@ namespace PrideRio.Droid
             anim.SetEvaluator(new ArgbEvaluator());
             anim.RepeatCount = ObjectAnimator.Infinite;
             anim.RepeatMode = ValueAnimatorRepeatMode.Reverse;
+            _blinkDotAnimator = anim;
             anim.Start();
         }
 
@@ -120,8 +124,8 @@ namespace PrideRio.Droid
                 }
                 catch { }
             }
-            // StaffInfo must hold at least one entry for staff users, or this check throws.
-            if (Vm.GetRole().Trim() == "STAFF" && Vm.StaffInfo[0] != null && !string.IsNullOrEmpty(Vm.StaffInfo[0].ProfilePicture))
+            // The staff photo is only used when StaffInfo holds at least one entry.
+            if (Vm.GetRole().Trim() == "STAFF" && Vm.StaffInfo?.FirstOrDefault() != null && !string.IsNullOrEmpty(Vm.StaffInfo[0].ProfilePicture))
             {
                 try
                 {
