@@ -75,10 +75,11 @@ namespace PrideRio.Droid
                 _parentContainerRelativeLayout.Enabled = false;
 
                 // When the calendar is open, it is slid up off the screen and the month and day
-                // switchers are shown again. This step does not set IsCalendarShow to false.
+                // switchers are shown again. This step also sets IsCalendarShow to false.
                 if (IsCalendarShow)
                 {
                     calendarBackgroundMask.Visibility = ViewStates.Gone;
+                    IsCalendarShow = false;
                     _calendarText.SetTextColor(Color.White);
                     _containerRelativeLayout.Animate().Y(-2000).SetDuration(400);
                     _imageView.Alpha = (float)0.5;
@@ -170,13 +171,12 @@ namespace PrideRio.Droid
                         try
                         {
                             newSelectedDateString = DATE_FORMAT.Format(currentDate);
-                            // These locals shadow the startDate and endDate fields, so this reload
-                            // never moves the stored window. The RangeDecorator below still uses
-                            // the field values.
-                            DateTime startDate = DateTime.ParseExact(newSelectedDateString, "d", System.Globalization.CultureInfo.InvariantCulture).AddDays(-3);
+                            // This reload assigns the startDate and endDate fields, so the stored
+                            // window moves. The RangeDecorator below uses the field values.
+                            startDate = DateTime.ParseExact(newSelectedDateString, "d", System.Globalization.CultureInfo.InvariantCulture).AddDays(-3);
                             // Loads from three days before to eleven days after the chosen date.
                             // For example, a date of 10 March gives 7 March to 21 March.
-                            DateTime endDate = DateTime.ParseExact(newSelectedDateString, "d", System.Globalization.CultureInfo.InvariantCulture).AddDays(11);
+                            endDate = DateTime.ParseExact(newSelectedDateString, "d", System.Globalization.CultureInfo.InvariantCulture).AddDays(11);
                             Vm.GetBatchToRefreshHome(SQLiteConnection.ConnectionString(), startDate, endDate, true, true, true);
 
                             appointmentFeedList = Vm.BookingList;
@@ -702,7 +702,7 @@ namespace PrideRio.Droid
                             try
                             {
                                 newSelectedDateString = DATE_FORMAT.Format(date);
-                                // Unlike the today button, this code assigns the startDate and
+                                // Like the today button, this code assigns the startDate and
                                 // endDate fields, so later in-range checks test against this
                                 // window.
                                 startDate = DateTime.ParseExact(newSelectedDateString, "d",
