@@ -207,9 +207,10 @@ namespace PrideRio.Droid
                     if (!string.IsNullOrEmpty(bookingString))
                     {
                         Booking booking = DeserializeObjectOfBooking(bookingString);
-                        // The first appointment's ToString() is passed as the identifier, together
-                        // with the group flag and every appointment id of the booking.
-                        Vm.UpdateReminder(booking.Appointments[0].ToString(), booking.IsReminderSet, booking.IsGroupBooking, booking.AppointmentIdsList);
+                        // A group booking is identified by its BookingId and a single one by its
+                        // first appointment's id, together with the group flag and every
+                        // appointment id of the booking.
+                        Vm.UpdateReminder(booking.IsGroupBooking ? booking.BookingId : booking.Appointments[0].Id.ToString(), booking.IsReminderSet, booking.IsGroupBooking, booking.AppointmentIdsList);
 
                         foreach (var bookingItem in _customAdapter.BookingList)
                         {
@@ -348,8 +349,7 @@ namespace PrideRio.Droid
 
         /// <summary>
         /// Applies the filter returned by the filter screen on a worker thread. Every view change
-        /// is marshalled with RunOnUiThread, except the filter button and clear-button updates in
-        /// the empty-filter branch.
+        /// is marshalled with RunOnUiThread.
         /// </summary>
         private void SetFilteredData(Intent data)
         {
@@ -393,8 +393,11 @@ namespace PrideRio.Droid
                     // StaffFilterList and ServiceFilterList to be non-null.
                     if (string.IsNullOrEmpty(StatusType) && StaffFilterList.Count == 0 && filterReminderOption == null && ServiceFilterList.Count == 0 && filterArrivalStatus == 0)
                     {
-                        filterButton.SetTextColor(Color.White);
-                        _clearFilterButton.Visibility = ViewStates.Gone;
+                        RunOnUiThread(() =>
+                        {
+                            filterButton.SetTextColor(Color.White);
+                            _clearFilterButton.Visibility = ViewStates.Gone;
+                        });
 
                         isFilterList = false;
                         // Matching uses the "MM/dd/yyyy" strings of both dates, so only the
