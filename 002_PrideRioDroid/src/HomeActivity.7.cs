@@ -520,6 +520,8 @@ namespace PrideRio.Droid
 					else
 					{
 						_activity.isInWeekDate = false;
+						_activity.startDate = _activity.selectedDateTime.AddDays(-3);
+						_activity.endDate = _activity.selectedDateTime.AddDays(11);
 					}
 
 					try
@@ -658,14 +660,17 @@ namespace PrideRio.Droid
                                         {
                                             _activity._appointmentList = _activity.appointmentFeedList.Where(p => p.AppointmentStartTime.ToString("d") == _activity.selectedDateTime.ToString("d")).ToList();
 
-                                            if (SelectedDateTime.Date != DateTime.Now.Date)
+                                            _activity.RunOnUiThread(() =>
                                             {
-                                                _activity._dateBackButton.Visibility = ViewStates.Visible;
-                                            }
-                                            else
-                                            {
-                                                _activity._dateBackButton.Visibility = ViewStates.Gone;
-                                            }
+                                                if (SelectedDateTime.Date != DateTime.Now.Date)
+                                                {
+                                                    _activity._dateBackButton.Visibility = ViewStates.Visible;
+                                                }
+                                                else
+                                                {
+                                                    _activity._dateBackButton.Visibility = ViewStates.Gone;
+                                                }
+                                            });
                                         }
 
 
@@ -678,7 +683,10 @@ namespace PrideRio.Droid
 										var yearPart = SelectedDateTime.ToString("yyyy");
 										var calendarDatePart = SelectedDateTime.ToString("dd");
 
-										_activity._monthTextSwitcher.SetText(monthName.ToUpper() + " " + calendarDatePart.ToUpper());
+										_activity.RunOnUiThread(() =>
+										{
+											_activity._monthTextSwitcher.SetText(monthName.ToUpper() + " " + calendarDatePart.ToUpper());
+										});
 
 									
 
