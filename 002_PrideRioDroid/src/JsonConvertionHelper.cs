@@ -398,8 +398,8 @@ namespace PrideRio.Droid
 
         #region Nointernetconnectiondialog 
         /// <summary>
-        /// One dialog shared by the whole app. Each call to ShowNoInternetDialog creates a new
-        /// dialog and overwrites this field, so Hide can close only the last one shown.
+        /// One dialog shared by the whole app. Each call to ShowNoInternetDialog dismisses any
+        /// dialog still showing, then creates a new dialog and overwrites this field.
         /// </summary>
         private static Dialog NoInternetDialog;
         /// <summary>
@@ -413,6 +413,16 @@ namespace PrideRio.Droid
             try
             {
 
+                if (NoInternetDialog != null && NoInternetDialog.IsShowing)
+                {
+                    try
+                    {
+                        NoInternetDialog.Dismiss();
+                    }
+                    catch
+                    {
+                    }
+                }
                 NoInternetDialog = new Dialog(context, Resource.Style.CustomDialogTheme);
                 NoInternetDialog.SetContentView(Resource.Layout.CustomNoInternetConnectionDialog);
                 NoInternetDialog.Window.SetLayout(WindowManagerLayoutParams.MatchParent, 200);
