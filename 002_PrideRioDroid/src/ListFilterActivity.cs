@@ -99,6 +99,8 @@ namespace PrideRio.Droid
                 Vm.StaffList.Select(x => { x.IsSelected = false; return x; }).ToList();
                 Vm.ServiceList.Select(x => { x.IsSelected = false; return x; }).ToList();
                 Vm.ArrivalStatusList.Select(x => { x.IsSelected = false; return x; }).ToList();
+                Vm.ReminderOption.Select(x => { x.IsSelected = false; return x; }).ToList();
+                Vm.SelectedReminder = null;
                 ServiceListView.Visibility = ViewStates.Visible;
                 StaffListView.Visibility = ViewStates.Gone;
                 ReminderListView.Visibility = ViewStates.Gone;
