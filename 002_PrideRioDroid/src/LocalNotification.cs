@@ -27,9 +27,10 @@ namespace PrideRio.Droid
             PendingIntent pendingIntent = PendingIntent.GetBroadcast(Application.Context, id, intent, PendingIntentFlags.UpdateCurrent);
 
             var alarmManager = (AlarmManager)(Application.Context.GetSystemService(Context.AlarmService));
-            // Calendar starts at the current moment and the year is never set, so the current year
-            // is kept. Java months are zero-based, hence the minus one.
+            // Calendar starts at the current moment and the year is taken from the appointment.
+            // Java months are zero-based, hence the minus one.
             var cal = Java.Util.Calendar.Instance;
+            cal.Set(Java.Util.CalendarField.Year, notification.AppointmentStartTime.Year);
 
             cal.Set(Java.Util.CalendarField.DayOfMonth, notification.AppointmentStartTime.Day);
             cal.Set(Java.Util.CalendarField.Month, (notification.AppointmentStartTime.Month - 1));
@@ -90,6 +91,7 @@ namespace PrideRio.Droid
 
             var alarmManager = (AlarmManager)(Application.Context.GetSystemService(Context.AlarmService));
             var cal = Java.Util.Calendar.Instance;
+            cal.Set(Java.Util.CalendarField.Year, notification.AppointmentStartTime.Year);
 
             cal.Set(Java.Util.CalendarField.DayOfMonth, notification.AppointmentStartTime.Day);
             cal.Set(Java.Util.CalendarField.Month, (notification.AppointmentStartTime.Month - 1));
