@@ -174,8 +174,8 @@ namespace PrideRio.Droid
 				RunOnUiThread(() =>
 					   {
 						   LoadingLayout.Visibility = ViewStates.Gone;
-						   // If the call throws, IntResult may be null, and the else branch then
-						   // dereferences it.
+						   // A failed call leaves a fresh IntResult with IsSuccess false; IntResult is
+						   // null only when the reply is empty, and no alert is shown then.
 						   if (Vm.IntResult != null && Vm.IntResult.IsSuccess)
 						   {
 							   // Single throws when no loaded location has this id or more than
@@ -188,7 +188,7 @@ namespace PrideRio.Droid
 							   adapter.LocationList.Remove(location);
 							   adapter.NotifyDataSetChanged();
 						   }
-						   else
+						   else if (Vm.IntResult != null)
 						   {
 							   JsonConvertionHelper.ShowAlertDialog(this, "Alert", Vm.IntResult.Message);
 						   }
