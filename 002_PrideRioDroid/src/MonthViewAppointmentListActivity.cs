@@ -46,8 +46,9 @@ namespace PrideRio.Droid
             BottomFloatingButton.Click += delegate {
                 Intent i = new Intent(this,typeof(AddAppointmentActivity));
                 // The date comes from the first booking of the sorted list, which is the earliest
-                // one. The list must therefore be non-empty when the button is pressed.
-                i.PutExtra("date", Vm.BookingList[0].AppointmentStartTime.ToString("MM/dd/yyyy"));
+                // one. An empty list uses today's date.
+                DateTime startDate = Vm.BookingList.Count > 0 ? Vm.BookingList[0].AppointmentStartTime : DateTime.Today;
+                i.PutExtra("date", startDate.ToString("MM/dd/yyyy"));
                 if(SelectedStaff !=null)
                 {
                     i.PutExtra("staff", JsonConvertionHelper.SerializeObjectOfStaff(SelectedStaff));
