@@ -459,6 +459,7 @@ namespace PrideRio.Droid
                 holder.TextIcon.Typeface = icomoon;
                 holder.ArrowLeftIcon.Typeface = icomoon;
                 holder.CircleView.Typeface = icomoon;
+                holder.CircleBackground = holder.CircleView.Background.GetConstantState ();
                 view.Tag = holder;
             } else {
                 holder = view.Tag as CustomerJourneyViewHolder;
@@ -473,7 +474,10 @@ namespace PrideRio.Droid
 
             // The circle background must be a LayerDrawable with an outer_GradientDrawable layer,
             // or these casts throw.
+            holder.CircleView.Background = holder.CircleBackground.NewDrawable ().Mutate ();
             var drawable = (LayerDrawable)holder.CircleView.Background;
+            holder.CircleView.Text = "";
+            holder.TextIcon.Text = "";
 
             var outerDrawable = (GradientDrawable)drawable.FindDrawableByLayerId(Resource.Id.outer_GradientDrawable);
 
@@ -519,6 +523,7 @@ namespace PrideRio.Droid
         public TextView ArrowLeftIcon;
         public TextView DateText;
         public TextView CircleView;
+        public Drawable.ConstantState CircleBackground;
     }
 
     public class CustomAdapterForSettingList:BaseAdapter<string>
