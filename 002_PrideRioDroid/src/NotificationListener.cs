@@ -19,7 +19,7 @@ namespace PrideRio.Droid
         public event EventHandler<string> NewReviewReceived;
 
         /// <summary>
-        /// Always returns true, because connection and join errors are caught and dropped. The
+        /// Returns false when the connection cannot be started or the group cannot be joined. The
         /// connection is held only in a local variable.
         /// </summary>
         public async System.Threading.Tasks.Task<bool> StartListening(int businessId)
@@ -36,16 +36,11 @@ namespace PrideRio.Droid
                                               }).Build();
 
 
-                // The empty continuation completes even when the start faults, so this await does
-                // not throw for a failed start.
-                await connection.StartAsync().ContinueWith(task =>
-                {
-                });
+                // A failed start throws here and is reported to the caller as false.
+                await connection.StartAsync();
 
                 //after signalr connection established, this will join the group of business Id
-                await connection.InvokeAsync("JoinGroupMobile", businessId.ToString()).ContinueWith(t =>
-                {
-                });
+                await connection.InvokeAsync("JoinGroupMobile", businessId.ToString());
                 
                 // The three booking messages share one handler and one event, so subscribers
                 // cannot tell new, cancelled and updated bookings apart.
@@ -59,7 +54,7 @@ namespace PrideRio.Droid
             }
             catch (Exception)
             {
-
+                return false;
             }
             return true;
         }
