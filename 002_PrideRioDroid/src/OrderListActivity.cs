@@ -129,8 +129,16 @@ namespace PrideRio.Droid
         {
 
             Vm.GetAppointments();
-            // When GetAppointments leaves the list null, the loading overlay is never hidden and
-            // no dialog appears.
+            // When GetAppointments leaves the list null, the loading overlay is hidden and the
+            // retry dialog is shown.
+            if (Vm.BookingFeedList == null)
+            {
+                RunOnUiThread(() =>
+                {
+                    _loadingLayout.Visibility = ViewStates.Gone;
+                    ShowIntrenetConnectionDialog("Unable to load data.\n\n Please Try Again.");
+                });
+            }
             if (Vm.BookingFeedList != null)
             {
                 // Distinct dates in ascending order; each becomes one section header, so bookings
@@ -240,17 +248,39 @@ namespace PrideRio.Droid
             {
                 InternetConnectionDetector cd = new InternetConnectionDetector(ApplicationContext);
                 bool isConnectingToInternet = cd.isConnectingToInternet();
-                // The dialog closes only once a connection is detected; it does not reload the
+                // The dialog closes only once a connection is detected; it then reloads the
                 // data.
                 if (isConnectingToInternet)
                 {
                     dialog.Hide();
                     dialog.Dismiss();
-
+                    ReloadData();
                 }
             };
         }
 
+
+        private void ReloadData()
+        {
+            _loadingLayout.Visibility = ViewStates.Visible;
+            _customAdapter = new CustomAdapterForOrderList(this);
+            new Thread(new ThreadStart(delegate
+            {
+                try
+                {
+                    LoadData();
+                }
+                catch (Exception ex)
+                {
+                    string exceptionMessage = ExceptionHandlerClass.CheckExceptionHandle(ex);
+                    this.RunOnUiThread(() =>
+                    {
+                        _loadingLayout.Visibility = ViewStates.Gone;
+                        ShowIntrenetConnectionDialog(exceptionMessage);
+                    });
+                }
+            })).Start();
+        }
 
         /// <summary>
         /// Swallows every key on the dialog; Back closes the whole activity instead of only the
