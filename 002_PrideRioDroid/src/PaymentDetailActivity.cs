@@ -124,12 +124,11 @@ namespace PrideRio.Droid
         }
 
         /// <summary>
-        /// Result code -1 is Result.Ok. The else branch at the bottom runs only when requestCode is
-        /// 0 and data is null.
+        /// Result code -1 is Result.Ok. The else branch at the bottom runs whenever data is null.
         /// </summary>
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
         {
-            if (requestCode != 0 || data != null)
+            if (data != null)
             {
                 if ((int)resultCode == -1) // Transaction successful
                 {
