@@ -103,9 +103,11 @@ namespace PrideRio.Droid
             };
 
             // The charge value is sent as the raw text of the visible field, with no parsing; with
-            // FULL selected the value from the last chargeType save is sent unchanged.
+            // FULL selected no charge value is sent.
             SaveButton.Click += (a, b) =>
             {
+                if (!IsFixedBookingFee && !IsServiceValue)
+                    return;
                 key = "paymentOption.chargeValue";
                 // At most one of these flags is true, since every radio handler sets one and
                 // clears the other two.
