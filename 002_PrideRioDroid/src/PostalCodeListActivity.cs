@@ -82,11 +82,12 @@ namespace PrideRio.Droid
             };
             PostalCodeListView.ItemClick += (object sender, Android.Widget.AdapterView.ItemClickEventArgs e) =>
             {
-                // The search cell is added as a header view, so it occupies position 0 and every
-                // data row is shifted down by one; subtracting 1 maps the tapped row back into the
-                // adapter's list. Tapping the header itself gives position 0, which would index
-                // -1.
-                var PostalCodeObject = adapter.PostalCodeList[(e.Position) - 1];
+                // The search cell and filter row are added as header views, so they occupy the
+                // first positions and every data row is shifted down; subtracting the header count
+                // maps the tapped row back into the adapter's list. Taps on a header are ignored.
+                if (adapter == null || e.Position < PostalCodeListView.HeaderViewsCount)
+                    return;
+                var PostalCodeObject = adapter.PostalCodeList[(e.Position) - PostalCodeListView.HeaderViewsCount];
 
                 Intent intent = new Intent(this, typeof(AddPostalCodeActivity));
                 intent.PutExtra("PostalCodeObject", JsonConvertionHelper.SerializeObjectOfPostalCode(PostalCodeObject));
@@ -146,6 +147,7 @@ namespace PrideRio.Droid
 
             HeaderViewParentLayout.AddView(HeaderView);
             HeaderViewParentLayout.AddView(HeaderButtonView);
+            PostalCodeListView.AddHeaderView(HeaderViewParentLayout);
 
             List<string> FilterList = new List<string>()
             {
@@ -293,12 +295,13 @@ namespace PrideRio.Droid
             {
                 InternetConnectionDetector detector = new InternetConnectionDetector(this.ApplicationContext);
                 bool isconnected = detector.isConnectingToInternet();
-                // The dialog closes only when a connection is found; the data load is not retried
-                // from here.
+                // The dialog closes only when a connection is found, and the data load is then
+                // retried.
                 if (isconnected == true)
                 {
                     MyDialog.Hide();
                     MyDialog.Dismiss();
+                    LoadData();
                 }
             };
         }
@@ -306,10 +309,12 @@ namespace PrideRio.Droid
         /// <summary>
         /// Each filter starts again from the full Vm.PostalCodesList rather than from the currently
         /// shown rows, so picking a filter never narrows an earlier one. The adapter field is only
-        /// assigned once data has loaded, so this relies on a non-empty load having happened first.
+        /// assigned once data has loaded; before that a pick does nothing.
         /// </summary>
         private void FilterListData(int position)
         {
+            if (adapter == null)
+                return;
             if (position == 0)
             {
                 // Positions follow the order of FilterList: 0 All, 1 Active, 2 Inactive, 3
