@@ -130,7 +130,7 @@ namespace PrideRio.Droid
 					// The ListView is told its item count through the adapter, which is only set
 					// after the load. Before that only the header can be clicked, and this check
 					// stops a header click from resolving an item.
-					if (Vm.Profession != null && Vm.Profession.Count > 0)
+					if (Vm.Profession != null && Vm.Profession.Count > 0 && e.Position > 0)
 					{
 						//retrieve selected Profession object from Adapter
 						Profession SelectedProfession = adapter.getItem(e.Position - 1);
