@@ -89,8 +89,8 @@ namespace PrideRio.Droid
                 JsonConvertionHelper.ShowIntrenetConnectionDialog(this, "Unable to Connect\n are you connected to internet?\n\n Please Try Again.");
             }
             // The handlers are attached even when there is no connection. Vm exists from
-            // InitializeComponents, so Apply and Close still work, but Clear touches adapters that
-            // are only created after a load.
+            // InitializeComponents, so Apply and Close still work, and Clear does nothing until a
+            // load has created the adapters.
             ClearButton.Click += (a, b) =>
             {
                 FilterClearButtonClick();
@@ -168,6 +168,10 @@ namespace PrideRio.Droid
         /// </summary>
         void FilterClearButtonClick()
         {
+            if (CategoryListAdapter == null)
+            {
+                return;
+            }
             // ToList forces the lazy Select to run. Without it, the side effect that sets
             // IsSelected would never happen.
             Vm.AppointmentStatus.Select(x => { x.IsSelected = false; return x; }).ToList();
