@@ -167,8 +167,14 @@ namespace PrideRio.Droid
                             });
 
                         }
-                        catch
+                        catch (System.Exception ex)
                         {
+                            string message = ExceptionHandlerClass.CheckExceptionHandle(ex);
+                            RunOnUiThread(() =>
+                            {
+                                _loadingLayout.Visibility = ViewStates.Gone;
+                                ShowIntrenetConnectionDialog(message);
+                            });
                         }
 
                     });
@@ -419,23 +425,28 @@ namespace PrideRio.Droid
             try
             {
                 Vm.GetAllReview();
-                if (Vm.ReviewList != null)
+                var reviewList = Vm.ReviewList;
+                if (reviewList != null)
                 {
-                    var headers = Vm.ReviewList.Select(p => p.ReviewDate.Date).Distinct().ToList();
-
-
-                    foreach (var header in headers)
+                    RunOnUiThread(() =>
                     {
-                        Review r = new Review();
-                        r.ReviewDate = header;
-                        _customAdapterForReviews.addSection(r);
-                        var items = Vm.ReviewList.Where(k => k.ReviewDate.Date == header).ToList();
-                        foreach (var item in items)
-                        {
-                            _customAdapterForReviews.addItem(item);
-                        }
+                        var headers = reviewList.Select(p => p.ReviewDate.Date).Distinct().ToList();
 
-                    }
+
+                        foreach (var header in headers)
+                        {
+                            Review r = new Review();
+                            r.ReviewDate = header;
+                            _customAdapterForReviews.addSection(r);
+                            var items = reviewList.Where(k => k.ReviewDate.Date == header).ToList();
+                            foreach (var item in items)
+                            {
+                                _customAdapterForReviews.addItem(item);
+                            }
+
+                        }
+                        _customAdapterForReviews.NotifyDataSetChanged();
+                    });
 
                 }
             }
