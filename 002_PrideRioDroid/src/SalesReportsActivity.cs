@@ -183,9 +183,9 @@ namespace PrideRio.Droid
         void LoadData(bool IsChange)
         {
 
-            // Old rows are dropped before the request starts, so the totals are never computed
-            // from a stale list.
-            if (Vm.SalesReportList != null)
+            // On a new query, old rows are dropped before the request starts, so the totals are
+            // never computed from a stale list.
+            if (IsChange && Vm.SalesReportList != null)
             {
                 Vm.SalesReportList.Clear();
             }
@@ -398,11 +398,13 @@ namespace PrideRio.Droid
 
                             // The report takes one service id and one staff id, so only the first
                             // selected item of each list is used.
+                            service = 0;
                             if (FilterVm.SelectedService != null && FilterVm.SelectedService.Count > 0)
                             {
                                 service = FilterVm.SelectedService[0].Id;
                             }
 
+                            staff = 0;
                             if (FilterVm.SelectedStaff != null && FilterVm.SelectedStaff.Count > 0)
                             {
                                 staff = FilterVm.SelectedStaff[0].Id;
@@ -503,8 +505,8 @@ namespace PrideRio.Droid
                 position = e.Position;
 
                 // The custom option only opens the date dialog. Data reloads only when that dialog
-                // is confirmed with both dates set. Position is still updated, so a later tap on
-                // More calls SetFilterDate with the custom option's index.
+                // is confirmed with both dates set. Position is still updated; SetFilterDate leaves
+                // the dates unchanged for it, so More keeps the custom range.
                 if (timeSpan[e.Position] == "Custom")
                 {
                     ShowAlertDialog();
