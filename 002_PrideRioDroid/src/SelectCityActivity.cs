@@ -218,7 +218,7 @@ namespace PrideRio.Droid
 		public void LoadData()
 		{
 			// This runs off the UI thread, so every view change is marshalled through
-			// RunOnUiThread. Any exception is swallowed, and the loading panel then stays visible.
+			// RunOnUiThread. Any exception hides the loading panel and shows the connection dialog.
 			try
 			{
 				//Get the string object from Intent
@@ -291,8 +291,15 @@ namespace PrideRio.Droid
 
 
 			}
-			catch
-			{ }
+			catch (Exception ex)
+			{
+				var message = ExceptionHandlerClass.CheckExceptionHandle(ex);
+				RunOnUiThread(delegate
+				{
+					_loadingLayout.Visibility = ViewStates.Gone;
+					ShowIntrenetConnectionDialog(message);
+				});
+			}
 		}
 
 		/// <summary>
@@ -355,7 +362,7 @@ namespace PrideRio.Droid
 				if (isConnected)
 				{
 					//Reload the city data
-					LoadData();
+					new Thread(new ThreadStart(LoadData)).Start();
 					//Hide the dialog
 					dialog.Hide();
 					//Close the dialog on button click
