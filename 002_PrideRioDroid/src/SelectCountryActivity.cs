@@ -198,9 +198,13 @@ namespace PrideRio.Droid
                 Boolean checkInterconnection = conncetionDetector.isConnectingToInternet();
                 if (checkInterconnection)
                 {
-                    // LoadData only redisplays Vm.Country and does not fetch again. After a failed
-                    // first fetch, the retry shows the "no data" path rather than new results.
-                    LoadData();
+                    // Starts the fetch again with the loading panel shown; LoadData runs when it ends.
+                    LinearLayout container = FindViewById<LinearLayout>(Resource.Id.loadingContainer);
+                    container.Alpha = 1;
+                    container.ScaleX = 1;
+                    container.ScaleY = 1;
+                    this._loadingLayout.Visibility = ViewStates.Visible;
+                    new Handler().PostDelayed(new RunnableImplementationForCountry(this), 100);
                     dialog.Hide();
                     dialog.Dismiss();
                 }
@@ -278,7 +282,7 @@ namespace PrideRio.Droid
 
         #region helper class for thread
         /// <summary>
-        /// Posted from OnCreate. It starts a background thread for the network call and returns to
+        /// Posted from OnCreate and from Try Again. It starts a background thread for the network call and returns to
         /// the UI thread for every view change.
         /// </summary>
         class RunnableImplementationForCountry : Java.Lang.Object, Java.Lang.IRunnable
