@@ -78,10 +78,13 @@ namespace PrideRio.Droid
                         RunOnUiThread(() => {
                             if (_searchCustomerText.Text.Trim().Equals("")) {
                                 _searchCustomerButton.SetTextColor(Color.White);
-                                // Points the adapter back at the full list, so this needs the
-                                // adapter to exist already.
-                                _customAdapterforNotification.customerList = _fullCustomerList;
-                                _customAdapterforNotification.NotifyDataSetChanged();
+                                // Points the adapter back at the full list, once the adapter
+                                // and that list exist.
+                                if (_customAdapterforNotification != null && _fullCustomerList != null)
+                                {
+                                    _customAdapterforNotification.customerList = _fullCustomerList;
+                                    _customAdapterforNotification.NotifyDataSetChanged();
+                                }
                                 _notificationListView.Visibility = ViewStates.Visible;
                             }
                         });
