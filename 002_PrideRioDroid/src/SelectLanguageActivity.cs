@@ -77,10 +77,12 @@ namespace PrideRio.Droid
                 this._maskView.Visibility = ViewStates.Gone;
                 this._searchButton.Visibility = ViewStates.Visible;
               
-                    // There is no null guard here, unlike the country screen. Typing before
-                    // LoadData has built the adapter therefore throws.
-                    this._customAdapterForLanguage.GetFilter(this._searchText.Text);
-                    this._customAdapterForLanguage.NotifyDataSetChanged();
+                    // Typing before LoadData has built the adapter is ignored by this null guard.
+                    if (this._customAdapterForLanguage != null)
+                    {
+                        this._customAdapterForLanguage.GetFilter(this._searchText.Text);
+                        this._customAdapterForLanguage.NotifyDataSetChanged();
+                    }
                 
             };
             this._searchButton.Click += (sender, e) =>
@@ -115,7 +117,7 @@ namespace PrideRio.Droid
             try
             {
                 // A failed fetch is ignored, and the screen goes on with whatever Vm.Language
-                // holds. When called from the retry button, this fetch runs on the UI thread.
+                // holds. The retry button starts this on a worker thread too.
                 Vm.GetLanguages();
             }
             catch
@@ -123,8 +125,7 @@ namespace PrideRio.Droid
 
             }
             // If Vm.Language stays null after a failed fetch, this throws. On the worker thread
-            // that exception is swallowed by the runnable's catch, so the loading panel stays
-            // visible.
+            // the runnable's catch then hides the loading panel and shows the connection dialog.
             if (Vm.Language.Count == 0)
             {
                 RunOnUiThread(() =>
@@ -173,7 +174,8 @@ namespace PrideRio.Droid
                 Boolean checkInterconnection = conncetionDetector.isConnectingToInternet();
                 if (checkInterconnection)
                 {
-                    LoadData();
+                    this._loadingLayout.Visibility = ViewStates.Visible;
+                    new RunnableImplementationForLanguage(this).Run();
                     dialog.Hide();
                     dialog.Dismiss();
                 }
@@ -202,8 +204,8 @@ namespace PrideRio.Droid
         }
 
         /// <summary>
-        /// Starts LoadData on a new thread. Every exception is swallowed, so failures leave the
-        /// screen in its loading state with no dialog.
+        /// Starts LoadData on a new thread. A failure hides the loading panel and shows the
+        /// connection dialog.
         /// </summary>
         class RunnableImplementationForLanguage : Java.Lang.Object, Java.Lang.IRunnable
         {
@@ -225,6 +227,11 @@ namespace PrideRio.Droid
                         }
                         catch
                         {
+                            this._activity.RunOnUiThread(() =>
+                            {
+                                this._activity._loadingLayout.Visibility = ViewStates.Gone;
+                                this._activity.ShowIntrenetConnectionDialog("Unable to Connect\n are you connected to internet?\n\n Please Try Again.");
+                            });
                         }
                     })).Start();
                 }
