@@ -199,6 +199,11 @@ namespace PrideRio.Droid
                     _serviceListView.Visibility = ViewStates.Gone;
                     _noServiceTextView.Visibility = ViewStates.Visible;
                 }
+                else
+                {
+                    _serviceListView.Visibility = ViewStates.Visible;
+                    _noServiceTextView.Visibility = ViewStates.Gone;
+                }
                 // Services are ordered by category name so that each category's items sit
                 // together; a service with a null Category throws here.
                 _serviceList = Vm.ServiceList.OrderBy(o => o.Category.Name).ToList();
@@ -262,14 +267,14 @@ namespace PrideRio.Droid
             var tvOk = (Button)_Dialog.FindViewById(Resource.Id.ok);
             tvOk.Typeface = icons;
             // Tapping OK does nothing while the device is still offline; once a connection exists,
-            // it rebuilds the list from whatever data the view model already holds.
+            // it fetches the services again and rebuilds the list.
             tvOk.Click += (a, b) =>
             {
                 var connectionHelper = new InternetConnectionDetector(ApplicationContext);
                 bool isConnectedToInternet = connectionHelper.isConnectingToInternet();
                 if (isConnectedToInternet)
                 {
-                    LoadData();
+                    FillValues(false);
                     _Dialog.Hide();
                     _Dialog.Dismiss();
                 }
