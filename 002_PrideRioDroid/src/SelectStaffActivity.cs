@@ -136,8 +136,7 @@ namespace PrideRio.Droid
         }
 
         /// <summary>
-        /// This must run on the UI thread because it touches views. It is called after a fetch and
-        /// from the retry dialog.
+        /// This must run on the UI thread because it touches views. It is called after each fetch.
         /// </summary>
         public void LoadData()
         {
@@ -150,6 +149,11 @@ namespace PrideRio.Droid
                     _staffListView.Visibility = ViewStates.Gone;
                     _noStaffTextView.Visibility = ViewStates.Visible;
                 } 
+                else
+                {
+                    _staffListView.Visibility = ViewStates.Visible;
+                    _noStaffTextView.Visibility = ViewStates.Gone;
+                }
                 _staffList = Vm.StaffList;
                 _customAdapterforSelectedStaff = new CustomAdapterForSelectStaff(this, _staffList);
             }
@@ -207,9 +211,8 @@ namespace PrideRio.Droid
                 var status = internetConnectionObject.isConnectingToInternet();
                 if (status)
                 {
-                    // Retrying here calls LoadData without a new fetch. It shows whatever the view
-                    // model already holds.
-                    LoadData();
+                    // Retrying here repeats the connection check and the full fetch.
+                    FillValues(false);
                     errorDialog.Hide();
                     errorDialog.Dismiss();
                 }
