@@ -257,14 +257,14 @@ namespace PrideRio.Droid
            
             btnClose.Typeface = font;
             // Retry does nothing while still offline, and the dialog stays open. Once a connection
-            // exists, LoadData runs here on the UI thread rather than on a worker thread.
+            // exists, LoadData runs on a worker thread started by RunnableImplementationForState.
             btnClose.Click += (a, b) =>
             {
                 InternetConnectionDetector intercnn = new InternetConnectionDetector(this.ApplicationContext);
                 bool Internet = intercnn.isConnectingToInternet();
                 if (Internet)
                 {
-                    LoadData();
+                    new RunnableImplementationForState(this).Run();
                     dialog.Hide();
                     dialog.Dismiss();
                 }
@@ -368,13 +368,16 @@ namespace PrideRio.Droid
                 {
                     new Thread(new ThreadStart(() =>
                 {
-                   // Exceptions inside the worker thread are swallowed. When that happens the
-                   // loading overlay stays visible and no dialog appears. The outer catch sees
-                   // only failures in starting the thread.
+                   // Exceptions inside the worker thread are shown in the connection dialog on the
+                   // UI thread. The outer catch sees only failures in starting the thread.
                    try {
                         _activity.LoadData();
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        var workerExceptionString = ExceptionHandlerClass.CheckExceptionHandle(ex);
+                        _activity.RunOnUiThread(() => _activity.ShowIntrenetConnectionDialog(workerExceptionString));
+                    }
                 })).Start();
 
                 }
