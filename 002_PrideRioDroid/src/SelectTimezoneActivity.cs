@@ -129,8 +129,8 @@ namespace PrideRio.Droid
         {
             try
             {
-                // If this throws, the retry dialog is queued and the method still goes on to use
-                // Vm.Timezone as it stands.
+                // If this throws, the retry dialog is queued and the method returns without using
+                // Vm.Timezone.
                 Vm.GetTimezone();
             }
             catch
@@ -139,6 +139,7 @@ namespace PrideRio.Droid
                 {
                     ShowIntrenetConnectionDialog("Unable to Connect\n are you connected to internet?\n\n Please Try Again.");
                 });
+                return;
             }
             // An empty result hides the list and shows the "no timezone" text instead. The adapter
             // is still built below.
@@ -197,8 +198,8 @@ namespace PrideRio.Droid
                 bool isInternetPresent = cd.isConnectingToInternet();
                 if (isInternetPresent)
                 {
-                    // LoadData runs here on the UI thread.
-                    LoadData();
+                    // LoadData runs on a worker thread started by the runnable.
+                    new RunnableImplementationForTimezone(this).Run();
                     dialog.Hide();
                     dialog.Dismiss();
                 }
