@@ -631,9 +631,14 @@ namespace PrideRio.Droid
                             Vm.Service.Description = ServiceDescriptionText.Text;
                             Vm.Submit();
                         }
-                        catch
+                        catch (Exception ex)
                         {
-                            RunOnUiThread(() => { LoadingLayout.Visibility = ViewStates.Gone; });
+                            RunOnUiThread(() =>
+                            {
+                                LoadingLayout.Visibility = ViewStates.Gone;
+                                JsonConvertionHelper.ShowAlertDialog(this, "Alert", ex.Message);
+                            });
+                            return;
                         }
                         RunOnUiThread(() =>
                         {
