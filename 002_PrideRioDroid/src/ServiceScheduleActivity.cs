@@ -624,8 +624,8 @@ namespace PrideRio.Droid
         }
 
         /// <summary>
-        /// Unlike IrregularButtonClick this reuses the existing adapter, so IrregularButtonClick
-        /// must have run first or IrregularScheduleAdapter is null and the catch shows the alert.
+        /// Unlike IrregularButtonClick this reuses the existing adapter, making one only if the
+        /// first load failed.
         /// </summary>
         private void ReloadIrregularListData(DateTime date)
         {
@@ -649,12 +649,18 @@ namespace PrideRio.Droid
                     {
                         IrregularScheduleList = new List<WorkScheduleGroup>();
                     }
-                    // The adapter's list is replaced on the background thread, but the view is
-                    // only told on the UI thread below.
-                    IrregularScheduleAdapter.ScheduleList = IrregularScheduleList.ToList();
+                    // The new list is built on the background thread, but it is handed to the
+                    // adapter and the view is told on the UI thread below.
+                    var reloadedList = IrregularScheduleList.ToList();
                     RunOnUiThread(() =>
                     {
                         loadingLayout.Visibility = ViewStates.Gone;
+                        if (IrregularScheduleAdapter == null)
+                        {
+                            IrregularScheduleAdapter = new CustomIrregularScheduleAdapter(this, reloadedList);
+                            IrregularListView.Adapter = IrregularScheduleAdapter;
+                        }
+                        IrregularScheduleAdapter.ScheduleList = reloadedList;
                         IrregularScheduleAdapter.NotifyDataSetChanged();
                         // Visibility of the empty view is set by hand here from the raw list,
                         // covering both null and zero results.
@@ -1036,14 +1042,14 @@ namespace PrideRio.Droid
                             {
                                 Vm.SelectedScheduleGroup = SelectedScheduleGroup;
                             }
-                            LoadRegularScheduleData(ServiceId);
+                            RunOnUiThread(() => LoadRegularScheduleData(ServiceId));
                         }
 
                         if (SelectedCategory == 2)
                         {
-                            // IrregularButtonClick is called from this background thread and
-                            // touches views directly before starting its own thread.
-                            IrregularButtonClick(SelectedIrregularDate);
+                            // IrregularButtonClick touches views directly before starting its own
+                            // thread, so it is run on the UI thread.
+                            RunOnUiThread(() => IrregularButtonClick(SelectedIrregularDate));
                         }
 
                     }
@@ -2165,9 +2171,9 @@ namespace PrideRio.Droid
                                 // selected date.
                                 activity.IrregularScheduleList.Clear();
                                 activity.PageIndex = 0;
-                                // ReloadIrregularListData is called from this background thread;
-                                // it touches views directly before starting its own thread.
-                                activity.ReloadIrregularListData(activity.SelectedIrregularDate);
+                                // ReloadIrregularListData touches views directly before starting
+                                // its own thread, so it is run on the UI thread.
+                                activity.RunOnUiThread(() => activity.ReloadIrregularListData(activity.SelectedIrregularDate));
                             }
 
                             else
@@ -2175,7 +2181,7 @@ namespace PrideRio.Droid
                                 activity.RunOnUiThread(() =>
                                 {
                                     activity.loadingLayout.Visibility = ViewStates.Gone;
-                                    JsonConvertionHelper.ShowAlertDialog(activity, "Alert", activity.Vm.IntResult.Message);
+                                    JsonConvertionHelper.ShowAlertDialog(activity, "Alert", activity.Vm.IntResult != null ? activity.Vm.IntResult.Message : "Something went wrong..");
                                 });
                             }
                         }
