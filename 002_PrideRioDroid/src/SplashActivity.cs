@@ -41,6 +41,8 @@ namespace PrideRio.Droid
 
         private ShortcutHelper ShortcutHelper;
 
+        private bool isLoggedIn;
+
         static string ID_ADD_Appointment = "add_appointment";
         public LoginViewModel Vm { get; set; }
 
@@ -63,7 +65,7 @@ namespace PrideRio.Droid
 
             // The add-appointment shortcut launches this activity with this action; the check runs
             // after CheckLogInKey, which has already started the home or login screen.
-            if (ACTION_ADD_APPOINTMENT.Equals(Intent.Action))
+            if (isLoggedIn && ACTION_ADD_APPOINTMENT.Equals(Intent.Action))
             {
                 AddAppointment();
             }
@@ -160,6 +162,7 @@ namespace PrideRio.Droid
                     }
 
                     MainApp.Me = Vm.Me;
+                    isLoggedIn = true;
                     var loginIntent = new Intent(this, typeof(HomeActivity));
                     // ClearTask only takes effect when combined with NewTask; on its own it does
                     // not clear the existing task.
