@@ -219,9 +219,11 @@ namespace PrideRio.Droid
                         this.RunOnUiThread(() =>
                         {
                             LoadingLayout.Visibility = ViewStates.Gone;
+                            JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Unable to save. Please try again.");
                         });
+                        return;
                     }
-                    // This runs after both a successful and a failed Submit. It is the single
+                    // This runs after Submit returns, whether it succeeded or failed. It is the single
                     // place that hides the overlay and either reports the result message or
                     // returns the saved record.
                     this.RunOnUiThread(() =>
