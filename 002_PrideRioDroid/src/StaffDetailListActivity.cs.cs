@@ -322,11 +322,17 @@ namespace PrideRio.Droid
 								Vm.PrivateStaff(IdsList);
 						}
 					}
-					catch
+					catch (Exception e)
 					{
-
+						string message = ExceptionHandlerClass.CheckExceptionHandle(e);
+						RunOnUiThread(() =>
+						{
+							_loadingLayout.Visibility = Android.Views.ViewStates.Gone;
+							JsonConvertionHelper.ShowAlertDialog(this, "Alert", message);
+						});
+						return;
 					}
-					// This runs whether or not a call above threw. The outcome is read from
+					// This runs only when no call above threw. The outcome is read from
 					// Vm.IntResult.
 					RunOnUiThread(() =>
 					{
@@ -631,9 +637,9 @@ namespace PrideRio.Droid
 					bool IsInternet = cd.isConnectingToInternet();
 					if (IsInternet)
 					{
-							// Try Again only rebinds the list already in Vm and does not fetch
-							// again. The dialog closes only when a connection is detected.
-							LoadData();
+							// Try Again fetches the list again. The dialog closes only when a
+							// connection is detected.
+							ReloadData();
 							dialog.Hide();
 							dialog.Dismiss();
 					}
