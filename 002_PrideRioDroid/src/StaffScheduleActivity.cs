@@ -963,9 +963,9 @@ namespace PrideRio.Droid
                         }
                         if (SelectedCategory == 2)
                         {
-                            // This is called from the worker thread, while IrregularButtonClick
-                            // touches views directly.
-                            IrregularButtonClick(SelectedIrregularDate);
+                            // IrregularButtonClick touches views directly, so it is run on the UI
+                            // thread.
+                            RunOnUiThread(() => IrregularButtonClick(SelectedIrregularDate));
                         }
                     }
                 catch
@@ -1927,10 +1927,11 @@ namespace PrideRio.Droid
                             else
                             {
                                 // Runs when the result is null or not successful. A null IntResult
-                                // would throw inside the UI callback.
+                                // falls back to a generic message.
                                 activity.RunOnUiThread(() =>
                                 {
-                                    JsonConvertionHelper.ShowAlertDialog(activity, "Alert", activity.Vm.IntResult.Message);
+                                    activity.loadingLayout.Visibility = ViewStates.Gone;
+                                    JsonConvertionHelper.ShowAlertDialog(activity, "Alert", activity.Vm.IntResult != null ? activity.Vm.IntResult.Message : "Something went wrong..");
                                 });
                             }
 
