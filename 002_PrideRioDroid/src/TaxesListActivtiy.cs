@@ -62,11 +62,11 @@ namespace PrideRio.Droid
 
             LoadData();
 
-            // Filtering runs on each keystroke, and is skipped while TaxList is null.
+            // Filtering runs on each keystroke, and is skipped while TaxList or the adapter is null.
             SearchText.TextChanged += (sender, e) =>
             {
                 SearchButton.Visibility = ViewStates.Visible;
-                if (Vm.TaxList != null)
+                if (Vm.TaxList != null && CustomAdapter != null)
                 {
                     CustomAdapter.GetFilter(SearchText.Text.ToString());
 
