@@ -110,9 +110,8 @@ namespace PrideRio.Core
             }
             else
             {
-                // With ||, a non-null StaffList always passes, so an empty StaffList replaces
-                // Staff with an empty list.
-                if(this.StaffList != null || StaffList.Count > 0)
+                // A null StaffList leaves Staff as it is; an empty one unlinks every staff member.
+                if(this.StaffList != null)
                 {
                     this.PostalCodes.Staff = this.StaffList.Select(p => p.Id).ToList();
                 }
