@@ -79,8 +79,7 @@ namespace PrideRio.Core
         }
 
         /// <summary>
-        /// Unlike Insert and Update, the reply is deserialized with no empty check, so an empty
-        /// reply gives a null result.
+        /// As in Insert and Update, an empty reply keeps the default result.
         /// </summary>
         public static ResultHelper<int> DeleteById(List<int> Ids)
         {
@@ -88,7 +87,10 @@ namespace PrideRio.Core
             try
             {
                 var serializedObj = ApiCaller.DeletePostalCodes(TokenHelper.TokenKey, Ids);
-                resultObj = JsonConvert.DeserializeObject<ResultHelper<int>>(serializedObj);
+                if (!string.IsNullOrEmpty(serializedObj))
+                {
+                    resultObj = JsonConvert.DeserializeObject<ResultHelper<int>>(serializedObj) ?? resultObj;
+                }
             }
             catch (Exception ex)
             {

@@ -107,7 +107,7 @@ namespace PrideRio.Core
             }
         }
         /// <summary>
-        /// No empty-reply check here, so the result is whatever Json.NET makes of the raw reply.
+        /// As in Insert and Update, an empty reply keeps the default result.
         /// </summary>
         public static ResultHelper<int> DeleteById(List<int> Ids)
         {
@@ -115,7 +115,10 @@ namespace PrideRio.Core
             try
             {
                 var result = ApiCaller.DeleteResources(TokenHelper.TokenKey, Ids);
-                helper = JsonConvert.DeserializeObject<ResultHelper<int>>(result);
+                if (!string.IsNullOrEmpty(result))
+                {
+                    helper = JsonConvert.DeserializeObject<ResultHelper<int>>(result) ?? helper;
+                }
 
             }
             catch (Exception ex)
