@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 using System.Threading;
 using Android.App;
 using Android.Content;
@@ -423,8 +424,8 @@ namespace PrideRio.Droid
 					// nextTimeSlot is read but not used in the start-time handler.
 					AvailableTime nextTimeSlot = Vm.AvailableTimeList.ElementAtOrDefault(e1.Position + 1);
 					// The stored string is later re-parsed with the selected date, so its format
-					// must stay "hh:mm tt".
-					Vm.SelectedAvailableTime = dt.ToString("hh:mm tt").ToUpper();
+					// must stay "hh:mm tt" (24-hour when the culture has no AM/PM designator).
+					Vm.SelectedAvailableTime = dt.ToString(string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : "hh:mm tt").ToUpper();
 					Vm.CurrentAppointment.StartTime = dt;
 				}
 				catch { }
