@@ -588,9 +588,10 @@ namespace PrideRio.Droid
 
         public void GetFilter(string searchText)
         {
-            // This matches on name or email, ignoring case. A null Name, Email or searchText
-            // throws. An empty search restores every staff member.
-            StaffList = FilterList.Where(p => p.Name.ToLower().Contains(searchText.ToLower()) || p.Email.ToLower().Contains(searchText.ToLower())).ToList();
+            // This matches on name or email, ignoring case; a null Name or Email is skipped, and a
+            // null searchText throws. An empty search restores every staff member with a name or
+            // an e-mail.
+            StaffList = FilterList.Where(p => (p.Name != null && p.Name.ToLower().Contains(searchText.ToLower())) || (p.Email != null && p.Email.ToLower().Contains(searchText.ToLower()))).ToList();
             NotifyDataSetChanged();
         }
 

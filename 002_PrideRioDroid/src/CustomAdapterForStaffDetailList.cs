@@ -76,12 +76,12 @@ namespace PrideRio.Droid
 
 
         /// <summary>
-        /// Matches Name or Email, case-insensitively, over the full list. Both fields and
-        /// searchText must be non-null.
+        /// Matches Name or Email, case-insensitively, over the full list; an entry without either
+        /// field is matched on the other. searchText must be non-null.
         /// </summary>
         public void GetFilter(string searchText)
         {
-            StaffList = FilterList.Where(p => (p.Name.ToLower().Contains(searchText.ToLower()) || p.Email.ToLower().Contains(searchText.ToLower()))).ToList();
+            StaffList = FilterList.Where(p => ((p.Name != null && p.Name.ToLower().Contains(searchText.ToLower())) || (p.Email != null && p.Email.ToLower().Contains(searchText.ToLower())))).ToList();
             NotifyDataSetChanged();
         }
 
