@@ -106,7 +106,7 @@ namespace PrideRio.Droid
 
             // Stored comments carry a literal backslash-n pair rather than a newline; it is turned
             // into a real line break for display.
-            string message = item.Comment.Replace("\\n", Environment.NewLine);
+            string message = (item.Comment ?? string.Empty).Replace("\\n", Environment.NewLine);
             holder.BottomText.Text = message;
             holder.ReviewText.Text = "Reviewed On: " + item.ReviewDate.ToString("MMM dd,yyyy") + " " + item.ReviewDate.ToString("hh:mm tt");
 

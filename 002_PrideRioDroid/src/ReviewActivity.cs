@@ -868,7 +868,7 @@ namespace PrideRio.Droid
 
                     // Comments can hold a literal backslash followed by n; each one becomes a real
                     // line break.
-                    string comment = review.Comment.Replace("\\n", System.Environment.NewLine);
+                    string comment = (review.Comment ?? string.Empty).Replace("\\n", System.Environment.NewLine);
                     reviewTextView.Text = comment;
                     reviewTextView.MovementMethod = new ScrollingMovementMethod();
 
