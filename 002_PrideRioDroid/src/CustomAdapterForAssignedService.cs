@@ -121,11 +121,11 @@ namespace PrideRio.Droid
 			// last had.
 			try
 			{
-				LayerDrawable bgDrawableStackedCircles = (LayerDrawable)viewHolderTracking.LogoImage.Background;
+				LayerDrawable bgDrawableStackedCircles = (LayerDrawable)viewHolderTracking.LogoImage.Background.Mutate();
 				GradientDrawable ShapeCircleColor = (GradientDrawable)bgDrawableStackedCircles.FindDrawableByLayerId(Resource.Id.squarr_shape_stroke);
 				ShapeCircleColor.SetStroke(2, Color.ParseColor(eventItem.Color));
 
-				LayerDrawable bgDrawableStackedBackgroundCircles = (LayerDrawable)viewHolderTracking.UserNameTextImage.Background;
+				LayerDrawable bgDrawableStackedBackgroundCircles = (LayerDrawable)viewHolderTracking.UserNameTextImage.Background.Mutate();
 				GradientDrawable ShapeCircleBackgroundColor = (GradientDrawable)bgDrawableStackedBackgroundCircles.FindDrawableByLayerId(Resource.Id.squarr_shape_background);
 				ShapeCircleBackgroundColor.SetColor(Color.ParseColor(eventItem.Color));
 

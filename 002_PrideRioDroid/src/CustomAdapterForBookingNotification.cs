@@ -193,7 +193,7 @@ namespace PrideRio.Droid
                         // fail; either is swallowed and the row keeps its current colours.
                         try
                         {
-                            GradientDrawable shape = (GradientDrawable)holder.viewLayout.Background;
+                            GradientDrawable shape = (GradientDrawable)holder.viewLayout.Background.Mutate();
                             shape.SetColor(Color.ParseColor(item.ServiceColor));
                             holder._clientNameImage.SetTextColor(Color.ParseColor(item.ServiceColor));
                             holder._serviceNameImage.SetTextColor(Color.ParseColor(item.ServiceColor));

@@ -170,7 +170,7 @@ namespace PrideRio.Droid
 				holder.TopLayout.Visibility = ViewStates.Visible;
 
 				// The colorLayout background must be a GradientDrawable for this cast.
-				drawable = (GradientDrawable)holder.viewLayout.Background;
+				drawable = (GradientDrawable)holder.viewLayout.Background.Mutate();
 
 				holder.serviceNameLabel.Text = FormatHelper.ProperCase(item1.ServiceName);
 

@@ -126,7 +126,7 @@ namespace PrideRio.Droid
             }
             // The row background is cast to GradientDrawable. The layout's viewLayout background
             // must stay a shape drawable, or this cast throws.
-            drawable = (GradientDrawable)holder.viewLayout.Background;
+            drawable = (GradientDrawable)holder.viewLayout.Background.Mutate();
             holder.serviceNameLabel.Text = FormatHelper.ProperCase(mItem.ServiceName);
             holder.staffNameText.Text = FormatHelper.ProperCase(mItem.StaffName);
             holder.timeLabel.Text = mItem.AppointmentStartTime.ToString("hh:mm tt").ToLower();
@@ -447,11 +447,11 @@ namespace PrideRio.Droid
                     holder.BottomLayout.Visibility = ViewStates.Visible;
                     try
                     {
-                        LayerDrawable layerBorderView = (LayerDrawable)holder.LogoImage.Background;
+                        LayerDrawable layerBorderView = (LayerDrawable)holder.LogoImage.Background.Mutate();
                         GradientDrawable shapeBorderView = (GradientDrawable)layerBorderView.FindDrawableByLayerId(Resource.Id.shape_bacground2);
                         shapeBorderView.SetStroke(2, Color.ParseColor(value.Color));
 
-                        LayerDrawable layerShowName = (LayerDrawable)holder.UserNameTextImage.Background;
+                        LayerDrawable layerShowName = (LayerDrawable)holder.UserNameTextImage.Background.Mutate();
                         GradientDrawable shapeShowName = (GradientDrawable)layerShowName.FindDrawableByLayerId(Resource.Id.shape_bacground);
                         shapeShowName.SetColor(Android.Graphics.Color.ParseColor(value.Color));
                     }
@@ -621,7 +621,7 @@ namespace PrideRio.Droid
             }
             try
             {
-                LayerDrawable layerShowName = (LayerDrawable)holder.UserNameTextImage.Background;
+                LayerDrawable layerShowName = (LayerDrawable)holder.UserNameTextImage.Background.Mutate();
                 GradientDrawable shapeShowName = (GradientDrawable)layerShowName.FindDrawableByLayerId(Resource.Id.shape_bacground);
                 shapeShowName.SetColor(Android.Graphics.Color.ParseColor("#e2e2e2"));
             }

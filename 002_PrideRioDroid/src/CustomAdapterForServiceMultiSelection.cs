@@ -102,7 +102,7 @@ namespace PrideRio.Droid
       // colour is swallowed, so the row still renders.
       try
       {
-        LayerDrawable layerDrawable = (LayerDrawable)holder.LogoImage.Background;
+        LayerDrawable layerDrawable = (LayerDrawable)holder.LogoImage.Background.Mutate();
         GradientDrawable labelCircle = (GradientDrawable)layerDrawable.FindDrawableByLayerId(Resource.Id.shape_id);
         labelCircle.SetStroke(2, Android.Graphics.Color.ParseColor(service.Color));
       }

@@ -151,7 +151,7 @@ namespace PrideRio.Droid
             elem.statusNameText.Typeface = TextFont;
             // This GradientDrawable is the row background that gets tinted with the service colour
             // below.
-            drawable = (GradientDrawable)elem.viewLayout.Background;
+            drawable = (GradientDrawable)elem.viewLayout.Background.Mutate();
             elem.serviceNameLabel.Text = FormatHelper.ProperCase(data.ServiceName);
             elem.staffNameText.Text = FormatHelper.ProperCase(data.StaffName);
             elem.timeLabel.Text = data.AppointmentStartTime.ToString("hh:mm tt").ToLower();
