@@ -680,14 +680,20 @@ namespace PrideRio.Droid
 
                     if (IrregularScheduleList == null)
                         IrregularScheduleList = new List<WorkSchedule>();
-                    // The list is swapped on this worker thread, but the ListView is only told
-                    // about it in the UI callback below.
-                    IrregularScheduleAdapter.ScheduleList = IrregularScheduleList.ToList();
+                    // The new list is built on this worker thread, but it is handed to the adapter
+                    // and the ListView is told about it in the UI callback below.
+                    var reloadedList = IrregularScheduleList.ToList();
 
                     RunOnUiThread(() =>
                     {
                         //disable loading layout
                         loadingLayout.Visibility = ViewStates.Gone;
+                        if (IrregularScheduleAdapter == null)
+                        {
+                            IrregularScheduleAdapter = new CustomIrregularScheduleAdapter(this, reloadedList);
+                            IrregularListView.Adapter = IrregularScheduleAdapter;
+                        }
+                        IrregularScheduleAdapter.ScheduleList = reloadedList;
                         IrregularScheduleAdapter.NotifyDataSetChanged();
                         // The empty state is set by hand here, covering both a null result and an
                         // empty result.
@@ -1920,9 +1926,9 @@ namespace PrideRio.Droid
                             {
                                 activity.IrregularScheduleList.Clear();
                                 activity.PageIndex = 0;
-                                // Called from the worker thread. ReloadIrregularListData touches
-                                // views directly.
-                                activity.ReloadIrregularListData(activity.SelectedIrregularDate);
+                                // ReloadIrregularListData touches views directly before starting
+                                // its own thread, so it is run on the UI thread.
+                                activity.RunOnUiThread(() => activity.ReloadIrregularListData(activity.SelectedIrregularDate));
                             }
                             else
                             {
@@ -2147,7 +2153,7 @@ namespace PrideRio.Droid
                 }
 
                 // A service id of 0 means the schedule covers all services. The label then uses
-                // the business's singular alias for a service, with a fixed colour.
+                // the business's singular alias for a service when one is set, with a fixed colour.
                 if (item.ServiceId != 0)
                 {
                     var service = activity.Vm.ServiceList.Find(x => x.Id == item.ServiceId);
@@ -2161,7 +2167,14 @@ namespace PrideRio.Droid
                 }
                 else
                 {
-                    holder.ServiceNameText.Text = "All "+MainApp.BusinessSetting.ServiceAlias.singular;
+                    if (MainApp.BusinessSetting != null && MainApp.BusinessSetting.ServiceAlias != null && !string.IsNullOrEmpty(MainApp.BusinessSetting.ServiceAlias.singular))
+                    {
+                        holder.ServiceNameText.Text = "All " + MainApp.BusinessSetting.ServiceAlias.singular;
+                    }
+                    else
+                    {
+                        holder.ServiceNameText.Text = "All services";
+                    }
                     //Special block
                     holder.View.SetBackgroundColor(Color.ParseColor("#638EDE"));
                 }
