@@ -209,10 +209,12 @@ namespace PrideRio.Droid
                     RunOnUiThread(() =>
                     {
                         LoadingLayout.Visibility = ViewStates.Gone;
+                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Unable to save. Please try again.");
                     });
+                    return;
                 }
-                // This block also runs after the catch, so when Submit throws, the outcome depends
-                // on whatever Vm.Result already holds.
+                // This block runs only when Submit returned, so the outcome comes from the
+                // Vm.Result it set.
                 RunOnUiThread(() =>
                 {
                     LoadingLayout.Visibility = ViewStates.Gone;

@@ -163,8 +163,9 @@ namespace PrideRio.Droid
 						RunOnUiThread(() =>
 						{
 							LoadingLayout.Visibility = ViewStates.Gone;
+							JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Unable to save. Please try again.");
 						});
-
+						return;
 					}
 					RunOnUiThread(() =>
 					{

@@ -231,12 +231,14 @@ namespace PrideRio.Droid
                     }
                     catch (System.Exception)
                     {
-                        // On an exception the loading overlay is hidden here, and execution then
-                        // still falls through to the result check below.
+                        // On an exception the loading overlay is hidden here and the error shown;
+                        // the result check below is skipped.
                         this.RunOnUiThread(() =>
                         {
                             LoadingLayout.Visibility = ViewStates.Gone;
+                            JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Unable to save. Please try again.");
                         });
+                        return;
                     }
 
                     this.RunOnUiThread(() =>
