@@ -574,7 +574,7 @@ namespace PrideRio.Droid
                         {
                             if (Vm.GetRole().Trim() == "STAFF")
                             {
-                                if (Vm.StaffInfo[0] != null && !string.IsNullOrEmpty(Vm.StaffInfo[0].Name))
+                                if (Vm.StaffInfo?.FirstOrDefault() != null && !string.IsNullOrEmpty(Vm.StaffInfo[0].Name))
                                 {
                                     _customerText.Text = FormatHelper.ProperCase(Vm.StaffInfo[0].Name);
                                 }

@@ -528,12 +528,12 @@ namespace PrideRio.Droid
                 bottomAddAppointmentRelativeLayout.Animate().TranslationY(-150);
                 blockDateTimeRelativeLayout.Animate().TranslationY(-300);
             }
-            // Staff users go straight to blocking their own time using the first StaffInfo entry.
-            // This relies on StaffInfo holding at least one item for that role. Other roles pick a
-            // staff member first.
+            // Staff users go straight to blocking their own time using the first StaffInfo entry,
+            // when StaffInfo holds one. Other roles pick a staff member first.
             if (Vm.GetRole().Trim() == "STAFF")
             {
-
+                if (Vm.StaffInfo?.FirstOrDefault() == null)
+                    return;
                 Intent AddAppointmentButtonActivity = new Intent(this, typeof(TabbedActivityForBlockDateTime));
                 AddAppointmentButtonActivity.PutExtra("Selected Staff", Vm.StaffInfo[0].Id);
                 StartActivity(AddAppointmentButtonActivity);

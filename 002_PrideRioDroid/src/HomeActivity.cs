@@ -505,10 +505,9 @@ namespace PrideRio.Droid
                 else
                 {
                     Intent Intent = new Intent(this, typeof(StaffDetailActivity));
-                    // The first StaffInfo entry is passed as JSON only when present. When
-                    // StaffInfo is non-null it must hold at least one entry. With no entry, the
-                    // detail screen opens without a staff object.
-                    if (Vm.StaffInfo != null)
+                    // The first StaffInfo entry is passed as JSON only when present. With no
+                    // entry, the detail screen opens without a staff object.
+                    if (Vm.StaffInfo != null && Vm.StaffInfo.Count > 0)
                     {
                         if (Vm.StaffInfo[0] != null)
                         {
@@ -534,7 +533,7 @@ namespace PrideRio.Droid
                 else
                 {
                     Intent Intent = new Intent(this, typeof(StaffDetailActivity));
-                    if (Vm.StaffInfo != null)
+                    if (Vm.StaffInfo != null && Vm.StaffInfo.Count > 0)
                     {
                         if (Vm.StaffInfo[0] != null)
                         {
