@@ -1187,22 +1187,21 @@ namespace PrideRio.Droid
 
                             var imageStream = ContentResolver.OpenInputStream(data.Data);
                             Bitmap originalBitmap = BitmapFactory.DecodeStream(imageStream);
-                            // The first scale fixes the longer side at 200. Any image larger than
-                            // 200 on either side is then replaced by a 200x200 scale of the
-                            // original. For example, 800x600 ends at 200x200, and 150x100 ends at
-                            // 200x100.
+                            // Scales the longer side to 200 and the other side in proportion. For
+                            // example, 800x600 ends at 200x150; an image that already fits within
+                            // 200 is kept as it is.
                             if (originalBitmap.Width > originalBitmap.Height)
                             {
-                                bm = Bitmap.CreateScaledBitmap(originalBitmap, 200, originalBitmap.Height, true);
+                                bm = Bitmap.CreateScaledBitmap(originalBitmap, 200, Math.Max(1, originalBitmap.Height * 200 / originalBitmap.Width), true);
 
                             }
                             else
                             {
-                                bm = Bitmap.CreateScaledBitmap(originalBitmap, originalBitmap.Width, 200, true);
+                                bm = Bitmap.CreateScaledBitmap(originalBitmap, Math.Max(1, originalBitmap.Width * 200 / originalBitmap.Height), 200, true);
                             }
-                            if (originalBitmap.Width > 200 || originalBitmap.Height > 200)
+                            if (originalBitmap.Width <= 200 && originalBitmap.Height <= 200)
                             {
-                                bm = Bitmap.CreateScaledBitmap(originalBitmap, 200, 200, true);
+                                bm = originalBitmap;
                             }
                             MemoryStream stream = new MemoryStream();
                             // PNG ignores the quality argument, so 100 has no effect on size.
