@@ -216,9 +216,9 @@ namespace PrideRio.Core
                 WeekList = MiscellaneousHelper.ProperCase(WeekGroupVal);
                 WeekList += ")";
             }
-            // This date is treated as meaning no end, so no "till" clause is added. It is parsed
-            // with the current culture.
-            DateTime MaxDate = DateTime.Parse("1/1/2070 12:00:00 AM");
+            // This date is treated as meaning no end, so no "till" clause is added. It is built
+            // directly, independent of the current culture.
+            DateTime MaxDate = new DateTime(2070, 1, 1);
             if (StartDate == EndDate || EndDate == MaxDate)
             {
                 if (repeat == "")

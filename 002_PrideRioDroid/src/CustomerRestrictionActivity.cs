@@ -238,8 +238,8 @@ namespace PrideRio.Droid
                 // Default range when the restriction type changes: the start is 1 January 2010 and
                 // the end is the 2070 "no end date" value that LoadData recognises. The till
                 // button is cleared so the open end is shown as blank.
-                FromDate = DateTime.Parse("1/1/2010 12:00:00 AM");
-                TillDate = DateTime.Parse("1/1/2070 12:00:00 AM");
+                FromDate = new DateTime(2010, 1, 1);
+                TillDate = new DateTime(2070, 1, 1);
                 FromDateButton.Text = FromDate.ToString("dd/MM/yyyy");
                 TillDateButton.Text = "";
             }
@@ -578,7 +578,7 @@ namespace PrideRio.Droid
             // the 1 January 2010 default and an alert is shown.
             if (TillDate < e.Date)
             {
-                FromDate = DateTime.Parse("1/1/2010 12:00:00 AM");
+                FromDate = new DateTime(2010, 1, 1);
                 FromDateButton.Text = FromDate.ToString("dd/MM/yyyy");
                 JsonConvertionHelper.ShowAlertDialog(this, "Alert", "End Date is smaller than Start Date");
             }
@@ -595,7 +595,7 @@ namespace PrideRio.Droid
             // "no end date" value and the button is blank.
             if (e.Date < FromDate)
             {
-                TillDate = DateTime.Parse("1/1/2070 12:00:00 AM");
+                TillDate = new DateTime(2070, 1, 1);
                 TillDateButton.Text = "";
                 JsonConvertionHelper.ShowAlertDialog(this, "Alert", "End Date is smaller than Start Date");
             }

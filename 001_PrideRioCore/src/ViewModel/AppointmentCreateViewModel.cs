@@ -628,7 +628,7 @@ namespace PrideRio.Core.ViewModel
             }
             result = result + ".\n";
             // ExpiresOn equal to this date adds no end date to the text.
-            DateTime checkDateTime = DateTime.Parse("1/1/2050 12:00:00 AM");
+            DateTime checkDateTime = new DateTime(2050, 1, 1);
 
             // Weekday
             if (deal.BYDAY == null || deal.BYDAY.Count == 0)
