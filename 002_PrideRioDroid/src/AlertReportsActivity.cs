@@ -184,7 +184,7 @@ namespace PrideRio.Droid
         /// </summary>
         private void LoadData(bool IsChange)
         {
-            if (Vm.BookingAlertReportList != null)
+            if (IsChange && Vm.BookingAlertReportList != null)
                 Vm.BookingAlertReportList.Clear();
 
             LoadingLayout.Visibility = ViewStates.Visible;

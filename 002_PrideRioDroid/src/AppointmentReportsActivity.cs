@@ -184,7 +184,7 @@ namespace PrideRio.Droid
         /// </summary>
         void LoadData(bool IsChange)
         {
-            if (Vm.AppointmentReportList != null)
+            if (IsChange && Vm.AppointmentReportList != null)
                 Vm.AppointmentReportList.Clear();
 
             LoadingLayout.Visibility = ViewStates.Visible;

@@ -162,9 +162,9 @@ namespace PrideRio.Droid
         }
         private void LoadData(bool IsChange)
         {
-            // The list is cleared before the reload so the old rows are not kept while the new
-            // request runs.
-            if (Vm.CreditChargesReportList != null)
+            // On a new query the list is cleared before the reload so the old rows are not kept
+            // while the new request runs; paging keeps them.
+            if (IsChange && Vm.CreditChargesReportList != null)
                 Vm.CreditChargesReportList.Clear();
             LoadingLayout.Visibility = ViewStates.Visible;
             // The report request runs off the UI thread; every view change below goes through

@@ -163,9 +163,9 @@ namespace PrideRio.Droid
         /// </summary>
         private void LoadData(bool IsChange)
         {
-            if (Vm.CallAndTextReportList != null)
+            if (IsChange && Vm.CallAndTextReportList != null)
             {
-                // Clears the list in place, so an adapter still holding this list shows no rows
+                // On a new query, clears the list in place, so an adapter still holding this list shows no rows
                 // until the new adapter is bound.
                 Vm.CallAndTextReportList.Clear();
             }
