@@ -255,17 +255,18 @@ namespace PrideRio.Droid
                 }
                 catch
                 {
-                    // On an exception the overlay is hidden and a generic alert shown here, and
-                    // execution then falls through to the block below as well.
+                    // On an exception the overlay is hidden and a generic alert shown here, and the
+                    // block below is skipped.
                     RunOnUiThread(() =>
                     {
                         LoadingLayout.Visibility = ViewStates.Gone;
                         JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Something went wrong..");
                     });
+                    return;
                 }
 
-                // This runs after success and after an exception alike, and reads Vm.Result to
-                // decide whether to show the returned message.
+                // This runs only when the call returned without an exception, and reads Vm.Result
+                // to decide whether to show the returned message.
                 RunOnUiThread(() =>
                 {
                     LoadingLayout.Visibility = ViewStates.Gone;

@@ -137,9 +137,9 @@ namespace PrideRio.Droid
                         LoadingLayout.Visibility = ViewStates.Gone;
                         JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Something went wrong..");
                     });
+                    return;
                 }
-                // This callback is queued even after the catch has shown its alert, so a failed
-                // call leads to a second dialog built from whatever Vm.Result holds.
+                // This runs only when the call returned without an exception.
                 RunOnUiThread(() =>
                 {
                     LoadingLayout.Visibility = ViewStates.Gone;
