@@ -92,7 +92,7 @@ namespace PrideRio.Droid
                 SearchButton.Visibility = ViewStates.Visible;
                 // The adapter is only created after the first load, so typing before that must not
                 // reach it.
-                if (Vm.AppointmentReportList != null)
+                if (CustomAdapterForAppointmentReports != null)
                     CustomAdapterForAppointmentReports.GetFilter(SearchText.Text);
             };
 

@@ -75,8 +75,8 @@ namespace PrideRio.Droid
             {
 
                 SearchButton.Visibility = ViewStates.Visible;
-                // Search is skipped until a report list exists.
-                if (Vm.CreditChargesReportList != null)
+                // Search is skipped until a report adapter exists.
+                if (CustomAdapterForCreditChargeReports != null)
                 {
                     CustomAdapterForCreditChargeReports.GetFilter(SearchText.Text);
                 }

@@ -195,7 +195,7 @@ namespace PrideRio.Droid
                 SearchButton.Visibility = ViewStates.Visible;
                 // Search filters only what the current adapter holds; before the first load
                 // finishes there is nothing to filter.
-                if (Vm.CustomerReportList != null)
+                if (CustomAdapterForCustomerReports != null)
                 {
                     CustomAdapterForCustomerReports.GetFilter(SearchText.Text);
                 }

@@ -82,7 +82,7 @@ namespace PrideRio.Droid
             {
                 SearchButton.Visibility = ViewStates.Visible;
 
-                if (Vm.SalesReportList != null)
+                if (CustomAdapterForSalesReports != null)
                 {
                     CustomAdapterForSalesReports.GetFilter(SearchText.Text);
                 }

@@ -66,7 +66,7 @@ namespace PrideRio.Droid
             SearchText.TextChanged += delegate
             {
                 SearchButton.Visibility = ViewStates.Visible;
-                if (Vm.CallAndTextReportList != null)
+                if (this.CustomAdapterForSmsReports != null)
                 {
                     this.CustomAdapterForSmsReports.GetFilter(SearchText.Text);
                 }
