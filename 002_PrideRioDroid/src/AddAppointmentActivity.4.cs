@@ -122,10 +122,11 @@ namespace PrideRio.Droid
                    return;
                }
                SelectedView.Enabled = true;
-               // Lower-case 12-hour text such as "02:30pm". The same string is stored as the
-               // recurring time, shown on the second-date button and parsed back into a DateTime
-               // below, so it must stay parseable together with a short date.
-               string selectedTime = _selectedItemStartTime.ToString("hh:mmtt").ToLower();
+               // Lower-case 12-hour text such as "02:30pm" (24-hour when the culture has no AM/PM
+               // designator). The same string is stored as the recurring time, shown on the
+               // second-date button and parsed back into a DateTime below, so it must stay
+               // parseable together with a short date.
+               string selectedTime = _selectedItemStartTime.ToString(string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : "hh:mmtt").ToLower();
 
                SelectedRecurringTime = selectedTime;
                // The option list is rebuilt from scratch on every confirm, so it always holds

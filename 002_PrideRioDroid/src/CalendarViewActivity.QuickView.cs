@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -115,7 +116,7 @@ namespace PrideRio.Droid
                     Intent appointmentIntent = new Intent(activity, typeof(AddAppointmentActivity));
                     appointmentIntent.PutExtra("IsQuickView", true);
                     appointmentIntent.PutExtra("date", SelectedDate.ToString("MM/dd/yyyy"));
-                    appointmentIntent.PutExtra("time", SelectedDate.ToString("hh:mmtt").ToLower());
+                    appointmentIntent.PutExtra("time", SelectedDate.ToString(string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : "hh:mmtt").ToLower());
                     if (activity.FilterVm != null)
                     {
                         if (activity.FilterVm.SelectedStaff != null)

@@ -743,7 +743,7 @@ namespace PrideRio.Core.ViewModel
                                         {
                                             Service = this.SelectedService,
                                             Staff = this.SelectedStaff,
-                                            Date = DateTime.Parse(weekEndDate.ToString("d") + " " + SelectedDate.ToString("hh:mm tt")),
+                                            Date = weekEndDate.Date + SelectedDate.TimeOfDay,
                                             IsAvailable = true,
                                             IsAvailablebutBlock = true
                                         });
@@ -764,7 +764,7 @@ namespace PrideRio.Core.ViewModel
                         {
                             if (weekList.Contains(d.DayOfWeek.ToString().ToUpper()))
                             {
-                                DateTime checkDate = DateTime.Parse(d.ToString("d") + " " + SelectedDate.ToString("hh:mm tt"));
+                                DateTime checkDate = d.Date + SelectedDate.TimeOfDay;
                                 recurringOptionList.Add(new RecurringModel()
                                 {
                                     Service = this.SelectedService,
@@ -796,7 +796,7 @@ namespace PrideRio.Core.ViewModel
                                         {
                                             Service = this.SelectedService,
                                             Staff = this.SelectedStaff,
-                                            Date = DateTime.Parse(weekEndDate.ToString("d") + " " + SelectedDate.ToString("hh:mm tt")),
+                                            Date = weekEndDate.Date + SelectedDate.TimeOfDay,
                                             IsAvailable = true,
                                             IsAvailablebutBlock = true
                                         });
@@ -814,7 +814,7 @@ namespace PrideRio.Core.ViewModel
                         {
                             if (d.DayOfWeek == SelectedDate.DayOfWeek)
                             {
-                                DateTime checkDate = DateTime.Parse(d.ToString("d") + " " + SelectedDate.ToString("hh:mm tt"));
+                                DateTime checkDate = d.Date + SelectedDate.TimeOfDay;
                                 recurringOptionList.Add(new RecurringModel()
                                 {
                                     Service = this.SelectedService,
@@ -838,7 +838,7 @@ namespace PrideRio.Core.ViewModel
                 // day.
                 for (DateTime d = SelectedDate.Date; d <= pickerSelectedDate.Date; d = d.AddMonths(repeatEvery))
                 {
-                    DateTime checkDate = DateTime.Parse(d.ToString("d") + " " + SelectedDate.ToString("hh:mm tt"));
+                    DateTime checkDate = d.Date + SelectedDate.TimeOfDay;
                     recurringOptionList.Add(new RecurringModel()
                     {
                         Service = this.SelectedService,
@@ -855,7 +855,7 @@ namespace PrideRio.Core.ViewModel
                 // gives the 1st, 4th, 7th and so on up to the picker date.
                 for (DateTime d = SelectedDate.Date; d <= pickerSelectedDate.Date; d = d.AddDays(day))
                 {
-                    DateTime checkDate = DateTime.Parse(d.ToString("d") + " " + SelectedDate.ToString("hh:mm tt"));
+                    DateTime checkDate = d.Date + SelectedDate.TimeOfDay;
                     recurringOptionList.Add(new RecurringModel()
                     {
                         Service = this.SelectedService,
