@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 using Android.App;
 using Android.Widget;
 using System.Collections.Generic;
@@ -71,10 +72,9 @@ namespace PrideRio.Droid
                     DateTime dealEndDateTime = DateTime.Now;
                     bool DayBased = true;
                     bool LimitBased = true;
-                    // The end time is formatted with the current culture's "h:mm tt" pattern. The
-                    // comparison with "11:59 PM" below only matches when that culture renders the
-                    // text exactly that way.
-                    string MidNightCheck = Vm.deal.EndDateTime.ToString("h:mm tt");
+                    // The end time is formatted with the invariant culture's "h:mm tt" pattern, so
+                    // the comparison with "11:59 PM" below holds on any device language.
+                    string MidNightCheck = Vm.deal.EndDateTime.ToString("h:mm tt", CultureInfo.InvariantCulture);
                     var dealStartDay = Vm.deal.StartDateTime.Date;
                     var dealEndDay = Vm.deal.EndDateTime.Date;
                     if (dealStartDay == dealEndDay)
@@ -86,10 +86,7 @@ namespace PrideRio.Droid
                         {
                             dealStartDateTime = Vm.deal.StartDateTime;
                             dealEndDateTime = Vm.deal.ExpiresOn;
-                            // Each DateTime.Parse here round-trips a string built with the current
-                            // culture's short date ("d") plus a time. It relies on Parse reading
-                            // back the same culture's format.
-                            SelectedDateTime = DateTime.Parse(Vm.SelectedDate.ToString("d") + " " + Vm.deal.ExpiresOn.ToString("h:mm tt"));
+                            SelectedDateTime = Vm.SelectedDate.Date + Vm.deal.ExpiresOn.TimeOfDay;
                         }
                         else
                         {
@@ -110,11 +107,11 @@ namespace PrideRio.Droid
                         SelectedDateTime = DateTime.Parse(Vm.SelectedDate.ToString("d") + " " + Vm.SelectedAvailableTime);
                     }
                     // A null or empty BYDAY leaves DayBased true, so the deal applies on any
-                    // weekday. Otherwise the selected date's full weekday name, uppercased in the
-                    // current culture (e.g. "MONDAY"), must be in the list.
+                    // weekday. Otherwise the selected date's English weekday name, uppercased (e.g.
+                    // "MONDAY"), must be in the list.
                     if (Vm.deal.BYDAY != null && Vm.deal.BYDAY.Count > 0)
                     {
-                        if (Vm.deal.BYDAY.Contains(Vm.SelectedDate.ToString("dddd").ToUpper()))
+                        if (Vm.deal.BYDAY.Contains(Vm.SelectedDate.DayOfWeek.ToString().ToUpper()))
                         {
                             DayBased = true;
                         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using PrideRio.Core.Data.Models;
@@ -647,8 +648,8 @@ namespace PrideRio.Core.ViewModel
             }
 
             // Start and End Time
-            string dealStartTime = deal.StartDateTime.ToString("h:mm tt");
-            string dealEndTime = deal.EndDateTime.ToString("h:mm tt");
+            string dealStartTime = deal.StartDateTime.ToString("h:mm tt", CultureInfo.InvariantCulture);
+            string dealEndTime = deal.EndDateTime.ToString("h:mm tt", CultureInfo.InvariantCulture);
 
             // A 12:00 AM start adds no start time. If the end is also 11:59 PM, no time range is
             // shown at all.
