@@ -611,10 +611,16 @@ namespace PrideRio.Droid
                         customAdapterForTimeList = new CustomAdapterForTimeList(this, Resource.Layout.AvailableTimeListCell, Vm.AvailableTimeList, false);
                         availableTimeListView.Adapter = customAdapterForTimeList;
                         availableTimeListView.SetSelectionFromTop(position - 1, 0);
-                        // The dialog is only shown while the device is online.
+                        // The dialog is only shown while the device is online; offline the time
+                        // field is enabled again.
                         if (CrossConnectivity.Current.IsConnected)
                         {
                             dialog.Show();
+                        }
+                        else
+                        {
+                            _selectedTimeLinearLayout.Enabled = true;
+                            _selectTimeText.Enabled = true;
                         }
                     }
                     if (Vm.AvailableTimeList.Count == 0)
@@ -623,6 +629,11 @@ namespace PrideRio.Droid
                         _selectedTimeLinearLayout.Enabled = true;
                         _selectTimeText.Enabled = true;
                     }
+                }
+                else
+                {
+                    _selectedTimeLinearLayout.Enabled = true;
+                    _selectTimeText.Enabled = true;
                 }
                 // -1 means no slot has been tapped since the dialog opened.
                 int position1 = -1;
