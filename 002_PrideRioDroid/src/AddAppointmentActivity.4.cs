@@ -338,13 +338,20 @@ namespace PrideRio.Droid
 
         private void CheckInternetConnection()
         {
-            // Subscribes a handler on every call, so calling this more than once shows one toast
-            // per subscription for each drop.
-            CrossConnectivity.Current.ConnectivityChanged += (sender, args) =>
-            {
-                if (!args.IsConnected)
-                    Toast.MakeText(this, "No Internet Connection!", ToastLength.Short).Show();
-            };
+            // The handler is removed again when the screen is destroyed.
+            CrossConnectivity.Current.ConnectivityChanged += OnConnectivityChanged;
+        }
+
+        private void OnConnectivityChanged(object sender, Plugin.Connectivity.Abstractions.ConnectivityChangedEventArgs args)
+        {
+            if (!args.IsConnected)
+                Toast.MakeText(this, "No Internet Connection!", ToastLength.Short).Show();
+        }
+
+        protected override void OnDestroy()
+        {
+            CrossConnectivity.Current.ConnectivityChanged -= OnConnectivityChanged;
+            base.OnDestroy();
         }
 
         public void ShowIntrenetConnectionDialog(string message)
