@@ -269,6 +269,7 @@ namespace PrideRio.Tests.App
             phone.Run("tap addAppointmentButton");
             ChooseServiceStaffAndTime(phone, "Dye");
             phone.Run("tap recurringButton");
+            Assert.DoesNotContain("crash:", phone.Run("tap confirmationOKButton"));
             var weekly = phone.Run("tap firstWeekDayLayout");
             Assert.Contains("date_text TextView \"Mon 28, Dec 26 at 09:15AM\"".Replace("Mon 28, Dec 26", Day.AddDays(7).ToString("ddd dd, MMM yy")), weekly);
             Assert.Contains("grandTotalValue TextView \"$40.00\"", phone.Run("tap confirmationOKButton"));

@@ -89,7 +89,9 @@ namespace PrideRio.Tests.App
         {
             // Another day of this month: yesterday, or tomorrow on the first.
             var other = DateTime.Today.Day > 1 ? -1 : 1;
-            var (staff, _) = Book(15, other * 24 + 10);
+            // And a day of this month outside the days loaded at the start (three before, eleven after).
+            var far = DateTime.Today.Day > 6 ? -5 : 15;
+            var (staff, _) = Book(15, other * 24 + 10, far * 24 + 11);
             var phone = Phone.SignedIn(server);
             var home = phone.Screen();
             Assert.True(Shows(home, "appointmentListView", "03:00 pm", staff));
@@ -101,6 +103,7 @@ namespace PrideRio.Tests.App
             Assert.False(Shows(day, "appointmentListView", "03:00 pm", staff));
             // The days with bookings keep their dots after the day has changed.
             Assert.Matches("DotSpan[^,]* on [^,]*\\b" + DateTime.Today.AddDays(other).Day + "\\b", day);
+            Assert.True(Shows(phone.Run("pick calendarView " + DateTime.Today.AddDays(far).Day), "appointmentListView", "11:00 am", staff));
         }
 
         [Fact]

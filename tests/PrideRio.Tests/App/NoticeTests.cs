@@ -116,6 +116,7 @@ namespace PrideRio.Tests.App
             var tag = Tag();
             var certificate = Purchase("ON" + tag, "Buyer" + tag, 1, 60m, DateTime.Today.AddYears(1));
             var unpaid = Purchase("NP" + tag, "Buyer" + tag, 2, 0m, DateTime.Today.AddYears(1), status: null);
+            unpaid["Note"] = null;
             var phone = GiftCertificates(tag);
             var preview = phone.Run("pick GiftCertificateListView " + Phone.Row(phone.Screen(), "ON" + tag));
             Assert.StartsWith("activity: GiftCertificatePreviewActivity", preview);

@@ -189,6 +189,7 @@ namespace PrideRio.Tests.App
             var phone = Phone.SignedIn(server);
             var (customer, _, _) = Book("Ada", Today);
             var review = Review(customer, "Great cut");
+            Review(customer, null);
             phone.Run("tap menuButton");
             var list = phone.Run("tap reviewsLinearLayout");
             Assert.Contains("Great cut", list);

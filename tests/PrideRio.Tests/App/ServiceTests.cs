@@ -151,6 +151,19 @@ namespace PrideRio.Tests.App
         }
 
         [Fact]
+        public void DependentServices_LeaveOutASuspendedOne()
+        {
+            server.SignIn();
+            var scrub = Made("Scrub");
+            var buff = Made("Buff");
+            Record("services", buff.Id)["DependentServiceIds"] = new JArray(scrub.Id);
+            Record("services", scrub.Id)["IsHiddenFromAdmin"] = true;
+            var phone = Phone.SignedIn(server);
+            var menu = Menu(phone, "Buff");
+            Assert.Contains("Emptyview TextView \"No Dependent Services\"", phone.Run("pick MenuButton " + RowOf(menu, "\"DEPENDENT SERVICES\"")));
+        }
+
+        [Fact]
         public void AddOn_WithOneOption_AfterTheAlertForNoType_KeepsItsOptionWhenReopened_AndIsDeleted()
         {
             var phone = Phone.SignedIn(server);

@@ -83,6 +83,10 @@ namespace PrideRio.Tests.App
             Assert.Contains("NoOfBookingEditText EditText \"3\"", shown);
             Assert.Contains("textView1 TextView \"WEEKLY\"", shown);
             Assert.Contains("textView1 TextView \"TUESDAY\"", shown);
+
+            // A cleared count keeps the saved one.
+            Assert.StartsWith("activity: BookingRestrictionActivity", Phone.Do(phone, "type NoOfBookingEditText", "tap WorkingHourSaveButtonId"));
+            Assert.Equal("3", Stored("BookingLimit.BookingAllowed"));
         }
 
         [Fact]

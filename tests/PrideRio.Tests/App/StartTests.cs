@@ -1,3 +1,9 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using PrideRio.Droid;
 using PrideRio.Tests.Server;
 using Xunit;
 
@@ -28,6 +34,33 @@ namespace PrideRio.Tests.App
             Assert.StartsWith("activity: HomeActivity", phone.Screen());
             Assert.StartsWith("activity: LogInActivity", phone.Run("tap logoutButton"));
             Assert.StartsWith("activity: LogInActivity", Phone.Start().Screen());
+        }
+
+        [Fact]
+        public void RememberMe_FillsInTheLoginAfterLogout_WithoutThePasswordInTheSettings()
+        {
+            var phone = Phone.FreshStart(server);
+            phone.Run("tap RememberCheckBox");
+            Phone.SignIn(phone, ServerFixture.AdminUser, ServerFixture.AdminPassword);
+            Assert.DoesNotContain(ServerFixture.AdminPassword, File.ReadAllText(Environment.GetEnvironmentVariable("PRIDERIO_SETTINGS")));
+
+            var login = phone.Run("tap logoutButton");
+            Assert.Contains("UserNameText EditText \"" + ServerFixture.AdminUser + "\"", login);
+            Assert.Contains("PasswordText EditText \"" + ServerFixture.AdminPassword + "\"", login);
+        }
+
+        [Fact]
+        public void AddAppointmentShortcut_OpensTheBookingForm_OnlyOnceSignedIn()
+        {
+            Device Shortcut() => Device.Start(typeof(MainApp).Assembly, null, new Intent("com.mirevio.android.ADD_APPOINTMENT"));
+
+            Phone.FreshStart(server);
+            var refused = Shortcut();
+            Assert.StartsWith("activity: LogInActivity", refused.Screen());
+            Assert.DoesNotContain(refused.Activities, a => a is AddAppointmentActivity);
+
+            Phone.SignIn(refused, ServerFixture.AdminUser, ServerFixture.AdminPassword);
+            Assert.StartsWith("activity: AddAppointmentActivity", Shortcut().Screen());
         }
 
         [Fact]

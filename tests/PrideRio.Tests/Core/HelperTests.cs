@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using PrideRio.Core;
 using PrideRio.Core.Helpers;
 using Xunit;
@@ -32,6 +33,14 @@ namespace PrideRio.Tests.Core
         public void CheckEmailAddress(string email, bool valid)
         {
             Assert.Equal(valid, ValidationHelper.CheckEmailAddress(email));
+        }
+
+        [Fact]
+        public void CheckEmailAddress_RefusesALongNameWithoutAnAt_AtOnce()
+        {
+            var check = Task.Run(() => ValidationHelper.CheckEmailAddress("anaclaradasilvasantosriostudiotest!"));
+            Assert.True(check.Wait(TimeSpan.FromSeconds(5)));
+            Assert.False(check.Result);
         }
 
         [Fact]
