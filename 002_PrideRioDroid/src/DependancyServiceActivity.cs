@@ -142,7 +142,7 @@ namespace PrideRio.Droid
         /// </summary>
         private void ShowList()
         {
-            var dependencies = Vm.FilterDependency(_serviceId).Where(s => s != null).ToList();
+            var dependencies = Vm.FilterDependency(_serviceId);
             var list = IsEditable ? Vm.EditDependencyList(Vm.ServiceList, _serviceId) : dependencies;
             _customAdapter = new CustomAdapterForDependancyService(this, Resource.Layout.CustomListViewForServiceDetail, list);
             _serviceListView.Adapter = _customAdapter;
