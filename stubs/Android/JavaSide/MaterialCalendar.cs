@@ -1,4 +1,4 @@
-// Stand-in for the Java side of the calendar widget library com.dorberel.materialcalendarview that 003_MaterialCalendarLibrary binds:
+// Stand-in for the Java side of the calendar widget library com.dorberel.materialcalendarview that MaterialCalendarLibrary binds:
 // CalendarDay, the MaterialCalendarView widget (selection, current page by month or week, first day of week, minimum and
 // maximum dates, decorators, listeners), its State/StateBuilder, DayViewFacade and DotSpan. Written in the Java classes' shape;
 // the binding reaches them through the stand-in JNI runtime, and they call the app's listeners and decorators through it.

@@ -1,4 +1,4 @@
-// Stand-in for the Java side of the Square Point of Sale SDK (com.squareup.sdk.pos) that 005_Com binds: PosSdk.createClient,
+// Stand-in for the Java side of the Square Point of Sale SDK (com.squareup.sdk.pos) that Com.Squareup.Sdk.Pos binds: PosSdk.createClient,
 // the client, ChargeRequest with its Builder, Error and Success. Written in the Java classes' shape. The Point of Sale app
 // (package com.squareup) is not installed on the stand-in device, so the platform refuses a charge intent with
 // ActivityNotFoundException; the store listing opens as a market:// view intent; a result without a transaction reads as
