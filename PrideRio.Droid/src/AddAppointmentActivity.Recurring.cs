@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Globalization;
+using PrideRio.Core.Helpers;
 using Android.App;
 using Android.Widget;
 using Android.OS;
@@ -665,7 +665,7 @@ namespace PrideRio.Droid
                         // Times are stored as lower-case 12-hour text, for example "09:30am" (24-hour
                         // when the culture has no AM/PM designator). The recurring and time-parsing
                         // code relies on this format.
-                        Vm.SelectedAvailableTime = _selectedItemStartTime.ToString(string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : "hh:mmtt").ToLower();
+                        Vm.SelectedAvailableTime = _selectedItemStartTime.ToString(DateTimeHelper.PickedTimeFormat("hh:mmtt")).ToLower();
                         // The next step is only moved on when the displayed time actually changes.
                         if (_selectTimeText.Text != Vm.SelectedAvailableTime)
                         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using PrideRio.Core.Helpers;
 using System.Linq;
 using System.Net.Http;
 using Android.App;
@@ -126,7 +127,7 @@ namespace PrideRio.Droid
                // designator). The same string is stored as the recurring time, shown on the
                // second-date button and parsed back into a DateTime below, so it must stay
                // parseable together with a short date.
-               string selectedTime = _selectedItemStartTime.ToString(string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : "hh:mmtt").ToLower();
+               string selectedTime = _selectedItemStartTime.ToString(DateTimeHelper.PickedTimeFormat("hh:mmtt")).ToLower();
 
                SelectedRecurringTime = selectedTime;
                // The option list is rebuilt from scratch on every confirm, so it always holds

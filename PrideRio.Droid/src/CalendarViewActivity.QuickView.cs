@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Globalization;
+using PrideRio.Core.Helpers;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -116,7 +116,7 @@ namespace PrideRio.Droid
                     Intent appointmentIntent = new Intent(activity, typeof(AddAppointmentActivity));
                     appointmentIntent.PutExtra("IsQuickView", true);
                     appointmentIntent.PutExtra("date", SelectedDate.ToString("MM/dd/yyyy"));
-                    appointmentIntent.PutExtra("time", SelectedDate.ToString(string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : "hh:mmtt").ToLower());
+                    appointmentIntent.PutExtra("time", SelectedDate.ToString(DateTimeHelper.PickedTimeFormat("hh:mmtt")).ToLower());
                     if (activity.FilterVm != null)
                     {
                         if (activity.FilterVm.SelectedStaff != null)

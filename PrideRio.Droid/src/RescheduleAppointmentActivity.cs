@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.Globalization;
+using PrideRio.Core.Helpers;
 using System.Threading;
 using Android.App;
 using Android.Content;
@@ -425,7 +425,7 @@ namespace PrideRio.Droid
 					AvailableTime nextTimeSlot = Vm.AvailableTimeList.ElementAtOrDefault(e1.Position + 1);
 					// The stored string is later re-parsed with the selected date, so its format
 					// must stay "hh:mm tt" (24-hour when the culture has no AM/PM designator).
-					Vm.SelectedAvailableTime = dt.ToString(string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : "hh:mm tt").ToUpper();
+					Vm.SelectedAvailableTime = dt.ToString(DateTimeHelper.PickedTimeFormat("hh:mm tt")).ToUpper();
 					Vm.CurrentAppointment.StartTime = dt;
 				}
 				catch { }

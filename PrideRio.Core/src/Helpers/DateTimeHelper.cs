@@ -16,6 +16,15 @@ namespace PrideRio.Core.Helpers
             return dt.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// The format for a picked time that is later parsed back together with a date: the given
+        /// 12-hour format, or "HH:mm" when the culture has no AM/PM designator, so the hour survives.
+        /// </summary>
+        public static string PickedTimeFormat(string twelveHourFormat)
+        {
+            return string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : twelveHourFormat;
+        }
+
         public static List<DateTime> SetFilterDate(int optionId, DateTime date)
         {
             List<DateTime> result = new List<DateTime>();

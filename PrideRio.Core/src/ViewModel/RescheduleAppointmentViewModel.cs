@@ -2,7 +2,7 @@ using PrideRio.Core.Data.Models;
 using PrideRio.Core.Data.Services;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
+using PrideRio.Core.Helpers;
 
 namespace PrideRio.Core.ViewModel
 {
@@ -42,7 +42,7 @@ namespace PrideRio.Core.ViewModel
             this.SelectedDate = _currentAppointment.StartTime;
             // Time is kept as 12-hour text (24-hour when the culture has no AM/PM designator) and
             // later joined with the date and parsed, so both formats must match the current culture.
-            SelectedAvailableTime = _currentAppointment.StartTime.ToString(string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "HH:mm" : "hh:mm tt");
+            SelectedAvailableTime = _currentAppointment.StartTime.ToString(DateTimeHelper.PickedTimeFormat("hh:mm tt"));
         }
         public DateTime SelectedDate { get; set; }
         public string SelectedAvailableTime { get; set; }
