@@ -54,26 +54,7 @@ namespace PrideRio.Droid
             {
                 try
                 {
-                    _loadingLayout.Visibility = ViewStates.Visible;
-                    // Loading runs off the UI thread; any exception inside it is turned into a
-                    // message and shown in the retry dialog on the UI thread.
-                    new Thread(new ThreadStart(delegate
-                    {
-                        try
-                        {
-                            LoadData();
-                        }
-                        catch (Exception ex)
-                        {
-                            string exceptionMessage = ExceptionHandlerClass.CheckExceptionHandle(ex);
-                            this.RunOnUiThread(() =>
-                            {
-
-                                _loadingLayout.Visibility = ViewStates.Gone;
-                                ShowIntrenetConnectionDialog(exceptionMessage);
-                            });
-                        }
-                    })).Start();
+                    LoadDataInBackground();
                 }
                 catch
                 {
@@ -254,16 +235,18 @@ namespace PrideRio.Droid
                 {
                     dialog.Hide();
                     dialog.Dismiss();
-                    ReloadData();
+                    _customAdapter = new CustomAdapterForOrderList(this);
+                    LoadDataInBackground();
                 }
             };
         }
 
 
-        private void ReloadData()
+        private void LoadDataInBackground()
         {
             _loadingLayout.Visibility = ViewStates.Visible;
-            _customAdapter = new CustomAdapterForOrderList(this);
+            // Loading runs off the UI thread; any exception inside it is turned into a
+            // message and shown in the retry dialog on the UI thread.
             new Thread(new ThreadStart(delegate
             {
                 try
