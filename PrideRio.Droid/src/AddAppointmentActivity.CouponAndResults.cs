@@ -75,9 +75,7 @@ namespace PrideRio.Droid
                         {
                             ApplyEndTime = Vm.deal.StartDateTime;
                             ApplyExpirationTime = Vm.deal.ExpiresOn;
-                            // DateTime.Parse rebuilds the value from text that is formatted and
-                            // parsed back under the invariant culture.
-                            ApplyStartTime = DateTime.Parse(Vm.SelectedDate.ToString("d", CultureInfo.InvariantCulture) + " " + Vm.deal.ExpiresOn.ToString("h:mm tt", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                            ApplyStartTime = Vm.SelectedDate.Date + Vm.deal.ExpiresOn.TimeOfDay;
                         }
                         else
                         {
@@ -85,7 +83,7 @@ namespace PrideRio.Droid
                             // The window end takes its date from ExpiresOn and its clock time from
                             // EndDateTime. For example, ExpiresOn of 10 June with an EndDateTime
                             // of 6:00 PM gives 10 June 6:00 PM.
-                            ApplyExpirationTime = DateTime.Parse(Vm.deal.ExpiresOn.ToString("d", CultureInfo.InvariantCulture) + " " + Vm.deal.EndDateTime.ToString("h:mm tt", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                            ApplyExpirationTime = Vm.deal.ExpiresOn.Date + Vm.deal.EndDateTime.TimeOfDay;
                             // Only this branch tests the appointment time the user actually
                             // picked. Vm.SelectedAvailableTime must be text that Parse accepts
                             // after the short date.
