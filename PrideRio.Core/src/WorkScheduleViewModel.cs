@@ -193,8 +193,8 @@ namespace PrideRio.Core
         {
             List<WorkSchedule> deleteSchedule = new List<WorkSchedule>();
             // With a weekday and a staff or service id, the rows come from
-            // SelectedWorkScheduleList; when both ids are set, the service filter replaces the
-            // staff filter's result instead of narrowing it.
+            // SelectedWorkScheduleList; when both ids are set, the service filter narrows the
+            // staff filter's result.
             if (!string.IsNullOrEmpty(weekday) && (staffId != 0 || serviceId != 0))
             {
 
@@ -206,7 +206,7 @@ namespace PrideRio.Core
 
                 if (serviceId != 0)
                 {
-                    deleteSchedule = SelectedWorkScheduleList.Where(a => a.ServiceId == serviceId).ToList();
+                    deleteSchedule = (staffId != 0 ? deleteSchedule : SelectedWorkScheduleList).Where(a => a.ServiceId == serviceId).ToList();
                 }
             }
             else if (!string.IsNullOrEmpty(weekday))

@@ -172,9 +172,14 @@ namespace PrideRio.Droid
                 }
                 if (!String.IsNullOrEmpty(OptionCostText.Text))
                 {
-                    // Convert.ToDecimal throws FormatException on text that is not a number, and
-                    // nothing here catches it.
-                    item.Cost = Convert.ToDecimal(OptionCostText.Text);
+                    // A cost that is not a number in the current culture stops the save with an
+                    // alert instead of being taken.
+                    if (!decimal.TryParse(OptionCostText.Text, out decimal cost))
+                    {
+                        JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Enter a valid cost");
+                        return;
+                    }
+                    item.Cost = cost;
                 }
                 // Every scanned row becomes an Item even when both fields are blank, so an empty
                 // row yields an Item with default Title and Cost.
@@ -251,8 +256,8 @@ namespace PrideRio.Droid
                             IsAllServiceSelected = false;
                         }
                     }
-                    // This line reads addons.ServiceIds.Count outside the null check above, so it
-                    // assumes the deserialized add-on always has a ServiceIds list.
+                    // An add-on without a ServiceIds list gets an empty one, read below and on save.
+                    addons.ServiceIds = addons.ServiceIds ?? new System.Collections.Generic.List<int>();
                     ServiceText.Text = "ASK ON " + addons.ServiceIds.Count + " " + MainApp.BusinessSetting.ServiceAlias.plural;
                     AddOnsNameText.Text = addons.Title;
                     // One service id of 0 means "all services", so the count label is replaced by

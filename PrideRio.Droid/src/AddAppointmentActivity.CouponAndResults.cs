@@ -610,9 +610,10 @@ namespace PrideRio.Droid
                         }
                         if (Vm.deal != null)
                         {
-                            // This line always treats DiscountValue as a percentage of the service
-                            // plus both add-on sums. For example, (80 + 15 + 5) × 10 / 100 = 10.
-                            Vm.DiscountAmt = ((Vm.ServiceAmount + Vm.AppointmentAddonSum + Vm.OrderAddonSum) * Convert.ToDecimal(Vm.deal.DiscountValue)) / 100;
+                            // A PERCENTAGE deal takes DiscountValue as a percentage of the service
+                            // plus both add-on sums, for example (80 + 15 + 5) × 10 / 100 = 10; any
+                            // other deal takes it as a fixed amount.
+                            Vm.DiscountAmt = Vm.deal.DiscountType == "PERCENTAGE" ? ((Vm.ServiceAmount + Vm.AppointmentAddonSum + Vm.OrderAddonSum) * Convert.ToDecimal(Vm.deal.DiscountValue)) / 100 : Vm.deal.DiscountValue;
                         }
                         // Taxes are rebuilt only after the sums and the discount have been
                         // updated, because they may depend on them.

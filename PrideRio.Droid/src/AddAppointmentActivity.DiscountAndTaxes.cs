@@ -304,15 +304,16 @@ namespace PrideRio.Droid
             if (Vm.deal.IsEnabled && Vm.deal.ExpiresOn >= DateTime.Now)
             {
                 Vm.DiscountValue = (decimal)Vm.deal.DiscountValue;
-                // Both DISCOUNT and OFFER treat DiscountValue as a percentage of service plus both
-                // add-on sums. For example, (100 + 20 + 30) × 10 / 100 = 15.00.
-                Vm.DiscountAmt = ((Vm.ServiceAmount + Vm.AppointmentAddonSum + Vm.OrderAddonSum) * (decimal)Vm.deal.DiscountValue) / 100;
+                // A PERCENTAGE deal, DISCOUNT or OFFER, takes DiscountValue as a percentage of
+                // service plus both add-on sums, for example (100 + 20 + 30) × 10 / 100 = 15.00;
+                // any other deal takes it as a fixed amount.
+                Vm.DiscountAmt = Vm.deal.DiscountType == "PERCENTAGE" ? ((Vm.ServiceAmount + Vm.AppointmentAddonSum + Vm.OrderAddonSum) * (decimal)Vm.deal.DiscountValue) / 100 : Vm.deal.DiscountValue;
                 // Called after DiscountAmt is set, so the recalculated taxes and totals shown are
                 // based on the new discount.
                 UpdateTaxList();
                 if (Vm.deal.Type == "DISCOUNT")
                 {
-                    DiscountText.Text = "DISCOUNT (" + Vm.deal.DiscountValue + "%)";
+                    DiscountText.Text = "DISCOUNT (" + (Vm.deal.DiscountType == "PERCENTAGE" ? Vm.deal.DiscountValue + "%" : MainApp.CurrencySymbol + Vm.deal.DiscountValue) + ")";
                     AppliedDiscountAmountText.Visibility = ViewStates.Visible;
                 }
                 if (Vm.deal.Type == "OFFER")

@@ -837,8 +837,8 @@ namespace PrideRio.Droid
         }
 
         /// <summary>
-        /// ClearData does not reset the work and home phone fields or the Vm state. FillData then
-        /// sets the business defaults again.
+        /// ClearData empties every field and starts a new Vm, so nothing of the saved customer is
+        /// sent with the next one. FillData then sets the business defaults again.
         /// </summary>
         public void ClearData()
         {
@@ -853,11 +853,12 @@ namespace PrideRio.Droid
             _stateText.Text = "";
             _timeZoneText.Text = "";
             _zipcodeText.Text = "";
+            _workPhoneText.Text = "";
+            _homePhoneText.Text = "";
 
             _firstNameText.SetCursorVisible(true);
 
-            // The Vm instance is reused for the next entry, so any field set earlier and not
-            // overwritten by SetValues carries over to the next save.
+            Vm = new PrideRio.Core.ViewModel.CustomerInsertViewModel();
             FillData();
         }
 

@@ -236,8 +236,8 @@ namespace PrideRio.Droid
             {
                 // To set parent text view id
                 textview.Id = position;
-                //To set Add-ons Title based on dynamic control
-                textview.Text = Addons.Title;
+                //To show the chosen entry's title in the holder
+                textview.Text = Addons.Items[position].Title;
 
                 // To dismiss minor dialog
                 spinner.Dismiss();

@@ -128,10 +128,11 @@ namespace PrideRio.Droid
                     {
                         adapter.Activity.AppointmentStatusViewModel.DeleteById(AppointmentStatus.Id);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         // After a failure the overlay is hidden here and the UI block below still
-                        // runs, so the outcome is judged from IntResult.
+                        // runs, so the outcome is judged from IntResult, which now holds the failure.
+                        adapter.Activity.AppointmentStatusViewModel.IntResult = new ResultHelper<object> { Message = ExceptionHandlerClass.CheckExceptionHandle(ex) };
                         adapter.Activity.RunOnUiThread(() =>
                         {
                             adapter.Activity.LoadingLayout.Visibility = ViewStates.Gone;
@@ -154,9 +155,9 @@ namespace PrideRio.Droid
                         }
                         else
                         {
-                            // IntResult may be null here, as the check above allows, and then
-                            // reading Message throws.
-                            JsonConvertionHelper.ShowAlertDialog(adapter.Activity, "Alert", adapter.Activity.AppointmentStatusViewModel.IntResult.Message);
+                            // IntResult may be null here, as the check above allows, and then the
+                            // alert shows no message.
+                            JsonConvertionHelper.ShowAlertDialog(adapter.Activity, "Alert", adapter.Activity.AppointmentStatusViewModel.IntResult?.Message);
                         }
                     });
                 });

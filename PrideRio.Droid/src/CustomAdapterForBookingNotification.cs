@@ -46,14 +46,14 @@ namespace PrideRio.Droid
         }
 
         /// <summary>
-        /// Adds a date header row only the first time its exact LastActivityDateTime is seen; a
-        /// repeat is dropped entirely, neither header nor item is added.
+        /// Adds a date header row only the first time the date of its LastActivityDateTime is seen;
+        /// for a repeat no header is added.
         /// </summary>
         public void addSection(BookingFeed bookingFeed)
         {
-            // Compares the full DateTime, not just the date, so two feeds on the same day but at
-            // different times each get their own header.
-            var result = dateTimeList.Where(p => p == bookingFeed.LastActivityDateTime).ToList();
+            // Compares the date alone, as the header shows it, so feeds on the same day share one
+            // header.
+            var result = dateTimeList.Where(p => p.Date == bookingFeed.LastActivityDateTime.Date).ToList();
             if (result.Count <= 0)
             {
                 dateTimeList.Add(bookingFeed.LastActivityDateTime);

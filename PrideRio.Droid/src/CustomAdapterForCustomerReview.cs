@@ -206,10 +206,10 @@ namespace PrideRio.Droid
                 new System.Threading.Thread(new System.Threading.ThreadStart(() => {
                     try
                     {
-                        // The review is updated before the server call, so if AdminReply throws,
-                        // the in-memory review still holds the new text.
-                        review.Reply = text.Text.Trim();
+                        // The review is updated after the server call, so if AdminReply throws,
+                        // the in-memory review keeps its stored reply.
                         AdminVm.AdminReply(text.Text.Trim(), review.Id);
+                        review.Reply = text.Text.Trim();
                         // View changes must go back to the UI thread; the worker thread cannot
                         // touch the dialog or button.
                         context.RunOnUiThread(() =>
@@ -222,12 +222,13 @@ namespace PrideRio.Droid
                             }
                         });
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         context.RunOnUiThread(() =>
                         {
                             dialogButtonCancel.Enabled = true;
                             dialog.Dismiss();
+                            JsonConvertionHelper.ShowAlertDialog(context, "Alert", ExceptionHandlerClass.CheckExceptionHandle(ex));
                         });
                     }
 

@@ -78,7 +78,7 @@ namespace PrideRio.Droid
 
             public void OnClick(View v)
             {
-                // The position is read when the tap happens, and removal waits until the 400 ms
+                // The date is read when the tap happens, and removal waits until the 400 ms
                 // shrink ends.
                 int position = (int) v.Tag;
                 DateTime obj = dateList[position];
@@ -86,7 +86,7 @@ namespace PrideRio.Droid
                 .ScaleX(0)
                 .ScaleY(0)
                 .SetDuration(400)
-                .WithEndAction(new ImplementEndAction(adapter, position));
+                .WithEndAction(new ImplementEndAction(adapter, obj));
             }
         }
 
@@ -97,22 +97,22 @@ namespace PrideRio.Droid
         public class ImplementEndAction : Object, IRunnable
         {
             public CustomAdapterForDateGridLayout adapter;
-            public int position;
+            public DateTime date;
 
-            public ImplementEndAction(CustomAdapterForDateGridLayout adapter, int position)
+            public ImplementEndAction(CustomAdapterForDateGridLayout adapter, DateTime date)
             {
                 this.adapter = adapter;
-                this.position = position;
+                this.date = date;
             }
 
             public void Run()
             {
                 try
                 {
-                    // If another removal already shortened the list, this position may point at
-                    // another date or be out of range; any exception is swallowed and the list is
-                    // left unchanged.
-                    adapter.DateList.RemoveAt(position);
+                    // The tapped date is removed by value, so another removal that already
+                    // shortened the list takes no other date; one removed already leaves the list
+                    // unchanged.
+                    adapter.DateList.Remove(date);
                     if (adapter.DateList.Count == 0)
                     {
                         // The label and icon are looked up from the activity in the constructor

@@ -419,12 +419,12 @@ namespace PrideRio.Droid
 
                         lastAdminIndex++;
 
-                        // Replaced from the worker thread. Adapter reads on the UI thread can see
-                        // the new list before NotifyDataSetChanged runs.
-                        mlist = getList;
-                        previousId = lastAdminIndex;
+                        // Replaced on the UI thread just before NotifyDataSetChanged, so the list
+                        // view never reads the new list ahead of the notice.
                         mContext.RunOnUiThread(() =>
                         {
+                            mlist = getList;
+                            previousId = lastAdminIndex;
                             NotifyDataSetChanged();
                             if (mContext.Vm.googleBlockTime == null)
                             {

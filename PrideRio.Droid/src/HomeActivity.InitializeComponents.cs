@@ -38,8 +38,8 @@ namespace PrideRio.Droid
     {
         /// <summary>
         /// Subscribes to connectivity changes, then hides the admin-only menus for every role
-        /// except GLOBALADMIN and ADMIN. The handler is added each time this runs, so calling it
-        /// more than once stacks duplicate handlers.
+        /// except GLOBALADMIN and ADMIN. The handler is kept in connectivityChanged and removed
+        /// again when the screen is destroyed.
         /// </summary>
         void CheckInternetAndRole()
         {
@@ -49,7 +49,7 @@ namespace PrideRio.Droid
                 // The handler may be raised off the UI thread. Only the offline branch marshals
                 // through RunOnUiThread, so the online branch touches views from whatever thread
                 // raises the event.
-                CrossConnectivity.Current.ConnectivityChanged += (sender, args) =>
+                CrossConnectivity.Current.ConnectivityChanged += connectivityChanged = (sender, args) =>
                 {
 
                     // On reconnect only the no-connection template is hidden; the add-appointment
@@ -615,6 +615,14 @@ namespace PrideRio.Droid
         {
             OnTrimMemory(TrimMemory.UiHidden);
             base.OnStop();
+        }
+
+        EventHandler<Plugin.Connectivity.Abstractions.ConnectivityChangedEventArgs> connectivityChanged;
+
+        protected override void OnDestroy()
+        {
+            CrossConnectivity.Current.ConnectivityChanged -= connectivityChanged;
+            base.OnDestroy();
         }
 
         /// <summary>

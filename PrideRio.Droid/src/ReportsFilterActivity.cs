@@ -386,11 +386,14 @@ namespace PrideRio.Droid
                 new Thread(new ThreadStart(() =>
                 {
                     // A filter passed in by the caller arrives as JSON in "listString". An empty
-                    // or missing value means no prior filter.
+                    // or missing value means no prior filter. One applied here before carries its
+                    // selection lists and becomes Vm, so the next Apply keeps its selections; a
+                    // caller's empty filter has none and Vm stays as InitializeComponents made it.
                     var listString = _activity.Intent.GetStringExtra("listString");
                     if (!string.IsNullOrEmpty(listString))
                     {
                         _activity.viewModelObject = JsonConvertionHelper.DeserializeObjectOfFilterVm(listString);
+                        if (_activity.viewModelObject?.SelectedStaff != null) _activity.Vm = _activity.viewModelObject;
                     }
                     // Any failure during loading shows a dialog with the text from
                     // ExceptionHandlerClass. The loading overlay is not hidden on this path.

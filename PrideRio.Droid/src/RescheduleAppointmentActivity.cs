@@ -374,7 +374,7 @@ namespace PrideRio.Droid
 			_selectedTimeLinearLayout.FocusableInTouchMode = true;
 			_selectedTimeLinearLayout.RequestFocus();
 			// The row is disabled while the dialog is open so a second tap cannot open another
-			// dialog. It is re-enabled on close or cancel.
+			// dialog. It is re-enabled on close or cancel, or when the times cannot be fetched.
 			_selectedTimeLinearLayout.Enabled = false;
 			_selectTimeText.Enabled = false;
 			var view = LayoutInflater.Inflate(Resource.Layout.TimeDialog, null, false);
@@ -409,6 +409,8 @@ namespace PrideRio.Droid
 				string message = ExceptionHandlerClass.CheckExceptionHandle(ex);
 				ShowIntrenetConnectionDialog(message);
 				_loadingLayout.Visibility = ViewStates.Gone;
+				_selectTimeText.Enabled = true;
+				_selectedTimeLinearLayout.Enabled = true;
 			}
 
 			titleList.ItemClick += (s, e1) =>
@@ -480,6 +482,8 @@ namespace PrideRio.Droid
 				string message = ExceptionHandlerClass.CheckExceptionHandle(ex);
 				ShowIntrenetConnectionDialog(message);
 				_loadingLayout.Visibility = ViewStates.Gone;
+				SelectEndTimeText.Enabled = true;
+				SelectedEndTimeLinearLayout.Enabled = true;
 			}
 
 			titleList.ItemClick += (s, e1) =>

@@ -779,26 +779,30 @@ namespace PrideRio.Droid
                         Intent intent = new Intent(_activity, typeof(CustomerDetailActivity));
                         intent.PutExtra("Object", customer.Id);
                         CustomerDetailViewModel customerDetailViewModel = new CustomerDetailViewModel();
-                        try
+                        // The fetch runs off the UI thread, which this end action runs on.
+                        new System.Threading.Thread(() =>
                         {
-                            // Customer details are fetched again so that the profile picture sent
-                            // on is the current one rather than the one stored with the recent
-                            // search. A failure here shows the connection dialog without closing
-                            // the screen.
-                            customerDetailViewModel.GetCustomerDetail(customer.Id);
-                            intent.PutExtra("name", customer.FullName);
-
-                            intent.PutExtra("image", customerDetailViewModel.Customer.ProfilePicture);
-                            _activity.StartActivityForResult(intent, 0);
-                        }
-                        catch (System.Exception ex)
-                        {
-                            string message = ExceptionHandlerClass.CheckExceptionHandle(ex);
-                            _activity.RunOnUiThread(() =>
+                            try
                             {
-                                _activity.ShowIntrenetConnectionDialog(message, false);
-                            });
-                        }
+                                // Customer details are fetched again so that the profile picture sent
+                                // on is the current one rather than the one stored with the recent
+                                // search. A failure here shows the connection dialog without closing
+                                // the screen.
+                                customerDetailViewModel.GetCustomerDetail(customer.Id);
+                                intent.PutExtra("name", customer.FullName);
+
+                                intent.PutExtra("image", customerDetailViewModel.Customer.ProfilePicture);
+                                _activity.RunOnUiThread(() => _activity.StartActivityForResult(intent, 0));
+                            }
+                            catch (System.Exception ex)
+                            {
+                                string message = ExceptionHandlerClass.CheckExceptionHandle(ex);
+                                _activity.RunOnUiThread(() =>
+                                {
+                                    _activity.ShowIntrenetConnectionDialog(message, false);
+                                });
+                            }
+                        }).Start();
                     }                            
                 }
                 else if (!_activity._isTabbedScreenOpen)

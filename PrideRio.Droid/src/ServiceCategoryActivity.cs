@@ -292,8 +292,14 @@ namespace PrideRio.Droid
                             }
                         });
                     }
-                    catch (System.Exception)
+                    catch (System.Exception ex)
                     {
+                        string message = ExceptionHandlerClass.CheckExceptionHandle(ex);
+                        this.RunOnUiThread(() =>
+                        {
+                            LoadingLayout.Visibility = ViewStates.Gone;
+                            JsonConvertionHelper.ShowAlertDialog(this, "Alert", message);
+                        });
                     }
                 }).Start();
             }

@@ -268,6 +268,7 @@ namespace PrideRio.Droid
                     }
                     catch (Exception ex)
                     {
+                        Vm.IntResult = new ResultHelper<object> { Message = ExceptionHandlerClass.CheckExceptionHandle(ex) };
                         // Hides the overlay at once on an exception. The result callback below
                         // still runs afterwards either way.
                         RunOnUiThread(() => { LoadingLayout.Visibility = ViewStates.Gone; });
@@ -338,6 +339,7 @@ namespace PrideRio.Droid
                     }
                     catch (Exception ex)
                     {
+                        Vm.IntResult = new ResultHelper<object> { Message = ExceptionHandlerClass.CheckExceptionHandle(ex) };
                         RunOnUiThread(() => { LoadingLayout.Visibility = ViewStates.Gone; });
                     }
                     RunOnUiThread(() =>
@@ -409,6 +411,7 @@ namespace PrideRio.Droid
                     }
                     catch (Exception ex)
                     {
+                        Vm.IntResult = new ResultHelper<object> { Message = ExceptionHandlerClass.CheckExceptionHandle(ex) };
                         RunOnUiThread(() => { LoadingLayout.Visibility = ViewStates.Gone; });
                     }
                     RunOnUiThread(() =>
@@ -462,6 +465,7 @@ namespace PrideRio.Droid
                     }
                     catch (Exception ex)
                     {
+                        Vm.IntResult = new ResultHelper<object> { Message = ExceptionHandlerClass.CheckExceptionHandle(ex) };
                         RunOnUiThread(() => { LoadingLayout.Visibility = ViewStates.Gone; });
                     }
                     RunOnUiThread(() =>
@@ -539,6 +543,7 @@ namespace PrideRio.Droid
                     }
                     catch (Exception ex)
                     {
+                        Vm.IntResult = new ResultHelper<object> { Message = ExceptionHandlerClass.CheckExceptionHandle(ex) };
                         RunOnUiThread(() => { LoadingLayout.Visibility = ViewStates.Gone; });
                     }
                     RunOnUiThread(() =>

@@ -323,9 +323,9 @@ namespace PrideRio.Core.ViewModel
                     this.ServiceAmount = this.SelectedService.Price * this.Quantity;
                 }
                
-                // DiscountValue is treated as a percentage of ServiceAmount. For example,
-                // ServiceAmount 200 with DiscountValue 15 gives DiscountAmt 30.
-                this.DiscountAmt = (this.ServiceAmount * this.DiscountValue) / 100;
+                // DiscountValue is a percentage of ServiceAmount unless the deal is a fixed
+                // amount. For example, ServiceAmount 200 with DiscountValue 15 gives DiscountAmt 30.
+                this.DiscountAmt = deal != null && deal.DiscountType != "PERCENTAGE" ? this.DiscountValue : (this.ServiceAmount * this.DiscountValue) / 100;
                 // Discount applies only to the service amount; add-on sums are added after it and
                 // are taxed too.
                 decimal amountWithoutTax = ((this.ServiceAmount- this.DiscountAmt)+ (this.AppointmentAddonSum)+(OrderAddonSum));

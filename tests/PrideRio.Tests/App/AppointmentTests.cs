@@ -76,6 +76,9 @@ namespace PrideRio.Tests.App
             Assert.Contains("selectCustomerText TextView \"Unknown \"", phone.Run("tap unkownCustomerLayout"));
             Assert.Contains("quantityText TextView \"2\"", phone.Run("tap addQuantityButton"));
             Assert.Contains("quantityText TextView \"2\"", phone.Run("tap addQuantityButton"));
+            // A coupon of an amount off takes that amount, not that percentage of the 40.00.
+            DealService.Insert(new Deal { Code = "FIVEOFF", Title = "Five off", Type = "DISCOUNT", DiscountType = "AMOUNT", DiscountValue = 5, IsEnabled = true, StartDateTime = DateTime.Today, ExpiresOn = new DateTime(2070, 1, 1), EndDateTime = new DateTime(2069, 12, 31, 23, 59, 0) });
+            Assert.Contains("appliedDiscountAmountText TextView \"- $5.00\"", Phone.Do(phone, "type discountCodeEditText FIVEOFF", "tap discountApplyButton"));
             var home = phone.Run("tap addAppointmentButton");
             Assert.StartsWith("activity: HomeActivity", home);
             Assert.Contains("timeLabel TextView \"09:15 am\"", home);
@@ -172,6 +175,10 @@ namespace PrideRio.Tests.App
             Assert.Contains("listCustomText TextView \"Arrived\"", phone.Run("back"));
 
             Assert.Contains("selectedTime TextView \"09:15 AM\"", phone.Run("tap RescheduleButton"));
+            // A failed fetch of the times says so and leaves both time rows to be tapped again.
+            Assert.Contains("noInetText", Phone.Unreachable(phone, "tap selectedTime"));
+            Assert.Contains("noInetText", Phone.Unreachable(phone, "tap button1", "tap selectedEndTime"));
+            Phone.Do(phone, "tap button1", "tap selectedEndTime", "tap closeView");
             phone.Run("tap selectedTime");
             phone.Run("pick timeList 4");
             Assert.Contains("selectedEndTime TextView \"10:30 AM\"", phone.Run("tap closeView"));

@@ -79,6 +79,12 @@ namespace PrideRio.Tests.App
             Assert.Contains("textViewSelectCityId TextView \"San Diego\"", phone.Run("pick cityList 0"));
             Assert.Contains("alertDialogErrorTextId TextView \"Customer saved successfully.\"", phone.Run("tap buttonAddNewCustomerId"));
             phone.Run("tap alertDialogOk");
+            // The next customer, given only a first name, takes nothing of the one saved before.
+            phone.Run("type editTextFirstNameId Noa" + last);
+            phone.Run("tap buttonAddNewCustomerId");
+            phone.Run("tap alertDialogOk");
+            var next = server.Backend.Businesses[0].Tables["customers"].Single(c => (string)c["FirstName"] == "Noa" + last);
+            Assert.True(string.IsNullOrEmpty((string)next["LastName"]) && string.IsNullOrEmpty((string)next["UserName"]), next.ToString());
 
             var list = phone.Run("tap buttonCrossId");
             Assert.StartsWith("activity: SelectExistingCustomerActivity", list);
@@ -250,6 +256,11 @@ namespace PrideRio.Tests.App
             Assert.Contains("GIFT-" + last, phone.Run("tap GiftCertificateLabel"));
             phone.Run("tap back_button");
             Assert.Contains("Lovely trim", phone.Run("tap ReviewsLabel"));
+            // A reply the server could not take is said to have failed and is not shown as sent.
+            var failed = Phone.Unreachable(phone, "tap ReplyButton", "type Note Thanks", "tap OkButton");
+            Assert.Contains("lblMessage", failed);
+            Assert.Contains("ReplyButton Button \"Reply\"", failed);
+            phone.Run("tap Message_btnOk");
             phone.Run("tap back_button");
             var journey = phone.Run("tap JourneyLabel");
             Assert.StartsWith("activity: CustomerJourneyActivity", journey);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using PrideRio.Core;
 using PrideRio.Core.Data.Models;
@@ -267,10 +268,12 @@ namespace PrideRio.Tests.App
         [Fact]
         public void Bookings_ListsTheNewBooking_AndOpensIt()
         {
-            var (staff, _) = Book(15);
+            var (staff, _) = Book(15, 16);
             var phone = Phone.SignedIn(server);
             var bookings = phone.Run("tap bookingLinearLayout");
             Assert.StartsWith("activity: BookingActivity", bookings);
+            // Bookings made today at different moments share one date header.
+            Assert.Single(Regex.Matches(bookings, "DateforList TextView \"" + DateTime.Today.ToString("dddd, MMM dd, yyyy")));
             Assert.True(Shows(bookings, "BookingListView", "BOOKING", "03:00 PM", staff));
             var details = phone.Run("pick BookingListView " + RowOf(bookings, "BookingListView", staff));
             Assert.StartsWith("activity: AppointmentDetailsActivity", details);

@@ -45,6 +45,21 @@ namespace PrideRio.Tests.App
             return screen;
         }
 
+        /// <summary>Runs the commands while the server cannot be reached, as with no network, and returns the screen after the last.</summary>
+        public static string Unreachable(Device phone, params string[] commands)
+        {
+            var url = Environment.GetEnvironmentVariable("PRIDERIO_SERVER");
+            Environment.SetEnvironmentVariable("PRIDERIO_SERVER", "http://127.0.0.1:9");
+            try
+            {
+                return Do(phone, commands);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PRIDERIO_SERVER", url);
+            }
+        }
+
         /// <summary>The number of the first list row on the screen that shows this text.</summary>
         public static int Row(string screen, string text)
         {

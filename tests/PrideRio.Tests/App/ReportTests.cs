@@ -94,6 +94,9 @@ namespace PrideRio.Tests.App
             Assert.Contains("totalRecordTextView TextView \"1\"", report);
             Assert.Contains("Ana Reyes", report);
             Assert.DoesNotContain("Ben Reyes", report);
+            // Reopened and applied again, the filter keeps the staff picked before.
+            phone.Run("tap filterButton");
+            Assert.DoesNotContain("Ben Reyes", phone.Run("tap ApplyFilterButton"));
 
             // A custom span with no dates picked: OK only closes the dialog.
             phone.Run("tap Dropdown1Layout");

@@ -75,8 +75,13 @@ namespace PrideRio.Tests.App
         public void Category_AddedThenRenamedOnOneVisit_StaysOneCategory()
         {
             var phone = Phone.SignedIn(server);
+            // Without the server the categories screen says so instead of staying blocked.
+            Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton");
+            var offline = Phone.Unreachable(phone, "tap category");
+            Assert.Contains("lblMessage", offline);
+            Assert.DoesNotContain("loadingLayout", offline);
             // The add form and its mask show only once + is tapped.
-            var categories = Phone.Do(phone, "tap settingsLinearLayout", "tap ServiceLayout", "tap addButton", "tap category");
+            var categories = Phone.Do(phone, "tap Message_btnOk", "back", "tap category");
             Assert.DoesNotContain("details_popup", categories);
             Assert.DoesNotContain("maskView", categories);
             var list = Phone.Do(phone, "tap bottomFloatingButton", "type categoryName Lashes", "tap addNewCategoryButton");
@@ -176,7 +181,15 @@ namespace PrideRio.Tests.App
             Assert.Contains("optionnameText EditText \"Shine\"", reopened);
             Assert.Contains("optioncostText EditText \"5", reopened);
 
-            Assert.Contains("CheckBox \"Gloss\"", Phone.Do(phone, "back", "tap PreviewLayout"));
+            AddOnService.Insert(new AddOns { Title = "Oil", Type = "LIST", AttachOn = "Appointment", Items = new List<Item> { new Item { Title = "Argan", Cost = 5 } } });
+            var preview = Phone.Do(phone, "back", "tap PreviewLayout");
+            Assert.Contains("CheckBox \"Gloss\"", preview);
+            // A list add-on shows the entry picked from its popup.
+            phone.Run("tap " + Regex.Match(preview, "(customaddonView/\\d+/0) TextView \"Oil\"").Groups[1].Value);
+            Assert.Contains("TextView \"Argan\"", phone.Run("pick /0 0"));
+            list = Phone.Do(phone, "back", "back", "tap AddOnsLayout");
+            // One kept without a list of services opens for editing too.
+            Assert.Contains("AddOnsNameText EditText \"Oil\"", phone.Run("pick AddOnListView " + RowOf(list, "\"Oil \"")));
             list = phone.Run("back");
             var ask = phone.Run("tap delete_addon_btn#" + RowOf(list, "\"Gloss \""));
             Assert.Contains("messageHeader TextView \"Delete Add-On?\"", ask);

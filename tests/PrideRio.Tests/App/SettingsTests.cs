@@ -236,6 +236,11 @@ namespace PrideRio.Tests.App
             var list = Phone.Do(phone, "tap AddButton", "type txt_dialog Running late " + n, "tap btn_yes");
             Assert.Contains("txtLookupItemName TextView \"Running late " + n + "\"", list);
 
+            // Without the server the status stays, with an alert.
+            var kept = Phone.Unreachable(phone, "type searchText late " + n, "tap btnDeleteLookupList");
+            Assert.Contains("txtLookupItemName TextView \"Running late " + n + "\"", kept);
+            Assert.Contains("lblMessage", kept);
+            phone.Run("tap Message_btnOk");
             list = Phone.Do(phone, "type searchText late " + n, "tap btnDeleteLookupList");
             Assert.DoesNotContain("Running late " + n, list);
             Assert.DoesNotContain(server.Backend.Businesses[0].Tables["appointmentstatus"], s => (string)s["Status"] == "Running late " + n);

@@ -88,6 +88,11 @@ namespace PrideRio.Tests.App
             var phone = Phone.SignedIn(server);
             OpenStaff(phone, "Cris Switch");
             Phone.Do(phone, "tap ActiveCheckBox", "tap BookCheckBox");
+            // Without the server a switch is put back with an alert, not taken as the last success.
+            var refused = Phone.Unreachable(phone, "tap BookCheckBox");
+            Assert.Contains("BookCheckBox Switch [x]", refused);
+            Assert.Contains("lblMessage", refused);
+            phone.Run("tap Message_btnOk");
             // The detail screen shows what the server now holds.
             var list = phone.Run("back");
             var again = phone.Run("pick staffDetailsList " + Row(list, "staffDetailsList", "Cris Switch").Index);

@@ -61,6 +61,7 @@ namespace PrideRio.Tests.Core
             Assert.Equal(Enumerable.Range(1, 15), groups.Select(g => g.Id));
             Assert.All(groups, g => Assert.NotEmpty(g.Professions));
             Assert.Equal("Photography", groups[5].Title);
+            Assert.Equal(new[] { 148, 119, 143, 100 }, groups[1].Professions.Skip(20).Take(4));
         }
 
         [Fact]
@@ -95,6 +96,10 @@ namespace PrideRio.Tests.Core
             Assert.Equal((101.70m, 4.5m, 7.2m), (vm.GrandTotal, vm.TaxesList[0].Amount, vm.TaxesList[1].Amount));
             vm.CalculateTax(new List<RecurringModel> { new RecurringModel { Service = new Service { Price = 25 } }, new RecurringModel { Service = new Service { Price = 25 } } }, true);
             Assert.Equal(45m, vm.ServiceAmount - vm.DiscountAmt);
+            vm.deal = new Deal { DiscountType = "AMOUNT", DiscountValue = 10 };
+            vm.SelectedService.Price = 40;
+            vm.CalculateTax();
+            Assert.Equal(10m, vm.DiscountAmt);
         }
 
         [Theory]
@@ -106,6 +111,14 @@ namespace PrideRio.Tests.Core
             Assert.Equal((DateTime.Parse(start), DateTime.Parse(end)), (vm.StartDate, vm.EndDate));
             Assert.Equal(7, vm.weekDateRange.Count);
             Assert.Equal(DayOfWeek.Saturday, vm.weekDateRange.Last().DayOfWeek);
+        }
+
+        [Fact]
+        public void DeleteSchedule_WithStaffAndService_TakesTheRowsOfBoth()
+        {
+            var vm = new WorkScheduleViewModel();
+            vm.SelectedWorkScheduleList.AddRange(new[] { new WorkSchedule { Id = 1, StaffId = 1, ServiceId = 5 }, new WorkSchedule { Id = 2, StaffId = 2, ServiceId = 5 }, new WorkSchedule { Id = 3, StaffId = 1, ServiceId = 6 } });
+            Assert.Equal(new[] { 1 }, vm.DeleteSchedule(1, 5, "MONDAY", 1).Select(s => s.Id));
         }
     }
 }
