@@ -175,7 +175,10 @@ namespace PrideRio.Tests.App
             var alert = Phone.Do(phone, "tap settingsLinearLayout", "tap AddOnsLayout", "tap addButton", "type AddOnsNameText Gloss", "tap Savebutton");
             Assert.Contains("lblMessage TextView \"Select Type\"", alert);
 
-            var list = Phone.Do(phone, "tap Message_btnOk", "tap addonsdisplay", "pick addonsdisplay 1", "type optionnameText Shine", "type optioncostText 5", "tap Savebutton");
+            // A cost that is no number is refused with an alert.
+            alert = Phone.Do(phone, "tap Message_btnOk", "tap addonsdisplay", "pick addonsdisplay 1", "type optionnameText Shine", "type optioncostText 5x", "tap Savebutton");
+            Assert.Contains("lblMessage TextView \"Enter a valid cost\"", alert);
+            var list = Phone.Do(phone, "tap Message_btnOk", "type optioncostText 5", "tap Savebutton");
             var reopened = phone.Run("pick AddOnListView " + RowOf(list, "\"Gloss \""));
             Assert.Contains("AddOnsTypeDisplayText TextView \"MULTIPLE SELECTION\"", reopened);
             Assert.Contains("optionnameText EditText \"Shine\"", reopened);
