@@ -758,7 +758,7 @@ namespace PrideRio.Droid
         /// <summary>
         /// FillData seeds country, city, state and time zone from the business profile and
         /// settings. It runs before the edit customer is loaded, so in edit mode the customer's own
-        /// values overwrite these labels. Only the label texts change, though: Vm.SelectedCountry,
+        /// values overwrite these labels and the customer's city and time zone. Vm.SelectedCountry,
         /// SelectedState and SelectedCity keep the business values.
         /// </summary>
         public void FillData()
@@ -809,8 +809,8 @@ namespace PrideRio.Droid
                 var customerString = Intent.GetStringExtra("CustomerObject") ?? "";
                 if (!string.IsNullOrEmpty(customerString))
                 {
-                    // Only the customer Id is copied into Vm.Customer here. The other fields reach
-                    // the model only later, through SetValues, when the user saves.
+                    // Only the customer Id, city and time zone are copied into Vm.Customer here. The
+                    // other fields reach the model only later, through SetValues, when the user saves.
                     FillCustomerData(JsonConvertionHelper.DeserializeObjectOfCustomer(customerString));
                 }
             }
@@ -1005,6 +1005,7 @@ namespace PrideRio.Droid
                         else
                         {
                             _cityText.Text = "";
+                            Vm.Customer.Address.City = null;
                         }
                         if (customerInsertViewModelObject.SelectedTimezone != null)
                         {
@@ -1441,6 +1442,7 @@ namespace PrideRio.Droid
             if (customer.Address.City != null)
             {
                 _cityText.Text = customer.Address.City.Name;
+                Vm.Customer.Address.City = customer.Address.City;
             }
             if (customer.Address.State != null)
             {
@@ -1449,6 +1451,7 @@ namespace PrideRio.Droid
             if (customer.Timezone != null)
             {
                 _timeZoneText.Text = customer.Timezone.Description;
+                Vm.Customer.Timezone = customer.Timezone;
             }
         }
         #endregion

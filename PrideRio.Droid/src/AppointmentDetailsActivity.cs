@@ -519,7 +519,7 @@ namespace PrideRio.Droid
                         var intent = new Intent(this, typeof(PaymentDetailActivity));
                         intent.PutExtra("OrderId", square.id);
                         intent.PutExtra("LocationId", square.locationId);
-                        intent.PutExtra("Amount", Convert.ToInt32(square.amount));
+                        intent.PutExtra("Amount", (double)square.amount);
                         intent.PutExtra("CurrencySymbol", square.currencycode);
                         intent.PutExtra("IsPaymentDetail", true);
                         StartActivityForResult(intent, 5);

@@ -69,9 +69,9 @@ namespace PrideRio.Droid
                             intent.PutExtra("OrderId", squareData.id);
                             intent.PutExtra("Name", squareData.name);
                             intent.PutExtra("LocationId", squareData.locationId);
-                            // Convert.ToInt32 rounds to the nearest whole unit. The payment screen
-                            // later multiplies the value by 100.
-                            var amont = Convert.ToInt32(squareData.amount);
+                            // The amount keeps its cents. The payment screen later multiplies the
+                            // value by 100.
+                            var amont = (double)squareData.amount;
                             intent.PutExtra("Amount", amont);
                             intent.PutExtra("CurrencySymbol", squareData.currencycode);
                             this.ApplicationContext.StartActivity(intent);

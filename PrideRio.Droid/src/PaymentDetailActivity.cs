@@ -44,14 +44,14 @@ namespace PrideRio.Droid
             OkButton.Visibility = ViewStates.Gone;
             OrderId = Intent.GetStringExtra("OrderId");
             LocationId = Intent.GetStringExtra("LocationId");
-            // Amount comes in whole currency units and is 0 when the extra is missing.
-            var amount = Intent.GetIntExtra("Amount", 0);
+            // Amount comes in currency units with cents and is 0 when the extra is missing.
+            var amount = Intent.GetDoubleExtra("Amount", 0);
             var currencySymbol = Intent.GetStringExtra("CurrencySymbol");
             IsPaymentDetail = Intent.GetBooleanExtra("IsPaymentDetail", false);
             posClient = Com.Squareup.Sdk.Pos.PosSdk.CreateClient(this, "YOUR_SQUARE_APPLICATION_ID");
-            // The charge API takes the smallest currency unit, so a push amount of 25 becomes
-            // 2500.
-            StartTransaction((amount * 100), currencySymbol);
+            // The charge API takes the smallest currency unit, so a push amount of 25.50 becomes
+            // 2550.
+            StartTransaction(System.Convert.ToInt32(amount * 100), currencySymbol);
             BackButton.Click += delegate
             {
                 Finish();

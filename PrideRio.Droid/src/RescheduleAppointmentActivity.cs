@@ -396,9 +396,9 @@ namespace PrideRio.Droid
 			try
 			{
 				Vm.GetAvailableTimes();
-				if (Vm.AvailableTimeList != null && Vm.AvailableTimeList.Count > 0)
+				if (Vm.AvailableTimeList != null)
 				{
-					// If the list is empty, the adapter from an earlier open, or null, is reused.
+					// An empty list gives an empty adapter, so no time of an earlier date is shown.
 					customAdapterForTimeList = new CustomAdapterForTimeList(this, Resource.Layout.CustomerRow, Vm.AvailableTimeList, false);
 				}
 				titleList.Adapter = customAdapterForTimeList;
@@ -470,7 +470,7 @@ namespace PrideRio.Droid
 			try
 			{
 				Vm.GetAvailableEndTimes();
-				if (Vm.AvailableEndTimeList != null && Vm.AvailableEndTimeList.Count > 0)
+				if (Vm.AvailableEndTimeList != null)
 				{
 					customAdapterForEndTimeList = new CustomAdapterForTimeList(this, Resource.Layout.CustomerRow, Vm.AvailableEndTimeList, true);
 				}

@@ -231,10 +231,10 @@ namespace PrideRio.Droid
             //On item click event in result view
             _customerDetailListView.ItemClick += (object sender, AdapterView.ItemClickEventArgs e) =>
             {
-                // The result list never gets a header view, so the tap position indexes
-                // _customerFullList directly. ElementAtOrDefault yields null for a position past
-                // the end of the list.
-                Core.Data.Models.Customer customer = _customerFullList.ElementAtOrDefault(e.Position);
+                // The result list never gets a header view, so the tap position indexes the shown
+                // adapter directly. A later search replaces _customerFullList on its worker thread
+                // and leaves these rows when it finds nothing, so the rows are read from the adapter.
+                Core.Data.Models.Customer customer = ((CustomAdapterForSelectCustomer)_customerDetailListView.Adapter)[e.Position];
                 RelativeLayout parentView = (RelativeLayout)e.View;
                 //Save in Recent Search
                 RecentSearchCustomer recentSearchCustomer = new RecentSearchCustomer();

@@ -58,8 +58,8 @@ namespace PrideRio.Droid
             SearchText.TextChanged += (sender, e) =>
             {
                 SearchButton.Visibility = ViewStates.Visible;
-                // Filtering is skipped until Vm.Category has been set, which first happens when
-                // the add button is tapped.
+                // Vm.Category is set by the view model's constructor, so the filter runs from the
+                // first load on.
                 if (Vm.Category != null)
                 {
                     CustomAdapterForServiceCategory.GetFilter(SearchText.Text);
@@ -253,6 +253,7 @@ namespace PrideRio.Droid
                         }
                         else
                         {
+                            LoadingLayout.Visibility = ViewStates.Gone;
                             JsonConvertionHelper.ShowAlertDialog(this, "Alert", Vm.Result.Message);
                             return;
                         }

@@ -897,6 +897,7 @@ namespace PrideRio.Droid
                         }
                         catch (Exception ex)
                         {
+                            Vm.IntResult = new ResultHelper<object> { Message = ExceptionHandlerClass.CheckExceptionHandle(ex) };
                             RunOnUiThread(() => { LoadingLayout.Visibility = ViewStates.Gone; });
                         }
                         RunOnUiThread(() =>
@@ -1221,7 +1222,8 @@ namespace PrideRio.Droid
                                 }
                                 catch (Exception ex)
                                 {
-                                    RunOnUiThread(() => { JsonConvertionHelper.ShowAlertDialog(this, "Alert", "Something went wrong.."); });
+                                    // The failed result is shown by the block below.
+                                    Vm.IntResult = new ResultHelper<object> { Message = "Something went wrong.." };
                                 }
                             }
 

@@ -179,6 +179,10 @@ namespace PrideRio.Tests.App
             Assert.Contains("noInetText", Phone.Unreachable(phone, "tap selectedTime"));
             Assert.Contains("noInetText", Phone.Unreachable(phone, "tap button1", "tap selectedEndTime"));
             Phone.Do(phone, "tap button1", "tap selectedEndTime", "tap closeView");
+            // The next day has no hours: its picker lists no time of the day before.
+            Phone.Do(phone, "tap selectedTime", "tap closeView", "tap selectedDatelyt", $"date {Day.AddDays(1):yyyy M d}");
+            Assert.DoesNotContain("09:15", phone.Run("tap selectedTime"));
+            Phone.Do(phone, "tap closeView", "tap selectedDatelyt", $"date {Day.Year} {Day.Month} {Day.Day}");
             phone.Run("tap selectedTime");
             phone.Run("pick timeList 4");
             Assert.Contains("selectedEndTime TextView \"10:30 AM\"", phone.Run("tap closeView"));

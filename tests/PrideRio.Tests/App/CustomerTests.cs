@@ -121,6 +121,10 @@ namespace PrideRio.Tests.App
             phone.Run("tap existingCustomerLayout");
             phone.Run("type searchCustomerText " + last);
             phone.Run("tap searchCustomerButton");
+            // A search that finds nothing leaves the shown rows, and a tap still picks the row shown.
+            phone.Run("type searchCustomerText nobody" + last);
+            Assert.Contains("lblMessage TextView \"No Result Found\"", phone.Run("tap searchCustomerButton"));
+            phone.Run("tap Message_btnOk");
             Assert.Contains("selectCustomerText TextView \"Ida " + last + " \"", phone.Run("pick customerDetailListView 0"));
 
             var search = phone.Run("tap existingCustomerLayout");
@@ -157,6 +161,20 @@ namespace PrideRio.Tests.App
             Assert.Contains("HeaderCustomerText TextView \"Eva " + last + " \"", detail);
             Assert.Contains("CustomerInfoPhoneNumber TextView \", 6195550111(H)\"", detail);
             Assert.Contains("Created By Admin", Open(BackToList(phone), last));
+
+            // An update keeps the customer's own city and time zone, set elsewhere.
+            var row = server.Backend.Businesses[0].Tables["customers"].Single(c => (string)c["LastName"] == last);
+            row["Address"]["City"] = new JObject { ["Id"] = 2, ["Name"] = "Fresno", ["StateId"] = 1 };
+            row["Timezone"] = new JObject { ["Id"] = 2, ["Description"] = "(UTC-05:00) Eastern Time" };
+            phone.Run("tap CancelButton");
+            Open(phone, last);
+            Phone.Do(phone, "tap EditButton", "tap buttonAddNewCustomerId");
+            Assert.Equal(("Fresno", 2), ((string)row["Address"]["City"]["Name"], (int)row["Timezone"]["Id"]));
+            // A country picked anew empties the city, and no city is saved with it.
+            Phone.Do(phone, "tap EditButton", "tap textViewSelectCountryId");
+            Assert.DoesNotContain("textViewSelectCityId TextView \"", phone.Run("pick selectCountryListView 0"));
+            phone.Run("tap buttonAddNewCustomerId");
+            Assert.Equal(JTokenType.Null, row["Address"]["City"].Type);
         }
 
         /// <summary>The detail screen's close button, back to the customer list.</summary>

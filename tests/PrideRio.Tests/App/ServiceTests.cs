@@ -89,6 +89,12 @@ namespace PrideRio.Tests.App
             var renamed = Phone.Do(phone, "type categoryName Lash Lift", "tap addNewCategoryButton");
             Assert.DoesNotContain("\"Lashes\"", renamed);
             Assert.Single(Regex.Matches(renamed, "label TextView \"Lash Lift\""));
+            // An update the server refuses leaves the form open, not covered by the overlay.
+            phone.Run("tap button_edit#" + RowOf(renamed, "\"Lash Lift\""));
+            server.Backend.Businesses[0].Tables["categories"].RemoveAll(c => (string)c["Name"] == "Lash Lift");
+            var refused = phone.Run("tap addNewCategoryButton");
+            Assert.Contains("lblMessage TextView \"Not found.\"", refused);
+            Assert.DoesNotContain("loadingLayout", refused);
         }
 
         [Fact]

@@ -124,7 +124,10 @@ namespace PrideRio.Tests.App
             server.Backend.Businesses[0].Profile["BusinessAddOn"]["StaffLogin"] = 1;
             var alert = Phone.Do(phone, "tap Message_btnOk", "tap LoginAllowedCheckBox", "tap EditLoginText", "type StaffNameText duda", "type PasswordText duda2026", "type ConfirmPasswordText duda2027", "tap CancelButton");
             Assert.Contains("lblMessage TextView \"Passwords must match.\"", alert);
-            var saved = Phone.Do(phone, "tap Message_btnOk", "type ConfirmPasswordText duda2026", "tap CancelButton");
+            phone.Run("tap Message_btnOk");
+            // Without the server the save says so, not taken as the last success.
+            Assert.Contains("lblMessage TextView \"Unable to Connect", Phone.Unreachable(phone, "type ConfirmPasswordText duda2026", "tap CancelButton"));
+            var saved = Phone.Do(phone, "tap Message_btnOk", "tap EditLoginText", "type StaffNameText duda", "type PasswordText duda2026", "type ConfirmPasswordText duda2026", "tap CancelButton");
             Assert.DoesNotContain("dialog:", saved);
 
             var staffPhone = Phone.FreshStart(server);
